@@ -1,0 +1,8 @@
+namespace Dratador.Mobile.Core.Model
+{
+    public class AppointmentDateTime
+    {
+         public string  StartDateTime { get; set; }
+         public string EndDateTime { get; set; } 
+    } 
+}

@@ -1,0 +1,7 @@
+namespace Dratador.Mobile.Core.Model
+{
+    public class DocumentType
+    {
+        public string Name { get; set; }
+    }
+}

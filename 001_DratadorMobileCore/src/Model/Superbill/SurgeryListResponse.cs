@@ -1,0 +1,13 @@
+using System;
+
+namespace Dratador.Mobile.Core.Model.Superbill
+{
+    /// <summary>
+    /// Holds a single Surgery under a header, not a list.
+    /// </summary>
+    public class SurgeryListResponse : APIResponse
+    {
+        public String SurgeryHeader { get; set; }
+        public Surgery Surgeries { get; set; }
+    }
+}

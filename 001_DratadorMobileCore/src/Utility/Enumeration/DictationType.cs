@@ -1,0 +1,13 @@
+namespace Dratador.Mobile.Core.Utility.Enumeration
+{
+    public enum DictationType
+    {
+        /// <summary>
+        /// Values start at 1, and the later members follow as 2, 3 and 4.
+        /// </summary>
+        Operative_Report = 1,
+        Medical_Report,
+        Nerve_Block_Report,
+        Other
+    }
+}

@@ -1,0 +1,52 @@
+using Android.Support.V4.App;
+using Android.OS;
+using Android.Views;
+using Android.Runtime;
+using Android.Content;
+using Android.Webkit;
+using Dratador.Mobile.Droid.Utility;
+using Java.Lang;
+
+namespace Dratador.Mobile.Droid.Views.VideoCall
+{
+    public class VideoCallAssessmentReportDialogFragment : DialogFragment
+    {
+        private string AssesmentReportText;
+
+        VideoCallPatientInfoDialogFragement videoCallPatientInfoDialogFragement;
+        public VideoCallAssessmentReportDialogFragment(VideoCallPatientInfoDialogFragement _videoCallPatientInfoDialogFragement, string _assesmentReportText)
+        {
+            AssesmentReportText = _assesmentReportText;
+            videoCallPatientInfoDialogFragement = _videoCallPatientInfoDialogFragement;
+        }
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            return inflater.Inflate(Resource.Layout.dialog_AssessmentReport, container, false);
+        }
+        public override void OnAttach(Context context)
+        {
+            base.OnAttach(context);
+            SetStyle(DialogFragment.StyleNormal, Resource.Style.FullScreenDialogStyleVideoCall);
+        }
+        public override void OnViewCreated(View view, Bundle savedInstanceState)
+        {
+            base.OnViewCreated(view, savedInstanceState);
+            try
+            {
+                WebView webView = view.FindViewById<WebView>(Resource.Id.webView);
+                webView.Settings.JavaScriptEnabled = true;
+                webView.SetWebViewClient(new HybridWebViewClient());
+                webView.LoadData(AssesmentReportText, "text/html; charset=UTF-8", null);
+            }
+            catch (System.Exception ex)
+            {
+                videoCallPatientInfoDialogFragement.ViewModel.PostException(ex);
+            }
+        }
+        public override void OnDestroyView()
+        {
+            base.OnDestroyView();
+            Common.IsPdfDocumentLoaded = false;
+        }
+    }
+}
