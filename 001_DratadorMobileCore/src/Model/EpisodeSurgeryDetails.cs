@@ -1,6 +1,5 @@
 using System;
 using Dratador.Mobile.Core.Model.Superbill;
-using Dratador.Mobile.Core.Services.FileService;
 
 namespace Dratador.Mobile.Core.Model
 {

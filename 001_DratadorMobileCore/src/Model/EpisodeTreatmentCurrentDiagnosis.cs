@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Dratador.Mobile.Core.Model.Superbill;
-using static Dratador.Mobile.Core.Helpers.Constants;
 
 namespace Dratador.Mobile.Core.Model
 {

@@ -1,4 +1,3 @@
-using Dratador.Mobile.Core.ViewModels.PatientPortal;
 
 namespace Dratador.Mobile.Core.Model
 {

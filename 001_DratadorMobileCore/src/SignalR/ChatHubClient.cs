@@ -48,7 +48,7 @@ namespace Dratador.Mobile.Core.SignalR
         {
             try
             {
-                HubConnectionUrl = "https://qaapi.clinic-chat.example/signalr";
+                HubConnectionUrl = Constants.ToApiHost("https://qaapi.clinic-chat.example/signalr");
                 HubProxyName = Constants.ChatHubName;
                 HubTraceLevel = Microsoft.AspNet.SignalR.Client.TraceLevels.None;
                 HubTraceWriter = Console.Out;

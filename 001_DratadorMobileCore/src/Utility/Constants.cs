@@ -1,6 +1,5 @@
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Model.Superbill;
-using Dratador.Mobile.Core.Model.VirtualVisit;
 
 namespace Dratador.Mobile.Core.Utility
 {
@@ -10,6 +9,9 @@ namespace Dratador.Mobile.Core.Utility
 
 
         public static string DBFilePath = "";
+        // When set (e.g. "http://127.0.0.1:5080"), it replaces the scheme and host of every request.
+        public static string ApiHost = "";
+        public static string ToApiHost(string url) => string.IsNullOrEmpty(ApiHost) ? url : ApiHost.TrimEnd('/') + new System.Uri(url).PathAndQuery;
         public static string DictationAudioFilePath = "";
         public static string TrascriptionFilePath = "";
         public static string ChatHubName = "chatHub";

@@ -1,3 +1,4 @@
+using AppointmentType = Dratador.Mobile.Core.Model.AppointmentType;
 using System;
 using System.Collections.Generic;
 using Dratador.Mobile.Core.Model;

@@ -22,7 +22,7 @@ using DBDictation = Dratador.Mobile.Core.Model.DB.Dictation;
 
 namespace Dratador.Mobile.Core.ViewModels
 {
-    public class DictationListViewModel : BaseViewModel<DictationViewModelParams>, IDictationListViewModel
+    public class DictationListViewModel : BaseViewModelT<DictationViewModelParams>, IDictationListViewModel
     {
         #region Declaration
 

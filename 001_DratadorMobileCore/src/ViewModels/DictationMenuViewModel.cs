@@ -1,4 +1,3 @@
-using MvvmCross.Command;
 using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 using System;

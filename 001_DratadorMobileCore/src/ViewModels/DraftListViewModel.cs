@@ -13,6 +13,7 @@ using Dratador.Mobile.Core.Model.App;
 
 namespace Dratador.Mobile.Core.ViewModels
 {
+    using Messages = Model.Messages;
     /// <summary>
     /// Lists the member's draft messages a page at a time and opens one when it is tapped.
     /// </summary>

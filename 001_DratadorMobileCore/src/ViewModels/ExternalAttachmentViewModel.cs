@@ -7,7 +7,6 @@ using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Messages;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Model.DB;
-using Dratador.Mobile.Core.Validators;
 using MvvmCross.Navigation;
 using Dratador.Mobile.Core.Contracts.Repository;
 using Dratador.Mobile.Core.Utility;

@@ -15,6 +15,7 @@ using MvvmCross.ViewModels;
 
 namespace Dratador.Mobile.Core.ViewModels
 {
+    using Messages = Model.Messages;
     /// <summary>
     /// Paged inbox list with optional search; later pages are appended to the pages already shown.
     /// </summary>

@@ -452,7 +452,7 @@ namespace Dratador.Mobile.Core.ViewModels
             {
                 await _mvxNavigationService.Navigate<IMGroupMembersViewModel, IMGroupMembersViewModelParams>(new IMGroupMembersViewModelParams
                 {
-                    ChatGroupId = (long)_viewParameters.ChatUser.GroupId,
+                    ChatGroupId = (int)_viewParameters.ChatUser.GroupId,
                     ChatGroupName = _viewParameters.ChatUser.DisplayName
                 });
             }
@@ -464,7 +464,7 @@ namespace Dratador.Mobile.Core.ViewModels
             {
                 await _mvxNavigationService.Navigate<IMGroupMembersViewModel, IMGroupMembersViewModelParams>(new IMGroupMembersViewModelParams
                 {
-                    ChatGroupId = (long)_viewParameters.ChatUser.GroupId,
+                    ChatGroupId = (int)_viewParameters.ChatUser.GroupId,
                     ChatGroupName = _viewParameters.ChatUser.DisplayName
                 });
             }

@@ -1,3 +1,4 @@
+using Enumeration = Dratador.Mobile.Core.Utility.Enumeration;
 using System;
 using System.Net;
 using System.Threading.Tasks;

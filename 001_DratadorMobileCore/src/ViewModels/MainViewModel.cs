@@ -7,7 +7,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Contracts.ViewModel;
-using Dratador.Mobile.Core.Exceptions;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.SignalR;
 using Dratador.Mobile.Core.Utility;

@@ -4,7 +4,6 @@ using MvvmCross.Plugin.Messenger;
 using System;
 using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Contracts.ViewModel;
-using Dratador.Mobile.Core.Exceptions;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Utility;
 

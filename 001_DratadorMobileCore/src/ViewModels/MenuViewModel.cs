@@ -7,7 +7,6 @@ using MvvmCross.Plugin.Messenger;
 using Newtonsoft.Json;
 using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Contracts.ViewModel;
-using Dratador.Mobile.Core.Exceptions;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Model.App;
 using Dratador.Mobile.Core.Utility;

@@ -7,8 +7,6 @@ using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Contracts.ViewModel;
 using Dratador.Mobile.Core.Extensions;
 using Dratador.Mobile.Core.Model.App;
-using Dratador.Mobile.Core.Model.EntityModels;
-using Dratador.Mobile.Core.Model.DataTransfer;
 using Dratador.Mobile.Core.Utility;
 using Dratador.Mobile.Core.Model;
 

@@ -6,9 +6,7 @@ using System.Threading.Tasks;
 using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Contracts.ViewModel;
 using Dratador.Mobile.Core.Model.App;
-using Dratador.Mobile.Core.Model.DataTransfer;
 using Dratador.Mobile.Core.SignalR;
-using Dratador.Mobile.Core.Services.LogService;
 using Dratador.Mobile.Core.Model;
 
 namespace Dratador.Mobile.Core.ViewModels

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using MvvmCross.Plugin.Messenger;
 
 using Dratador.Mobile.Core.Model;
-using Dratador.Mobile.Core.Model.Dashboard;
 using Dratador.Mobile.Core.Model.App;
 using Dratador.Mobile.Core.Contracts.ViewModel;
 using Dratador.Mobile.Core.Contracts.Services;

@@ -13,7 +13,7 @@ using Dratador.Mobile.Core.Contracts.Repository;
 using Dratador.Mobile.Core.Utility;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
-using static Dratador.Mobile.Core.Utility.Enumeration;
+using Dratador.Mobile.Core.Utility.Enumeration;
 
 namespace Dratador.Mobile.Core.ViewModels
 {

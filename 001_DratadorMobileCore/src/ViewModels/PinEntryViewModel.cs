@@ -6,7 +6,7 @@ using MvvmCross.ViewModels;
 using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Contracts.ViewModel;
 using System.Threading.Tasks;
-using static Dratador.Mobile.Core.Utility.Enumeration;
+using Dratador.Mobile.Core.Utility.Enumeration;
 using Dratador.Mobile.Core.Utility;
 using System.Collections.Generic;
 using Dratador.Mobile.Core.Model;

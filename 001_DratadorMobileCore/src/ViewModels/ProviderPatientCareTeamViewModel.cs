@@ -3,7 +3,6 @@
 using System;
 using MvvmCross.Commands;
 using Dratador.Mobile.Core.Contracts.ViewModel;
-using Dratador.Mobile.Core.Exceptions;
 using MvvmCross.Navigation;
 using Dratador.Mobile.Core.Contracts.Services;
 using MvvmCross.Plugin.Messenger;

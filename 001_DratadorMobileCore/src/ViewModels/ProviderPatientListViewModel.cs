@@ -3,13 +3,11 @@
 using System;
 using MvvmCross.Commands;
 using Dratador.Mobile.Core.Contracts.ViewModel;
-using Dratador.Mobile.Core.Exceptions;
 using MvvmCross.Navigation;
 using Dratador.Mobile.Core.Contracts.Services;
 using MvvmCross.Plugin.Messenger;
 using System.Threading.Tasks;
 using Dratador.Mobile.Core.Utility;
-using Dratador.Mobile.Core.Model.Common;
 using Dratador.Mobile.Core.Model;
 using System.Collections.Generic;
 using System.Linq;

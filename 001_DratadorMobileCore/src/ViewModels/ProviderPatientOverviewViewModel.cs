@@ -16,7 +16,7 @@ namespace Dratador.Mobile.Core.ViewModels
     /// Shows one provider-side patient, filled from the navigation parameter in Prepare, and leads
     /// on to case details and the prescribing page.
     /// </summary>
-    public class ProviderPatientOverviewViewModel : BaseViewModel<ProviderPatientListViewModelParams>, IProviderPatientOverviewViewModel
+    public class ProviderPatientOverviewViewModel : BaseViewModelT<ProviderPatientListViewModelParams>, IProviderPatientOverviewViewModel
     {
         #region District - Private Variable Declarations
         protected readonly IMvxNavigationService _mvxNavigationService;

@@ -13,7 +13,7 @@ namespace Dratador.Mobile.Core.ViewModels
     /// Lists care locations near the given coordinates, filtered by name, and carries the
     /// appointment selections on to scheduling.
     /// </summary>
-    public class ProviderSearchLocationViewModel : BaseViewModel<ProviderListModelParams>, IProviderSearchLocationViewModel
+    public class ProviderSearchLocationViewModel : BaseViewModelT<ProviderListModelParams>, IProviderSearchLocationViewModel
     {
         #region District - Private Variable Declarations
         protected readonly IMvxNavigationService _mvxNavigationService;

@@ -1,3 +1,5 @@
+using AppointmentType = Dratador.Mobile.Core.Model.AppointmentType;
+using CaseType = Dratador.Mobile.Core.Model.CaseType;
 using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 using Newtonsoft.Json;
@@ -6,12 +8,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Dratador.Mobile.Core.Contracts.Services;
-using Dratador.Mobile.Core.Contracts.Ticket;
 using Dratador.Mobile.Core.Contracts.ViewModel;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Utility;
 using static Dratador.Mobile.Core.Utility.Constants;
-using static Dratador.Mobile.Core.Utility.Enumeration;
+using Dratador.Mobile.Core.Utility.Enumeration;
 
 namespace Dratador.Mobile.Core.ViewModels
 {

@@ -1,3 +1,4 @@
+using Enumeration = Dratador.Mobile.Core.Utility.Enumeration;
 using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
@@ -13,7 +14,6 @@ using Dratador.Mobile.Core.Messages;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Model.App;
 using Dratador.Mobile.Core.Utility;
-using Dratador.Mobile.Core.Utility.Extensions;
 
 namespace Dratador.Mobile.Core.ViewModels
 {

@@ -13,6 +13,7 @@ using Dratador.Mobile.Core.Utility;
 
 namespace Dratador.Mobile.Core.ViewModels
 {
+    using Messages = Model.Messages;
     /// <summary>
     /// Paged list of sent messages, 30 per page, with appending for incremental loads.
     /// </summary>

@@ -588,7 +588,7 @@ namespace Dratador.Mobile.Core.ViewModels
 
         public async Task SectionChanged(int sectionID)
         {
-            if (sectionID == ((int)Utility.Enumeration.SuperBillingSectionList.PatientDemographics))
+            if (sectionID == ((int)Utility.Enumeration.SuperBillingSectionList.PatientInfo))
             {
                 // This is the device's UTC offset, taken as UTC minus local time. For a device at
                 // UTC+5:30 it gives -330 minutes.
@@ -642,12 +642,12 @@ namespace Dratador.Mobile.Core.ViewModels
                 await GetWorkStatusAndNotes();
             }
 
-            if (sectionID == ((int)Utility.Enumeration.SuperBillingSectionList.Therapies))
+            if (sectionID == ((int)Utility.Enumeration.SuperBillingSectionList.ExistingDiagnosisCodes))
             {
                 ExistingSuperBillDiagnosisCode = (await _superbillService.SuperBillExistingDiagnosis(Parameter.AppointmentId));
             }
 
-            if (sectionID == ((int)Utility.Enumeration.SuperBillingSectionList.Diagnosis_Progress))
+            if (sectionID == ((int)Utility.Enumeration.SuperBillingSectionList.ExistingDiagnosisandProgress))
             {
                 await GetSupBIllDiagnosisAndProgress();
             }

@@ -1,3 +1,4 @@
+using Enumeration = Dratador.Mobile.Core.Utility.Enumeration;
 using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 using Newtonsoft.Json;
@@ -12,7 +13,7 @@ using Dratador.Mobile.Core.Extensions;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Model.App;
 using Dratador.Mobile.Core.Utility;
-using static Dratador.Mobile.Core.Utility.Enumeration;
+using Dratador.Mobile.Core.Utility.Enumeration;
 
 namespace Dratador.Mobile.Core.ViewModels
 {

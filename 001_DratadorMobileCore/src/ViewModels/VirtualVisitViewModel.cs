@@ -4,11 +4,7 @@ using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Messages;
 using Dratador.Mobile.Core.Utility;
 using MvvmCross.Navigation;
-using Dratador.Mobile.Core.Contracts.Repositories;
-using Dratador.Mobile.Core.Model.WebApiRequest;
 using Dratador.Mobile.Core.Model;
-using Dratador.Mobile.Core.Model.Configuration;
-using Dratador.Mobile.Core.Model.WebApiResponse;
 using Dratador.Mobile.Core.Utility.Enumeration;
 using Dratador.Mobile.Core.Model.App;
 

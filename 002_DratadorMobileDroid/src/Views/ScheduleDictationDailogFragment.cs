@@ -14,7 +14,7 @@ using Dratador.Mobile.Core.Utility;
 using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Activities;
 using Dratador.Mobile.Droid.Utility;
-using static Dratador.Mobile.Core.Utility.Enumeration;
+using Dratador.Mobile.Core.Utility.Enumeration;
 
 namespace Dratador.Mobile.Droid.Views
 {

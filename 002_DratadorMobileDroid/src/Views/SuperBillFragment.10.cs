@@ -58,7 +58,7 @@ using FragmentTransaction = Android.App.FragmentTransaction;
 using Onclick = Dratador.Mobile.Droid.Views.Location.MapsFragment.Onclick;
 using TouchEventArgs = Android.Views.View.TouchEventArgs;
 using SearchView = Android.Support.V7.Widget.SearchView;
-using static Dratador.Mobile.Core.Utility.Enumeration;
+using Dratador.Mobile.Core.Utility.Enumeration;
 using Color = Android.Graphics.Color;
 using Dratador.Mobile.Core.Validations;
 using Android.Support.V4.Graphics.Drawable;

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Dratador.Mobile.Core.Utility;
-using static Dratador.Mobile.Core.Utility.Enumeration;
+using Dratador.Mobile.Core.Utility.Enumeration;
 using MainActivity = Dratador.Mobile.Droid.Views.MainActivity;
 using Environment = System.Environment;
 using Android.Widget;

@@ -17,18 +17,18 @@ namespace Dratador.Mobile.Core.Contracts.Repository
         /// Returns the locally held dictations that are still pending.
         /// </summary>
         Task<List<Dictation>> GetAllPedingDictationsAsync();
-        Task<List<Dictation>> GetAppointmentDictationsAsync(int? AppointmentId);
+        Task<List<Dictation>> GetAppointmentDictationsAsync(int? AppointmentId = null);
         Task<bool> UpdateDictationAsync(Dictation dictation);
         /// <summary>
         /// Returns the service model type, not the local DB row type; by default only the given
         /// appointment is synced.
         /// </summary>
-        Task<Dratador.Mobile.Core.Model.Dictation> SyncPendingDictationAsync(bool SyncAllFiles = false, int? AppointmentId = null);
+        Task<Dratador.Mobile.Core.Model.Dictation> SyncPendingDictationAsync(bool SyncAllFiles = false, int? AppointmentId = null, bool isFromSchedule = false);
 
         /// <summary>
         /// Matches on appointment together with the attachment and photo names.
         /// </summary>
-        Task<Dictation> GetDictationAsync(int? AppointmentId, string AttachmentName, string PhotoNameList);
+        Task<Dictation> GetDictationAsync(int? AppointmentId, string fileName = null, string photoName = null);
         Task<bool> DeleteDictationAsync(Dictation dictation);
         Task<List<Dictation>> GetAppointmentDictationAsync(int? AppointmentId, string AttachmentName, string PhotoNameList);
 

@@ -40,7 +40,7 @@ namespace Dratador.Mobile.Core.Contracts.Services
         /// <param name="EpisodeId">Episode identifier.</param>
         /// <param name="Appointmentid">Appointmentid.</param>
         /// <param name="LoggedInMemberId">Logged in member identifier.</param>
-        Task<List<DB.Dictation>> GetPreviousDictaionAudioFiles(int EpisodeId, int Appointmentid,int? LoggedInMemberId);
+        Task<List<DB.Dictation>> GetPreviousDictaionAudioFiles(int EpisodeId, int Appointmentid,int? LoggedInMemberId = null);
 
         /// <summary>
         /// Gets the external dictaion audio files.

@@ -19,6 +19,6 @@ namespace Dratador.Mobile.Core.Contracts.Services
         /// </summary>
         /// <param name="url">API address</param>
         /// <param name="jsonData">The body data</param>
-        Task<T> PostData<T>(string url, string jsonData, bool isBackgroundProcess = false, bool isCircularProgress = false);
+        Task<T> PostData<T>(string url, string jsonData, bool isBackgroundProcess = false, bool isCircularProgress = false, bool ignoreSettingToken = false);
     }
 }

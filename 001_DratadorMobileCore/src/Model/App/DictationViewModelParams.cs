@@ -4,6 +4,7 @@ using Dratador.Mobile.Core.ViewModels;
 
 namespace Dratador.Mobile.Core.Model.App
 {
+    using Dictation = DB.Dictation;
     /// <summary>
     /// Navigation bundle that carries live view model references as well as data, so the receiving
     /// screen works on the same instances as the sender.

@@ -1,10 +1,8 @@
 using System;
 using System.Threading.Tasks;
-using Dratador.Mobile.Core.Chat;
 using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Model;
 using Newtonsoft.Json;
-using Dratador.Mobile.Core.Helpers;
 using Xamarin.Essentials;
 
 namespace Dratador.Mobile.Core.Services.API

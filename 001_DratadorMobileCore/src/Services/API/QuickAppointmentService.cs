@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Model;
-using Dratador.Mobile.Core.Helpers;
 using Newtonsoft.Json;
 using Dratador.Mobile.Core.ViewModels;
 

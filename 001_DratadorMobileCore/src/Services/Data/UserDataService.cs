@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Dratador.Mobile.Core.Contracts.Framework;
 using Dratador.Mobile.Core.Contracts.Repository;
 using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Model;

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Utility;
-using static Dratador.Mobile.Core.Utility.Enumeration;
+using Dratador.Mobile.Core.Utility.Enumeration;
 
 namespace Dratador.Mobile.Core.Services.General
 {
@@ -38,14 +38,14 @@ namespace Dratador.Mobile.Core.Services.General
                     {
                         if (!isBackgroundProcess && !Constants.IsContiniousProcessing)
                         {
-                            new PublishMessage().PublishRequestProcessingChangedMessage(true, "", ToastMessageType.Progress, 3000, false, true, isCircularProgress ? ProgressBarType.CircularProgresssBar : ProgressBarType.LinearProgressBar);
+                            new PublishMessage().PublishRequestProcessingChangedMessage(true, "", ToastMessageType.Progress, 3000, false, true, isCircularProgress ? ProgressBarType.CircularProgressBar : ProgressBarType.LinearProgressBar);
                         }
 
                         httpClient.DefaultRequestHeaders.Accept.Clear();
                         httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                         httpClient.DefaultRequestHeaders.Add("authtoken", UserAccount.Token);
 
-                        using (var response = await httpClient.GetAsync(url).ConfigureAwait(false))
+                        using (var response = await httpClient.GetAsync(Constants.ToApiHost(url)).ConfigureAwait(false))
                         {
                             if (response.IsSuccessStatusCode)
                             {
@@ -101,7 +101,7 @@ namespace Dratador.Mobile.Core.Services.General
             return result;
         }
 
-        public async Task<T> PostData<T>(string url, string jsonData, bool isBackgroundProcess = false, bool isCircularProgress = false)
+        public async Task<T> PostData<T>(string url, string jsonData, bool isBackgroundProcess = false, bool isCircularProgress = false, bool ignoreSettingToken = false)
         {
             T result = default(T);
             if (UserAccount.Token != null || UserAccount.Token != "")
@@ -113,17 +113,18 @@ namespace Dratador.Mobile.Core.Services.General
                     {
                         if (!isBackgroundProcess && !Constants.IsContiniousProcessing)
                         {
-                            new PublishMessage().PublishRequestProcessingChangedMessage(true, "", ToastMessageType.Progress, 3000, false, true, isCircularProgress ? ProgressBarType.CircularProgresssBar : ProgressBarType.LinearProgressBar);
+                            new PublishMessage().PublishRequestProcessingChangedMessage(true, "", ToastMessageType.Progress, 3000, false, true, isCircularProgress ? ProgressBarType.CircularProgressBar : ProgressBarType.LinearProgressBar);
                         }
 
                         httpClient.DefaultRequestHeaders.Accept.Clear();
                         httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-                        httpClient.DefaultRequestHeaders.Add("authtoken", UserAccount.Token);
+                        if (!ignoreSettingToken)
+                            httpClient.DefaultRequestHeaders.Add("authtoken", UserAccount.Token);
 
 
                         var content = new StringContent(jsonData, Encoding.UTF8, "application/json");
 
-                        using (var response = await httpClient.PostAsync(url, content).ConfigureAwait(false))
+                        using (var response = await httpClient.PostAsync(Constants.ToApiHost(url), content).ConfigureAwait(false))
                         {
                             if (response.IsSuccessStatusCode)
                             {

@@ -8,6 +8,7 @@ namespace Dratador.Mobile.Core.Utility.Enumeration
         Operative_Report = 1,
         Medical_Report,
         Nerve_Block_Report,
-        Other
+        Other,
+        Telemedicine
     }
 }

@@ -27,7 +27,7 @@ using Dratador.Mobile.Droid.Adapters;
 using Dratador.Mobile.Droid.Extensions;
 using Dratador.Mobile.Droid.Utility;
 using CircleImageView = Refractored.Controls.CircleImageView;
-using static Dratador.Mobile.Core.Utility.Enumeration;
+using Dratador.Mobile.Core.Utility.Enumeration;
 using MvvmCross.WeakSubscription;
 using Xamarin.Auth;
 using System.IO;

@@ -1,3 +1,4 @@
+using Enumeration = Dratador.Mobile.Core.Utility.Enumeration;
 using Android.Content;
 using Android.Media;
 using Android.OS;

@@ -1,0 +1,9 @@
+namespace Dratador.Mobile.Core.Contracts.Repository
+{
+    /// <summary>
+    /// MyCases repository.
+    /// </summary>
+    public interface IMyCasesRepository
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Dratador.Mobile.Core.Contracts.ViewModel
+{
+    /// <summary>
+    /// Contract of the ExternalAttachment view model, registered by App against the view model.
+    /// </summary>
+    public interface IExternalAttachmentViewModel
+    {
+    }
+}

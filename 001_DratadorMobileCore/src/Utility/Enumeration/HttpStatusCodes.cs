@@ -1,0 +1,12 @@
+namespace Dratador.Mobile.Core.Utility.Enumeration
+{
+    public enum HttpStatusCodes
+    {
+        Success = 200
+    }
+
+    public enum StatusCode
+    {
+        Success = 200
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dratador.Mobile.Core.Utility.Enumeration
+{
+    public enum UserRole
+    {
+        Doctor = MemberRoles.Physician
+    }
+}

@@ -1,0 +1,11 @@
+using MvvmCross.Plugin.Messenger;
+
+namespace Dratador.Mobile.Core.ViewModels
+{
+    public class InstantMessageCallsViewModel : BaseViewModel
+    {
+        public InstantMessageCallsViewModel(IMvxMessenger messenger) : base(messenger)
+        {
+        }
+    }
+}

@@ -1,0 +1,226 @@
+// Stand-in for the Android support libraries (Android.Support.V7.*, .Design, .Constraints): compile shapes only, no behaviour.
+using System;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+
+namespace Android.Support.V7.App
+{
+    public class AppCompatActivity : Android.Support.V4.App.FragmentActivity
+    {
+        public virtual ActionBar SupportActionBar => null;
+        public virtual void SetSupportActionBar(Android.Support.V7.Widget.Toolbar toolbar) { }
+    }
+    public abstract class ActionBar : Java.Lang.Object
+    {
+        public virtual void Hide() { }
+        public virtual void Show() { }
+        public virtual void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
+        public virtual void SetHomeButtonEnabled(bool enabled) { }
+        public virtual void SetDisplayShowTitleEnabled(bool showTitle) { }
+        public virtual void SetDisplayShowCustomEnabled(bool showCustom) { }
+        public virtual void SetCustomView(Android.Views.View view) { }
+        public virtual string Title { get; set; }
+        public virtual Android.Views.View CustomView => null;
+    }
+    public class AppCompatDialogFragment : Android.Support.V4.App.DialogFragment { }
+}
+
+namespace Android.Support.V7.Widget
+{
+    public class Toolbar : ViewGroup
+    {
+        protected Toolbar() { }
+        public virtual string Title { get; set; }
+        public virtual void SetNavigationIcon(int resId) { }
+    }
+    public class SearchView : Android.Widget.LinearLayout
+    {
+        protected SearchView() { }
+        public event EventHandler<QueryTextChangeEventArgs> QueryTextChange;
+        public event EventHandler<QueryTextSubmitEventArgs> QueryTextSubmit;
+        public virtual string Query => null;
+        public virtual string QueryHint { get; set; }
+        public virtual bool FocusedByDefault { get; set; }
+        public virtual void SetQuery(string query, bool submit) { }
+        public virtual void SetIconifiedByDefault(bool iconified) { }
+        public class QueryTextChangeEventArgs : EventArgs { public bool Handled { get; set; } public string NewText => null; }
+        public class QueryTextSubmitEventArgs : EventArgs { public bool Handled { get; set; } public string Query => null; }
+    }
+    public class CardView : Android.Widget.FrameLayout { protected CardView() { } }
+    public class AppCompatImageButton : Android.Widget.ImageButton { protected AppCompatImageButton() { } }
+    public class AppCompatSpinner : Android.Widget.Spinner { protected AppCompatSpinner() { } }
+    public class PopupMenu : Java.Lang.Object { }
+
+    public class RecyclerView : ViewGroup
+    {
+        public const int ScrollStateIdle = 0, ScrollStateDragging = 1, ScrollStateSettling = 2, NoPosition = -1;
+        public RecyclerView(Context context) { }
+        public RecyclerView(Context context, Android.Util.IAttributeSet attrs) { }
+        public RecyclerView(Context context, Android.Util.IAttributeSet attrs, int defStyle) { }
+        protected RecyclerView() { }
+        public virtual Adapter GetAdapter() => null;
+        public virtual void SetAdapter(Adapter adapter) { }
+        public virtual LayoutManager GetLayoutManager() => null;
+        public virtual void SetLayoutManager(LayoutManager layout) { }
+        public virtual bool HasFixedSize { get; set; }
+        public virtual void SetHasFixedSize(bool hasFixedSize) { }
+        public virtual void SetItemAnimator(ItemAnimator animator) { }
+        public virtual void AddItemDecoration(ItemDecoration decor) { }
+        public virtual void AddOnScrollListener(OnScrollListener listener) { }
+        public virtual void ClearOnScrollListeners() { }
+        public virtual int GetChildAdapterPosition(Android.Views.View child) => NoPosition;
+        public virtual void ScrollToPosition(int position) { }
+        public virtual void SmoothScrollToPosition(int position) { }
+        public virtual void SetNestedScrollingEnabled(bool enabled) { }
+        public virtual void SetItemViewCacheSize(int size) { }
+
+        public abstract class Adapter : Java.Lang.Object
+        {
+            public event EventHandler<int> ItemClick;
+            public abstract int ItemCount { get; }
+            public abstract void OnBindViewHolder(ViewHolder holder, int position);
+            public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
+            public virtual int GetItemViewType(int position) => 0;
+            public virtual long GetItemId(int position) => NoPosition;
+            public virtual bool HasStableIds { get; set; }
+            public void NotifyDataSetChanged() { }
+            public void NotifyItemChanged(int position) { }
+            public void NotifyItemInserted(int position) { }
+            public void NotifyItemMoved(int fromPosition, int toPosition) { }
+            public void NotifyItemRemoved(int position) { }
+            public void NotifyItemRangeChanged(int positionStart, int itemCount) { }
+            public void NotifyItemRangeInserted(int positionStart, int itemCount) { }
+            public void NotifyItemRangeRemoved(int positionStart, int itemCount) { }
+        }
+        public abstract class ViewHolder : Java.Lang.Object
+        {
+            public ViewHolder(Android.Views.View itemView) { ItemView = itemView; }
+            public Android.Views.View ItemView { get; set; }
+            public int AdapterPosition => NoPosition;
+            public int LayoutPosition => NoPosition;
+            public int ItemViewType => 0;
+            public long ItemId => NoPosition;
+            public void SetIsRecyclable(bool recyclable) { }
+        }
+        public abstract class LayoutManager : Java.Lang.Object
+        {
+            public virtual int ItemCount => 0;
+            public virtual int ChildCount => 0;
+            public virtual Android.Views.View FindViewByPosition(int position) => null;
+            public virtual void ScrollToPosition(int position) { }
+        }
+        public abstract class ItemDecoration : Java.Lang.Object { }
+        public abstract class ItemAnimator : Java.Lang.Object { }
+        public abstract class OnScrollListener : Java.Lang.Object
+        {
+            public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }
+            public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy) { }
+        }
+    }
+    public class LinearLayoutManager : RecyclerView.LayoutManager
+    {
+        public const int Horizontal = 0, Vertical = 1;
+        public LinearLayoutManager(Context context) { }
+        public LinearLayoutManager(Context context, int orientation, bool reverseLayout) { }
+        public virtual int Orientation { get; set; }
+        public virtual int FindFirstVisibleItemPosition() => RecyclerView.NoPosition;
+        public virtual int FindLastVisibleItemPosition() => RecyclerView.NoPosition;
+        public virtual int FindFirstCompletelyVisibleItemPosition() => RecyclerView.NoPosition;
+        public virtual int FindLastCompletelyVisibleItemPosition() => RecyclerView.NoPosition;
+        public virtual void ScrollToPositionWithOffset(int position, int offset) { }
+    }
+    public class GridLayoutManager : LinearLayoutManager
+    {
+        public GridLayoutManager(Context context, int spanCount) : base(context) { }
+    }
+    public class DividerItemDecoration : RecyclerView.ItemDecoration
+    {
+        public const int Horizontal = 0, Vertical = 1;
+        public DividerItemDecoration(Context context, int orientation) { }
+    }
+}
+
+namespace Android.Support.V7.Widget.Helper
+{
+    using Android.Support.V7.Widget;
+    public class ItemTouchHelper : RecyclerView.ItemDecoration
+    {
+        public const int Up = 1, Down = 2, Left = 4, Right = 8, Start = 16, End = 32, ActionStateIdle = 0, ActionStateSwipe = 1, ActionStateDrag = 2;
+        public ItemTouchHelper(Callback callback) { }
+        public virtual void AttachToRecyclerView(RecyclerView recyclerView) { }
+        public virtual void StartDrag(RecyclerView.ViewHolder viewHolder) { }
+        public virtual void StartSwipe(RecyclerView.ViewHolder viewHolder) { }
+        public abstract class Callback : Java.Lang.Object
+        {
+            public static int MakeMovementFlags(int dragFlags, int swipeFlags) => 0;
+            public abstract int GetMovementFlags(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder);
+            public abstract bool OnMove(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, RecyclerView.ViewHolder target);
+            public abstract void OnSwiped(RecyclerView.ViewHolder viewHolder, int direction);
+            public virtual bool IsLongPressDragEnabled => true;
+            public virtual bool IsItemViewSwipeEnabled => true;
+            public virtual void ClearView(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) { }
+            public virtual int ConvertToAbsoluteDirection(int flags, int layoutDirection) => flags;
+            public virtual float GetSwipeThreshold(RecyclerView.ViewHolder viewHolder) => 0.5f;
+            public virtual void OnSelectedChanged(RecyclerView.ViewHolder viewHolder, int actionState) { }
+            public virtual void OnChildDraw(Android.Graphics.Canvas c, RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, float dX, float dY, int actionState, bool isCurrentlyActive) { }
+            public virtual void OnChildDrawOver(Android.Graphics.Canvas c, RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, float dX, float dY, int actionState, bool isCurrentlyActive) { }
+        }
+        public abstract class SimpleCallback : Callback
+        {
+            public SimpleCallback(int dragDirs, int swipeDirs) { }
+            public override int GetMovementFlags(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => 0;
+            public virtual int GetSwipeDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => 0;
+            public virtual int GetDragDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => 0;
+        }
+    }
+}
+
+namespace Android.Support.V7.Util
+{
+    public class DiffUtil : Java.Lang.Object
+    {
+        public abstract class ItemCallback : Java.Lang.Object
+        {
+            public abstract bool AreItemsTheSame(Java.Lang.Object p0, Java.Lang.Object p1);
+            public abstract bool AreContentsTheSame(Java.Lang.Object p0, Java.Lang.Object p1);
+        }
+    }
+}
+
+namespace Android.Support.Design.Widget
+{
+    public class BottomSheetDialogFragment : Android.Support.V7.App.AppCompatDialogFragment { }
+    public class Snackbar : Java.Lang.Object
+    {
+        public const int LengthIndefinite = -2, LengthShort = -1, LengthLong = 0;
+        public static Snackbar Make(Android.Views.View view, string text, int duration) => new Snackbar();
+        public Snackbar SetAction(string text, Action<Android.Views.View> clickHandler) => this;
+        public Snackbar SetActionTextColor(Android.Graphics.Color color) => this;
+        public virtual Android.Views.View View => null;
+        public virtual void Show() { }
+        public virtual void Dismiss() { }
+    }
+    public class FloatingActionButton : Android.Widget.ImageButton { protected FloatingActionButton() { } }
+    public class TabLayout : Android.Widget.HorizontalScrollView
+    {
+        protected TabLayout() { }
+        public virtual void SetupWithViewPager(Android.Support.V4.View.ViewPager viewPager) { }
+        public virtual int TabCount => 0;
+    }
+    public class BottomNavigationView : Android.Widget.FrameLayout
+    {
+        protected BottomNavigationView() { }
+        public event EventHandler<NavigationItemSelectedEventArgs> NavigationItemSelected;
+        public virtual IMenu Menu => null;
+        public virtual int SelectedItemId { get; set; }
+        public class NavigationItemSelectedEventArgs : EventArgs { public IMenuItem Item => null; }
+        public interface IOnNavigationItemSelectedListener : Android.Runtime.IJavaObject { bool OnNavigationItemSelected(IMenuItem item); }
+    }
+    public class CoordinatorLayout : ViewGroup { protected CoordinatorLayout() { } }
+}
+
+namespace Android.Support.Constraints
+{
+    public class ConstraintLayout : ViewGroup { protected ConstraintLayout() { } }
+}

@@ -1,0 +1,22 @@
+// Stand-in for TimesSquare (Square's calendar picker view): compile shapes only, no behaviour.
+using System;
+using System.Collections.Generic;
+
+namespace Square.TimesSquare
+{
+    public class CalendarPickerView : Android.Widget.ListView
+    {
+        protected CalendarPickerView() { }
+        public enum SelectionMode { Single, Multi, Range }
+        public IList<DateTime> SelectedDates => new List<DateTime>();
+        public DateTime SelectedDate => default;
+        public FluentInitializer Init(DateTime minDate, DateTime maxDate) => new FluentInitializer();
+        public class FluentInitializer
+        {
+            public FluentInitializer InMode(SelectionMode mode) => this;
+            public FluentInitializer WithSelectedDate(DateTime selectedDate) => this;
+            public FluentInitializer WithSelectedDates(ICollection<DateTime> selectedDates) => this;
+        }
+    }
+}
+namespace Square.Timessquare { internal static class Placeholder { } }

@@ -1,0 +1,67 @@
+// Starts the program as the console host does, against the backend stand-in run in-process.
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Dratador.Host;
+using Dratador.Stubs.ApiServer;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Dratador.Tests
+{
+    public class StandInFixture : IDisposable
+    {
+        public ApiStandIn Api { get; } = ApiStandIn.Start();
+
+        public void Dispose() => Api.Dispose();
+    }
+
+    [CollectionDefinition("app")]
+    public class AppCollection : ICollectionFixture<StandInFixture>
+    {
+    }
+
+    [Collection("app")]
+    public abstract class AppTestBase
+    {
+        protected readonly ApiStandIn Api;
+        protected readonly string PhoneFolder = Path.Combine(Path.GetTempPath(), "dratador-test-" + Guid.NewGuid().ToString("N"));
+        protected HostSession Session;
+
+        protected AppTestBase(StandInFixture fixture)
+        {
+            Api = fixture.Api;
+            while (Api.Received.TryDequeue(out _)) { }
+        }
+
+        /// <summary>A new start of the app on the same phone (same files).</summary>
+        protected async Task<HostSession> StartApp()
+        {
+            HostSetup.Configure(Api.BaseUrl, PhoneFolder);
+            Session = new HostSession();
+            await Session.StartAsync();
+            return Session;
+        }
+
+        protected string Screen => Session.Current?.GetType().Name;
+
+        protected string LastAlert => Session.Setup.Dialogs.Shown.LastOrDefault();
+
+        /// <summary>Types a PIN's four digits; the fourth digit starts the check.</summary>
+        protected async Task EnterPin(string pin)
+        {
+            for (var i = 0; i < 4; i++)
+                Session.Set("Code" + (i + 1), pin[i].ToString());
+            await Session.SettleAsync(600);
+        }
+
+        protected async Task SignIn(string user = "drsmith", string password = "Passw0rd!")
+        {
+            Session.Set("Username", user);
+            Session.Set("Password", password);
+            await Session.Run("LoginCommand");
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace Dratador.Tests
+{
+    public class StartAndSignInTests : AppTestBase
+    {
+        public StartAndSignInTests(StandInFixture fixture) : base(fixture) { }
+
+        [Fact]
+        public async Task A1_FirstStartShowsLoginAndAStoredPinStartsAtPinEntry()
+        {
+            await StartApp();
+            Assert.Equal("LoginViewModel", Screen);
+
+            await SignIn();
+            Assert.Equal("PinEntryViewModel", Screen);
+            await EnterPin("1234");
+            await EnterPin("1234");
+            Assert.Equal("DashboardViewModel", Screen);
+
+            await StartApp();
+            Assert.Equal("PinEntryViewModel", Screen);
+        }
+
+        [Fact]
+        public async Task A2_SignInSendsTheCredentialsAndAnEmptyUserIdIsRefused()
+        {
+            await StartApp();
+            await SignIn("", "Passw0rd!");
+            Assert.Equal("Please enter the UserId", LastAlert);
+            Assert.Equal("LoginViewModel", Screen);
+
+            await SignIn();
+            Assert.Contains(Api.Received, r => r.Path == "/api/Account/" && r.QueryString.Contains("UserName=drsmith"));
+            Assert.Equal("PinEntryViewModel", Screen);
+        }
+    }
+}
