@@ -36,5 +36,39 @@ namespace Dratador.Tests
             Assert.Contains(Api.Received, r => r.Path == "/api/Account/" && r.QueryString.Contains("UserName=drsmith"));
             Assert.Equal("PinEntryViewModel", Screen);
         }
+    
+        [Fact]
+        public async Task A3_CreatingAPinNeedsAMatchingConfirmation()
+        {
+            await StartApp();
+            await SignIn();
+            await EnterPin("1234");
+            Assert.Equal("Confirm PIN", Session.Get("Message"));
+            await EnterPin("4321");
+            Assert.Equal("PIN and Confirm PIN does not match", Session.Get("Message"));
+            Assert.Equal("PinEntryViewModel", Screen);
+
+            await EnterPin("1234");
+            Assert.Equal("DashboardViewModel", Screen);
+            Assert.Contains(Api.Received, r => r.Path == "/api/Account/GenerateMemberPin" && r.Body.Contains("1234"));
+        }
+
+        [Fact]
+        public async Task A4_NextStartSignsInWithThePinAndRefusesAWrongOne()
+        {
+            await StartApp();
+            await SignIn();
+            await EnterPin("1234");
+            await EnterPin("1234");
+
+            await StartApp();
+            Assert.Equal("PinEntryViewModel", Screen);
+            await EnterPin("9999");
+            Assert.Equal("Invalid PIN!", Session.Get("Message"));
+            Assert.Equal("PinEntryViewModel", Screen);
+
+            await EnterPin("1234");
+            Assert.Equal("DashboardViewModel", Screen);
+        }
     }
 }
