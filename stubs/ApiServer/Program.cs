@@ -48,7 +48,8 @@ public static class Program
             return text == null ? Results.StatusCode(status) : Results.Content(text, isJson ? "application/json" : "text/plain", null, status);
         });
 
-        // The chat hub (/signalr, SignalR 2 protocol) is mapped here when it is written, e.g. app.MapChatHub();
+        // the chat hub (/signalr, SignalR 2 protocol over long polling): ChatHub/
+        app.MapChatHub(received);
 
         return app;
     }
