@@ -50,5 +50,16 @@ namespace Dratador.Tests
             Assert.Contains("\"FirstName\":\"Jane\"", JsonConvert.SerializeObject(Session.Get("Inbox")));
             Assert.Contains(Api.Received, r => r.Path.EndsWith("/Message/Inbox") && r.QueryString.Contains("MemberId=1001"));
         }
+    
+        [Fact]
+        public async Task B2_ScheduleLoadsTheDaysAppointmentsGroupedByLocation()
+        {
+            await SignInToHome();
+            await Session.Call("ShowSchedules");
+            Assert.Equal("ScheduleViewModel", Screen);
+            Assert.Equal("Schedules (1)", Session.Get("ScheduleTitle"));
+            Assert.Contains("Main Street Clinic (1)", JsonConvert.SerializeObject(Session.Get("GroupedSchedules")));
+            Assert.Contains(Api.Received, r => r.Path.EndsWith("/Patient/ProviderSchedules"));
+        }
     }
 }
