@@ -68,6 +68,8 @@ namespace Dratador.Host
             {
                 await task;
                 result = task.GetType().IsGenericType ? task.GetType().GetProperty("Result").GetValue(task) : null;
+                if (result?.GetType().Name == "VoidTaskResult")
+                    result = null;
             }
             await SettleAsync();
             return result;
@@ -135,7 +137,10 @@ namespace Dratador.Host
                 return "null";
             if (value is string || value.GetType().IsPrimitive || value is DateTime || value is decimal || value.GetType().IsEnum)
                 return value.ToString();
-            return Newtonsoft.Json.JsonConvert.SerializeObject(value, Newtonsoft.Json.Formatting.None);
+            if (value.GetType().Namespace?.StartsWith("Dratador.Mobile.Core.Model") != true && !(value is IEnumerable))
+                return "(" + value.GetType().Name + ")";
+            try { return Newtonsoft.Json.JsonConvert.SerializeObject(value, Newtonsoft.Json.Formatting.None); }
+            catch (Exception) { return "(" + value.GetType().Name + ")"; }
         }
     }
 }
