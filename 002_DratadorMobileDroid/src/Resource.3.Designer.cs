@@ -78,7 +78,7 @@ namespace Dratador.Mobile.Droid {
 			}
 		}
 		
-		public class Menu {
+		public partial class Menu {
 			
 			public const int bottom_navigation_menu = 2131886080;
 			
@@ -100,7 +100,7 @@ namespace Dratador.Mobile.Droid {
 			}
 		}
 		
-		public class Mipmap {
+		public partial class Mipmap {
 			
 			public const int appicon = 2130903040;
 			
@@ -116,7 +116,7 @@ namespace Dratador.Mobile.Droid {
 			}
 		}
 		
-		public class Layout {
+		public partial class Layout {
 			
 			public const int abc_action_bar_title_item = 2131034112;
 			public const int abc_action_bar_up_container = 2131034113;
@@ -466,7 +466,7 @@ namespace Dratador.Mobile.Droid {
 			}
 		}
 		
-		public class String {
+		public partial class String {
 			
 			public const int AppBundleId = 2131361893;
 			public const int ApplicationName = 2131361885;

@@ -14,14 +14,8 @@ namespace Android.Support.V7.App
     public abstract class ActionBar : Java.Lang.Object
     {
         public virtual void Hide() { }
-        public virtual void Show() { }
         public virtual void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
         public virtual void SetHomeButtonEnabled(bool enabled) { }
-        public virtual void SetDisplayShowTitleEnabled(bool showTitle) { }
-        public virtual void SetDisplayShowCustomEnabled(bool showCustom) { }
-        public virtual void SetCustomView(Android.Views.View view) { }
-        public virtual string Title { get; set; }
-        public virtual Android.Views.View CustomView => null;
     }
     public class AppCompatDialogFragment : Android.Support.V4.App.DialogFragment { }
 }
@@ -31,8 +25,6 @@ namespace Android.Support.V7.Widget
     public class Toolbar : ViewGroup
     {
         protected Toolbar() { }
-        public virtual string Title { get; set; }
-        public virtual void SetNavigationIcon(int resId) { }
     }
     public class SearchView : Android.Widget.LinearLayout
     {
@@ -42,10 +34,8 @@ namespace Android.Support.V7.Widget
         public virtual string Query => null;
         public virtual string QueryHint { get; set; }
         public virtual bool FocusedByDefault { get; set; }
-        public virtual void SetQuery(string query, bool submit) { }
-        public virtual void SetIconifiedByDefault(bool iconified) { }
-        public class QueryTextChangeEventArgs : EventArgs { public bool Handled { get; set; } public string NewText => null; }
-        public class QueryTextSubmitEventArgs : EventArgs { public bool Handled { get; set; } public string Query => null; }
+        public class QueryTextChangeEventArgs : EventArgs { }
+        public class QueryTextSubmitEventArgs : EventArgs { public bool Handled { get; set; } public string NewText => null; }
     }
     public class CardView : Android.Widget.FrameLayout { protected CardView() { } }
     public class AppCompatImageButton : Android.Widget.ImageButton { protected AppCompatImageButton() { } }
@@ -54,63 +44,45 @@ namespace Android.Support.V7.Widget
 
     public class RecyclerView : ViewGroup
     {
-        public const int ScrollStateIdle = 0, ScrollStateDragging = 1, ScrollStateSettling = 2, NoPosition = -1;
+        public const int ScrollStateDragging = 1, NoPosition = -1;
+        protected RecyclerView() { }
         public RecyclerView(Context context) { }
         public RecyclerView(Context context, Android.Util.IAttributeSet attrs) { }
-        public RecyclerView(Context context, Android.Util.IAttributeSet attrs, int defStyle) { }
-        protected RecyclerView() { }
         public virtual Adapter GetAdapter() => null;
         public virtual void SetAdapter(Adapter adapter) { }
         public virtual LayoutManager GetLayoutManager() => null;
         public virtual void SetLayoutManager(LayoutManager layout) { }
         public virtual bool HasFixedSize { get; set; }
-        public virtual void SetHasFixedSize(bool hasFixedSize) { }
-        public virtual void SetItemAnimator(ItemAnimator animator) { }
         public virtual void AddItemDecoration(ItemDecoration decor) { }
         public virtual void AddOnScrollListener(OnScrollListener listener) { }
-        public virtual void ClearOnScrollListeners() { }
         public virtual int GetChildAdapterPosition(Android.Views.View child) => NoPosition;
         public virtual void ScrollToPosition(int position) { }
-        public virtual void SmoothScrollToPosition(int position) { }
-        public virtual void SetNestedScrollingEnabled(bool enabled) { }
-        public virtual void SetItemViewCacheSize(int size) { }
 
         public abstract class Adapter : Java.Lang.Object
         {
-            public event EventHandler<int> ItemClick;
             public abstract int ItemCount { get; }
             public abstract void OnBindViewHolder(ViewHolder holder, int position);
             public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
             public virtual int GetItemViewType(int position) => 0;
             public virtual long GetItemId(int position) => NoPosition;
-            public virtual bool HasStableIds { get; set; }
             public void NotifyDataSetChanged() { }
             public void NotifyItemChanged(int position) { }
-            public void NotifyItemInserted(int position) { }
             public void NotifyItemMoved(int fromPosition, int toPosition) { }
             public void NotifyItemRemoved(int position) { }
             public void NotifyItemRangeChanged(int positionStart, int itemCount) { }
-            public void NotifyItemRangeInserted(int positionStart, int itemCount) { }
-            public void NotifyItemRangeRemoved(int positionStart, int itemCount) { }
         }
         public abstract class ViewHolder : Java.Lang.Object
         {
             public ViewHolder(Android.Views.View itemView) { ItemView = itemView; }
             public Android.Views.View ItemView { get; set; }
             public int AdapterPosition => NoPosition;
-            public int LayoutPosition => NoPosition;
             public int ItemViewType => 0;
-            public long ItemId => NoPosition;
-            public void SetIsRecyclable(bool recyclable) { }
         }
         public abstract class LayoutManager : Java.Lang.Object
         {
-            public virtual int ItemCount => 0;
-            public virtual int ChildCount => 0;
-            public virtual Android.Views.View FindViewByPosition(int position) => null;
-            public virtual void ScrollToPosition(int position) { }
         }
-        public abstract class ItemDecoration : Java.Lang.Object { }
+        public abstract class ItemDecoration : Java.Lang.Object { public virtual void OnDrawOver(Android.Graphics.Canvas c, RecyclerView parent, State state) { } }
+        public class State : Java.Lang.Object { }
         public abstract class ItemAnimator : Java.Lang.Object { }
         public abstract class OnScrollListener : Java.Lang.Object
         {
@@ -120,23 +92,15 @@ namespace Android.Support.V7.Widget
     }
     public class LinearLayoutManager : RecyclerView.LayoutManager
     {
-        public const int Horizontal = 0, Vertical = 1;
+        public const int Horizontal = 0;
         public LinearLayoutManager(Context context) { }
         public LinearLayoutManager(Context context, int orientation, bool reverseLayout) { }
-        public virtual int Orientation { get; set; }
         public virtual int FindFirstVisibleItemPosition() => RecyclerView.NoPosition;
         public virtual int FindLastVisibleItemPosition() => RecyclerView.NoPosition;
-        public virtual int FindFirstCompletelyVisibleItemPosition() => RecyclerView.NoPosition;
-        public virtual int FindLastCompletelyVisibleItemPosition() => RecyclerView.NoPosition;
-        public virtual void ScrollToPositionWithOffset(int position, int offset) { }
-    }
-    public class GridLayoutManager : LinearLayoutManager
-    {
-        public GridLayoutManager(Context context, int spanCount) : base(context) { }
     }
     public class DividerItemDecoration : RecyclerView.ItemDecoration
     {
-        public const int Horizontal = 0, Vertical = 1;
+        public const int Vertical = 1;
         public DividerItemDecoration(Context context, int orientation) { }
     }
 }
@@ -144,25 +108,23 @@ namespace Android.Support.V7.Widget
 namespace Android.Support.V7.Widget.Helper
 {
     using Android.Support.V7.Widget;
+    public interface IItemTouchUIUtil : Android.Runtime.IJavaObject { void ClearView(Android.Views.View view); }
     public class ItemTouchHelper : RecyclerView.ItemDecoration
     {
-        public const int Up = 1, Down = 2, Left = 4, Right = 8, Start = 16, End = 32, ActionStateIdle = 0, ActionStateSwipe = 1, ActionStateDrag = 2;
+        public const int Up = 1, Down = 2, Left = 4;
         public ItemTouchHelper(Callback callback) { }
         public virtual void AttachToRecyclerView(RecyclerView recyclerView) { }
         public virtual void StartDrag(RecyclerView.ViewHolder viewHolder) { }
-        public virtual void StartSwipe(RecyclerView.ViewHolder viewHolder) { }
         public abstract class Callback : Java.Lang.Object
         {
+            public static IItemTouchUIUtil DefaultUIUtil => null;
             public static int MakeMovementFlags(int dragFlags, int swipeFlags) => 0;
             public abstract int GetMovementFlags(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder);
             public abstract bool OnMove(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, RecyclerView.ViewHolder target);
             public abstract void OnSwiped(RecyclerView.ViewHolder viewHolder, int direction);
-            public virtual bool IsLongPressDragEnabled => true;
-            public virtual bool IsItemViewSwipeEnabled => true;
             public virtual void ClearView(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) { }
             public virtual int ConvertToAbsoluteDirection(int flags, int layoutDirection) => flags;
             public virtual float GetSwipeThreshold(RecyclerView.ViewHolder viewHolder) => 0.5f;
-            public virtual void OnSelectedChanged(RecyclerView.ViewHolder viewHolder, int actionState) { }
             public virtual void OnChildDraw(Android.Graphics.Canvas c, RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, float dX, float dY, int actionState, bool isCurrentlyActive) { }
             public virtual void OnChildDrawOver(Android.Graphics.Canvas c, RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, float dX, float dY, int actionState, bool isCurrentlyActive) { }
         }
@@ -171,7 +133,6 @@ namespace Android.Support.V7.Widget.Helper
             public SimpleCallback(int dragDirs, int swipeDirs) { }
             public override int GetMovementFlags(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => 0;
             public virtual int GetSwipeDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => 0;
-            public virtual int GetDragDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => 0;
         }
     }
 }
@@ -193,27 +154,23 @@ namespace Android.Support.Design.Widget
     public class BottomSheetDialogFragment : Android.Support.V7.App.AppCompatDialogFragment { }
     public class Snackbar : Java.Lang.Object
     {
-        public const int LengthIndefinite = -2, LengthShort = -1, LengthLong = 0;
+        public const int LengthIndefinite = -2, LengthLong = 0;
         public static Snackbar Make(Android.Views.View view, string text, int duration) => new Snackbar();
         public Snackbar SetAction(string text, Action<Android.Views.View> clickHandler) => this;
-        public Snackbar SetActionTextColor(Android.Graphics.Color color) => this;
         public virtual Android.Views.View View => null;
         public virtual void Show() { }
         public virtual void Dismiss() { }
     }
-    public class FloatingActionButton : Android.Widget.ImageButton { protected FloatingActionButton() { } }
     public class TabLayout : Android.Widget.HorizontalScrollView
     {
         protected TabLayout() { }
         public virtual void SetupWithViewPager(Android.Support.V4.View.ViewPager viewPager) { }
-        public virtual int TabCount => 0;
     }
     public class BottomNavigationView : Android.Widget.FrameLayout
     {
         protected BottomNavigationView() { }
         public event EventHandler<NavigationItemSelectedEventArgs> NavigationItemSelected;
         public virtual IMenu Menu => null;
-        public virtual int SelectedItemId { get; set; }
         public class NavigationItemSelectedEventArgs : EventArgs { public IMenuItem Item => null; }
         public interface IOnNavigationItemSelectedListener : Android.Runtime.IJavaObject { bool OnNavigationItemSelected(IMenuItem item); }
     }

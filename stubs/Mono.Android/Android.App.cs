@@ -6,8 +6,8 @@ using Android.Views;
 
 namespace Android.App
 {
-    public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
-    public enum DialogFragmentStyle { Normal = 0, NoTitle = 1, NoFrame = 2, NoInput = 3 }
+    public enum Result { Ok = -1 }
+    public enum DialogFragmentStyle { Normal = 0 }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public sealed class ActivityAttribute : Attribute
@@ -15,7 +15,6 @@ namespace Android.App
         public string Label { get; set; }
         public string Theme { get; set; }
         public string Name { get; set; }
-        public string Icon { get; set; }
         public bool MainLauncher { get; set; }
         public bool NoHistory { get; set; }
         public Android.Content.PM.LaunchMode LaunchMode { get; set; }
@@ -35,12 +34,12 @@ namespace Android.App
     {
         public static Context Context => null;
         public Application() { }
-        public Application(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) { }
         public virtual void OnCreate() { }
     }
 
     public class Activity : ContextWrapper
     {
+        public virtual string Title { get; set; }
         public Activity() { }
         public virtual Intent Intent { get; set; }
         public virtual Window Window => null;
@@ -48,71 +47,50 @@ namespace Android.App
         public virtual bool IsFinishing => false;
         public virtual View CurrentFocus => null;
         public virtual Android.Content.PM.ScreenOrientation RequestedOrientation { get; set; }
-        public virtual string Title { get; set; }
-        public virtual MenuInflater MenuInflater => null;
-        public virtual Application Application => null;
         public void RunOnUiThread(Action action) { }
         public T FindViewById<T>(int id) where T : View => null;
         public View FindViewById(int id) => null;
+        public void RequestPermissions(string[] permissions, int requestCode) { }
         public virtual void SetContentView(int layoutResID) { }
         public virtual void SetContentView(View view) { }
         public bool RequestWindowFeature(WindowFeatures featureId) => false;
         public virtual void Finish() { }
-        public virtual void FinishAffinity() { }
         public virtual void StartActivityForResult(Intent intent, int requestCode) { }
-        public virtual void SetResult(Result resultCode) { }
-        public virtual void SetResult(Result resultCode, Intent data) { }
         public virtual void OnBackPressed() { }
-        public virtual bool OnCreateOptionsMenu(IMenu menu) => false;
-        public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
-        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults) { }
-        public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
-        public virtual void OnWindowFocusChanged(bool hasFocus) { }
-        public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e) => false;
-        public void RequestPermissions(string[] permissions, int requestCode) { }
-        public Android.Content.PM.Permission CheckSelfPermission(string permission) => 0;
         protected virtual void OnCreate(Bundle savedInstanceState) { }
-        protected virtual void OnStart() { }
         protected virtual void OnResume() { }
         protected virtual void OnPause() { }
-        protected virtual void OnStop() { }
         protected virtual void OnDestroy() { }
-        protected virtual void OnRestart() { }
-        protected virtual void OnNewIntent(Intent intent) { }
-        protected virtual void OnSaveInstanceState(Bundle outState) { }
         protected virtual void OnActivityResult(int requestCode, [Android.Runtime.GeneratedEnum] Result resultCode, Intent data) { }
     }
 
     public class Dialog : Java.Lang.Object, IDialogInterface
     {
         public Dialog(Context context) { }
-        public Dialog(Context context, int themeResId) { }
-        public event EventHandler DismissEvent;
-        public event EventHandler CancelEvent;
-        public event EventHandler ShowEvent;
         public virtual Window Window => null;
         public virtual bool IsShowing => false;
-        public virtual Context Context => null;
         public T FindViewById<T>(int id) where T : View => null;
-        public View FindViewById(int id) => null;
         public virtual void SetContentView(int layoutResID) { }
         public virtual void SetContentView(View view) { }
         public virtual void SetTitle(string title) { }
-        public virtual void SetTitle(int titleId) { }
         public virtual void SetCancelable(bool flag) { }
         public virtual void SetCanceledOnTouchOutside(bool cancel) { }
         public virtual void Show() { }
         public virtual void Hide() { }
         public virtual void Dismiss() { }
         public virtual void Cancel() { }
-        public bool RequestWindowFeature(int featureId) => false;
+    }
+    public class DatePickerDialog : AlertDialog
+    {
+        public DatePickerDialog(Context context, EventHandler<DateSetEventArgs> callBack, int year, int monthOfYear, int dayOfMonth) : base(context) { }
+        public Android.Widget.DatePicker DatePicker => null;
+        public class DateSetEventArgs : EventArgs { public DateTime Date => default; }
     }
     public class AlertDialog : Dialog
     {
         protected AlertDialog(Context context) : base(context) { }
         public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) { }
         public void SetButton2(string text, EventHandler<DialogClickEventArgs> handler) { }
-        public void SetButton3(string text, EventHandler<DialogClickEventArgs> handler) { }
         public void SetIcon(int resId) { }
         public void SetMessage(string message) { }
         public void SetView(View view) { }
@@ -124,52 +102,35 @@ namespace Android.App
             public virtual AlertDialog Show() => null;
             public virtual Builder SetTitle(string title) => this;
             public virtual Builder SetMessage(string message) => this;
-            public virtual Builder SetIcon(int iconId) => this;
             public virtual Builder SetView(View view) => this;
             public virtual Builder SetView(int layoutResId) => this;
             public virtual Builder SetCancelable(bool cancelable) => this;
             public virtual Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => this;
             public virtual Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => this;
-            public virtual Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => this;
+            public virtual Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) => this;
+            public virtual Builder SetMultiChoiceItems(string[] items, bool[] checkedItems, EventHandler<DialogMultiChoiceClickEventArgs> handler) => this;
         }
-    }
-    public class ProgressDialog : AlertDialog
-    {
-        public ProgressDialog(Context context) : base(context) { }
     }
 
     public class Fragment : Java.Lang.Object
     {
         public Activity Activity => null;
         public virtual Context Context => null;
-        public virtual View View => null;
-        public FragmentManager FragmentManager => null;
-        public FragmentManager ChildFragmentManager => null;
         public virtual void OnCreate(Bundle savedInstanceState) { }
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
         public virtual void OnViewCreated(View view, Bundle savedInstanceState) { }
-        public virtual void OnAttach(Context context) { }
-        public virtual void OnStart() { }
         public virtual void OnResume() { }
         public virtual void OnPause() { }
         public virtual void OnStop() { }
         public virtual void OnDestroyView() { }
-        public virtual void OnDestroy() { }
-        public virtual void OnActivityResult(int requestCode, [Android.Runtime.GeneratedEnum] Result resultCode, Intent data) { }
-        public void StartActivityForResult(Intent intent, int requestCode) { }
-        public void StartActivity(Intent intent) { }
     }
     public class DialogFragment : Fragment
     {
-        public const int StyleNormal = 0, StyleNoTitle = 1;
+        public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => null;
         public virtual Dialog Dialog => null;
-        public virtual bool Cancelable { get; set; }
-        public virtual void SetStyle(DialogFragmentStyle style, int theme) { }
         public virtual void Show(FragmentManager manager, string tag) { }
         public virtual int Show(FragmentTransaction transaction, string tag) => 0;
         public virtual void Dismiss() { }
-        public virtual void DismissAllowingStateLoss() { }
-        public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => null;
     }
     public abstract class FragmentManager : Java.Lang.Object
     {

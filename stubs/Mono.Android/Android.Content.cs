@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android (Android.Content, .PM, .Res, Android.Database, Android.Net, Android.Provider, Android.Preferences): compile shapes only, no behaviour.
+// Stand-in for Mono.Android (Android.Content, .PM, .Res, Android.Database, Android.Net, Android.Provider, Android.Preferences, Android.Locations): compile shapes only, no behaviour.
 using System;
 using System.Collections.Generic;
 
@@ -6,9 +6,8 @@ namespace Android.Content
 {
     public abstract class Context : Java.Lang.Object
     {
-        public const string LayoutInflaterService = "layout_inflater", InputMethodService = "input_method",
-            MediaProjectionService = "media_projection", PrintService = "print", FingerprintService = "fingerprint",
-            AudioService = "audio", ConnectivityService = "connectivity", LocationService = "location", TelephonyService = "phone";
+        public const string LayoutInflaterService = "layout_inflater", LocationService = "location", FingerprintService = "fingerprint", InputMethodService = "input_method",
+            MediaProjectionService = "media_projection", PrintService = "print";
         public virtual Android.Content.Res.AssetManager Assets => null;
         public virtual Android.Content.Res.Resources Resources => null;
         public virtual ContentResolver ContentResolver => null;
@@ -19,21 +18,14 @@ namespace Android.Content
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) => null;
         public string GetString(int resId) => null;
         public virtual void StartActivity(Intent intent) { }
-        public virtual void StartActivity(Type type) { }
         public virtual Java.IO.File[] GetExternalCacheDirs() => null;
-        public virtual Java.IO.File GetExternalFilesDir(string type) => null;
-        public virtual Java.IO.File CacheDir => null;
-        public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => null;
     }
-    public enum FileCreationMode { Private = 0 }
     public class ContextWrapper : Context { }
     public class Intent : Java.Lang.Object
     {
-        public const string ActionDial = "android.intent.action.DIAL", ActionGetContent = "android.intent.action.GET_CONTENT",
-            ActionOpenDocument = "android.intent.action.OPEN_DOCUMENT", ActionPick = "android.intent.action.PICK",
-            ActionView = "android.intent.action.VIEW", ActionSend = "android.intent.action.SEND",
-            CategoryOpenable = "android.intent.category.OPENABLE", ExtraAllowMultiple = "android.intent.extra.ALLOW_MULTIPLE",
-            ExtraMimeTypes = "android.intent.extra.MIME_TYPES", ExtraStream = "android.intent.extra.STREAM";
+        public const string ActionDial = "android.intent.action.DIAL", ActionView = "android.intent.action.VIEW", ActionGetContent = "android.intent.action.GET_CONTENT",
+            ActionOpenDocument = "android.intent.action.OPEN_DOCUMENT", ActionPick = "android.intent.action.PICK",             CategoryOpenable = "android.intent.category.OPENABLE", ExtraAllowMultiple = "android.intent.extra.ALLOW_MULTIPLE",
+            ExtraMimeTypes = "android.intent.extra.MIME_TYPES";
         public Intent() { }
         public Intent(string action) { }
         public Intent(string action, Android.Net.Uri uri) { }
@@ -41,14 +33,10 @@ namespace Android.Content
         public ClipData ClipData { get; set; }
         public Android.Net.Uri Data { get; set; }
         public string DataString => null;
-        public ActivityFlags Flags { get; set; }
         public static Intent CreateChooser(Intent target, string title) => target;
         public Intent AddCategory(string category) => this;
-        public Intent AddFlags(ActivityFlags flags) => this;
-        public Intent SetFlags(ActivityFlags flags) => this;
         public Intent SetAction(string action) => this;
         public Intent SetType(string type) => this;
-        public Intent SetDataAndType(Android.Net.Uri data, string type) => this;
         public Intent PutExtra(string name, string value) => this;
         public Intent PutExtra(string name, bool value) => this;
         public Intent PutExtra(string name, int value) => this;
@@ -56,26 +44,22 @@ namespace Android.Content
         public Intent PutExtra(string name, string[] value) => this;
         public Intent PutExtra(string name, Android.OS.IParcelable value) => this;
         public Intent PutExtra(string name, Android.OS.Bundle value) => this;
+        public Intent PutExtra(string name, Java.IO.ISerializable value) => this;
         public bool HasExtra(string name) => false;
         public void RemoveExtra(string name) { }
         public string GetStringExtra(string name) => null;
         public IList<string> GetStringArrayListExtra(string name) => null;
-        public bool GetBooleanExtra(string name, bool defaultValue) => defaultValue;
-        public int GetIntExtra(string name, int defaultValue) => defaultValue;
     }
-    [Flags] public enum ActivityFlags { NewTask = 268435456, ClearTop = 67108864, ClearTask = 32768, GrantReadUriPermission = 1, GrantWriteUriPermission = 2, NoHistory = 1073741824, SingleTop = 536870912 }
     public sealed class ClipData : Java.Lang.Object
     {
         public int ItemCount => 0;
         public Item GetItemAt(int index) => null;
-        public class Item : Java.Lang.Object { public Android.Net.Uri Uri => null; public string Text => null; }
+        public class Item : Java.Lang.Object { public Android.Net.Uri Uri => null; }
     }
     public abstract class ContentResolver : Java.Lang.Object
     {
         public System.IO.Stream OpenInputStream(Android.Net.Uri uri) => null;
-        public System.IO.Stream OpenOutputStream(Android.Net.Uri uri) => null;
         public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) => null;
-        public string GetType(Android.Net.Uri uri) => null;
     }
     public class ContentUris : Java.Lang.Object
     {
@@ -97,18 +81,19 @@ namespace Android.Content
     public interface IDialogInterface : Android.Runtime.IJavaObject { void Dismiss(); void Cancel(); }
     public interface IDialogInterfaceOnMultiChoiceClickListener : Android.Runtime.IJavaObject { void OnClick(IDialogInterface dialog, int which, bool isChecked); }
     public class DialogClickEventArgs : EventArgs { public int Which => 0; }
+    public class DialogMultiChoiceClickEventArgs : EventArgs { public int Which => 0; public bool IsChecked => false; }
 }
 
 namespace Android.Content.PM
 {
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, Sensor = 4 }
-    [Flags] public enum ConfigChanges { Orientation = 128, ScreenSize = 1024, KeyboardHidden = 32 }
-    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
-    [Flags] public enum PackageInfoFlags { MetaData = 128 }
     public enum Permission { Granted = 0, Denied = -1 }
+    public enum ScreenOrientation { Unspecified = -1, Portrait = 1 }
+    [Flags] public enum ConfigChanges { Orientation = 128, ScreenSize = 1024 }
+    public enum LaunchMode { SingleTop = 1 }
+    [Flags] public enum PackageInfoFlags { MetaData = 128 }
     public abstract class PackageManager : Java.Lang.Object
     {
-        public const string FeatureMicrophone = "android.hardware.microphone", FeatureCamera = "android.hardware.camera";
+        public const string FeatureMicrophone = "android.hardware.microphone";
         public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => null;
         public bool HasSystemFeature(string name) => false;
     }
@@ -117,7 +102,7 @@ namespace Android.Content.PM
 
 namespace Android.Content.Res
 {
-    public enum Orientation { Undefined = 0, Portrait = 1, Landscape = 2 }
+    public enum Orientation { Landscape = 2 }
     public class Configuration : Java.Lang.Object { public Orientation Orientation { get; set; } }
     public class Resources : Java.Lang.Object
     {
@@ -125,13 +110,9 @@ namespace Android.Content.Res
         public Android.Util.DisplayMetrics DisplayMetrics => null;
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) => null;
         public int GetIdentifier(string name, string defType, string defPackage) => 0;
-        public string GetString(int id) => null;
-        public int GetColor(int id) => 0;
-        public float GetDimension(int id) => 0;
     }
     public sealed class AssetManager : Java.Lang.Object
     {
-        public System.IO.Stream Open(string fileName) => null;
     }
 }
 
@@ -151,7 +132,7 @@ namespace Android.Database
 
 namespace Android.Net
 {
-    public abstract class Uri : Java.Lang.Object
+    public abstract class Uri : Java.Lang.Object, Android.OS.IParcelable
     {
         public static Uri Parse(string uriString) => null;
         public static Uri FromFile(Java.IO.File file) => null;
@@ -160,7 +141,6 @@ namespace Android.Net
         public string Path => null;
         public string Scheme => null;
         public string SchemeSpecificPart => null;
-        public override string ToString() => null;
     }
 }
 
@@ -178,6 +158,7 @@ namespace Android.Provider
         public static string GetDocumentId(Android.Net.Uri documentUri) => null;
         public static bool IsDocumentUri(Android.Content.Context context, Android.Net.Uri uri) => false;
     }
+    public sealed class Settings : Java.Lang.Object { public const string ActionLocationSourceSettings = "android.settings.LOCATION_SOURCE_SETTINGS"; }
     public sealed class ContactsContract : Java.Lang.Object { }
 }
 
@@ -186,5 +167,16 @@ namespace Android.Preferences
     public class PreferenceManager : Java.Lang.Object
     {
         public static Android.Content.ISharedPreferences GetDefaultSharedPreferences(Android.Content.Context context) => null;
+    }
+}
+
+namespace Android.Locations
+{
+    public class Location : Java.Lang.Object { public double Latitude => 0; public double Longitude => 0; }
+    public class LocationManager : Java.Lang.Object
+    {
+        public const string GpsProvider = "gps", NetworkProvider = "network";
+        public bool IsProviderEnabled(string provider) => false;
+        public Location GetLastKnownLocation(string provider) => null;
     }
 }

@@ -5,25 +5,12 @@ namespace Android.Graphics
 {
     public struct Color
     {
-        public Color(int argb) { A = R = G = B = 0; }
-        public Color(int r, int g, int b) { A = R = G = B = 0; }
-        public byte A { get; set; }
-        public byte R { get; set; }
-        public byte G { get; set; }
-        public byte B { get; set; }
         public static Color Black => default;
         public static Color White => default;
         public static Color Gray => default;
         public static Color Transparent => default;
-        public static Color Red => default;
-        public static Color Blue => default;
-        public static Color Green => default;
-        public static Color DarkGray => default;
-        public static Color LightGray => default;
         public static Color ParseColor(string colorString) => default;
         public static Color Rgb(int red, int green, int blue) => default;
-        public static Color Argb(int alpha, int red, int green, int blue) => default;
-        public int ToArgb() => 0;
         public static implicit operator int(Color c) => 0;
     }
     public sealed class Bitmap : Java.Lang.Object
@@ -32,40 +19,30 @@ namespace Android.Graphics
         public int Height => 0;
         public bool Compress(CompressFormat format, int quality, System.IO.Stream stream) => false;
         public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter) => null;
-        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) => null;
-        public void Recycle() { }
         public sealed class CompressFormat : Java.Lang.Object
         {
             public static CompressFormat Jpeg => null;
-            public static CompressFormat Png => null;
         }
     }
     public class BitmapFactory : Java.Lang.Object
     {
         public static Bitmap DecodeByteArray(byte[] data, int offset, int length) => null;
-        public static Bitmap DecodeByteArray(byte[] data, int offset, int length, Options opts) => null;
         public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) => null;
         public static Bitmap DecodeStream(System.IO.Stream stream) => null;
         public static Bitmap DecodeStream(System.IO.Stream stream, Rect outPadding, Options opts) => null;
-        public static Bitmap DecodeFile(string pathName) => null;
-        public static Bitmap DecodeFile(string pathName, Options opts) => null;
         public class Options : Java.Lang.Object
         {
             public int InSampleSize { get; set; }
-            public bool InJustDecodeBounds { get; set; }
-            public int OutWidth { get; set; }
-            public int OutHeight { get; set; }
         }
     }
-    public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }
+    public enum TypefaceStyle { Normal = 0, Bold = 1 }
     public class Typeface : Java.Lang.Object
     {
         public static Typeface Default => null;
         public static Typeface DefaultBold => null;
         public static Typeface CreateFromAsset(Android.Content.Res.AssetManager mgr, string path) => null;
-        public static Typeface Create(Typeface family, TypefaceStyle style) => null;
     }
-    [Flags] public enum PaintFlags { UnderlineText = 8, AntiAlias = 1 }
+    [Flags] public enum PaintFlags { UnderlineText = 8 }
     public class Paint : Java.Lang.Object
     {
         public Paint() { }
@@ -76,13 +53,15 @@ namespace Android.Graphics
     public class PorterDuffXfermode : Xfermode { public PorterDuffXfermode(PorterDuff.Mode mode) { } }
     public class PorterDuff : Java.Lang.Object
     {
-        public sealed class Mode : Java.Lang.Object { public static readonly Mode Clear, Lighten, SrcIn, SrcAtop, Multiply; }
+        public sealed class Mode : Java.Lang.Object { public static readonly Mode Lighten; }
     }
     public class Canvas : Java.Lang.Object
     {
+        public int Save() => 0;
+        public void Restore() { }
+        public void Translate(float dx, float dy) { }
         public void DrawBitmap(Bitmap bitmap, Rect src, RectF dst, Paint paint) { }
         public void DrawRect(float left, float top, float right, float bottom, Paint paint) { }
-        public void DrawRect(RectF rect, Paint paint) { }
     }
     public class Matrix : Java.Lang.Object
     {
@@ -92,7 +71,6 @@ namespace Android.Graphics
     public sealed class Rect : Java.Lang.Object
     {
         public Rect() { }
-        public Rect(int left, int top, int right, int bottom) { }
     }
     public class RectF : Java.Lang.Object { public RectF(float left, float top, float right, float bottom) { } }
 }
@@ -104,19 +82,16 @@ namespace Android.Graphics.Drawables
         public virtual int IntrinsicHeight => 0;
         public virtual int IntrinsicWidth => 0;
         public virtual ConstantState GetConstantState() => null;
-        public virtual void SetBounds(int left, int top, int right, int bottom) { }
-        public virtual void Draw(Android.Graphics.Canvas canvas) { }
-        public virtual void SetColorFilter(Android.Graphics.Color color, Android.Graphics.PorterDuff.Mode mode) { }
+        public virtual void SetAlpha(int alpha) { }
         public abstract class ConstantState : Java.Lang.Object { }
     }
-    public class ColorDrawable : Drawable { public ColorDrawable(Android.Graphics.Color color) { } }
+    public class ColorDrawable : Drawable { public ColorDrawable() { } }
     public class BitmapDrawable : Drawable { public Android.Graphics.Bitmap Bitmap => null; }
     public class GradientDrawable : Drawable
     {
         public GradientDrawable() { }
         public void SetColor(int argb) { }
         public void SetCornerRadius(float radius) { }
-        public void SetStroke(int width, Android.Graphics.Color color) { }
     }
 }
 

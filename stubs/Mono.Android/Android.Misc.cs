@@ -8,80 +8,59 @@ namespace Android.Text
     public class TextChangedEventArgs : EventArgs
     {
         public System.Collections.Generic.IEnumerable<char> Text => null;
-        public int Start => 0;
-        public int BeforeCount => 0;
-        public int AfterCount => 0;
     }
-    public class AfterTextChangedEventArgs : EventArgs { public IEditable Editable => null; }
-    public interface IEditable : Java.Lang.ICharSequence { }
     public interface IInputFilter : Android.Runtime.IJavaObject { }
     public class InputFilterLengthFilter : Java.Lang.Object, IInputFilter { public InputFilterLengthFilter(int max) { } }
-    [Flags] public enum InputTypes { ClassText = 1, ClassNumber = 2, ClassPhone = 3, TextVariationPassword = 128, TextVariationPhonetic = 192, NumberVariationPassword = 16, TextFlagMultiLine = 131072, TextFlagNoSuggestions = 524288 }
-    [Flags] public enum SpanTypes { ExclusiveExclusive = 33, ExclusiveInclusive = 34, InclusiveExclusive = 17, InclusiveInclusive = 18 }
+    [Flags] public enum InputTypes { TextVariationPhonetic = 192 }
+    [Flags] public enum SpanTypes { ExclusiveExclusive = 33, ExclusiveInclusive = 34 }
     public interface ISpanned : Java.Lang.ICharSequence { }
     public interface ISpannable : ISpanned { void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags); }
     public class SpannableString : Java.Lang.Object, ISpannable
     {
         public SpannableString(string source) { }
-        public SpannableString(Java.Lang.ICharSequence source) { }
         public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags) { }
     }
-    public enum FromHtmlOptions { ModeLegacy = 0, ModeCompact = 63 }
     public class Html : Java.Lang.Object
     {
         public static ISpanned FromHtml(string source) => null;
-        public static ISpanned FromHtml(string source, FromHtmlOptions flags) => null;
     }
 }
 namespace Android.Text.Style
 {
     public class StyleSpan : Java.Lang.Object { public StyleSpan(Android.Graphics.TypefaceStyle style) { } }
 }
-namespace Android.Text.Method { public interface IMovementMethod : Android.Runtime.IJavaObject { } }
 
 namespace Android.Util
 {
     public interface IAttributeSet : Android.Runtime.IJavaObject { }
-    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2 }
+    public enum ComplexUnitType { Sp = 2 }
     public enum DisplayMetricsDensity { Default = 160 }
     public class DisplayMetrics : Java.Lang.Object
     {
-        public float Density => 1;
-        public int WidthPixels => 0;
+        public float Xdpi => 160;
         public int HeightPixels => 0;
-        public DisplayMetricsDensity DensityDpi => DisplayMetricsDensity.Default;
     }
     public sealed class Log : Java.Lang.Object
     {
         public static int Debug(string tag, string msg) => 0;
-        public static int Info(string tag, string msg) => 0;
-        public static int Error(string tag, string msg) => 0;
     }
 }
 
 namespace Android.Webkit
 {
-    public enum ClientError { Unknown = -1 }
+    public enum ClientError { }
     public class WebView : Android.Widget.AbsoluteLayout
     {
-        public WebView(Context context) { }
         public WebView(Context context, Android.Util.IAttributeSet attrs) { }
         protected WebView() { }
         public virtual WebSettings Settings => null;
         public virtual void SetWebViewClient(WebViewClient client) { }
-        public virtual void SetWebChromeClient(WebChromeClient client) { }
         public virtual void LoadUrl(string url) { }
         public virtual void LoadData(string data, string mimeType, string encoding) { }
-        public virtual void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) { }
-        public virtual void Reload() { }
     }
     public abstract class WebSettings : Java.Lang.Object
     {
         public abstract bool JavaScriptEnabled { get; set; }
-        public virtual bool BuiltInZoomControls { get; set; }
-        public virtual bool DomStorageEnabled { get; set; }
-        public virtual bool LoadWithOverviewMode { get; set; }
-        public virtual bool UseWideViewPort { get; set; }
     }
     public class WebViewClient : Java.Lang.Object
     {
@@ -90,7 +69,6 @@ namespace Android.Webkit
         public virtual void OnPageFinished(WebView view, string url) { }
         public virtual void OnReceivedError(WebView view, [Android.Runtime.GeneratedEnum] ClientError errorCode, string description, string failingUrl) { }
     }
-    public class WebChromeClient : Java.Lang.Object { }
 }
 namespace Android.Widget
 {
@@ -99,7 +77,7 @@ namespace Android.Widget
 
 namespace Android.Print
 {
-    public enum PrintContentType { Document = 0, Photo = 1 }
+    public enum PrintContentType { Document = 0 }
     public sealed class PageRange : Java.Lang.Object { public static PageRange AllPages => null; }
     public sealed class PrintAttributes : Java.Lang.Object { }
     public sealed class PrintDocumentInfo : Java.Lang.Object
@@ -108,7 +86,6 @@ namespace Android.Print
         {
             public Builder(string name) { }
             public Builder SetContentType(PrintContentType type) => this;
-            public Builder SetPageCount(int pageCount) => this;
             public PrintDocumentInfo Build() => null;
         }
     }
@@ -120,13 +97,10 @@ namespace Android.Print
         {
             public virtual void OnLayoutFinished(PrintDocumentInfo info, bool changed) { }
             public virtual void OnLayoutCancelled() { }
-            public virtual void OnLayoutFailed(string error) { }
         }
         public abstract class WriteResultCallback : Java.Lang.Object
         {
             public virtual void OnWriteFinished(PageRange[] pages) { }
-            public virtual void OnWriteCancelled() { }
-            public virtual void OnWriteFailed(string error) { }
         }
     }
     public sealed class PrintManager : Java.Lang.Object
@@ -152,24 +126,19 @@ namespace Android.Speech
 
 namespace Android.Media
 {
-    public enum AudioSource { Default = 0, Mic = 1 }
-    public enum OutputFormat { Default = 0, ThreeGpp = 1, Mpeg4 = 2 }
-    public enum AudioEncoder { Default = 0, AmrNb = 1, Aac = 3 }
+    public enum AudioSource { Mic = 1 }
+    public enum OutputFormat { Mpeg4 = 2 }
+    public enum AudioEncoder { Aac = 3 }
     public class MediaPlayer : Java.Lang.Object
     {
         public MediaPlayer() { }
         public event EventHandler Completion;
-        public event EventHandler Prepared;
         public static MediaPlayer Create(Context context, Android.Net.Uri uri) => null;
-        public static MediaPlayer Create(Context context, int resid) => null;
         public virtual int CurrentPosition => 0;
         public virtual int Duration => 0;
         public virtual bool IsPlaying => false;
-        public virtual bool Looping { get; set; }
         public virtual void SetDataSource(string path) { }
-        public virtual void SetDataSource(Context context, Android.Net.Uri uri) { }
         public virtual void Prepare() { }
-        public virtual void PrepareAsync() { }
         public virtual void Start() { }
         public virtual void Pause() { }
         public virtual void Stop() { }
@@ -191,20 +160,32 @@ namespace Android.Media
         public virtual void Stop() { }
         public virtual void Pause() { }
         public virtual void Resume() { }
-        public virtual void Reset() { }
         public virtual void Release() { }
     }
 }
 namespace Android.Media.Projection
 {
-    public sealed class MediaProjectionManager : Java.Lang.Object { public Android.Content.Intent CreateScreenCaptureIntent() => null; }
+    public sealed class MediaProjectionManager : Java.Lang.Object
+    {
+        public MediaProjection GetMediaProjection(int resultCode, Android.Content.Intent resultData) => null;
+    }
+    public sealed class MediaProjection : Java.Lang.Object { }
 }
 
 namespace Android.Hardware.Fingerprints
 {
+    public enum FingerprintAuthenticationFlags { None = 0 }
     public sealed class FingerprintManager : Java.Lang.Object
     {
         public bool HasEnrolledFingerprints => false;
         public bool IsHardwareDetected => false;
+        public void Authenticate(CryptoObject crypto, Android.OS.CancellationSignal cancel, FingerprintAuthenticationFlags flags, AuthenticationCallback callback, Android.OS.Handler handler) { }
+        public sealed class CryptoObject : Java.Lang.Object { }
+        public sealed class AuthenticationResult : Java.Lang.Object { }
+        public abstract class AuthenticationCallback : Java.Lang.Object
+        {
+            public virtual void OnAuthenticationSucceeded(AuthenticationResult result) { }
+            public virtual void OnAuthenticationFailed() { }
+        }
     }
 }

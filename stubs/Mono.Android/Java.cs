@@ -28,7 +28,6 @@ namespace Java.Lang
     {
         public Integer(int value) { }
     }
-    public interface IRunnable : IDisposable { void Run(); }
 }
 
 
@@ -39,13 +38,9 @@ namespace Java.IO
         public File(string path) { }
         public File(string parent, string child) { }
         public File(File parent, string child) { }
-        public string AbsolutePath => null;
-        public string Path => null;
-        public string Name => null;
         public bool Exists() => false;
         public bool Delete() => false;
         public bool CreateNewFile() => false;
-        public bool Mkdirs() => false;
     }
     public class InputStream : Java.Lang.Object
     {
@@ -60,14 +55,13 @@ namespace Java.IO
     public class FileInputStream : InputStream
     {
         public FileInputStream(string path) { }
-        public FileInputStream(File file) { }
     }
     public class FileOutputStream : OutputStream
     {
         public FileOutputStream(Java.IO.FileDescriptor fd) { }
-        public FileOutputStream(string path) { }
     }
     public sealed class FileDescriptor : Java.Lang.Object { }
+    public interface ISerializable : Android.Runtime.IJavaObject { }
     public class IOException : Exception
     {
         public void PrintStackTrace() { }
@@ -86,7 +80,7 @@ namespace Java.Text
 
 namespace Java.Util
 {
-    public sealed class Locale : Java.Lang.Object
+    public sealed class Locale : Java.Lang.Object, Java.IO.ISerializable
     {
         public static Locale Default => new Locale();
     }

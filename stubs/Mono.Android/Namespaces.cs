@@ -14,7 +14,9 @@ namespace Android.OS.Strictmode { internal static class Placeholder { } }
 namespace Android.Service.Autofill { internal static class Placeholder { } }
 namespace Android.Telephony { internal static class Placeholder { } }
 namespace Android.Text.Format { internal static class Placeholder { } }
-namespace Android.Views.Accessibility { internal static class Placeholder { } }
+namespace Android.Views.Animations { internal static class Placeholder { } }
+namespace Android.Text.Method { internal static class Placeholder { } }
+namespace Android.Views.Accessibility { public class AccessibilityEvent : Java.Lang.Object { } }
 namespace Java.Interop { internal static class Placeholder { } }
 namespace Java.Lang.Ref { internal static class Placeholder { } }
 namespace Java.Nio { internal static class Placeholder { } }

@@ -79,11 +79,9 @@ namespace MvvmCross.Platforms.Android.Binding.Views
     public class MvxListView : global::Android.Widget.ListView
     {
         protected MvxListView() { }
-        public IEnumerable ItemsSource { get; set; }
     }
     public class MvxSpinner : global::Android.Widget.Spinner
     {
         protected MvxSpinner() { }
-        public IEnumerable ItemsSource { get; set; }
     }
 }

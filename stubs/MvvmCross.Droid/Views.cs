@@ -7,7 +7,6 @@ using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.ViewModels;
 
-namespace MvvmCross.Platforms.Android { internal static class Placeholder { } }
 namespace MvvmCross.Platforms.Android.Views { internal static class Placeholder { } }
 namespace MvvmCross.Droid.Support.V7.RecyclerView { internal static class Placeholder { } }
 
@@ -17,7 +16,6 @@ namespace MvvmCross.Droid.Support.V4
     {
         public MvxFragment() { }
         public virtual IMvxViewModel ViewModel { get; set; }
-        public object DataContext { get; set; }
         public IMvxAndroidBindingContext BindingContext { get; set; }
         IMvxBindingContext IMvxBindingContextOwner.BindingContext { get => BindingContext; set => BindingContext = (IMvxAndroidBindingContext)value; }
         public View BindingInflate(int resourceId, ViewGroup viewGroup) => null;
@@ -30,7 +28,6 @@ namespace MvvmCross.Droid.Support.V4
     {
         public MvxDialogFragment() { }
         public virtual IMvxViewModel ViewModel { get; set; }
-        public object DataContext { get; set; }
         public IMvxAndroidBindingContext BindingContext { get; set; }
         IMvxBindingContext IMvxBindingContextOwner.BindingContext { get => BindingContext; set => BindingContext = (IMvxAndroidBindingContext)value; }
         public View BindingInflate(int resourceId, ViewGroup viewGroup) => null;
@@ -46,10 +43,8 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
     public class MvxAppCompatActivity : global::Android.Support.V7.App.AppCompatActivity, IMvxBindingContextOwner
     {
         public virtual IMvxViewModel ViewModel { get; set; }
-        public object DataContext { get; set; }
         public IMvxAndroidBindingContext BindingContext { get; set; }
         IMvxBindingContext IMvxBindingContextOwner.BindingContext { get => BindingContext; set => BindingContext = (IMvxAndroidBindingContext)value; }
-        public View BindingInflate(int resourceId, ViewGroup viewGroup) => null;
     }
     public class MvxAppCompatActivity<TViewModel> : MvxAppCompatActivity where TViewModel : class, IMvxViewModel
     {

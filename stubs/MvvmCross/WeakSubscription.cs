@@ -50,6 +50,17 @@ namespace MvvmCross.WeakSubscription
         public static MvxNotifyPropertyChangedEventSubscription WeakSubscribe<TProperty>(this INotifyPropertyChanged source, Expression<Func<TProperty>> property, EventHandler<PropertyChangedEventArgs> eventHandler)
             => new MvxNotifyPropertyChangedEventSubscription(source, eventHandler, ((MemberExpression)property.Body).Member.Name);
 
+        public static MvxNotifyPropertyChangedEventSubscription WeakSubscribe(this INotifyPropertyChanged source, string propertyName, EventHandler<PropertyChangedEventArgs> eventHandler)
+            => new MvxNotifyPropertyChangedEventSubscription(source, eventHandler, propertyName);
+
+        /// <summary>The form a view uses on itself: the source is the object that holds the property.</summary>
+        public static MvxNotifyPropertyChangedEventSubscription WeakSubscribe<TProperty>(this object owner, Expression<Func<TProperty>> property, EventHandler<PropertyChangedEventArgs> eventHandler)
+        {
+            var member = (MemberExpression)property.Body;
+            var source = (INotifyPropertyChanged)Expression.Lambda(member.Expression).Compile().DynamicInvoke();
+            return source.WeakSubscribe(property, eventHandler);
+        }
+
         /// <summary>The form a view uses with its view model as the source.</summary>
         public static MvxNotifyPropertyChangedEventSubscription WeakSubscribe<TProperty>(this object owner, INotifyPropertyChanged source, Expression<Func<TProperty>> property, EventHandler<PropertyChangedEventArgs> eventHandler)
             => source.WeakSubscribe(property, eventHandler);

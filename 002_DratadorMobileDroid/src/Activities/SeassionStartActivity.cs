@@ -11,7 +11,6 @@ using Android.Content.PM;
 using FM.IceLink;
 using FM.IceLink.Android;
 using Xamarin.Essentials;
-using Dratador.Mobile.Droid.IceLinkService;
 using Android.Text;
 
 namespace Dratador.Mobile.Droid.Activities

@@ -1,7 +1,7 @@
 using System;
 using MvvmCross.Converters;
 using Dratador.Mobile.Core.Utility;
-using Constants = Dratador.Mobile.Droid.Utility.Constants;
+using Constants = Dratador.Mobile.Core.Utility.Constants;
 
 namespace Dratador.Mobile.Droid.Converters
 {

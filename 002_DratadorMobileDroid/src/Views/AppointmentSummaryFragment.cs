@@ -12,7 +12,6 @@ using System;
 using System.Threading.Tasks;
 using Dratador.Mobile.Core;
 using Dratador.Mobile.Core.Model;
-using Dratador.Mobile.Core.Services.Web.RequestModel;
 using Dratador.Mobile.Core.Utility;
 using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Activities;

@@ -15,10 +15,7 @@ namespace Dratador.Mobile.Droid.Views
     using System;
     using System.Threading.Tasks;
     using Dratador.Mobile.Core;
-    using Dratador.Mobile.Core.Enum;
     using Dratador.Mobile.Core.Model;
-    using Dratador.Mobile.Core.Services.Web.RequestModel;
-    using Dratador.Mobile.Core.Services.Web.Responses;
     using Dratador.Mobile.Core.Utility;
     using Dratador.Mobile.Core.ViewModels;
     using Dratador.Mobile.Droid.Activities;

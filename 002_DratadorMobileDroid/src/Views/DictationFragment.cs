@@ -35,7 +35,6 @@ using Dratador.Mobile.Core.Model.DB;
 using Refractored.Controls;
 using MvvmCross.Plugin.Messenger;
 using Dratador.Mobile.Core.Messages;
-using Dratador.Mobile.Core.Model.DictationService;
 using MvvmCross.Base;
 
 namespace Dratador.Mobile.Droid.Views

@@ -9,8 +9,6 @@ using Android.Support.V4.App;
 using Android.Text;
 using Android.Views;
 using Android.Widget;
-using Dratador.Mobile.Core.Model.CaseModel;
-using Dratador.Mobile.Core.Model.DocumentModel;
 using Dratador.Mobile.Core.Model.Superbill;
 using Dratador.Mobile.Core.ViewModels;
 using static Dratador.Mobile.Droid.Views.SuperBillFragment;

@@ -25,7 +25,6 @@ using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Activities;
 using Dratador.Mobile.Droid.Converters;
 using Android.Graphics;
-using Dratador.Mobile.Droid.CustomClasses;
 using Dratador.Mobile.Droid.Extensions;
 using MvvmCross.WeakSubscription;
 

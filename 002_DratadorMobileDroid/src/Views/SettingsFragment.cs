@@ -18,8 +18,6 @@ using Android.Provider;
 using Dratador.Mobile.Core.Model;
 using Android.Media;
 using Refractored.Controls;
-using Dratador.Mobile.Core.Controls;
-using Dratador.Mobile.Core.Resx;
 using Dratador.Mobile.Core.Utility;
 using Dratador.Mobile.Droid.Activities;
 using Android.Support.V4.App;

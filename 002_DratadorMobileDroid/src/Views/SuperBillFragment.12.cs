@@ -28,14 +28,11 @@ using Android.Graphics.Drawables;
 using Android.Telephony;
 using Debug = System.Diagnostics.Debug;
 using Dratador.Mobile.Core.Model;
-using Dratador.Mobile.Core.Model.Responses;
 using Java.Lang.Ref;
 using Java.Lang;
 using static Android.Widget.AdapterView;
 using Android.Support.V7.Widget;
 using Android.Text;
-using Dratador.Mobile.Core.Converter;
-using Dratador.Mobile.Core.Helpers;
 using System.Linq;
 
 namespace Dratador.Mobile.Droid.Views

@@ -23,7 +23,6 @@ using Android.Content;
 using Dratador.Mobile.Core.Model;
 using Xamarin.Essentials;
 using Dratador.Mobile.Core.Model.Superbill;
-using Dratador.Mobile.Core.Library;
 using Square.Timessquare;
 using Android.Icu.Util;
 using Dratador.Mobile.Core;

@@ -18,13 +18,8 @@ using MvvmCross.Droid.Support.V7.RecyclerView;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using Syncfusion.SfPdfViewer.Android;
 using Xamarin.Essentials;
-using Dratador.Mobile.Core.Enums;
-using Dratador.Mobile.Core.Infrastructure;
-using Dratador.Mobile.Core.Infrastructure.Helpers;
 using Dratador.Mobile.Core.Model.Superbill;
-using Dratador.Mobile.Core.Model.Vimeo;
 using Dratador.Mobile.Core.ViewModels;
-using Dratador.Mobile.Core.Services.Common;
 using Dratador.Mobile.Droid.Helpers;
 
 namespace Dratador.Mobile.Droid.Views

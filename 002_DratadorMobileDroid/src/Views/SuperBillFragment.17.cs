@@ -18,7 +18,6 @@ using Android.Widget;
 using MvvmCross.Droid.Support.V4;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using Square.Timessquare;
-using Dratador.Mobile.Core.Services.Common;
 using Dratador.Mobile.Core.ViewModels;
 using SupBIllExistingDiagnosisAndProgress = Dratador.Mobile.Core.Model.Superbill.SupBIllExistingDiagnosisAndProgress;
 using FragmentManager = Android.Support.V4.App.FragmentManager;

@@ -24,7 +24,6 @@ using Java.IO;
 using Android.Media;
 using MvvmCross;
 using Java.Util;
-using Dratador.Mobile.Droid.BroadCastReceivers;
 using Dratador.Mobile.Core.Utility;
 
 namespace Dratador.Mobile.Droid.Views

@@ -13,8 +13,6 @@ using MvvmCross.Droid.Support.V4;
 using Dratador.Mobile.Core.Model.Superbill;
 using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Core.Utility;
-using static Dratador.Mobile.Core.Utility.Enumeration.GlobalVariables;
-using Dratador.Mobile.Core.SingletonClasses;
 using Dratador.Mobile.Core.Utility.Enumeration;
 using Dratador.Mobile.Droid.Activities;
 

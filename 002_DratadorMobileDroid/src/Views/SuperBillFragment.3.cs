@@ -23,25 +23,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Dratador.Mobile.Core.Adapter;
 using Dratador.Mobile.Core.Model;
-using Dratador.Mobile.Core.Model.Appointment;
-using Dratador.Mobile.Core.Model.AppointmentSummary;
-using Dratador.Mobile.Core.Model.Diagnosis;
-using Dratador.Mobile.Core.Model.DocumentStore;
-using Dratador.Mobile.Core.Model.Messages;
-using Dratador.Mobile.Core.Model.Patient;
 using Dratador.Mobile.Core.Model.Superbill;
-using Dratador.Mobile.Core.Model.Surgery;
-using Dratador.Mobile.Core.Request;
 using Dratador.Mobile.Core.Utility;
-using Dratador.Mobile.Core.Utility.Custom;
 using Dratador.Mobile.Core.Utility.Enumeration;
 using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Activities;
 using Dratador.Mobile.Droid.Utility;
-using Dratador.Mobile.Droid.Utility.CusttomDialog;
-using Dratador.Mobile.Droid.Utility.CustomDialog;
 
 namespace Dratador.Mobile.Droid.Views
 {

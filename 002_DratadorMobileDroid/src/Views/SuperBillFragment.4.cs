@@ -34,7 +34,6 @@ using MvvmCross.Presenters.Attributes;
 using MvvmCross.Views;
 using Square.Timessquare;
 using Syncfusion.SfPdfViewer.Android;
-using Dratador.Mobile.Core.Helpers;
 using Dratador.Mobile.Core.Model.App;
 using Dratador.Mobile.Core.Model.Superbill;
 using Dratador.Mobile.Core.ViewModels;
@@ -293,7 +292,6 @@ namespace Dratador.Mobile.Droid.Views
         {
             #region variable declaration............
 
-            public bool isSaveAll;
 
             private Context _context;
             private SuperBillFragment _superbillFragment;
@@ -301,7 +299,6 @@ namespace Dratador.Mobile.Droid.Views
             private List<SuperBillSections> sections;
 
             //Treatment Summary custom adapter
-            public TreatmentPlanDialogFragment treatmentPlanDialogFragment;
 
             //Dictation
             public DictationDialogSuperBillFragment dictationDialogSuperBillFragment;
@@ -309,13 +306,8 @@ namespace Dratador.Mobile.Droid.Views
             //Diagnosis itemcustom adapter
             public DiagnosisCustomAdapter diagnosisCustomAdapter;
 
-            public static List<string> Physical_TherapyXweeks;
-            public static List<string> Physical_TherapyWeeks;
-            public static List<string> follow_up_Xweeks;
-            public static List<string> follow_up_weeks;
 
             public TextView TreatmentSummarySelectedCountText;
-            private int SpecalityId;
             private ListView xray_view;
             private ListView diagnosistest_view;
             private ListView existingdiagnosis_view;

@@ -28,7 +28,6 @@ using Dratador.Mobile.Core.Utility;
 using FM.IceLink;
 using Android.Net;
 using Newtonsoft.Json;
-using Dratador.Mobile.Core.Interface;
 using Android.Provider;
 using Android.Support.V4.App;
 using Android.Support.V4.Media;

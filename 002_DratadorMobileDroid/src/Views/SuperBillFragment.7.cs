@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using Dratador.Mobile.Core.Messenger;
 using Dratador.Mobile.Core.ViewModels;
 using MvvmCross.Base;
 using Dratador.Mobile.Droid.Converters;
@@ -16,7 +15,6 @@ using Android.Support.V4.Util;
 using System.Runtime.CompilerServices;
 using Android.Support.V4.View;
 using Android.Net;
-using Dratador.Mobile.Core.WebServices.Base;
 using Newtonsoft.Json;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 
@@ -115,7 +113,7 @@ namespace Dratador.Mobile.Droid.Views
                   //case_managment_notes
                   if (_superbillFragment.ViewModel.PatientDemographics.CaseManagementMemo.Count > 0)
                   {
-                     case_managment_notes_text.Text = String.Join(" ", _superbillFragment.ViewModel.PatientDemographics.CaseManagementMemo.Select(s => String.Format("{0}{1}", s, Environment.NewLine)).ToList());
+                     case_managment_notes_text.Text = String.Join(" ", _superbillFragment.ViewModel.PatientDemographics.CaseManagementMemo.Select(s => String.Format("{0}{1}", s, System.Environment.NewLine)).ToList());
                   }
                   else
                   {

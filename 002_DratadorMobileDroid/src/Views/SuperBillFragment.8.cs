@@ -37,26 +37,12 @@ using Syncfusion.SfSlider.Renderer.AndroidView;
 using Syncfusion.SfTextInputLayout;
 using Syncfusion.SfTextInputLayout.Droid;
 using Syncfusion.SfTreeView;
-using Dratador.Mobile.Core.BindingConverter;
-using Dratador.Mobile.Core.CustomViews;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Model.App;
-using Dratador.Mobile.Core.Model.Body;
-using Dratador.Mobile.Core.Model.ChiefComplaint;
-using Dratador.Mobile.Core.Model.FollowUp;
-using Dratador.Mobile.Core.Model.Messaging;
-using Dratador.Mobile.Core.Model.Offline;
-using Dratador.Mobile.Core.Model.Patient;
-using Dratador.Mobile.Core.Model.Schedules;
 using Dratador.Mobile.Core.Model.Superbill;
-using Dratador.Mobile.Core.Model.Superbill.Tests;
 using Dratador.Mobile.Core.Utility;
 using Dratador.Mobile.Core.ViewModels;
-using Dratador.Mobile.Droid.BindingConverters;
-using Dratador.Mobile.Droid.Fragments;
 using Dratador.Mobile.Droid.Utility;
-using Dratador.Mobile.Droid.Views.Messanger;
-using Dratador.Mobile.Droid.Views.PatientScheduleDetail;
 
 using Application = Android.App.Application;
 using Debug = System.Diagnostics.Debug;
@@ -68,10 +54,8 @@ using String = System.String;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using System;
-using Dratador.Mobile.Core.Enums;
 using FM.IceLink.WebSync;
 using Color = Android.Graphics.Color;
-using Dratador.Mobile.Core.Model.ICD;
 
 namespace Dratador.Mobile.Droid.Views
 {

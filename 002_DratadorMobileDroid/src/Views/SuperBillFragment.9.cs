@@ -10,30 +10,25 @@ using System.Linq;
 using System.Threading.Tasks;
 using Dratador.Mobile.Core.Utility;
 using Dratador.Mobile.Core.Utility.Enumeration;
-using MainActivity = Dratador.Mobile.Droid.Views.MainActivity;
+using MainActivity = Dratador.Mobile.Droid.Activities.MainActivity;
 using Environment = System.Environment;
 using Android.Widget;
 using Android.Graphics;
 using Android.Views.InputMethods;
 using static Android.Views.View;
-using Dratador.Mobile.Core.Model.Appointment;
 using Dratador.Mobile.Core.ViewModels;
 using Android.Runtime;
 using Android.Content;
-using Dratador.Mobile.Core.Model.Patient;
 using Android.Text;
 using Android.Telephony;
 using Uri = Android.Net.Uri;
 using Dratador.Mobile.Core.Extensions;
 using Xamarin.Essentials;
 using Android.Hardware.Display;
-using Dratador.Mobile.Core.Model.Account;
-using Dratador.Mobile.Droid.Custom;
 using Android.Graphics.Pdf;
 using Android.Support.V4.Graphics.Drawable;
 using Android.Views.Animations;
 using Android.Support.V4.View;
-using Dratador.Mobile.Droid.Helpers.Scrool_and_Buttion_Up_and_Down_Helper;
 using Android.Provider;
 using Dratador.Mobile.Core.Model.App;
 using Android.Support.Design.Widget;
@@ -43,8 +38,6 @@ using Dratador.Mobile.Core.Model.Superbill;
 
 namespace Dratador.Mobile.Droid.Views
 {
-    [MvxFragmentPresentation(typeof(MainViewModel), Resource.Id.content_frame, true)]
-    [Register("dratador.mobile.droid.views.SuperBillFragment")]
     public partial class SuperBillFragment : MvxFragment<SuperBillViewModel>
     {
 
@@ -57,9 +50,6 @@ namespace Dratador.Mobile.Droid.Views
 
         public partial class SamplePagerAdapter : PagerAdapter
         {
-            private Context _context;
-            private SuperBillFragment _superbillFragment;
-            public bool isSaveInProgress { get; set; }
             public bool isSaveAll = false;
             public TreatmentPlanDialogFragment treatmentPlanDialogFragment = null;
 

@@ -11,7 +11,6 @@ using Dratador.Mobile.Core.Utility;
 using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Activities;
 using Dratador.Mobile.Droid.Extensions;
-using Dratador.Mobile.Droid.HelperClasses;
 
 namespace Dratador.Mobile.Droid.Views
 {

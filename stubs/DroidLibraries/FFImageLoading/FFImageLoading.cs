@@ -16,7 +16,7 @@ namespace FFImageLoading
 
 namespace FFImageLoading.Work
 {
-    public enum ImageSource { Filepath, Url, ApplicationBundle, CompiledResource, Stream }
+    public enum ImageSource { Filepath, Url }
     public class TaskParameter
     {
         public TaskParameter LoadingPlaceholder(string path, ImageSource source) => this;

@@ -4,7 +4,7 @@ using Android.Content;
 namespace Com.Opentok.Android
 {
     public class OpentokError : Java.Lang.Object { public string Message => null; }
-    public class Connection : Java.Lang.Object { public string Data => null; public string ConnectionId => null; }
+    public class Connection : Java.Lang.Object { public string Data => null; }
     public class Stream : Java.Lang.Object { public string StreamId => null; public Connection Connection => null; }
     public class Session : Java.Lang.Object
     {

@@ -14,7 +14,6 @@ namespace StickyListHeaders
     {
         protected StickyListHeadersListView() { }
         public event EventHandler<AbsListView.ScrollStateChangedEventArgs> ScrollStateChanged;
-        public event EventHandler<AbsListView.ScrollEventArgs> Scroll;
         public IStickyListHeadersAdapter Adapter { get; set; }
         public int DividerHeight { get; set; }
         public int Count => 0;

@@ -11,7 +11,7 @@ namespace Syncfusion.SfPdfViewer.Android
 namespace Syncfusion.SfRadialMenu.Android
 {
     public class SfRadialMenu : global::Android.Widget.FrameLayout { protected SfRadialMenu() { } }
-    public enum Orientation { Horizontal, Vertical }
+    public enum Orientation { }
 }
 namespace Syncfusion.SfRadialMenu { internal static class Placeholder { } }
 namespace Syncfusion.SfTreeView { internal static class Placeholder { } }

@@ -7,15 +7,13 @@ namespace Square.TimesSquare
     public class CalendarPickerView : Android.Widget.ListView
     {
         protected CalendarPickerView() { }
-        public enum SelectionMode { Single, Multi, Range }
-        public IList<DateTime> SelectedDates => new List<DateTime>();
-        public DateTime SelectedDate => default;
+        public enum SelectionMode { Range }
+        public DateTime[] SelectedDates => new DateTime[0];
         public FluentInitializer Init(DateTime minDate, DateTime maxDate) => new FluentInitializer();
         public class FluentInitializer
         {
             public FluentInitializer InMode(SelectionMode mode) => this;
             public FluentInitializer WithSelectedDate(DateTime selectedDate) => this;
-            public FluentInitializer WithSelectedDates(ICollection<DateTime> selectedDates) => this;
         }
     }
 }

@@ -12,7 +12,6 @@ using Android.Views;
 using Android.Widget;
 using Dratador.Mobile.Core.Model.DB;
 using Dratador.Mobile.Droid.Activities;
-using Dratador.Mobile.Droid.Interfaces;
 using FileAccess = System.IO.FileAccess;
 using Path = System.IO.Path;
 using Dratador.Mobile.Core.ViewModels;

@@ -8,7 +8,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using FFImageLoading;
-using Dratador.Mobile.Core.Helper;
 using Dratador.Mobile.Core.Model.DB;
 using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Utility;

@@ -10,7 +10,6 @@ using Android.Support.Design.Widget;
 using Android.Views;
 using Android.Widget;
 using FFImageLoading;
-using Dratador.Mobile.Core.Helper;
 using Dratador.Mobile.Core.Model.DB;
 using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Activities;

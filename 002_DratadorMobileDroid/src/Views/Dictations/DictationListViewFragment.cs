@@ -1,3 +1,4 @@
+using Dictation = Dratador.Mobile.Core.Model.DB.Dictation;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -23,7 +23,6 @@ using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Model.App;
 using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Activities;
-using Dratador.Mobile.Droid.Adapters;
 using Dratador.Mobile.Droid.Extensions;
 using Dratador.Mobile.Droid.Utility;
 using CircleImageView = Refractored.Controls.CircleImageView;

@@ -18,7 +18,6 @@ using MvvmCross.WeakSubscription;
 using Dratador.Mobile.Core.Utility;
 using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Activities;
-using Dratador.Mobile.Droid.Core.Utility;
 using Dratador.Mobile.Droid.Extensions;
 using Dratador.Mobile.Droid.Utility;
 using Dratador.Mobile.Core.Model;

@@ -7,7 +7,6 @@ using Android.Widget;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dratador.Mobile.Core.Model.NewProvider;
 using Dratador.Mobile.Core.Model.Superbill;
 using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Views;

@@ -30,7 +30,6 @@ using Dratador.Mobile.Core;
 using Dratador.Mobile.Core.Extensions;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Services;
-using Dratador.Mobile.Core.Utilities;
 using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Activities;
 using Dratador.Mobile.Droid.Extensions;

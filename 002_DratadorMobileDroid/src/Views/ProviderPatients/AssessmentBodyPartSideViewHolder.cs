@@ -1,11 +1,9 @@
 using Android.Support.V7.Widget;
 using MvvmCross.Droid.Support.V7.RecyclerView;
-using Dratador.Mobile.Droid.ItemTemplates;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Droid;
 using Dratador.Mobile.Droid.Activities;
 using Android.Views;
-using Dratador.Mobile.Core.Utilities;
 using Android.Widget;
 using FFImageLoading;
 using Android.Graphics;

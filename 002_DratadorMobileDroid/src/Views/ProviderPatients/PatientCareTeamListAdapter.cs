@@ -9,7 +9,6 @@ using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Activities;
 using System.Collections.Generic;
-using Dratador.Mobile.Core.Utilities;
 
 namespace Dratador.Mobile.Droid.Views.ProviderPatients
 {

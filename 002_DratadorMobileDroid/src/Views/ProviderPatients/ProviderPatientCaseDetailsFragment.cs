@@ -10,17 +10,13 @@ using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Activities;
 using Dratador.Mobile.Droid.Extensions;
 using Dratador.Mobile.Core.Model;
-using Dratador.Mobile.Core.Model.Api;
 using MvvmCross.Platforms.Android.Views;
 using Android.Content;
 using Android.App;
 using MvvmCross.Droid.Support.V4;
-using Dratador.Mobile.Core.Utilities;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.Binding.BindingContext;
-using MvmMenuWrapper = Dratador.Mobile.Core.ViewModels.MvmWrappers.MyDratadorHealthcardMainViewModel;
-using Dratador.Mobile.Core.ViewModels.ChildViewModels.MyDratadorViewModels;
 using System.Threading.Tasks;
 
 namespace Dratador.Mobile.Droid.Views.ProviderPatients

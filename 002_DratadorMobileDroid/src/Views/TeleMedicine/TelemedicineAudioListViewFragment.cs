@@ -1,3 +1,4 @@
+using Dictation = Dratador.Mobile.Core.Model.DB.Dictation;
 using Android.App;
 using Android.Content;
 using Android.Graphics;

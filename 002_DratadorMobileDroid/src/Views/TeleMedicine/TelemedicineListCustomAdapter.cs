@@ -1,3 +1,4 @@
+using Dictation = Dratador.Mobile.Core.Model.DB.Dictation;
 using Android.Content;
 using Android.OS;
 using Android.Support.Design.Widget;
@@ -9,7 +10,6 @@ using MvvmCross;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Dratador.Mobile.Core.Model.AppointmentModel;
 using Dratador.Mobile.Core.Model.DB;
 using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Utility;
@@ -21,8 +21,6 @@ using Android.Media;
 using Android.App;
 using Dratador.Mobile.Core.Model;
 using System.Threading.Tasks;
-using Dratador.Mobile.Core.Model.Common;
-using Dratador.Mobile.Core.Model.TeleMedicineModel;
 using Android.Text;
 
 namespace Dratador.Mobile.Droid.Views.TeleMedicine

@@ -25,7 +25,6 @@ using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Activities;
 using Dratador.Mobile.Droid.Extensions;
 using Dratador.Mobile.Droid.Utility;
-using Dratador.Mobile.Droid.Views.CustomControls;
 using Dratador.Mobile.Droid.Views.Dictations;
 
 namespace Dratador.Mobile.Droid.Views.TeleMedicine

@@ -23,7 +23,6 @@ using Dratador.Mobile.Core.Messages;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Utility;
 using Dratador.Mobile.Core.ViewModels;
-using Dratador.Mobile.Droid.Adapters;
 using Dratador.Mobile.Droid.Services.Dialog;
 using Dratador.Mobile.Droid.Utility;
 using Dratador.Mobile.Droid.Views.VideoCall;

@@ -30,7 +30,6 @@ using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Model.App;
 using Dratador.Mobile.Core.Utility;
 using Dratador.Mobile.Core.ViewModels;
-using Dratador.Mobile.Droid.Customs;
 using Dratador.Mobile.Droid.Services;
 using Dratador.Mobile.Droid.Utility;
 using Uri = Android.Net.Uri;
