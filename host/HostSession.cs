@@ -25,19 +25,23 @@ namespace Dratador.Host
             await SettleAsync();
         }
 
-        /// <summary>Waits for the visible view model's Initialize and for work it set off.</summary>
-        public async Task SettleAsync(int milliseconds = 300)
+        /// <summary>
+        /// Waits until the app is still: the visible view model's Initialize has finished and what
+        /// the screen shows (its view model, values and the dialogs) has not changed for a while.
+        /// </summary>
+        public async Task SettleAsync(int milliseconds = 450)
         {
-            var seen = Current;
-            for (var i = 0; i < 50; i++)
+            var still = 0;
+            var last = "";
+            for (var waited = 0; waited < 15000 && still < milliseconds; waited += 150)
             {
                 var task = Current?.InitializeTask;
-                if (task != null)
+                if (task != null && !task.IsCompleted)
                     await Task.WhenAny(task, Task.Delay(10000));
-                await Task.Delay(milliseconds);
-                if (Current == seen)
-                    return;
-                seen = Current;
+                await Task.Delay(150);
+                var now = Describe() + Setup.Dialogs.Shown.Count;
+                still = now == last ? still + 150 : 0;
+                last = now;
             }
         }
 

@@ -86,7 +86,7 @@ namespace Dratador.Mobile.Core.Services.API
                 if (_otpResponse.Header.StatusCode.Equals(200))
                 {
                     UserAccount.Add(Convert.ToString(_otpResponse.UserId), string.Empty, string.Empty, _otpResponse.Token, string.Empty, _otpResponse.AppPhoneNo, false, false, null);
-                    UserAccount.User = new User { DisplayName = _otpResponse.DisplayName, UserId = _otpResponse.UserId,  ProfilePhoto = _otpResponse.ProfilePhoto };
+                    UserAccount.User = new User { DisplayName = _otpResponse.DisplayName, Roles = _otpResponse.MemberRole, UserId = _otpResponse.UserId,  ProfilePhoto = _otpResponse.ProfilePhoto };
                     return true;
                 }
             }
@@ -103,7 +103,7 @@ namespace Dratador.Mobile.Core.Services.API
                     System.Console.WriteLine("GetUserToken");
                     UserAccount.Add(Convert.ToString(_tokenResponse.UserId), string.Empty, string.Empty, _tokenResponse.Token, string.Empty, _tokenResponse.AppPhoneNo,false,false,null);
                     System.Console.WriteLine("After ADD");
-                    UserAccount.User = new User { DisplayName = _tokenResponse.DisplayName, UserId = _tokenResponse.UserId, ProfilePhoto = _tokenResponse.ProfilePhoto };
+                    UserAccount.User = new User { DisplayName = _tokenResponse.DisplayName, Roles = _tokenResponse.MemberRole, UserId = _tokenResponse.UserId, ProfilePhoto = _tokenResponse.ProfilePhoto };
                     return true;
                 }
             }
