@@ -2,6 +2,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using Dratador.Mobile.Core.SignalR;
 using System.Threading.Tasks;
 using Dratador.Host;
 using Dratador.Stubs.ApiServer;
@@ -40,9 +42,32 @@ namespace Dratador.Tests
         protected async Task<HostSession> StartApp()
         {
             HostSetup.Configure(Api.BaseUrl, PhoneFolder);
+            DropEarlierHubClient();
             Session = new HostSession();
             await Session.StartAsync();
             return Session;
+        }
+
+        /// <summary>
+        /// The chat hub client is one per process; a new start of the app is a new process on a
+        /// phone, so the one an earlier start made is closed and forgotten.
+        /// </summary>
+        static void DropEarlierHubClient()
+        {
+            var instance = typeof(ChatHubClient).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            if (instance.GetValue(null) is ChatHubClient earlier)
+            {
+                typeof(ChatHubClient).GetField("_isAppActive", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(earlier, false);
+                earlier.CloseHub();
+                instance.SetValue(null, null);
+            }
+        }
+
+        /// <summary>Waits (ten seconds at most) for what a screen loads in the background.</summary>
+        protected static async Task WaitUntil(Func<bool> done)
+        {
+            for (var i = 0; i < 100 && !done(); i++)
+                await Task.Delay(100);
         }
 
         protected string Screen => Session.Current?.GetType().Name;
@@ -61,7 +86,11 @@ namespace Dratador.Tests
         {
             Session.Set("Username", user);
             Session.Set("Password", password);
+            var alerts = Session.Setup.Dialogs.Shown.Count;
             await Session.Run("LoginCommand");
+            for (var i = 0; i < 100 && Screen == "LoginViewModel" && Session.Setup.Dialogs.Shown.Count == alerts; i++)
+                await Task.Delay(100);
+            await Session.SettleAsync();
         }
     }
 }

@@ -1,9 +1,17 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
+using Dratador.Mobile.Core.Contracts.Repository;
+using Dratador.Mobile.Core.Model;
+using Dratador.Mobile.Core.SignalR;
+using Dratador.Mobile.Core.Utility;
+using Dratador.Mobile.Core.ViewModels;
 using Microsoft.AspNet.SignalR.Client;
+using MvvmCross;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Xamarin.Essentials;
 using Xunit;
 
 namespace Dratador.Tests
@@ -16,21 +24,54 @@ namespace Dratador.Tests
         {
             await StartApp();
             await SignIn();
+            // the first sign-in of a test run can outlast the command's settling time
+            for (var i = 0; i < 50 && Screen == "LoginViewModel"; i++)
+                await Session.SettleAsync(100);
             await Session.Run("SkipPinCreation");
             await Session.Back();
             await Session.Call("ShowInstantMessageing");
         }
 
-        [Fact]
-        public async Task G1_ChatSendsToTheOtherMemberAndShowsTheirAnswer()
+        /// <summary>The patient's phone on the hub: a second client that keeps what the hub pushes to it.</summary>
+        async Task<(HubConnection, IHubProxy, List<JObject>)> PatientOnHub(string method = "addMessage")
         {
-            // The patient is a second hub client, as her phone would be.
             var patient = new HubConnection(Api.BaseUrl + "/signalr", true);
             var proxy = patient.CreateHubProxy("chatHub");
             var received = new List<JObject>();
-            proxy.On<JObject>("addMessage", m => { lock (received) received.Add(m); });
+            proxy.On<JObject>(method, m => { lock (received) received.Add(m); });
             await patient.Start();
             await proxy.Invoke("heartbeat", "2001");
+            return (patient, proxy, received);
+        }
+
+        /// <summary>The body of the last request to the route, as JSON.</summary>
+        JObject Posted(string route) => JObject.Parse(Api.Received.Last(r => r.Path.EndsWith(route)).Body);
+
+        /// <summary>The arguments of each call the app made to the hub method.</summary>
+        List<JArray> HubCalls(string method) => Api.Received.Where(r => r.Path.EndsWith("/signalr/send"))
+            .Select(r => JObject.Parse(r.Body)).Where(o => (string)o["M"] == method).Select(o => (JArray)o["A"]).ToList();
+
+        /// <summary>Waits up to 5 s for what the hub pushes to arrive.</summary>
+        static async Task<bool> Arrived(List<JObject> received, System.Func<JObject, bool> match)
+        {
+            for (var i = 0; i < 50; i++)
+            {
+                lock (received)
+                    if (received.Any(match))
+                        return true;
+                await Task.Delay(100);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Each start of the app is a new process on the phone, with a new hub client listening to that
+        /// start's messages; here the client of an earlier start lives on, so it is stopped and dropped.
+        /// </summary>
+        [Fact]
+        public async Task G1_ChatSendsToTheOtherMemberAndShowsTheirAnswer()
+        {
+            var (patient, proxy, received) = await PatientOnHub();
 
             await OpenChats();
             Assert.Equal("InstantMessageContactViewModel", Screen);
@@ -38,13 +79,36 @@ namespace Dratador.Tests
             Assert.Equal("InstantMessageViewModel", Screen);
             Session.Set("ChatMessage", "Hello Jane");
             await Session.Run("ChatSendCommand");
-            await Task.Delay(500);
-            lock (received)
-                Assert.Contains(received, m => (string)m["Message"] == "Hello Jane" && (string)m["FromId"] == "1001");
+            Assert.True(await Arrived(received, m => (string)m["Message"] == "Hello Jane" && (string)m["FromId"] == "1001"));
 
+            while (Api.Received.TryDequeue(out _)) { }
             await proxy.Invoke("Send", "2001", "Jane Doe", "Hi doctor", Session.Get("ConversationID"), "1001", false, null);
             await Session.SettleAsync(800);
             Assert.Contains("Hi doctor", JsonConvert.SerializeObject(Session.Get("ChatMessages")));
+            // the read receipt: the contact's messages are read by me
+            Assert.Contains(HubCalls("MessageRead"), a => (string)a[0] == "2001" && (string)a[1] == "1001");
+            patient.Stop();
+        }
+
+        [Fact]
+        public async Task G1_MessagesTypedWhileTheHubIsDownGoOutWhenItConnects()
+        {
+            var (patient, _, received) = await PatientOnHub();
+            await OpenChats();
+            await Session.Call("NavigateToChat", "ChatUsers[0]");
+            Assert.NotNull(Session.Get("ConversationID"));
+
+            new PublishMessage().PublishAppActivationChangedMessage(false);
+            Session.Set("ChatMessage", "Typed offline");
+            await Session.Run("ChatSendCommand");
+            var repository = Mvx.IoCProvider.Resolve<IInstantMessageRepository>();
+            Assert.Equal("Typed offline", Assert.Single(await repository.GetAllChatMessageAsync()).Message);
+            lock (received)
+                Assert.DoesNotContain(received, m => (string)m["Message"] == "Typed offline");
+
+            new PublishMessage().PublishAppActivationChangedMessage(true);
+            Assert.True(await Arrived(received, m => (string)m["Message"] == "Typed offline" && (string)m["FromId"] == "1001"));
+            Assert.Null(await repository.GetAllChatMessageAsync());
             patient.Stop();
         }
 
@@ -59,6 +123,146 @@ namespace Dratador.Tests
             await Session.Call("NavigateToAddContact");
             Assert.Equal("InstantMessageAddContactViewModel", Screen);
             Assert.NotEmpty((System.Collections.IEnumerable)Session.Get("ChatUsers"));
+        }
+
+        [Fact]
+        public async Task G2_FindAContactSyncThePhonesContactsAndOpenAChat()
+        {
+            await OpenChats();
+            await Session.Call("NavigateToCalls");
+            await Session.Call("NavigateToAddContact");
+            Assert.Equal(2, ((List<ChatContact>)Session.Get("ChatUsers")).Count);
+            new PublishMessage().PublishIMContactSearch("jane");
+            Assert.Equal("Jane Doe", Assert.Single((List<ChatContact>)Session.Get("IMContactSearchedList")).DisplayName);
+            new PublishMessage().PublishIMContactSearch("zz");
+            Assert.Empty((List<ChatContact>)Session.Get("IMContactSearchedList"));
+
+            await ((InstantMessageAddContactViewModel)Session.Current).PostDeviceContacts(new List<string> { "+15551234567", "+15559876543" });
+            var sent = Posted("/Message/SyncFriendsList");
+            Assert.Equal(1001, (long)sent["memberId"]);
+            Assert.Equal(new[] { "+15551234567", "+15559876543" }, sent["contacts"].ToObject<string[]>());
+            Assert.Equal("Jane Doe", Assert.Single((List<ChatContact>)Session.Get("ChatUsers")).DisplayName);
+
+            Connectivity.NetworkAccess = NetworkAccess.None;
+            try
+            {
+                await Session.Call("NavigateToCreatingNewGroup");
+            }
+            finally
+            {
+                Connectivity.NetworkAccess = NetworkAccess.Internet;
+            }
+            Assert.Equal("Please check the Internet Connectivity", LastAlert);
+            Assert.Equal("InstantMessageAddContactViewModel", Screen);
+
+            await Session.Call("NavigateToChat", "ChatUsers[0]");
+            Assert.Equal("InstantMessageViewModel", Screen);
+            foreach (var text in new[] { "Found you", "Found you again" })
+            {
+                Session.Set("ChatMessage", text);
+                await Session.Run("ChatSendCommand");
+            }
+            Assert.Contains(HubCalls("Send"), a => (string)a[2] == "Found you again");
+        }
+
+        [Fact]
+        public async Task G2_CallHistoryCallsTheContactBackByVideo()
+        {
+            var (patient, _, calls) = await PatientOnHub("StartVideoChat");
+            await OpenChats();
+            await Session.Call("NavigateToCalls");
+            await Session.Call("NavigateToVideoCall", "CallHistory[0]");
+            Assert.True(await Arrived(calls, c => (string)c["UserId"] == "1001"));
+            Assert.Contains(HubCalls("InitiateVideo"), a => (string)a[0] == "1001" && (string)a[1] == "2001" && !(bool)a[2]);
+            patient.Stop();
+        }
+
+        [Fact]
+        public async Task G3_MessageExpiryIsSavedForTheContact()
+        {
+            await OpenChats();
+            await Session.Call("NavigateToChat", "ChatUsers[0]");
+            await Session.Call("NavigateToSettings");
+            Assert.Equal("InstantMessageSettingsViewModel", Screen);
+            Assert.True((bool)Session.Get("ShowSenderConfigSection"));
+            Session.Set("MessageDurationSelected", "2");
+            Session.Set("MessageDurationTypeSelected", "Hours");
+            Session.Set("MessageDurationSenderSelected", "3");
+            Session.Set("MessageDurationTypeSenderSelected", "Days");
+            await Session.Call("SaveIMSettings");
+            var sent = Posted("/Chat/SaveIMValiditySettings");
+            Assert.Equal(2001, (long)sent["ChatMemberid"]);
+            Assert.Equal(120, (int)sent["ValidMinutes"]);
+            Assert.Equal("Hours", (string)sent["DurationType"]);
+            Assert.Equal(4320, (int)sent["ValidMinutesSender"]);
+            Assert.Contains(Api.Received, r => r.Path.EndsWith("/Chat/GetIMSettings") && r.QueryString.Contains("MemberId=1001"));
+            Assert.Equal(1440, DataStore.IMSettings.Settings[0].ValidMinutes);
+
+            // "Never" keeps messages: no expiry is sent
+            Session.Set("MessageDurationSelected", "Never");
+            await Session.Call("SaveIMSettings");
+            sent = Posted("/Chat/SaveIMValiditySettings");
+            Assert.Equal(JTokenType.Null, sent["ValidMinutes"].Type);
+            Assert.Equal(JTokenType.Null, sent["DurationType"].Type);
+            Assert.Equal(4320, (int)sent["ValidMinutesSender"]);
+        }
+
+        [Fact]
+        public async Task G4_NewGroupIsCreatedWithItsParticipants()
+        {
+            await OpenChats();
+            await Session.Call("NavigateToAddContact");
+            await Session.Call("NavigateToCreatingNewGroup");
+            Assert.Equal("InstantMessageNewGroupViewModel", Screen);
+            var jane = Assert.Single((List<ChatContact>)Session.Get("ChatUsers"));
+
+            // no name: nothing is saved
+            Assert.False((bool)await Session.Call("SaveChatGroupInfo"));
+            Assert.DoesNotContain(Api.Received, r => r.Path.EndsWith("/Chat/CreateOrUpdateChatGroupMembers"));
+
+            // the list's adapter adds each picked contact
+            var group = ((InstantMessageNewGroupViewModel)Session.Current).ChatGroupInfo;
+            group.GroupMembers.Add(new ChatGroupMember { GroupId = jane.GroupId, MemberId = jane.FriendId, ModifiedBy = 1001 });
+            Session.Set("ChatGroupName", "Ortho team");
+            Assert.True((bool)await Session.Call("SaveChatGroupInfo"));
+            var sent = Posted("/Chat/CreateOrUpdateChatGroupMembers");
+            Assert.Equal("Ortho team", (string)sent["GroupName"]);
+            Assert.Equal(1001, (long)sent["GroupOwner"]);
+            Assert.Equal(2001, (long)Assert.Single(sent["GroupMembers"])["MemberId"]);
+            Assert.Equal("InstantMessageContactViewModel", Screen);
+        }
+
+        [Fact]
+        public async Task G5_GroupIsRenamedLosesAMemberIsLeftAndDeleted()
+        {
+            await OpenChats();
+            await Session.Call("NavigateToChat", "ChatUsers[1]");
+            await Session.Call("NavigateToInstantMessageGroup");
+            Assert.Equal("IMGroupMembersViewModel", Screen);
+            Assert.Equal(2, ((List<ChatContact>)Session.Get("GroupMembers")).Count);
+
+            var group = ((IMGroupMembersViewModel)Session.Current).ChatGroupInfo;
+            group.GroupName = " ";
+            Assert.False((bool)await Session.Call("UpdateChatGroupInfo"));
+            Assert.DoesNotContain(Api.Received, r => r.Path.EndsWith("/Chat/UpdateChatGroup"));
+            group.GroupName = "Ortho";
+            Assert.True((bool)await Session.Call("UpdateChatGroupInfo"));
+            Assert.Equal(15001, (int)Posted("/Chat/UpdateChatGroup")["GroupId"]);
+            Assert.Equal("Ortho", Session.Get("ChatGroupName"));
+
+            await Session.Call("DeleteGroupMember", "2001");
+            Assert.Equal(2001, (long)Posted("/Chat/DeleteChatGroupMember")["MemberId"]);
+            Assert.Single((List<ChatContact>)Session.Get("GroupMembers"));
+
+            await Session.Call("ExitChatGroup");
+            var exit = Posted("/Account/ExitGroupChatUser");
+            Assert.Equal(1001, (long)exit["MemberId"]);
+            Assert.Equal(15001, (int)exit["GroupId"]);
+            Assert.Equal("InstantMessageContactViewModel", Screen);
+
+            await Session.Back();
+            await Session.Call("DeleteGroup");
+            Assert.Equal(15001, (int)Posted("/Chat/DeleteChatGroup")["GroupId"]);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace Android.App
 
     public class Application : ContextWrapper
     {
-        public static Context Context => null;
+        public static Context Context { get; } = new ContextWrapper();
         public Application() { }
         public virtual void OnCreate() { }
     }

@@ -12,7 +12,7 @@ namespace Android.Content
         public virtual Android.Content.Res.Resources Resources => null;
         public virtual ContentResolver ContentResolver => null;
         public virtual Context ApplicationContext => null;
-        public virtual Android.Content.PM.PackageManager PackageManager => null;
+        public virtual Android.Content.PM.PackageManager PackageManager { get; } = new Android.Content.PM.PackageManager();
         public virtual string PackageName => null;
         public virtual Java.Lang.Object GetSystemService(string name) => null;
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) => null;
@@ -91,10 +91,10 @@ namespace Android.Content.PM
     [Flags] public enum ConfigChanges { Orientation = 128, ScreenSize = 1024 }
     public enum LaunchMode { SingleTop = 1 }
     [Flags] public enum PackageInfoFlags { MetaData = 128 }
-    public abstract class PackageManager : Java.Lang.Object
+    public class PackageManager : Java.Lang.Object
     {
         public const string FeatureMicrophone = "android.hardware.microphone";
-        public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => null;
+        public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => new PackageInfo();
         public bool HasSystemFeature(string name) => false;
     }
     public class PackageInfo : Java.Lang.Object { public string VersionName => null; public int VersionCode => 0; }

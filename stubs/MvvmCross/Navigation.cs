@@ -1,6 +1,7 @@
 // Stand-in for MvvmCross's navigation (MvvmCross.Navigation, MvvmCross.Presenters): builds the
 // view model through the IoC, prepares and initializes it, and hands it to the host's presenter.
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 using MvvmCross.IoC;
 using MvvmCross.Views;
@@ -23,7 +24,7 @@ namespace MvvmCross.Navigation
         Task Navigate(Type viewModelType);
         Task Navigate(IMvxViewModel viewModel);
         Task Navigate<TParameter>(Type viewModelType, TParameter param);
-        Task Navigate<TViewModel>(object presentationBundle = null) where TViewModel : IMvxViewModel;
+        Task Navigate<TViewModel>(object presentationBundle = null, CancellationToken cancellationToken = default(CancellationToken)) where TViewModel : IMvxViewModel;
         Task Navigate<TViewModel, TParameter>(TParameter param) where TViewModel : IMvxViewModel<TParameter>;
         Task<bool> Close(IMvxViewModel viewModel);
     }
@@ -41,7 +42,7 @@ namespace MvvmCross.Navigation
 
         public Task Navigate(Type viewModelType) => Navigate(Load(viewModelType));
 
-        public Task Navigate<TViewModel>(object presentationBundle = null) where TViewModel : IMvxViewModel => Navigate(typeof(TViewModel));
+        public Task Navigate<TViewModel>(object presentationBundle = null, CancellationToken cancellationToken = default(CancellationToken)) where TViewModel : IMvxViewModel => Navigate(typeof(TViewModel));
 
         public Task Navigate<TViewModel, TParameter>(TParameter param) where TViewModel : IMvxViewModel<TParameter>
             => Navigate(typeof(TViewModel), param);
@@ -54,12 +55,13 @@ namespace MvvmCross.Navigation
         }
 
         /// <summary>
-        /// Shows the view model, then starts its Initialize; the running task is kept in
-        /// InitializeTask for whoever waits for the data.
+        /// Shows the prepared view model, then calls its Start and starts its Initialize; the
+        /// running task is kept in InitializeTask for whoever waits for the data.
         /// </summary>
         public async Task Navigate(IMvxViewModel viewModel)
         {
             await _presenter.Show(viewModel).ConfigureAwait(false);
+            viewModel.Start();
             viewModel.InitializeTask = viewModel.Initialize();
         }
 

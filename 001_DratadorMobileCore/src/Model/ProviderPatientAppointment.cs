@@ -5,7 +5,7 @@ namespace Dratador.Mobile.Core.Model
     /// </summary>
     public class ProviderPatientAppointment
     {
-        public string AppointmentDate { get; set; }
+        public System.DateTime? AppointmentDate { get; set; }
         public string AppointmentTime { get; set; }
         public string AppointmentType { get; set; }
         public string LocationName { get; set; }

@@ -7,5 +7,6 @@ namespace Dratador.Mobile.Core.Model
     {
         public int Id { get; set; }
         public string Name { get; set; }
+        public bool IsSelected { get; set; }
     }
 }

@@ -26,5 +26,10 @@ namespace Dratador.Mobile.Core.Utility
         ExternalDictation,
         ExternalAttachment,
         LoginAsDifferentAccount,
+        // Icon-converter options; they follow the values above
+        PatientChart, EmergencyDashboard, AmbulatoryDashboard, AmbulatoryDashboardRCM, DischargedDashboard, Dictations, Settings,
+        reporting, Caseload, MyCaseload, SupervisorOptions, All_Patients, CodingReview, LabsReview, CodeLookup,
+        MyTask = MyTasks,
+        Schedule = Schedules,
     }
 }

@@ -14,6 +14,8 @@ namespace Dratador.Mobile.Core.Utility
         History,
         Insurance,
         Medication,
-        Records
+        Records,
+        // Icon-converter options; they follow the values above
+        Availability, Certification, Preference, Proficiency, ProfileInfo, Payment
     }
 }

@@ -14,6 +14,8 @@ namespace Dratador.Mobile.Core.Utility
         PasswordReset,
         PinReset,
         MenuConfiguration,
-        Logout
+        Logout,
+        // Icon-converter options; they follow the values above
+        General, Reports, Security, Labs, Meetings
     }
 }

@@ -15,14 +15,12 @@ namespace Dratador.Mobile.Core.ViewModels
     {
         protected readonly IComposeMessageService _composeService;
 
-        public ComposeMailViewModel(IMvxMessenger messenger)
+        public ComposeMailViewModel(IMvxMessenger messenger, IComposeMessageService composeService)
            : base(messenger)
-        { }
+        { _composeService = composeService; }
 
         /// <summary>
-        /// Wraps the four fields in a Compose object and returns the service's result. The
-        /// constructor does not assign _composeService, so the service has to be set some other way
-        /// before this is called.
+        /// Wraps the four fields in a Compose object and returns the service's result.
         /// </summary>
         public async Task<Compose> ComposeSend(string Message_from, string Message_to, string Message_Subject,string Message_Body)
         {

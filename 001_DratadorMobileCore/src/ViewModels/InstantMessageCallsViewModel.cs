@@ -12,13 +12,15 @@ namespace Dratador.Mobile.Core.ViewModels
 {
     /// <summary>
     /// Instant messaging call history; from here the member calls back, goes to the chats or adds
-    /// a contact.
+    /// a contact. The contact list it was opened from goes on to the add contact screen, whose chats
+    /// update that list.
     /// </summary>
-    public class InstantMessageCallsViewModel : BaseViewModel
+    public class InstantMessageCallsViewModel : BaseViewModelT<InstantMessageContactViewModel>
     {
         protected readonly IMvxNavigationService _mvxNavigationService;
         protected readonly IInstantMessageService _instantMessageService;
         private List<CallHistory> _callHistory;
+        private InstantMessageContactViewModel _contactViewModel;
 
         public InstantMessageCallsViewModel(IMvxMessenger messenger,
             IMvxNavigationService mvxNavigationService,
@@ -26,6 +28,11 @@ namespace Dratador.Mobile.Core.ViewModels
         {
             _mvxNavigationService = mvxNavigationService;
             _instantMessageService = instantMessageService;
+        }
+
+        public override void Prepare(InstantMessageContactViewModel contactViewModel)
+        {
+            _contactViewModel = contactViewModel;
         }
 
         public override async Task Initialize()
@@ -47,7 +54,7 @@ namespace Dratador.Mobile.Core.ViewModels
 
         public async Task NavigateToAddContact()
         {
-            await _mvxNavigationService.Navigate<InstantMessageAddContactViewModel, InstantMessageContactViewModel>(null);
+            await _mvxNavigationService.Navigate<InstantMessageAddContactViewModel, InstantMessageContactViewModel>(_contactViewModel);
         }
 
         /// <summary>

@@ -64,7 +64,7 @@ namespace Dratador.Mobile.Core.ViewModels
 
         public async Task NavigateToCalls()
         {
-            await _mvxNavigationService.Navigate<InstantMessageCallsViewModel>();
+            await _mvxNavigationService.Navigate<InstantMessageCallsViewModel, InstantMessageContactViewModel>(this);
         }
     }
 }

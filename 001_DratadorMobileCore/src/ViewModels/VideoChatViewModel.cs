@@ -912,7 +912,7 @@ namespace Dratador.Mobile.Core.ViewModels
                     return;
                 }
                 //navigate to clinical patient demographics screen
-                await _mvxNavigationService.Navigate<ClinicalPatientDemographicsViewModel, Model.App.VideoChatViewModelParams>(new Model.App.VideoChatViewModelParams() { AppointmentId = VideoChatModel.AppointmentId });
+                await _mvxNavigationService.Navigate<ClinicalPatientDemographicsViewModel, Model.App.VideoChatViewModelParams>(new Model.App.VideoChatViewModelParams() { AppointmentId = VideoChatModel.AppointmentId, SessionId = VideoChatModel.SessionId });
             }
             catch (Exception exception)
             {

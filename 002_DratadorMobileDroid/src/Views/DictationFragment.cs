@@ -1025,7 +1025,7 @@ namespace Dratador.Mobile.Droid.Views
                 if (_thisActivity.CheckAudioPermissions())
                 {
                     Android.Support.V4.App.FragmentTransaction ft = _thisActivity.SupportFragmentManager.BeginTransaction();
-                    Android.Support.V4.App.DialogFragment recordbottomSheet = new AudioRecorderBottomSheetFragment(this)
+                    Android.Support.V4.App.DialogFragment recordbottomSheet = new AudioRecorderBottomSheetFragment(this, null, null, null)
                     {
                         DictationViewModel = this.ViewModel,
                         Cancelable = false

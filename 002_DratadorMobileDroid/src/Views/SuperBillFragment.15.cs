@@ -32,7 +32,7 @@ namespace Dratador.Mobile.Droid.Views
             public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
             {
                 var vh = holder as SuperBillTreatmentSummaryViewHolder;
-                var surgeryListResponse = _superBillFragment.ViewModel.SurgeryListResponse[position];
+                var surgeryListResponse = surgeryList[position];
 
                 vh.setStateButton.Visibility = ViewStates.Gone;
                 vh.setStateButton.Visibility = ViewStates.Gone;
@@ -139,7 +139,7 @@ namespace Dratador.Mobile.Droid.Views
                         }
                     }
 
-                    vh.displayName.Text = surgeryListResponse.Surgeries.DisplayName;
+                    vh.displayName.Text = surgeryListResponse.Surgeries.Name;
                     vh.cptPrice.Text = "$" + surgeryListResponse.Surgeries.Cost.ToString();
                 }
 
@@ -147,7 +147,7 @@ namespace Dratador.Mobile.Droid.Views
                 {
                     if (vh.displayName.Checked)
                     {
-                        _superBillFragment.ViewModel.GroupedSurgeryList.Where(s => s.HeaderName.Equals(surgeryListResponse.SurgeryHeader) && s.Surgeries != null && s.Surgeries.Count > 0).ToList().ForEach(sl =>
+                        _superBillFragment.ViewModel.SelectedGroupedSurgeryLists.Where(s => s.HeaderName.Equals(surgeryListResponse.SurgeryHeader) && s.Surgeries != null && s.Surgeries.Count > 0).ToList().ForEach(sl =>
                         {
                             if (_superBillFragment.ViewModel.Parameter.DictationViewModel.Parameters.Schedule.AppointmentTypeId != (int)AppointmentType.GroupAppointment
                                 && _superBillFragment.ViewModel.Parameter.DictationViewModel.Parameters.Schedule.AppointmentTypeId != (int)AppointmentType.SelfOwnedInitialConsult
@@ -263,7 +263,7 @@ namespace Dratador.Mobile.Droid.Views
                     }
                     else
                     {
-                        _superBillFragment.ViewModel.GroupedSurgeryList.Where(s => s.HeaderName.Equals(surgeryListResponse.SurgeryHeader) && s.Surgeries != null && s.Surgeries.Count > 0).ToList().ForEach(sl =>
+                        _superBillFragment.ViewModel.SelectedGroupedSurgeryLists.Where(s => s.HeaderName.Equals(surgeryListResponse.SurgeryHeader) && s.Surgeries != null && s.Surgeries.Count > 0).ToList().ForEach(sl =>
                         {
                             if (_superBillFragment.ViewModel.Parameter.DictationViewModel.Parameters.Schedule.AppointmentTypeId != (int)AppointmentType.GroupAppointment
                                 && _superBillFragment.ViewModel.Parameter.DictationViewModel.Parameters.Schedule.AppointmentTypeId != (int)AppointmentType.SelfOwnedInitialConsult

@@ -1,48 +1,9 @@
-using Android.App;
+using System.Collections.Generic;
 using Android.Content;
-using Android.Content.Res;
-using Android.Graphics;
-using Android.OS;
-using Android.Support.V4.Content;
-using Android.Support.V4.Widget;
 using Android.Support.V7.Widget;
-using Android.Text;
-using Android.Text.Style;
-using Android.Util;
 using Android.Views;
-using Android.Widget;
-using FFImageLoading;
-using FFImageLoading.Views;
-using MvvmCross.Binding.BindingContext;
-using MvvmCross.Platforms.Android.Presenters.Attributes;
-using MvvmCross.Droid.Support.V4;
-using MvvmCross.Plugin.Messenger;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
-using Square.Timessquare;
-using Syncfusion.SfPdfViewer.Android;
-using Dratador.Mobile.Core.Messages;
-using Dratador.Mobile.Core.Model.App;
 using Dratador.Mobile.Core.Model.Superbill;
 using Dratador.Mobile.Core.ViewModels;
-using Square.Timessquare;
-using StickyListHeaders;
-using Syncfusion.SfPdfViewer.Android;
-using Java.Lang;
-using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using Android;
-using Android.Support.Design.Widget;
-using Android.Support.V4.View;
-using Android.Views.InputMethods;
-using Java.Util;
-using Square.Timessquare;
-using Refractored.Controls;
-using Syncfusion.SfPdfViewer.Android;
 using Dratador.Mobile.Droid.Helpers;
 
 namespace Dratador.Mobile.Droid.Views
@@ -59,7 +20,7 @@ namespace Dratador.Mobile.Droid.Views
 			SamplePagerAdapter _samplePagerAdapter;
 			SuperBillViewModel _viewModel;
 			List<SurgeryListResponse> surgeryList;
-			Core.Utility.Enumeration.AppointmentType appointmentType;
+			AppointmentType appointmentType;
 
 			public TreatmentSummaryCustomAdapter(Context context, SuperBillFragment superBillFragment, List<SurgeryListResponse> surgeryList, SamplePagerAdapter samplePagerAdapter)
 			{
@@ -68,7 +29,7 @@ namespace Dratador.Mobile.Droid.Views
 				_samplePagerAdapter = samplePagerAdapter;
 				_viewModel = superBillFragment.ViewModel;
 				this.surgeryList = surgeryList ?? new List<SurgeryListResponse>();
-				appointmentType = (Core.Utility.Enumeration.AppointmentType)(_viewModel.Parameter?.AppointmentTypeId ?? 0);
+				appointmentType = (AppointmentType)(_viewModel.Parameter?.DictationViewModel?.Parameters?.Schedule?.AppointmentTypeId ?? 0);
 			}
 
 			public override int ItemCount => surgeryList.Count;

@@ -56,6 +56,7 @@ using System.Collections.Generic;
 using System;
 using FM.IceLink.WebSync;
 using Color = Android.Graphics.Color;
+using DisabilityStatusEnum = Dratador.Mobile.Core.Utility.Enumeration.DisabilityStatus;
 
 namespace Dratador.Mobile.Droid.Views
 {

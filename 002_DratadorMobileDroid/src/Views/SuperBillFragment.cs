@@ -255,10 +255,10 @@ namespace Dratador.Mobile.Droid.Views
                 Task.Run(async () =>
                 {
                     await NextPage();
-                    await base.ViewModel.LoadSuperBillData(_thisActivity.DosUserSelected, _thisActivity.ScheduleId);
+                    await base.ViewModel.LoadMasterData();
                     await base.ViewModel.DictationRecordClick(_thisActivity.ScheduleItem);
 
-                    await base.ViewModel.SaveSuperBillDetails();
+                    await base.ViewModel.SaveWorkStatus();
                 });
             }
             else
@@ -280,10 +280,10 @@ namespace Dratador.Mobile.Droid.Views
                 Task.Run(async () =>
                 {
                     await BackPage();
-                    await base.ViewModel.LoadSuperBillData(_thisActivity.DosUserSelected, _thisActivity.ScheduleId);
+                    await base.ViewModel.LoadMasterData();
                     await base.ViewModel.DictationRecordClick(_thisActivity.ScheduleItem);
 
-                    await base.ViewModel.SaveSuperBillDetails();
+                    await base.ViewModel.SaveWorkStatus();
                 });
             }
         }

@@ -26,5 +26,11 @@ namespace Dratador.Mobile.Core.Model.Superbill
         /// Starts as true, so every instance counts as new until it is set otherwise.
         /// </summary>
         public bool IsNew { get; set; } = true;
+        /// <summary>
+        /// Treatment summary row shape: a sub line is indented; a row with a line item type shows no check mark; Cost is its price.
+        /// </summary>
+        public bool IsSubLineItem { get; set; }
+        public int? VssLineItemType { get; set; }
+        public decimal Cost { get; set; }
     }
 }

@@ -9,5 +9,9 @@ namespace Dratador.Mobile.Core.Model.Superbill
     {
         public String SurgeryHeader { get; set; }
         public Surgery Surgeries { get; set; }
+        /// <summary>
+        /// A header row carries no surgery.
+        /// </summary>
+        public bool IsHeader => Surgeries == null;
     }
 }

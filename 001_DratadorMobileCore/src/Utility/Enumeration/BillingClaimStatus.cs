@@ -24,6 +24,10 @@ namespace Dratador.Mobile.Core.Utility.Enumeration
         Billed = 140,
         Paid = 141,
 
-        Partially_Paid = 142
+        Partially_Paid = 142,
+        InProcess = InProgress,
+        PendingApprovalPAProvider = Waiting_for_Provider_Approval,
+        PendingApprovalSupervisor = Waiting_for_Supervisor_Review,
+        PendingApprovalBillingAdmin = Review_InProgress
     }
 }

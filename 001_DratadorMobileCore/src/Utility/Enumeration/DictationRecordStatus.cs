@@ -10,6 +10,13 @@ namespace Dratador.Mobile.Core.Utility.Enumeration
         /// </summary>
         SaveAndContinue = 17,
         Completed = 107,
-        Pending = 2
+        Pending = 2,
+        InProgress = SaveAndContinue,
+        DictationInprogress = SaveAndContinue,
+        SubmittedToNuance = SaveAndContinue,
+        PartialCompleted = SaveAndContinue,
+        Paused = SaveAndContinue,
+        DictationCompleted = Completed,
+        DictationComplete = Completed
     }
 }

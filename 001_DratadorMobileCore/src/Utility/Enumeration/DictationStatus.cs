@@ -17,6 +17,8 @@ namespace Dratador.Mobile.Core.Utility.Enumeration
         Externally_Dictated = 5,
         Waiting_for_Report = 6,
         Report_Available = 7,
-        Pending_Approval = 8
+        Pending_Approval = 8,
+        Completed = Dictation_Completed,
+        Submitted = Pending_Approval
     }
 }

@@ -11,4 +11,12 @@ namespace Dratador.Mobile.Core.Utility.Enumeration
         Other,
         Telemedicine
     }
+
+    /// <summary>
+    /// A visit's dictation outside surgery is saved as a medical report.
+    /// </summary>
+    public enum DictationTypes
+    {
+        Dictation = DictationType.Medical_Report
+    }
 }

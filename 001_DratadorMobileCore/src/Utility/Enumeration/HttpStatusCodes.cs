@@ -5,6 +5,11 @@ namespace Dratador.Mobile.Core.Utility.Enumeration
         Success = 200
     }
 
+    public enum MobileServiceStatusCode
+    {
+        Sucess = HttpStatusCodes.Success
+    }
+
     public enum StatusCode
     {
         Success = 200

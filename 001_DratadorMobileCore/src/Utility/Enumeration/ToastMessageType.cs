@@ -29,6 +29,7 @@ namespace Dratador.Mobile.Core.Utility.Enumeration
         ExistingWorkStatus = 8,
         ExistingDiagnosisCodes = 9,
         ExistingDiagnosisandProgress=10,
+        TreatmentPlan = RecommendedTreatmentPlan, Diagnostictest = DiagnosticTest, VisitActivity = VisitActivityTreatmentSummary, ExistingDiagnosisAndProgress = ExistingDiagnosisandProgress,
         Notes = 9999
     }
     public enum PatientConditions
@@ -36,7 +37,11 @@ namespace Dratador.Mobile.Core.Utility.Enumeration
         MedicalConditions = 1,
         SurgicalConditions = 2,
         FamilyConditions = 3,
-        AllergiesConditions = 4
+        AllergiesConditions = 4,
+        medical_condition = MedicalConditions, MedicalHistory = MedicalConditions,
+        surgical_condition = SurgicalConditions, Surgery = SurgicalConditions,
+        family_history = FamilyConditions, FamilyHistory = FamilyConditions,
+        allergies = AllergiesConditions, Allergies = AllergiesConditions
     }
     public enum PatientDocumentType
     {
@@ -69,7 +74,10 @@ namespace Dratador.Mobile.Core.Utility.Enumeration
     {
         Chidhood = 1,
         Adulthood = 2,
-        Unknown = 3
+        Unknown = 3,
+        NA = Unknown,
+        Current = Adulthood,
+        Prior = Chidhood
     }
     public enum PatientGenderTypes
     {
@@ -97,12 +105,25 @@ namespace Dratador.Mobile.Core.Utility.Enumeration
         Select = 0,
         Male = 1,
         Female = 2,
-        Other = 3
+        Other = 3,
+        MALE = Male,
+        FEMALE = Female,
+        OTHER = Other
     }
     public enum GeneralAppointmentTypes
     {
         Online = 1,
-        Inperson = 2
+        Inperson = 2,
+        Video = Online,
+        CallMyOffice = Online
+    }
+    /// <summary>
+    /// Statuses a provider sets on a patient's general appointment request (the PatientAppointmentStatus numbers).
+    /// </summary>
+    public enum GeneralAppointmentStatuses
+    {
+        Complete = PatientAppointmentStatus.Patient_Requested_For_Confirmation,
+        Cancel = PatientAppointmentStatus.Patient_Requested_For_Cancellation
     }
     public enum PatientAppointmentStatus
     {
@@ -116,7 +137,8 @@ namespace Dratador.Mobile.Core.Utility.Enumeration
         Ortho = 2,
         Pain_Mgmt = 3,
         Podiatry = 8,
-        Other = 9
+        Other = 9,
+        SPINE = Spine, ORTHOPEDIC = Ortho, PAINMANAGEMENT = Pain_Mgmt, PODIATRY = Podiatry, OTHER = Other
     }
     /// <summary>
     /// Names match SpecialistSaveType but numbers differ (Spine is 2 here and 1 there, Ortho is 1
@@ -129,7 +151,8 @@ namespace Dratador.Mobile.Core.Utility.Enumeration
         Ortho = 1,
         Pain_Mgmt = 3,
         Podiatry = 4,
-        Other = 19
+        Other = 19,
+        SPINE = Spine, ORTHOPEDIC = Ortho, PAINMANAGEMENT = Pain_Mgmt, Pain = Pain_Mgmt, PODIATRY = Podiatry, OTHER = Other
     }
 
     /// <summary>
@@ -148,7 +171,9 @@ namespace Dratador.Mobile.Core.Utility.Enumeration
         Provider_Approved= 123,
         Provider_Rejected = 124,
         Transcription_QA_1_Rejected = 130,
-        Provider_Approved_Manually = 131
+        Provider_Approved_Manually = 131,
+        Approved = Provider_Approved,
+        Rejected = Provider_Rejected
     }
 
 }

@@ -2,6 +2,9 @@ namespace Dratador.Mobile.Core.Utility.Enumeration
 {
     public enum UserRole
     {
-        Doctor = MemberRoles.Physician
+        Doctor = MemberRoles.Physician,
+        Patient = MemberRoles.Patient,
+        NPPRole = MemberRoles.PhysicianAssistant,
+        MedicalAssistant = MemberRoles.MedicalAssistant
     }
 }

@@ -480,10 +480,10 @@ namespace Dratador.Mobile.Droid.Views.Dictations
 
                
                 _thisActivity.PatientBottomMenuLayout.Visibility = ViewStates.Gone;
-                if (Core.Utility.UserAccount.User.Roles.Where(s=>s.RoleId.Equals((int)Core.Utility.Enumeration.UserRoles.Doctor
-                    ) || s.RoleId.Equals((int)Core.Utility.Enumeration.UserRoles.Patient
-                    )|| s.RoleId.Equals((int)Core.Utility.Enumeration.UserRoles.NPPRole
-                    ) || s.RoleId.Equals((int)Core.Utility.Enumeration.UserRoles.MedicalAssistant)).Count() > 0)
+                if (Core.Utility.UserAccount.User.Roles.Where(s=>s.RoleId.Equals((int)Core.Utility.Enumeration.UserRole.Doctor
+                    ) || s.RoleId.Equals((int)Core.Utility.Enumeration.UserRole.Patient
+                    )|| s.RoleId.Equals((int)Core.Utility.Enumeration.UserRole.NPPRole
+                    ) || s.RoleId.Equals((int)Core.Utility.Enumeration.UserRole.MedicalAssistant)).Count() > 0)
                 {
                     if (DictationViewModel.Parameters.Schedule.AppointmentTypeId == (int)Core.Utility.Enumeration.EpisodeAppointmentTypes.Procedure)
                     {

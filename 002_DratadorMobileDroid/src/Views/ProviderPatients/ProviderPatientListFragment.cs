@@ -222,7 +222,7 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
                     {
                         OrderPatientList.Add(new ProviderPatient()
                         {
-                            AlphabeticHeader = item.HeaderTitle,
+                            PatientAlphabetHeader = item.HeaderTitle,
                             type = ItemType.Header
                         });
 
@@ -436,7 +436,7 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
 
         public override int GetItemViewType(int position)
         {
-            if (!string.IsNullOrEmpty(_patientList[position].AlphabeticHeader))
+            if (!string.IsNullOrEmpty(_patientList[position].PatientAlphabetHeader))
             {
                 return ItemType.Header;
             }
@@ -474,7 +474,7 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
                 if (holder.GetType() == typeof(PatientListItemHeaderViewHolder))
                 {
                     PatientListItemHeaderViewHolder patientListItemHeaderViewHolder = holder as PatientListItemHeaderViewHolder;
-                    patientListItemHeaderViewHolder.PatientListHeader.Text = _patientList[position].AlphabeticHeader;
+                    patientListItemHeaderViewHolder.PatientListHeader.Text = _patientList[position].PatientAlphabetHeader;
                 }
                 else
                 {

@@ -71,7 +71,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                     int virtualvisitstatusCount = 0;
                     if (_teleMedicineFragment.ViewModel.TelemedicineUpcomingAppointmentList != null && _teleMedicineFragment.ViewModel.TelemedicineUpcomingAppointmentList.ScheduleList.Count > 0)
                     {
-                        virtualvisitstatusCount = (_teleMedicineFragment.ViewModel.TelemedicineUpcomingAppointmentList.ScheduleList.Where(b => b.VirtualVisitStatus.Equals(statusList.StatusName)).Count());
+                        virtualvisitstatusCount = (_teleMedicineFragment.ViewModel.TelemedicineUpcomingAppointmentList.ScheduleList.Where(b => b.VirtualVisitStatus.Equals(statusList.Name)).Count());
                     }
 
                     if (statusList.IsSelected)
@@ -79,7 +79,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                         AppointmentStatusBtn.SetBackgroundResource(Resource.Drawable.buttonbackground);
                         AppointmentStatusBtn.SetTypeface(Typeface.DefaultBold, TypefaceStyle.Bold);
                     }
-                    AppointmentStatusBtn.Text = this._virtualvisitStatusList[position].StatusName.ToString();
+                    AppointmentStatusBtn.Text = this._virtualvisitStatusList[position].Name.ToString();
                     AppointmentStatusBtn.TextAlignment = TextAlignment.Center;
                     AppointmentStatusBtn.Click -= delegate (object sender, EventArgs evg) { AppointmentStatusBtn_Click(sender, evg, AppointmentStatusBtn.Text, virtualvisitstatusCount, _virtualvisitStatusList[position]); };
                     AppointmentStatusBtn.Click += delegate (object sender, EventArgs evg) { AppointmentStatusBtn_Click(sender, evg, AppointmentStatusBtn.Text, virtualvisitstatusCount, _virtualvisitStatusList[position]); };
@@ -100,7 +100,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
             ((Activity)_teleMedicineFragment.Activity).RunOnUiThread(() =>
             {
                 Button b = sender as Button;
-                var matchingStatus = _teleMedicineFragment.ViewModel.VirtualVisitStatusesList.Where(d => d.StatusName.Equals(statusName)).FirstOrDefault();
+                var matchingStatus = _teleMedicineFragment.ViewModel.VirtualVisitStatusesList.Where(d => d.Name.Equals(statusName)).FirstOrDefault();
                 if (matchingStatus != null)
                 {
                     if (matchingStatus.IsSelected == false)

@@ -88,11 +88,11 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                                 {
                                     if (i == selectedStatus.Count - 1)
                                     {
-                                        SelectedRecord.Append(selectedStatus[i].StatusId);
+                                        SelectedRecord.Append(selectedStatus[i].Id);
                                     }
                                     else
                                     {
-                                        SelectedRecord.Append(selectedStatus[i].StatusId + ",");
+                                        SelectedRecord.Append(selectedStatus[i].Id + ",");
                                     }
                                 }
                                 _teleMedicineFragment.ViewModel.VirtualVisitStatusId = SelectedRecord.ToString();
@@ -121,11 +121,11 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                                 {
                                     if (i == selectedStatus.Count - 1)
                                     {
-                                        SelectedRecord.Append(selectedStatus[i].StatusId);
+                                        SelectedRecord.Append(selectedStatus[i].Id);
                                     }
                                     else
                                     {
-                                        SelectedRecord.Append(selectedStatus[i].StatusId + ",");
+                                        SelectedRecord.Append(selectedStatus[i].Id + ",");
                                     }
                                 }
                                 _teleMedicineFragment.ViewModel.VirtualVisitStatusId = SelectedRecord.ToString();
@@ -190,7 +190,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                 foreach (var item in recentselectedIds)
                 {
                     var patientCheckingIn = _virtualVisitStatusesList.
-                                        Where(v => v.StatusId == item).FirstOrDefault();
+                                        Where(v => v.Id == item).FirstOrDefault();
                     patientCheckingIn.IsSelected = true;
                 }
 

@@ -112,7 +112,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
 
                 foreach (var status in _teleMedicineViewModel.VirtualVisitStatusesList.Where(v => v.IsSelected.Equals(true)).ToList())
                 {
-                    _telemedicineAppointmentStatusDailogFragment.recentselectedIds.Add(status.StatusId);
+                    _telemedicineAppointmentStatusDailogFragment.recentselectedIds.Add(status.Id);
                 }
                 _telemedicineAppointmentStatusDailogFragment.Show(manager, "Dialog Fragment");
             }

@@ -82,7 +82,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
 
                     foreach (var right in selectedRights)
                     {
-                    _telemedicineAppointmentStatusDailogFragment.recentselectedIds.Add(right.StatusId);
+                    _telemedicineAppointmentStatusDailogFragment.recentselectedIds.Add(right.Id);
                     }
                 _telemedicineAppointmentStatusDailogFragment.Show(fragmentTransaction, "Dialog Fragment");
             }
