@@ -33,14 +33,6 @@ namespace Dratador.Tests
             return LastAlert;
         }
 
-        /// <summary>Opens a screen the phone opens by itself (its activity), through the navigation service.</summary>
-        async Task<TViewModel> Open<TViewModel>() where TViewModel : MvvmCross.ViewModels.IMvxViewModel
-        {
-            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<TViewModel>();
-            await Session.SettleAsync();
-            return Session.Setup.Presenter.Stack.OfType<TViewModel>().Last();
-        }
-
         /// <summary>What RegisterActivity does on start: shows its view model and runs its start-up check.</summary>
         async Task StartRegisterActivity()
         {
@@ -77,10 +69,7 @@ namespace Dratador.Tests
 
         async Task SignInToHome(string user = "drsmith")
         {
-            await StartApp();
-            await SignIn(user);
-            await WaitFor("PinEntryViewModel");
-            await Session.Run("SkipPinCreation");
+            await SignInSkippingPin(user);
             await Session.Back();
         }
 

@@ -4,6 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Dratador.Mobile.Core.SignalR;
+using MvvmCross;
+using MvvmCross.Navigation;
+using MvvmCross.ViewModels;
+using Newtonsoft.Json;
 using System.Threading.Tasks;
 using Dratador.Host;
 using Dratador.Stubs.ApiServer;
@@ -62,6 +66,29 @@ namespace Dratador.Tests
                 instance.SetValue(null, null);
             }
         }
+
+        /// <summary>A first start as the member: signs in and skips creating a PIN, which opens the member's home.</summary>
+        protected async Task SignInSkippingPin(string user = "drsmith")
+        {
+            await StartApp();
+            await SignIn(user);
+            await Session.Run("SkipPinCreation");
+        }
+
+        /// <summary>Opens a screen the phone opens from its side menu or an activity, through the navigation service.</summary>
+        protected async Task<TViewModel> Open<TViewModel>() where TViewModel : IMvxViewModel
+        {
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<TViewModel>();
+            await Session.SettleAsync();
+            return Session.Setup.Presenter.Stack.OfType<TViewModel>().Last();
+        }
+
+        protected static string Json(object value) => JsonConvert.SerializeObject(value);
+
+        /// <summary>The query string (unescaped) and the body of the last request to a path.</summary>
+        protected string Query(string path) => Uri.UnescapeDataString(Api.Received.Last(r => r.Path.EndsWith(path)).QueryString);
+
+        protected string Sent(string path) => Api.Received.Last(r => r.Path.EndsWith(path)).Body;
 
         /// <summary>Waits (ten seconds at most) for what a screen loads in the background.</summary>
         protected static async Task WaitUntil(Func<bool> done)

@@ -16,32 +16,19 @@ namespace Dratador.Tests
     {
         public ClaimsAndMessagesTests(StandInFixture fixture) : base(fixture) { }
 
-        async Task SignInToHome()
-        {
-            await StartApp();
-            await SignIn();
-            await WaitUntil(() => Screen == "PinEntryViewModel");
-            await Session.Run("SkipPinCreation");
-        }
-
-        string Query(string path) => Uri.UnescapeDataString(Api.Received.Last(r => r.Path.EndsWith(path)).QueryString);
-
-        static string Json(object value) => JsonConvert.SerializeObject(value);
-
         /// <summary>Opens the message centre and switches to another folder, as its tabs do.</summary>
         async Task OpenFolder<TViewModel>() where TViewModel : MvvmCross.ViewModels.IMvxViewModel
         {
-            await SignInToHome();
+            await SignInSkippingPin();
             await Session.Back();
             await Session.Call("ShowMessageCenterMenu");
-            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<TViewModel>();
-            await Session.SettleAsync();
+            await Open<TViewModel>();
         }
 
         [Fact]
         public async Task E2_ClaimDetailsShowDxCodesChargesTotalAndTheReport()
         {
-            await SignInToHome();
+            await SignInSkippingPin();
             await Session.Back();
             await Session.Call("ShowBillingClaims");
             ((BillingClaimViewModel)Session.Current).BillingClaims[0].ClaimClick.Execute(null);
@@ -63,7 +50,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task E1_ApproveAndRejectSendOneRequestPerClaim()
         {
-            await SignInToHome();
+            await SignInSkippingPin();
             await Session.Back();
             await Session.Call("ShowBillingClaims");
             var claims = (BillingClaimViewModel)Session.Current;
@@ -79,7 +66,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task E1_FiltersReloadTheClaimsAndScrollingAsksTheNextPage()
         {
-            await SignInToHome();
+            await SignInSkippingPin();
             await Session.Run("PendingClaimsApprovalCommand");
             Assert.Equal("BillingClaimViewModel", Screen);
             Assert.Contains("\"ClaimStatusIds\":\"122\"", Query("/Patient/MyBillingClaims"));
@@ -144,7 +131,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task F2_ComposeSendsTheMessage()
         {
-            await SignInToHome();
+            await SignInSkippingPin();
             await Session.Back();
             await Session.Call("ShowMessageCenterMenu");
             await Session.Run("ComposeMailClick");

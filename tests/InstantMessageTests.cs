@@ -22,12 +22,7 @@ namespace Dratador.Tests
 
         async Task OpenChats()
         {
-            await StartApp();
-            await SignIn();
-            // the first sign-in of a test run can outlast the command's settling time
-            for (var i = 0; i < 50 && Screen == "LoginViewModel"; i++)
-                await Session.SettleAsync(100);
-            await Session.Run("SkipPinCreation");
+            await SignInSkippingPin();
             await Session.Back();
             await Session.Call("ShowInstantMessageing");
         }

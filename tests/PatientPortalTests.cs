@@ -20,32 +20,13 @@ namespace Dratador.Tests
             Constants.IsNavigatedFromMyHealthTab = false;
         }
 
-        async Task SignInAsPatient()
-        {
-            await StartApp();
-            await SignIn("jdoe");
-            for (var i = 0; i < 20 && Screen == "LoginViewModel"; i++)
-                await Session.SettleAsync();
-            await Session.Run("SkipPinCreation");
-        }
-
         /// <summary>Opens a screen as the phone's tab menu does.</summary>
-        async Task Open<TViewModel>() where TViewModel : IMvxViewModel
-        {
-            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<TViewModel>();
-            await Session.SettleAsync();
-        }
-
         T Current<T>() => (T)Session.Current;
-
-        static string Json(object value) => JsonConvert.SerializeObject(value);
-
-        string LastBody(string action) => Api.Received.Last(r => r.Path.EndsWith("/" + action)).Body;
 
         [Fact]
         public async Task I1_PatientHomeListsUpcomingRequestedAndPastAppointments()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             Assert.Equal("PatientAppointmentsViewModel", Screen);
             Assert.Contains("Main Street Clinic", Json(Session.Get("EpisodeUpcomingAppointmentRequestList")));
             Assert.Contains("Knee", Json(Session.Get("GeneralAppointmentRequestsForPatient")));
@@ -55,7 +36,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task I2_CancellingAnUpcomingVisitSendsTheReasonAndStatus()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             await Session.Call("PostFutureAppointmentCancellationStatus", "Feeling better", "5003", "214");
             var sent = Api.Received.Single(r => r.Path.EndsWith("UpdateFutureAppointmentCancellationStatus"));
             Assert.Contains("\"CancelReasonDescription\":\"Feeling better\"", sent.Body);
@@ -66,12 +47,12 @@ namespace Dratador.Tests
         [Fact]
         public async Task I2_ConfirmingOrCancellingARequestedVisitSendsTheStatus()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             // Confirm: no reason; cancel: the reason typed in the phone's dialog.
             await Session.Call("PostGeneralAppointment", "null", "13001", "18");
-            Assert.Contains("\"CancelReason\":null", LastBody("UpdateGeneralAppointment"));
+            Assert.Contains("\"CancelReason\":null", Sent("/UpdateGeneralAppointment"));
             await Session.Call("PostGeneralAppointment", "Found another time", "13001", "19");
-            var sent = LastBody("UpdateGeneralAppointment");
+            var sent = Sent("/UpdateGeneralAppointment");
             Assert.Contains("\"AppointmentRequstId\":13001", sent);
             Assert.Contains("\"CancelReason\":\"Found another time\"", sent);
             Assert.Contains("\"StatusId\":19", sent);
@@ -112,7 +93,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task I3_RequestAnOnlineVisitWithMyProvider()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             await Open<ScheduleAnAppointmentViewModel>();
             Assert.Contains("Knee", Json(Session.Get("BodyPartList")));
             ChooseKnee();
@@ -120,7 +101,7 @@ namespace Dratador.Tests
             await PickMyProviderAndSubmit();
             Assert.Contains(Api.Received, r => r.Path.EndsWith("/Patient/GetProvidersForRequestAppointment") && System.Uri.UnescapeDataString(r.QueryString).Contains("\"BodyPartIds\":\"12\""));
             Assert.DoesNotContain(Api.Received, r => r.Path.EndsWith("/SearchProviderAvailableSchedule"));
-            var sent = LastBody("SaveAppointmentRequestLatest");
+            var sent = Sent("/SaveAppointmentRequestLatest");
             Assert.Contains("\"GeneralAppointmentType\":1", sent);
             Assert.Contains("\"ProviderId\":1001", sent);
             Assert.Contains("\"PatientId\":3001", sent);
@@ -131,7 +112,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task I3_RequestAnInPersonVisitAtANearbyLocation()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             await Open<ScheduleAnAppointmentViewModel>();
             ChooseKnee();
             await Session.Call("NavigateToLocationForAppointment", "39.78", "-89.65");
@@ -149,7 +130,7 @@ namespace Dratador.Tests
             await PickMyProviderAndSubmit();
             Assert.Contains(Api.Received, r => r.Path.EndsWith("/Patient/GetProvidersForRequestAppointment") && System.Uri.UnescapeDataString(r.QueryString).Contains("\"PracticeLocId\":20"));
             Assert.Contains(Api.Received, r => r.Path.EndsWith("/PatientPortal/SearchProviderAvailableSchedule") && r.QueryString.Contains("LocationId=20") && r.QueryString.Contains("ProviderId=1001"));
-            var sent = LastBody("SaveAppointmentRequestLatest");
+            var sent = Sent("/SaveAppointmentRequestLatest");
             Assert.Contains("\"GeneralAppointmentType\":2", sent);
             Assert.Contains("\"LocationId\":20", sent);
             Assert.Equal("Main Street Clinic", Session.Get("LocationName"));
@@ -158,7 +139,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task I3_SearchForANewProviderCarriesTheFilters()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             await Open<ScheduleAnAppointmentViewModel>();
             ChooseKnee();
             Constants.IsPatientOnline = true;
@@ -178,7 +159,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task I3_RequestChecksBodyPartVisitKindProviderAndLocation()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             await Open<ScheduleAnAppointmentViewModel>();
             await Session.Call("NavigateToSelectDoctorForAppointment");
             Assert.Equal("Please select a Body part.", LastAlert);
@@ -198,7 +179,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task I4_AppointmentDetailsAndPastVisitReport()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             var home = Current<PatientAppointmentsViewModel>();
             await home.NavigateToPatientAppointmentSummaryViewModel(home.EpisodeUpcomingAppointmentRequestList.AppointmentList.First(a => a.Id == 5003), null);
             await Session.SettleAsync();
@@ -217,7 +198,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task I5_HealthProfileLabReportsAndRecords()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             // The My Health tab.
             Constants.IsNavigatedFromMyHealthTab = true;
             await Open<PatientHealthProfileViewModel>();
@@ -242,7 +223,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task I5_APastVisitsHealthProfileIsThatVisitsAssessments()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             await Session.Call("NavigateToPatientPastAppointmentSummaryViewModel", "PastAppointmentLists[0]");
             await Session.Call("NavigateToPastAppointmentsAssessments");
             Assert.Equal("PatientHealthProfileViewModel", Screen);
@@ -254,7 +235,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task I6_SocialHistoryAndAMedicalConditionAddedEditedDeleted()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             await Open<PatientProfileMenuViewModel>();
             await Session.Run("ProfileMenuItemSelectCommand", "MenuItems[2]");
             Assert.Equal("PatientProfileHistoryViewModel", Screen);
@@ -263,7 +244,7 @@ namespace Dratador.Tests
             Session.Set("IsSmoke", "true");
             Session.Set("PatientAlcoholTypeName", "Never");
             await Session.Call("SavePatientSocialHistory");
-            var social = LastBody("InsertUpdatePatientSmokeAlcoholDrug");
+            var social = Sent("/InsertUpdatePatientSmokeAlcoholDrug");
             Assert.Contains("\"PatientAlcoholId\":1", social);
             Assert.Contains("\"Smoke\":true", social);
             // Add a medical condition.
@@ -273,7 +254,7 @@ namespace Dratador.Tests
             Session.Set("PatientConditionsName", "Migraine");
             await Session.Call("SavePatientMedicationHistoryConditions");
             Assert.Equal("Saved Successfully", LastAlert);
-            Assert.Contains("\"Name\":\"Migraine\"", LastBody("UpdatePatientCondition"));
+            Assert.Contains("\"Name\":\"Migraine\"", Sent("/UpdatePatientCondition"));
             Assert.Equal("PatientProfileHistoryViewModel", Screen);
             // Edit the stored one, then delete it.
             Session.Set("PatientConditions", "1");
@@ -281,19 +262,19 @@ namespace Dratador.Tests
             Assert.Equal("Asthma", Session.Get("PatientConditionsName"));
             Session.Set("PatientConditionDescription", "Mild");
             await Session.Call("SavePatientMedicationHistoryConditions");
-            Assert.Contains("\"Id\":1", LastBody("UpdatePatientCondition"));
+            Assert.Contains("\"Id\":1", Sent("/UpdatePatientCondition"));
             Session.Set("PatientConditions", "1");
             await Session.Call("NavigateToAddOrModifyConditions", "PatientMedicalHistoryList[0]", "null", "null");
             await Session.Call("DeletePatientMedicalHistoryItem");
             Assert.Equal("Deleted Successfully", LastAlert);
-            Assert.Contains("\"Id\":1", LastBody("DeletePatientConditions"));
+            Assert.Contains("\"Id\":1", Sent("/DeletePatientConditions"));
             Assert.Equal("PatientProfileHistoryViewModel", Screen);
         }
 
         [Fact]
         public async Task I6_EachHistoryKindAsksForItsNameAndSavesToItsOwnList()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             await Open<PatientProfileHistoryViewModel>();
             foreach (var (kind, save, alert) in new[] {
                 ("1", "SavePatientMedicationHistoryConditions", "Please enter condition."),
@@ -311,7 +292,7 @@ namespace Dratador.Tests
             await Session.Call("NavigateToAddOrModifyConditions", "null", "PatientSurgeryList[0]", "null");
             Assert.Equal("Appendectomy", Session.Get("PatientConditionsName"));
             await Session.Call("SavePatientSurgeryConditions");
-            Assert.Contains("\"SurgeryId\":4", LastBody("InsertUpdatePatientSurgery"));
+            Assert.Contains("\"SurgeryId\":4", Sent("/InsertUpdatePatientSurgery"));
             // A surgery saved goes back to the profile menu, not to the history.
             Assert.Equal("PatientProfileMenuViewModel", Screen);
             Assert.DoesNotContain(Api.Received, r => r.Path.EndsWith("/UpdatePatientFHCondition") || r.Path.EndsWith("/UpdatePatientAllergies"));
@@ -320,7 +301,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task I7_DemographicsShowAndUpdateTheAddress()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             await Open<PatientProfileMenuViewModel>();
             await Session.Run("ProfileMenuItemSelectCommand", "MenuItems[1]");
             Assert.Equal("PatientDemographicsViewModel", Screen);
@@ -331,7 +312,7 @@ namespace Dratador.Tests
             Session.Set("PatientZip", "62702");
             await Session.Call("PostPatientDemographics");
             Assert.Equal("Saved Successfully", LastAlert);
-            var sent = LastBody("InsertUpdatePatientPortalDemographics");
+            var sent = Sent("/InsertUpdatePatientPortalDemographics");
             Assert.Contains("\"AddressLine1\":\"14 Oak Street\"", sent);
             Assert.Contains("\"PostalCode\":\"62702\"", sent);
             Assert.Contains("\"MemberId\":2001", sent);
@@ -340,7 +321,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task I8_BodyMeasurementsShowAndSave()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             await Open<PatientProfileMenuViewModel>();
             await Session.Run("ProfileMenuItemSelectCommand", "MenuItems[0]");
             Assert.Equal("BodyMeasurementsViewModel", Screen);
@@ -350,7 +331,7 @@ namespace Dratador.Tests
             Session.Set("PatientHeight", "65");
             await Session.Call("SavePatientPortalVitals");
             Assert.Equal("Saved Successfully", LastAlert);
-            var sent = LastBody("InsUpdPatientPortalVitals");
+            var sent = Sent("/InsUpdPatientPortalVitals");
             Assert.Contains("\"Height\":\"65\"", sent);
             Assert.Contains("\"HeightUnitId\":2", sent);
         }
@@ -358,7 +339,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task I9_InsurancePayersAndCardPhotosFrontAndBackRequired()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             await Open<PatientProfileMenuViewModel>();
             await Session.Run("ProfileMenuItemSelectCommand", "MenuItems[3]");
             Assert.Equal("PatientInsuranceInfoViewModel", Screen);
@@ -369,7 +350,7 @@ namespace Dratador.Tests
             Assert.StartsWith("iVBOR", (string)Session.Get("InsuranceImageContent"));
             await Session.Call("RemoveInsuranceImage", "1");
             Assert.Equal("Insurance Image Removed Successfully.", LastAlert);
-            Assert.Contains("\"RemovePhotoType\":1", LastBody("DeleteInsuranceImage"));
+            Assert.Contains("\"RemovePhotoType\":1", Sent("/DeleteInsuranceImage"));
             await Session.Call("PostPatientInsuranceDetails");
             Assert.Equal("Please Capture Front and Back of Insurance card.", LastAlert);
             Assert.DoesNotContain(Api.Received, r => r.Path.EndsWith("/UploadPatientInsuranceImage"));
@@ -378,7 +359,7 @@ namespace Dratador.Tests
             Session.Set("InsuranceFrontImageName", "jdoe-front.jpg");
             await Session.Call("PostPatientInsuranceDetails");
             Assert.Equal("Saved Successfully", LastAlert);
-            var sent = LastBody("UploadPatientInsuranceImage");
+            var sent = Sent("/UploadPatientInsuranceImage");
             Assert.Contains("\"FrontImage\":\"jdoe-front.jpg\"", sent);
             Assert.Contains("\"InsuranceFrontContent\":\"iVBORw0KGgo=\"", sent);
             Assert.Contains("\"BackImage\":\"insurance_back.png\"", sent);
@@ -387,7 +368,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task I10_ProfileMenuAndPhoto()
         {
-            await SignInAsPatient();
+            await SignInSkippingPin("jdoe");
             await Open<PatientProfileMenuViewModel>();
             Assert.Equal(new[] { "Body Measurements", "Demographic Information", "History", "Insurance", "Records" },
                 Current<PatientProfileMenuViewModel>().MenuItems.Select(m => m.Title));
@@ -395,9 +376,9 @@ namespace Dratador.Tests
             Assert.Equal("jdoe.png", Session.Get("ProfilePhotoName"));
             Assert.Equal(true, await Session.Call("PostPatientProfileImage", "iVBORw0KGgo="));
             Assert.Equal("Profile Photo Updated.", LastAlert);
-            Assert.Contains("\"Content\":\"iVBORw0KGgo=\"", LastBody("PostMemberPhotoData"));
+            Assert.Contains("\"Content\":\"iVBORw0KGgo=\"", Sent("/PostMemberPhotoData"));
             Assert.Equal(true, await Session.Call("RemovePatientProfileImage"));
-            Assert.Contains("\"Name\":\"jdoe.png\"", LastBody("DeleteMemberPhoto"));
+            Assert.Contains("\"Name\":\"jdoe.png\"", Sent("/DeleteMemberPhoto"));
         }
     }
 }

@@ -22,13 +22,8 @@ namespace Dratador.Tests
         /// <summary>Signs in as the provider and opens a screen as the phone's side menu does.</summary>
         async Task SignInAndOpen<TViewModel>(string user = "drsmith") where TViewModel : IMvxViewModel
         {
-            await StartApp();
-            await SignIn(user);
-            for (var i = 0; i < 20 && Screen == "LoginViewModel"; i++)
-                await Session.SettleAsync();
-            await Session.Run("SkipPinCreation");
-            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<TViewModel>();
-            await Session.SettleAsync();
+            await SignInSkippingPin(user);
+            await Open<TViewModel>();
         }
 
         /// <summary>Patients menu, the first patient's overview, and its first case.</summary>
@@ -48,8 +43,6 @@ namespace Dratador.Tests
             await overview.NavigateToPatientCaseDetailsViewModel(overview.ProviderPatientEpisodeList[0]);
             await Session.SettleAsync();
         }
-
-        static string Json(object value) => JsonConvert.SerializeObject(value);
 
         [Fact]
         public async Task H1_PatientListLoadsAndSearches()

@@ -12,18 +12,14 @@ namespace Dratador.Tests
         /// <summary>Signs in as the provider, skips the PIN and goes back from the dashboard to the home.</summary>
         async Task SignInToHome()
         {
-            await StartApp();
-            await SignIn();
-            await Session.Run("SkipPinCreation");
+            await SignInSkippingPin();
             await Session.Back();
         }
 
         [Fact]
         public async Task A7_ProviderHomeOpensTheDashboardWithCountsAndTabs()
         {
-            await StartApp();
-            await SignIn();
-            await Session.Run("SkipPinCreation");
+            await SignInSkippingPin();
             Assert.Equal("DashboardViewModel", Screen);
             Assert.Equal(1, Session.Get("ClaimsPendingCount"));
             await Session.Back();

@@ -17,14 +17,6 @@ namespace Dratador.Tests
         public ScheduleDictationTests(StandInFixture fixture) : base(fixture) { }
 
         /// <summary>Signs in as the provider and skips the PIN; the first sign-in of a run may outlast one settle.</summary>
-        async Task SignInToDashboard()
-        {
-            await StartApp();
-            await SignIn();
-            await WaitForScreen("PinEntryViewModel");
-            await Session.Run("SkipPinCreation");
-        }
-
         /// <summary>Waits for a screen the app opens from a task of its own.</summary>
         async Task WaitForScreen(string name)
         {
@@ -34,7 +26,7 @@ namespace Dratador.Tests
 
         async Task OpenSchedule()
         {
-            await SignInToDashboard();
+            await SignInSkippingPin();
             await Session.Back();
             await Session.Call("ShowSchedules");
         }
@@ -61,7 +53,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task B1_DashboardCountsOpenTheirFilteredLists()
         {
-            await SignInToDashboard();
+            await SignInSkippingPin();
             Assert.Equal("DashboardViewModel", Screen);
             Assert.Equal(1, Session.Get("TodaysAppointmentCount"));
             Assert.Equal(1, Session.Get("PendingDictationCount"));

@@ -21,20 +21,11 @@ namespace Dratador.Tests
     {
         public TelemedicineTests(StandInFixture fixture) : base(fixture) { }
 
-        async Task SignInAs(string user)
-        {
-            await StartApp();
-            await SignIn(user);
-            await WaitUntil(() => Screen == "PinEntryViewModel");
-            await Session.Run("SkipPinCreation");
-        }
-
         /// <summary>The provider opens Telemedicine from the tab menu, as the phone's menu item does.</summary>
         async Task OpenTelemedicine()
         {
-            await SignInAs("drsmith");
-            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<TeleMedicineViewModel>();
-            await Session.SettleAsync();
+            await SignInSkippingPin("drsmith");
+            await Open<TeleMedicineViewModel>();
         }
 
         /// <summary>Joins the first upcoming visit's video call, as the visit's actions dialog does.</summary>
@@ -46,12 +37,6 @@ namespace Dratador.Tests
             await Session.SettleAsync();
             Assert.Equal(true, await Session.Call("GetAppointmentVideoChat"));
         }
-
-        string Sent(string path) => Api.Received.Last(r => r.Path.EndsWith(path)).Body;
-
-        string Query(string path) => Uri.UnescapeDataString(Api.Received.Last(r => r.Path.EndsWith(path)).QueryString);
-
-        static string Json(object value) => JsonConvert.SerializeObject(value);
 
         static async Task Offline(Func<Task> action)
         {
@@ -277,7 +262,7 @@ namespace Dratador.Tests
             {
                 await proxy.Invoke("heartbeat", "2001");
 
-                await SignInAs("drsmith");
+                await SignInSkippingPin("drsmith");
                 await Session.Back();
                 await Session.Call("ShowSchedules");
                 new PublishMessage().PublishScheduleDateChangedMessage(new DateTime(2025, 6, 3), new DateTime(2025, 6, 3));
@@ -312,7 +297,7 @@ namespace Dratador.Tests
         [Fact]
         public async Task D8_PatientJoinsTheVideoVisitFromTheAppointmentDetails()
         {
-            await SignInAs("jdoe");
+            await SignInSkippingPin("jdoe");
             var home = (PatientAppointmentsViewModel)Session.Current;
             var visit = home.EpisodeUpcomingAppointmentRequestList.AppointmentList.First(a => a.Id == 5002);
             await home.NavigateToPatientAppointmentSummaryViewModel(visit, null);
