@@ -117,43 +117,15 @@ namespace Dratador.Mobile.Droid.Views
             _thisActivity?.RunOnUiThread(() => _dictationList.Adapter = new ArrayAdapter<string>(Activity, Android.Resource.Layout.SimpleListItem1, items));
         }
 
-        /// <summary>A content URI through the app's file provider from Android 7 on, a file URI before.</summary>
-        public Android.Net.Uri getImageFileUriByOsVersion(Java.IO.File file)
-        {
-            return Build.VERSION.SdkInt >= BuildVersionCodes.N
-                ? Android.Support.V4.Content.FileProvider.GetUriForFile(Activity.ApplicationContext, Common.BundleId, file)
-                : Android.Net.Uri.FromFile(file);
-        }
+        public Android.Net.Uri getImageFileUriByOsVersion(Java.IO.File file) => PickedPhotos.FileUri(Activity, file);
 
         public override void OnActivityResult(int requestCode, int resultCode, Intent data)
         {
             base.OnActivityResult(requestCode, resultCode, data);
             if (resultCode != (int)Result.Ok)
                 return;
-            if (requestCode == CameraRequest && isCameraSelected && outputImgUri != null)
-                AddPhoto(outputImgUri);
-            else if (requestCode == GalleryRequest && data != null)
-            {
-                if (data.ClipData != null)
-                    for (var i = 0; i < data.ClipData.ItemCount; i++)
-                        AddPhoto(data.ClipData.GetItemAt(i).Uri);
-                else if (data.Data != null)
-                    AddPhoto(data.Data);
-            }
-        }
-
-        void AddPhoto(Android.Net.Uri uri)
-        {
-            using (var input = Activity.ContentResolver.OpenInputStream(uri))
-            using (var memory = new MemoryStream())
-            {
-                input.CopyTo(memory);
-                EdPhotosList.Add(new Attachment
-                {
-                    Name = "ManualDictation_" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".png",
-                    Content = Convert.ToBase64String(memory.ToArray())
-                });
-            }
+            foreach (var uri in PickedPhotos.Uris(requestCode == CameraRequest && isCameraSelected, outputImgUri, requestCode == GalleryRequest, data))
+                EdPhotosList.Add(PickedPhotos.Read(Activity, uri, "ManualDictation_"));
         }
 
         /// <summary>Keeps the chosen photos in the manual dictation folder, where the upload reads them.</summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
@@ -16,25 +17,30 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
     /// </summary>
     public class RescheduleDateAndTimeDialogFragment : DialogFragment
     {
-        readonly PatientUpcomingFragment.PatientUpcomingListAdapter _adapter;
-        readonly PatientAppointmentsViewModel _viewModel;
+        protected readonly PatientAppointmentsViewModel _viewModel;
+        protected readonly long? _appointmentRequstId;
+        readonly int _layout;
         readonly PatientUpcomingFragment _fragment;
-        readonly long? _appointmentRequstId;
         DateTime? _date;
         TextView _dateText;
         Spinner _startSpinner, _endSpinner;
 
         public RescheduleDateAndTimeDialogFragment(PatientUpcomingFragment.PatientUpcomingListAdapter adapter, PatientAppointmentsViewModel viewModel, PatientUpcomingFragment fragment, long? appointmentRequstId)
+            : this(viewModel, appointmentRequstId, Resource.Layout.RescheduleDateAndTimeDialogView)
         {
-            _adapter = adapter;
-            _viewModel = viewModel;
             _fragment = fragment;
+        }
+
+        protected RescheduleDateAndTimeDialogFragment(PatientAppointmentsViewModel viewModel, long? appointmentRequstId, int layout)
+        {
+            _viewModel = viewModel;
             _appointmentRequstId = appointmentRequstId;
+            _layout = layout;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            var view = inflater.Inflate(Resource.Layout.RescheduleDateAndTimeDialogView, container, false);
+            var view = inflater.Inflate(_layout, container, false);
             _dateText = view.FindViewById<TextView>(Resource.Id.date_select_edittext);
             _dateText.Click += (s, e) =>
             {
@@ -61,7 +67,13 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
             }
             var day = _date.Value.ToString("MM/dd/yyyy");
             Dismiss();
-            await _viewModel.PostScheduleAppointmentData(day + " " + _startSpinner.SelectedItem, day + " " + _endSpinner.SelectedItem,
+            await SendAsync(day + " " + _startSpinner.SelectedItem, day + " " + _endSpinner.SelectedItem);
+        }
+
+        /// <summary>Sends the slot as the upcoming visit's reschedule and shows the list again.</summary>
+        protected virtual async Task SendAsync(string startDateTime, string endDateTime)
+        {
+            await _viewModel.PostScheduleAppointmentData(startDateTime, endDateTime,
                 (int)PatientAppointmentStatus.Patient_Requested_For_Reschedule, _appointmentRequstId);
             _fragment.BindPatientUpcomingAppointmentList();
         }
