@@ -25,20 +25,14 @@ namespace MvvmCross.IoC
 {
     public interface IMvxIoCProvider
     {
-        bool CanResolve<T>() where T : class;
-        bool CanResolve(Type type);
         T Resolve<T>() where T : class;
         object Resolve(Type type);
-        bool TryResolve<T>(out T resolved) where T : class;
         bool TryResolve(Type type, out object resolved);
         T IoCConstruct<T>() where T : class;
         object IoCConstruct(Type type);
-        void RegisterType<TFrom, TTo>() where TFrom : class where TTo : class, TFrom;
-        void RegisterType(Type tFrom, Type tTo);
         void RegisterSingleton<TInterface>(TInterface theObject) where TInterface : class;
         void RegisterSingleton<TInterface>(Func<TInterface> theConstructor) where TInterface : class;
         void RegisterSingleton(Type tInterface, Func<object> theConstructor);
-        void LazyConstructAndRegisterSingleton(Type tInterface, Type tType);
     }
 
     public class MvxIoCResolveException : Exception
@@ -51,14 +45,6 @@ namespace MvvmCross.IoC
         readonly Dictionary<Type, Func<object>> _resolvers = new Dictionary<Type, Func<object>>();
         readonly object _lock = new object();
 
-        public bool CanResolve<T>() where T : class => CanResolve(typeof(T));
-
-        public bool CanResolve(Type type)
-        {
-            lock (_lock)
-                return _resolvers.ContainsKey(type);
-        }
-
         public T Resolve<T>() where T : class => (T)Resolve(typeof(T));
 
         public object Resolve(Type type)
@@ -66,13 +52,6 @@ namespace MvvmCross.IoC
             if (!TryResolve(type, out var resolved))
                 throw new MvxIoCResolveException("Failed to resolve type " + type.FullName);
             return resolved;
-        }
-
-        public bool TryResolve<T>(out T resolved) where T : class
-        {
-            var found = TryResolve(typeof(T), out var value);
-            resolved = value as T;
-            return found;
         }
 
         public bool TryResolve(Type type, out object resolved)
@@ -112,11 +91,6 @@ namespace MvvmCross.IoC
             throw new MvxIoCResolveException("No constructor of " + type.FullName + " can be satisfied");
         }
 
-        public void RegisterType<TFrom, TTo>() where TFrom : class where TTo : class, TFrom
-            => RegisterType(typeof(TFrom), typeof(TTo));
-
-        public void RegisterType(Type tFrom, Type tTo) => Register(tFrom, () => IoCConstruct(tTo));
-
         public void RegisterSingleton<TInterface>(TInterface theObject) where TInterface : class
             => Register(typeof(TInterface), () => theObject);
 
@@ -128,9 +102,6 @@ namespace MvvmCross.IoC
             var lazy = new Lazy<object>(theConstructor);
             Register(tInterface, () => lazy.Value);
         }
-
-        public void LazyConstructAndRegisterSingleton(Type tInterface, Type tType)
-            => RegisterSingleton(tInterface, () => IoCConstruct(tType));
 
         void Register(Type type, Func<object> resolver)
         {

@@ -42,11 +42,7 @@ namespace MvvmCross.Plugin.Messenger
     public interface IMvxMessenger
     {
         MvxSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak, string tag = null) where TMessage : MvxMessage;
-        MvxSubscriptionToken SubscribeOnMainThread<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak, string tag = null) where TMessage : MvxMessage;
-        MvxSubscriptionToken SubscribeOnThreadPoolThread<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak, string tag = null) where TMessage : MvxMessage;
         void Unsubscribe<TMessage>(MvxSubscriptionToken mvxSubscriptionId) where TMessage : MvxMessage;
-        bool HasSubscriptionsFor<TMessage>() where TMessage : MvxMessage;
-        int CountSubscriptionsFor<TMessage>() where TMessage : MvxMessage;
         void Publish<TMessage>(TMessage message) where TMessage : MvxMessage;
         void Publish(MvxMessage message);
     }
@@ -58,7 +54,6 @@ namespace MvvmCross.Plugin.Messenger
             public Guid Id;
             public Action<object> Strong;
             public WeakReference<Action<object>> Weak;
-            public Func<Action, bool> Dispatch;
 
             public Action<object> Target
             {
@@ -76,20 +71,11 @@ namespace MvvmCross.Plugin.Messenger
         readonly object _lock = new object();
 
         public MvxSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak, string tag = null) where TMessage : MvxMessage
-            => SubscribeInternal(deliveryAction, reference, action => { action(); return true; });
-
-        public MvxSubscriptionToken SubscribeOnMainThread<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak, string tag = null) where TMessage : MvxMessage
-            => SubscribeInternal(deliveryAction, reference, action => { Base.MvxMainThread.Run(action); return true; });
-
-        public MvxSubscriptionToken SubscribeOnThreadPoolThread<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak, string tag = null) where TMessage : MvxMessage
-            => SubscribeInternal(deliveryAction, reference, action => System.Threading.ThreadPool.QueueUserWorkItem(_ => action()));
-
-        MvxSubscriptionToken SubscribeInternal<TMessage>(Action<TMessage> deliveryAction, MvxReference reference, Func<Action, bool> dispatch) where TMessage : MvxMessage
         {
             if (deliveryAction == null)
                 throw new ArgumentNullException(nameof(deliveryAction));
             Action<object> action = message => deliveryAction((TMessage)message);
-            var subscription = new Subscription { Id = Guid.NewGuid(), Dispatch = dispatch };
+            var subscription = new Subscription { Id = Guid.NewGuid() };
             if (reference == MvxReference.Strong)
                 subscription.Strong = action;
             else
@@ -117,14 +103,6 @@ namespace MvvmCross.Plugin.Messenger
                     forType.Remove(id);
         }
 
-        public bool HasSubscriptionsFor<TMessage>() where TMessage : MvxMessage => CountSubscriptionsFor<TMessage>() > 0;
-
-        public int CountSubscriptionsFor<TMessage>() where TMessage : MvxMessage
-        {
-            lock (_lock)
-                return _subscriptions.TryGetValue(typeof(TMessage), out var forType) ? forType.Values.Count(s => s.Target != null) : 0;
-        }
-
         public void Publish<TMessage>(TMessage message) where TMessage : MvxMessage => Publish(message, typeof(TMessage));
 
         public void Publish(MvxMessage message) => Publish(message, message.GetType());
@@ -146,7 +124,7 @@ namespace MvvmCross.Plugin.Messenger
             {
                 var action = subscription.Target;
                 if (action != null)
-                    subscription.Dispatch(() => action(message));
+                    action(message);
             }
         }
     }

@@ -1,5 +1,5 @@
 // Stand-in for MvvmCross's view model layer (MvvmCross.ViewModels, MvvmCross.Base): property
-// change notification, the view model life cycle, observable collections and the application.
+// change notification, the view model life cycle and the application.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -16,37 +16,16 @@ using MvvmCross.Navigation;
 
 namespace MvvmCross.Base
 {
-    public interface IMvxMainThreadDispatcher
-    {
-        bool RequestMainThreadAction(Action action, bool maskExceptions = true);
-    }
-
-    /// <summary>Runs an action through the host's dispatcher when it registered one, else inline.</summary>
-    public static class MvxMainThread
-    {
-        public static void Run(Action action)
-        {
-            if (Mvx.IoCProvider.TryResolve<IMvxMainThreadDispatcher>(out var dispatcher) && dispatcher != null)
-                dispatcher.RequestMainThreadAction(action);
-            else
-                action();
-        }
-    }
-
     public abstract class MvxMainThreadDispatchingObject
     {
-        protected void InvokeOnMainThread(Action action, bool maskExceptions = true) => MvxMainThread.Run(action);
+        /// <summary>The host has one thread of interest: the action runs at once.</summary>
+        protected void InvokeOnMainThread(Action action, bool maskExceptions = true) => action();
     }
 }
 
 namespace MvvmCross.ViewModels
 {
-    public interface IMvxNotifyPropertyChanged : INotifyPropertyChanged
-    {
-        Task RaisePropertyChanged(string whichProperty);
-    }
-
-    public abstract class MvxNotifyPropertyChanged : MvxMainThreadDispatchingObject, IMvxNotifyPropertyChanged
+    public abstract class MvxNotifyPropertyChanged : MvxMainThreadDispatchingObject, INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -61,8 +40,6 @@ namespace MvvmCross.ViewModels
             PropertyChanged?.Invoke(this, changedArgs);
             return Task.FromResult(true);
         }
-
-        public Task RaiseAllPropertiesChanged() => RaisePropertyChanged(new PropertyChangedEventArgs(string.Empty));
 
         protected virtual bool SetProperty<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)
         {
@@ -112,28 +89,6 @@ namespace MvvmCross.ViewModels
     public abstract class MvxViewModel<TParameter> : MvxViewModel, IMvxViewModel<TParameter>
     {
         public abstract void Prepare(TParameter parameter);
-    }
-
-    public class MvxObservableCollection<T> : ObservableCollection<T>
-    {
-        public MvxObservableCollection() { }
-
-        public MvxObservableCollection(IEnumerable<T> items) : base(items) { }
-
-        public void AddRange(IEnumerable<T> items)
-        {
-            foreach (var item in items.ToList())
-                Items.Add(item);
-            OnPropertyChanged(new PropertyChangedEventArgs("Count"));
-            OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
-            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
-        }
-
-        public void ReplaceWith(IEnumerable<T> items)
-        {
-            Items.Clear();
-            AddRange(items);
-        }
     }
 
     public interface IMvxApplication
