@@ -1,5 +1,5 @@
-// The start's reading of typed lines: show the visible view model, set a property, run a command or
-// a public method, go back. Tests drive the same session.
+// The start's reading of typed lines: show the visible view model, set a property or a Constants value,
+// run a command or a public method, open a screen, publish a message, go back. Tests drive the same session.
 using System;
 using System.Collections;
 using System.Linq;
@@ -7,7 +7,12 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using Dratador.Mobile.Core;
+using Dratador.Mobile.Core.Utility;
+using MvvmCross;
+using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
+using Newtonsoft.Json;
 
 namespace Dratador.Host
 {
@@ -28,6 +33,7 @@ namespace Dratador.Host
         /// <summary>
         /// Waits until the app is still: the visible view model's Initialize has finished and what
         /// the screen shows (its view model, values and the dialogs) has not changed for a while.
+        /// A value that differs between two reads in a row (a new file name each time) is not counted.
         /// </summary>
         public async Task SettleAsync(int milliseconds = 450)
         {
@@ -39,19 +45,30 @@ namespace Dratador.Host
                 if (task != null && !task.IsCompleted)
                     await Task.WhenAny(task, Task.Delay(10000));
                 await Task.Delay(150);
-                var now = Describe() + Setup.Dialogs.Shown.Count;
+                var now = string.Join("\n", Describe().Split('\n').Intersect(Describe().Split('\n'))) + Setup.Dialogs.Shown.Count;
                 still = now == last ? still + 150 : 0;
                 last = now;
             }
         }
 
-        public void Set(string property, string value)
+        /// <summary>Sets what a path names (see Get) to a typed value.</summary>
+        public void Set(string path, string value)
         {
-            var info = Property(property);
-            info.SetValue(Current, Convert(value, info.PropertyType));
+            var (owner, name, _) = Locate(path);
+            var member = Member(owner, name);
+            var target = owner is Type ? null : owner;
+            if (member is PropertyInfo property)
+                property.SetValue(target, Resolve(value, property.PropertyType));
+            else
+                ((FieldInfo)member).SetValue(target, Resolve(value, ((FieldInfo)member).FieldType));
         }
 
-        public object Get(string property) => Property(property).GetValue(Current);
+        /// <summary>What a path names: A.B[i].C from the visible view model, or Constants.Name.</summary>
+        public object Get(string path)
+        {
+            var (owner, name, index) = Locate(path);
+            return Item(Read(owner, name), index);
+        }
 
         public async Task Run(string command, string argument = null)
         {
@@ -60,14 +77,27 @@ namespace Dratador.Host
             await SettleAsync();
         }
 
-        public async Task<object> Call(string method, params string[] arguments)
+        public Task<object> Call(string method, params string[] arguments) => Invoke(Current, method, arguments);
+
+        /// <summary>Publishes a message through the app's own PublishMessage, as the Android screens do.</summary>
+        public Task<object> Publish(string method, params string[] arguments) => Invoke(new PublishMessage(), method, arguments);
+
+        /// <summary>Opens a screen through the navigation service, as the tab bar and the menus do.</summary>
+        public async Task Open(string viewModel)
         {
-            var info = Current.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+            var type = typeof(App).Assembly.GetTypes().First(t => t.Name == viewModel && typeof(IMvxViewModel).IsAssignableFrom(t));
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate(type);
+            await SettleAsync();
+        }
+
+        async Task<object> Invoke(object target, string method, string[] arguments)
+        {
+            var info = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .First(m => m.Name == method && m.GetParameters().Length >= arguments.Length
                             && m.GetParameters().Skip(arguments.Length).All(p => p.HasDefaultValue));
             var parameters = info.GetParameters();
             var values = parameters.Select((p, i) => i < arguments.Length ? Resolve(arguments[i], p.ParameterType) : p.DefaultValue).ToArray();
-            var result = info.Invoke(Current, values);
+            var result = info.Invoke(target, values);
             if (result is Task task)
             {
                 await task;
@@ -85,15 +115,56 @@ namespace Dratador.Host
             await SettleAsync();
         }
 
-        PropertyInfo Property(string name)
-            => Current.GetType().GetProperty(name) ?? throw new ArgumentException("No property " + name);
+        /// <summary>The object holding a path's last member (the Constants type for Constants.Name), that member's name and its list index.</summary>
+        (object Owner, string Name, int? Index) Locate(string path)
+        {
+            object owner = Current;
+            var parts = path.Split('.');
+            if (parts[0] == nameof(Constants) && parts.Length > 1)
+            {
+                owner = typeof(Constants);
+                parts = parts.Skip(1).ToArray();
+            }
+            for (var i = 0; ; i++)
+            {
+                var step = Regex.Match(parts[i], @"^(\w+)(?:\[(\d+)\])?$");
+                var index = step.Groups[2].Success ? int.Parse(step.Groups[2].Value) : (int?)null;
+                if (i == parts.Length - 1)
+                    return (owner, step.Groups[1].Value, index);
+                owner = Item(Read(owner, step.Groups[1].Value), index);
+            }
+        }
 
-        /// <summary>A value typed on a line: null, a list item of the view model as Name[i], or text.</summary>
+        static MemberInfo Member(object owner, string name)
+        {
+            var type = owner as Type ?? owner.GetType();
+            return (MemberInfo)type.GetProperty(name) ?? type.GetField(name) ?? throw new ArgumentException("No property " + name);
+        }
+
+        static object Read(object owner, string name)
+        {
+            var target = owner is Type ? null : owner;
+            return Member(owner, name) is PropertyInfo property ? property.GetValue(target) : ((FieldInfo)Member(owner, name)).GetValue(target);
+        }
+
+        static object Item(object list, int? index) => index == null ? list : ((IEnumerable)list).Cast<object>().ElementAt(index.Value);
+
+        /// <summary>
+        /// A value typed on a line: null, "quoted text", JSON read as the type, a path (A.B[i].C, see Get)
+        /// from the visible view model, or text.
+        /// </summary>
         object Resolve(string text, Type type)
         {
-            var item = Regex.Match(text, @"^(\w+)\[(\d+)\]$");
-            if (item.Success && Current.GetType().GetProperty(item.Groups[1].Value) != null)
-                return ((IEnumerable)Get(item.Groups[1].Value)).Cast<object>().ElementAt(int.Parse(item.Groups[2].Value));
+            if (text == "null")
+                return null;
+            if (text.StartsWith("\""))
+                return Convert(JsonConvert.DeserializeObject<string>(text), type);
+            if (text.StartsWith("{") || text.StartsWith("["))
+                return JsonConvert.DeserializeObject(text, type);
+            var first = Regex.Match(text, @"^(\w+)(?:\[\d+\])?(?:\.\w+(?:\[\d+\])?)*$");
+            if (first.Success && (text.Contains('.') || text.Contains('['))
+                && (first.Groups[1].Value == nameof(Constants) || Current.GetType().GetProperty(first.Groups[1].Value) != null))
+                return Get(text);
             return Convert(text, type);
         }
 
