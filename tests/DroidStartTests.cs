@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Droid;
@@ -36,6 +38,32 @@ namespace Dratador.Tests
             Assert.Contains(screens, s => s.ViewModel.Name == "LoginViewModel");
             foreach (var (screen, viewModel) in screens)
                 Assert.IsAssignableFrom<IMvxViewModel>(Mvx.IoCProvider.IoCConstruct(viewModel));
+
+            // Each view model the app's code navigates to has a screen, apart from the settings screens (none in the
+            // first commit) and VirtualVisitViewModel (its screen is the file left out of the build).
+            var unscreened = new[] { "AccountSettingsViewModel", "SecuritySettingsViewModel", "NotificationSettingsViewModel",
+                "LocationServicesViewModel", "LegalViewModel", "ContactUsViewModel", "MessageUsViewModel", "CurrentPasswordViewModel", "VirtualVisitViewModel" };
+            var navigated = NavigatedViewModels(typeof(Dratador.Mobile.Core.App).Assembly, typeof(Setup).Assembly).Select(t => t.Name).Distinct();
+            Assert.Empty(navigated.Except(screens.Select(s => s.ViewModel.Name)).Except(unscreened));
+        }
+
+        /// <summary>The view models the code navigates to by Navigate&lt;TViewModel&gt; or Navigate&lt;TViewModel, TParameter&gt;.</summary>
+        static IEnumerable<Type> NavigatedViewModels(params Assembly[] assemblies)
+        {
+            const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
+            foreach (var method in assemblies.SelectMany(a => a.GetTypes()).SelectMany(t => t.GetMethods(all).Cast<MethodBase>().Concat(t.GetConstructors(all))))
+            {
+                var il = method.GetMethodBody()?.GetILAsByteArray() ?? Array.Empty<byte>();
+                for (var i = 0; i + 4 < il.Length; i++)
+                {
+                    if (il[i] != 0x28 && il[i] != 0x6F) // call, callvirt
+                        continue;
+                    MethodBase target;
+                    try { target = method.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)); } catch (Exception) { continue; }
+                    if (target.Name == "Navigate" && target.IsGenericMethod && typeof(IMvxViewModel).IsAssignableFrom(target.GetGenericArguments()[0]))
+                        yield return target.GetGenericArguments()[0];
+                }
+            }
         }
 
         static Type ViewModelOf(Type type)

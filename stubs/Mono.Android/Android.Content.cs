@@ -159,7 +159,13 @@ namespace Android.Provider
         public static bool IsDocumentUri(Android.Content.Context context, Android.Net.Uri uri) => false;
     }
     public sealed class Settings : Java.Lang.Object { public const string ActionLocationSourceSettings = "android.settings.LOCATION_SOURCE_SETTINGS"; }
-    public sealed class ContactsContract : Java.Lang.Object { }
+    public sealed class ContactsContract : Java.Lang.Object
+    {
+        public sealed class CommonDataKinds : Java.Lang.Object
+        {
+            public sealed class Phone : Java.Lang.Object { public static Android.Net.Uri ContentUri => null; public static string Number => null; }
+        }
+    }
 }
 
 namespace Android.Preferences

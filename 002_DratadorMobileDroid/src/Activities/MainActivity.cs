@@ -317,6 +317,8 @@ namespace Dratador.Mobile.Droid.Activities
 
         public bool CheckLocationPermissions() => CheckPermissions("android.permission.ACCESS_FINE_LOCATION", "android.permission.ACCESS_COARSE_LOCATION");
 
+        public bool CheckContactsPermissions() => CheckPermissions("android.permission.READ_CONTACTS");
+
         /// <summary>Sets IsLocationServiceEnabled and the last known position; when location is off, offers its settings.</summary>
         public void CheckLocationServiceEnabled()
         {
