@@ -81,7 +81,7 @@ namespace Dratador.Mobile.Droid.Views
         public override async void OnResume()
         {
             base.OnResume();
-            await ViewModel.LoadExternalAttachmentList();
+            await ViewModel.GetExternalAttachmentList();
             BindAttachmentList();
         }
 
@@ -122,7 +122,7 @@ namespace Dratador.Mobile.Droid.Views
             {
                 _photos.Clear();
                 ViewModel.ClearFields();
-                await ViewModel.LoadExternalAttachmentList();
+                await ViewModel.GetExternalAttachmentList();
                 BindAttachmentList();
             }
         }

@@ -86,7 +86,7 @@ namespace Dratador.Mobile.Droid.Views
         public override async void OnResume()
         {
             base.OnResume();
-            await ViewModel.LoadData();
+            await ViewModel.GetExternalDictations();
             BindDictationList();
         }
 

@@ -62,7 +62,12 @@ namespace Dratador.Mobile.Droid.Views.QuickAppointment
             BindSpinner(view, Resource.Id.appointmenttype_spinner, nameof(QuickAppointmentViewModel.AppointmentTypeNames), () => ViewModel.AppointmentTypeNames, name => ViewModel.AppointmentTypeName = name);
             BindSpinner(view, Resource.Id.practicelocation_spinner, nameof(QuickAppointmentViewModel.PracticeLocationNames), () => ViewModel.PracticeLocationNames, name => ViewModel.PracticeLocationName = name);
             BindSpinner(view, Resource.Id.provider_spinner, nameof(QuickAppointmentViewModel.ProviderNames), () => ViewModel.ProviderNames, name => ViewModel.ProviderName = name);
-            BindSpinner(view, Resource.Id.time_spinner, nameof(QuickAppointmentViewModel.AppointmentTimeSlotNames), () => ViewModel.AppointmentTimeSlotNames, name => ViewModel.AppointmentTimeSlotName = name);
+            // The view model gives the slots alone: the spinner shows their times and a choice sets the slot's name and id.
+            BindSpinner(view, Resource.Id.time_spinner, nameof(QuickAppointmentViewModel.AppointmentTimeSlots), () => ViewModel.AppointmentTimeSlots?.Select(t => t.StandardTime).Prepend("Select").ToList(), name =>
+            {
+                ViewModel.AppointmentTimeSlotName = name;
+                ViewModel.AppointmentTimeSlotId = ViewModel.AppointmentTimeSlots?.FirstOrDefault(t => t.StandardTime == name)?.Id;
+            });
 
             view.FindViewById<Button>(Resource.Id.qa_search_btn).Click += SearchPatient_Click;
             view.FindViewById<Button>(Resource.Id.submit_appointment).Click += Submit_Click;
@@ -111,10 +116,10 @@ namespace Dratador.Mobile.Droid.Views.QuickAppointment
                 new QuickAppointmentPatientSearchDialogFragment(ViewModel, this).Show(FragmentManager, "patient_search");
         }
 
+        /// <summary>A booked appointment takes the view model back to the schedule (or telemedicine).</summary>
         async void Submit_Click(object sender, EventArgs e)
         {
-            if (await ViewModel.PostQuickAppointment())
-                ViewModel.NavigateBacktoSchedules();
+            await ViewModel.PostQuickAppointment();
         }
 
         TextView BindDate(View view, int id, Action<string> set)
