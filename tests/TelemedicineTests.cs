@@ -210,6 +210,12 @@ namespace Dratador.Tests
 
             var report = (Attachment)await Session.Call("GetClinicalAppointmentReport", "5000", "1", "Report_20250520.pdf");
             Assert.StartsWith("JVBERi", report.Content);
+
+            // the past visit's assessment report, as its row's button asks for it
+            var visit = ((ClinicalAppointmentList)Session.Get("ClinicalPastAppointmentList")).ClinicalAppointments[0];
+            Assert.True(await ((ClinicalPatientDemographicsViewModel)Session.Current).LoadAssesmentDetails(visit.EpisodeTreatmentEncryptedId));
+            Assert.Contains("Treatment Summary", (string)Session.Get("Assesmentstring"));
+            Assert.Equal("?enc=c2FtcGxl", Query("/Patient/TreatmentSummary"));
         }
 
         [Fact]

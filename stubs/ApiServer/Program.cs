@@ -37,8 +37,8 @@ public static class Program
         // what the stand-in received, for a person to look at
         app.MapGet("/_stand-in/received", () => Results.Json(received.ToArray()));
 
-        // api/<Controller>/<Action> (literal segments match without regard to case: api/ and Api/)
-        app.MapMethods("/api/{controller}/{action?}", new[] { "GET", "POST" }, async (HttpContext http, string controller, string action) =>
+        // a data route: kept in Received, answered from <data>/<Controller>/<Action>.json
+        var answer = async (HttpContext http, string controller, string action) =>
         {
             var request = http.Request;
             var body = await new StreamReader(request.Body).ReadToEndAsync();
@@ -46,7 +46,11 @@ public static class Program
                 request.Headers["authtoken"].FirstOrDefault(), DateTime.UtcNow));
             var (status, text, isJson) = data.Answer(controller, action, request.Query, body);
             return text == null ? Results.StatusCode(status) : Results.Content(text, isJson ? "application/json" : "text/plain", null, status);
-        });
+        };
+        // api/<Controller>/<Action> (literal segments match without regard to case: api/ and Api/)
+        app.MapMethods("/api/{controller}/{action?}", new[] { "GET", "POST" }, answer);
+        // <Controller>/<Action> without api/ (Patient/TreatmentSummary, the assessment report): the same data files
+        app.MapMethods("/{controller}/{action}", new[] { "GET", "POST" }, answer);
 
         // the chat hub (/signalr, SignalR 2 protocol over long polling): ChatHub/
         app.MapChatHub(received);
