@@ -33,13 +33,6 @@ namespace Dratador.Tests
             return LastAlert;
         }
 
-        /// <summary>What RegisterActivity does on start: shows its view model and runs its start-up check.</summary>
-        async Task StartRegisterActivity()
-        {
-            await (await Open<RegisterViewModel>()).showStartUpPage();
-            await Session.SettleAsync();
-        }
-
         async Task SignUp(string firstName = "Sam", string lastName = "Lee", string countryCode = "+1", string phone = "5550100404", string email = null)
         {
             Session.Set("IsLoginOrSignUp", "true");
@@ -141,15 +134,9 @@ namespace Dratador.Tests
         [Fact]
         public async Task A6_APhoneRegisteredSessionResumesWithANewToken()
         {
-            await StartApp();
-            await StartRegisterActivity();
-            await WaitFor("LoginViewModel");
-            Assert.DoesNotContain(Api.Received, r => r.Path == "/api/Account/GetUserToken");
-
             await SignUpAndVerify();
+            Assert.DoesNotContain(Api.Received, r => r.Path == "/api/Account/GetUserToken");
             await StartApp();
-            Assert.Equal("LoginViewModel", Screen);
-            await StartRegisterActivity();
             await WaitFor("ScheduleViewModel");
             Assert.Contains(Session.Setup.Presenter.Stack, v => v is MainViewModel);
             Assert.Contains(Api.Received, r => r.Path == "/api/Account/GetUserToken" && r.QueryString.Contains("MemberId=2002") && r.QueryString.Contains("AppPhoneNo=5550100404"));

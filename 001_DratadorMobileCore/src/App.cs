@@ -37,8 +37,9 @@ namespace Dratador.Mobile.Core
                 return new MvxMessengerHub();
             });
 
-            // Only a stored account with a user name and a saved PIN starts at PIN entry; every
-            // other case, including no account at all, starts at the password login.
+            // A stored account with a user name and a saved PIN starts at PIN entry; one without a
+            // user name (registered by phone) starts at RegisterViewModel, which asks for its
+            // token; every other case, including no account at all, starts at the password login.
             if (Utility.UserAccount.LoginAccount != null)
             {
                 if (!String.IsNullOrEmpty(Utility.UserAccount.UserName))
@@ -51,7 +52,7 @@ namespace Dratador.Mobile.Core
                     RegisterAppStart<LoginViewModel>();
                     return;
                 }
-                RegisterAppStart<LoginViewModel>();
+                RegisterAppStart<RegisterViewModel>();
                 return;
             }
             RegisterAppStart<LoginViewModel>();
