@@ -238,9 +238,11 @@ namespace Dratador.Tests
             Assert.Equal("Pin updated successfully.", await AlertOf("UpdatePinCommand"));
             Assert.Equal("PinEntryViewModel", Screen);
             Assert.Contains(Api.Received, r => r.Path == "/api/Account/GenerateMemberPin" && r.Body.Contains("\"Pin\":\"1234\""));
-            await EnterPin("1234");
+            // the fingerprint sign-in sends the stored PIN
+            await Session.Call("ValidateFingerPrint");
             await WaitFor("DashboardViewModel");
             Assert.Equal("DashboardViewModel", Screen);
+            Assert.Contains("Pin=1234&IsFingerPrintValidation=True", Query("/api/Account/ValidatePin"));
         }
 
         [Fact]

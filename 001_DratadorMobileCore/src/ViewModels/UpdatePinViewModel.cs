@@ -70,10 +70,10 @@ namespace Dratador.Mobile.Core.ViewModels
                 // Pin.
                 if (response != null && response.Header != null && response.Header.StatusCode.Equals(200) && !string.IsNullOrEmpty(response.Pin))
                 {
-                    // The data store is cleared and the new PIN is stored in encoded form before
-                    // the login PIN screen opens.
+                    // The data store is cleared and the new PIN is stored as typed, as PinEntryViewModel
+                    // stores it (the fingerprint sign-in sends it), before the login PIN screen opens.
                     DataStore.ClearDataStore();
-                    UserAccount.LoginPIN = Crypto.EncodePassword(enteredPin);
+                    UserAccount.LoginPIN = enteredPin;
 
                     IsPinUpdatedSuccessfully = true;
 
