@@ -84,10 +84,12 @@ namespace Dratador.Tests
             Assert.Contains("2025-06-16", Json(Session.Get("ProviderPatientUpcomingAppointmentList")));
             Assert.Contains("2025-05-20", Json(Session.Get("ProviderPatientPastAppointmentList")));
             Assert.Contains(Api.Received, r => r.Path.EndsWith("/Patient/GetProviderPatientUpcomingAppointments") && r.QueryString.Contains("EpisodeId=4001"));
-            // The next page of past visits is empty: the visits shown stay.
+            // The second page of each list joins the visits the screens show.
             await Session.Call("GetPastAppointmentData", "true");
             Assert.Contains(Api.Received, r => r.Path.EndsWith("/Patient/GetProviderPatientPastAppointments") && r.QueryString.Contains("Page=2"));
-            Assert.Contains("2025-05-20", Json(Session.Get("ProviderPatientPastList")));
+            Assert.Matches("2025-05-20.*2025-04-15", Json(Session.Get("ProviderPatientPastAppointmentList")));
+            await Session.Call("GetUpcomingAppointmentData", "true");
+            Assert.Matches("2025-06-16.*2025-07-14", Json(Session.Get("ProviderPatientUpcomingAppointmentList")));
         }
 
         [Fact]

@@ -113,10 +113,8 @@ namespace Dratador.Mobile.Core.ViewModels
                         var listTemp = temp.ToList();
                         listTemp.AddRange(providerPatientAppointmentList.ProviderPatientAppointments);
                         providerPatientAppointmentList.ProviderPatientAppointments = listTemp;
-                        // On the incremental path only ProviderPatientUpcomingList is replaced.
-                        // ProviderPatientUpcomingAppointmentList keeps the items from the first
-                        // page.
                         ProviderPatientUpcomingList = providerPatientAppointmentList;
+                        ProviderPatientUpcomingAppointmentList = ProviderPatientUpcomingList.ProviderPatientAppointments;
                     }
                     else
                     {
@@ -216,13 +214,14 @@ namespace Dratador.Mobile.Core.ViewModels
                     if (_isPastIncrementalLoad)
                     {
                         // The combined list is rebuilt from a copy of the current items so that a
-                        // new object is assigned. Only ProviderPatientPastList is replaced here.
+                        // new object is assigned.
                         var temp = new ProviderPatientAppointment[ProviderPatientPastList.ProviderPatientAppointments.Count];
                         ProviderPatientPastList.ProviderPatientAppointments.CopyTo(temp);
                         var listTemp = temp.ToList();
                         listTemp.AddRange(providerPatientPastAppointmentList.ProviderPatientAppointments);
                         providerPatientPastAppointmentList.ProviderPatientAppointments = listTemp;
                         ProviderPatientPastList = providerPatientPastAppointmentList;
+                        ProviderPatientPastAppointmentList = ProviderPatientPastList.ProviderPatientAppointments;
                     }
                     else
                     {
