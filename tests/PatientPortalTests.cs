@@ -149,11 +149,21 @@ namespace Dratador.Tests
             Assert.Contains("Orthopedics", Json(Session.Get("ProviderSpecialities")));
             Session.Set("BodyPartIds", "12");
             Session.Set("BodyPartsNames", "Knee");
-            Session.Set("SpecialityIds", "3");
+            Session.Set("SpecialityIds", "1");
             await Session.Run("ProviderSearchSubmitCommand");
             Assert.Equal("ProviderListViewModel", Screen);
-            Assert.Equal("Knee", Session.Get("BodyPartsNames"));
-            Assert.Equal("3", Session.Get("SpecialityIds"));
+            Assert.Contains(Api.Received, r => r.Path.EndsWith("/Patient/GetProvidersForRequestAppointment") && System.Uri.UnescapeDataString(r.QueryString).Contains("\"SpecialityIds\":\"1\",\"BodyPartIds\":\"12\""));
+            // the second of the two providers found, then a location, then the booking
+            var found = Current<ProviderListViewModel>();
+            found.NavigateToCreateAppointment(found.ProvidersList.MemberList[1]);
+            await Session.SettleAsync();
+            Assert.Equal("ProviderSearchLocationViewModel", Screen);
+            Session.Set("LocationName", "Main Street Clinic");
+            Session.Set("LocationId", "20");
+            await Session.Call("NavigateToScheduleAnAppointment");
+            Assert.Equal("Dr. Amy Lee", Session.Get("ProviderName"));
+            await Session.Call("NavigateToSelectProviderTimeSlots");
+            Assert.Equal("PatientCreateAppointmentViewModel", Screen);
         }
 
         [Fact]

@@ -8,6 +8,8 @@ using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Model.App;
 using Xamarin.Essentials;
 using Dratador.Mobile.Core.Model;
+using Dratador.Mobile.Core.Utility;
+using Newtonsoft.Json;
 
 namespace Dratador.Mobile.Core.ViewModels
 {
@@ -40,7 +42,8 @@ namespace Dratador.Mobile.Core.ViewModels
 
         /// <summary>
         /// Filters are copied from the parameters only when Prepare received non-null parameters;
-        /// otherwise they stay null.
+        /// otherwise they stay null. The providers matching them are then loaded, as
+        /// ExistingProviderListViewModel loads its list.
         /// </summary>
         public override async Task Initialize()
         {
@@ -52,6 +55,12 @@ namespace Dratador.Mobile.Core.ViewModels
                 BodyPartIds = _viewModelParameters.BodyPartIds;
                 BodyPartsNames = _viewModelParameters.BodyPartsNames;
             }
+            ProvidersList = await _patientAppointmentService.GetProvidersForRequestAppointment(JsonConvert.SerializeObject(new AppMember()
+            {
+                PatientId = Convert.ToInt64(UserAccount.PatientId),
+                BodyPartIds = BodyPartIds,
+                SpecialityIds = SpecialityIds
+            }));
         }
         /// <summary>
         /// Starts as an empty list rather than null, so bindings can read it before any load.

@@ -210,7 +210,8 @@ namespace Dratador.Mobile.Core.ViewModels
                     BodyPartIds = BodyPartIds,
                     BodyPartsNames = BodyPartsNames,
                     PracticeLocationId = PracticeLocationId,
-                    ReasonForAppointment = NotesForAppointment
+                    ReasonForAppointment = NotesForAppointment,
+                    Member = _providerListModelParams?.Member
                 });
             }
             else
