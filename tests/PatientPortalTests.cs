@@ -316,6 +316,9 @@ namespace Dratador.Tests
             await Session.Run("ProfileMenuItemSelectCommand", "MenuItems[1]");
             Assert.Equal("PatientDemographicsViewModel", Screen);
             Assert.Contains("\"FirstName\":\"Jane\"", Json(Session.Get("PatientProfileInfo")));
+            await Session.Call("PostPatientDemographics");
+            Assert.Equal("Please update profile info", LastAlert);
+            Assert.DoesNotContain(Api.Received, r => r.Path.EndsWith("/InsertUpdatePatientPortalDemographics"));
             Session.Set("PatientAddressLine1", "14 Oak Street");
             Session.Set("PatientCity", "Springfield");
             Session.Set("PatientState", "IL");

@@ -201,10 +201,12 @@ namespace Dratador.Mobile.Core.ViewModels
 
         /// <summary>
         /// Sends only the address fields (line 1, city, state, postal code) with the patient and
-        /// member ids. The other bound fields are not included.
+        /// member ids, once ValidateUserDeatils passes. The other bound fields are not included.
         /// </summary>
         public async Task PostPatientDemographics()
         {
+            if (!await ValidateUserDeatils())
+                return;
             try
             {
                 var patientProfile = new Patient();
