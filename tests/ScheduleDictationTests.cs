@@ -338,6 +338,12 @@ namespace Dratador.Tests
             assessments.DictationRecordClick(appointment);
             await Session.SettleAsync();
             Assert.Equal("DictationViewModel", Screen);
+            // a recording made there is uploaded and kept as uploaded
+            dictation = (DictationViewModel)Session.Current;
+            var name = dictation.GetRecordingFileName;
+            var (path, base64) = Record(name);
+            await dictation.SaveDictation(base64, 17, path, name, new List<Attachment>());
+            Assert.Contains(await dictation.GetAllDictationFiles(), d => d.FileName == name && d.UploadedToServer == true);
         }
     }
 }

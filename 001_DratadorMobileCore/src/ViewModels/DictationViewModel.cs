@@ -708,8 +708,9 @@ namespace Dratador.Mobile.Core.ViewModels
 
 
                     // Mirrors the new dictation id and status into the matching row of the parent
-                    // schedule list, so that screen shows the change without reloading.
-                    var updatedAppointment = _viewModelParams.ScheduleViewModel.Schedules.Where(s => s.Item.EpisodeAppointmentRequestId.Equals(_viewModelParams.Schedule.EpisodeAppointmentRequestId))
+                    // schedule list, so that screen shows the change without reloading (no schedule
+                    // screen when opened from the assessments screen).
+                    var updatedAppointment = _viewModelParams.ScheduleViewModel?.Schedules.Where(s => s.Item.EpisodeAppointmentRequestId.Equals(_viewModelParams.Schedule.EpisodeAppointmentRequestId))
                                             .Select(s => s)
                                             .FirstOrDefault();
 
