@@ -149,11 +149,21 @@ namespace Dratador.Tests
             Assert.Contains("Orthopedics", Json(Session.Get("ProviderSpecialities")));
             Session.Set("BodyPartIds", "12");
             Session.Set("BodyPartsNames", "Knee");
-            Session.Set("SpecialityIds", "3");
+            Session.Set("SpecialityIds", "1");
             await Session.Run("ProviderSearchSubmitCommand");
             Assert.Equal("ProviderListViewModel", Screen);
-            Assert.Equal("Knee", Session.Get("BodyPartsNames"));
-            Assert.Equal("3", Session.Get("SpecialityIds"));
+            Assert.Contains(Api.Received, r => r.Path.EndsWith("/Patient/GetProvidersForRequestAppointment") && System.Uri.UnescapeDataString(r.QueryString).Contains("\"SpecialityIds\":\"1\",\"BodyPartIds\":\"12\""));
+            // the second of the two providers found, then a location, then the booking
+            var found = Current<ProviderListViewModel>();
+            found.NavigateToCreateAppointment(found.ProvidersList.MemberList[1]);
+            await Session.SettleAsync();
+            Assert.Equal("ProviderSearchLocationViewModel", Screen);
+            Session.Set("LocationName", "Main Street Clinic");
+            Session.Set("LocationId", "20");
+            await Session.Call("NavigateToScheduleAnAppointment");
+            Assert.Equal("Dr. Amy Lee", Session.Get("ProviderName"));
+            await Session.Call("NavigateToSelectProviderTimeSlots");
+            Assert.Equal("PatientCreateAppointmentViewModel", Screen);
         }
 
         [Fact]
@@ -306,6 +316,9 @@ namespace Dratador.Tests
             await Session.Run("ProfileMenuItemSelectCommand", "MenuItems[1]");
             Assert.Equal("PatientDemographicsViewModel", Screen);
             Assert.Contains("\"FirstName\":\"Jane\"", Json(Session.Get("PatientProfileInfo")));
+            await Session.Call("PostPatientDemographics");
+            Assert.Equal("Please update profile info", LastAlert);
+            Assert.DoesNotContain(Api.Received, r => r.Path.EndsWith("/InsertUpdatePatientPortalDemographics"));
             Session.Set("PatientAddressLine1", "14 Oak Street");
             Session.Set("PatientCity", "Springfield");
             Session.Set("PatientState", "IL");
