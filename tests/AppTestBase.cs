@@ -63,6 +63,7 @@ namespace Dratador.Tests
             {
                 typeof(ChatHubClient).GetField("_isAppActive", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(earlier, false);
                 earlier.CloseHub();
+                GC.SuppressFinalize(earlier); // its finalizer belongs to the ended process, not to the next start's container
                 instance.SetValue(null, null);
             }
         }
