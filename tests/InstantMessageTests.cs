@@ -67,6 +67,8 @@ namespace Dratador.Tests
         public async Task G1_ChatSendsToTheOtherMemberAndShowsTheirAnswer()
         {
             var (patient, proxy, received) = await PatientOnHub();
+            // the chat has history before it is opened
+            await proxy.Invoke("Send", "2001", "Jane Doe", "Are you in today?", null, "1001", false, null);
 
             await OpenChats();
             Assert.Equal("InstantMessageContactViewModel", Screen);
@@ -75,6 +77,7 @@ namespace Dratador.Tests
             Session.Set("ChatMessage", "Hello Jane");
             await Session.Run("ChatSendCommand");
             Assert.True(await Arrived(received, m => (string)m["Message"] == "Hello Jane" && (string)m["FromId"] == "1001"));
+            Assert.Single(HubCalls("LoadHistory"));
 
             while (Api.Received.TryDequeue(out _)) { }
             await proxy.Invoke("Send", "2001", "Jane Doe", "Hi doctor", Session.Get("ConversationID"), "1001", false, null);
@@ -82,13 +85,21 @@ namespace Dratador.Tests
             Assert.Contains("Hi doctor", JsonConvert.SerializeObject(Session.Get("ChatMessages")));
             // the read receipt: the contact's messages are read by me
             Assert.Contains(HubCalls("MessageRead"), a => (string)a[0] == "2001" && (string)a[1] == "1001");
+            // the messages before the one just received are loaded: it stays, once
+            JObject answer;
+            lock (received)
+                answer = received.Last(m => (string)m["Message"] == "Hi doctor");
+            await Session.Call("LoadChatHistory", (string)answer["ChatId"]);
+            await Session.SettleAsync(800);
+            Assert.Single((List<ChatMessage>)Session.Get("ChatMessages"), m => m.Message == "Hi doctor");
             patient.Stop();
         }
 
         [Fact]
         public async Task G1_MessagesTypedWhileTheHubIsDownGoOutWhenItConnects()
         {
-            var (patient, _, received) = await PatientOnHub();
+            var (patient, proxy, received) = await PatientOnHub();
+            await proxy.Invoke("CreateGroup", "2001", "15001", true, "Knee care team");
             await OpenChats();
             await Session.Call("NavigateToChat", "ChatUsers[0]");
             Assert.NotNull(Session.Get("ConversationID"));
@@ -98,11 +109,16 @@ namespace Dratador.Tests
             await Session.Run("ChatSendCommand");
             var repository = Mvx.IoCProvider.Resolve<IInstantMessageRepository>();
             Assert.Equal("Typed offline", Assert.Single(await repository.GetAllChatMessageAsync()).Message);
+            await Session.Back();
+            await Session.Call("NavigateToChat", "ChatUsers[1]");
+            Session.Set("ChatMessage", "Typed offline for the team");
+            await Session.Run("ChatSendCommand");
             lock (received)
-                Assert.DoesNotContain(received, m => (string)m["Message"] == "Typed offline");
+                Assert.DoesNotContain(received, m => ((string)m["Message"]).StartsWith("Typed offline"));
 
             new PublishMessage().PublishAppActivationChangedMessage(true);
             Assert.True(await Arrived(received, m => (string)m["Message"] == "Typed offline" && (string)m["FromId"] == "1001"));
+            Assert.True(await Arrived(received, m => (string)m["Message"] == "Typed offline for the team" && (string)m["GroupName"] == "group-15001"));
             Assert.Null(await repository.GetAllChatMessageAsync());
             patient.Stop();
         }
@@ -126,7 +142,7 @@ namespace Dratador.Tests
             await OpenChats();
             await Session.Call("NavigateToCalls");
             await Session.Call("NavigateToAddContact");
-            Assert.Equal(2, ((List<ChatContact>)Session.Get("ChatUsers")).Count);
+            Assert.Equal(3, ((List<ChatContact>)Session.Get("ChatUsers")).Count);
             new PublishMessage().PublishIMContactSearch("jane");
             Assert.Equal("Jane Doe", Assert.Single((List<ChatContact>)Session.Get("IMContactSearchedList")).DisplayName);
             new PublishMessage().PublishIMContactSearch("zz");
@@ -175,11 +191,15 @@ namespace Dratador.Tests
         [Fact]
         public async Task G3_MessageExpiryIsSavedForTheContact()
         {
+            DataStore.IMSettings = null;
             await OpenChats();
             await Session.Call("NavigateToChat", "ChatUsers[0]");
             await Session.Call("NavigateToSettings");
             Assert.Equal("InstantMessageSettingsViewModel", Screen);
             Assert.True((bool)Session.Get("ShowSenderConfigSection"));
+            // it opens with what the server holds for the contact
+            Assert.Equal(new[] { "6", "Hours", "1", "Months" }, new[] { "MessageDurationSelected", "MessageDurationTypeSelected",
+                "MessageDurationSenderSelected", "MessageDurationTypeSenderSelected" }.Select(p => (string)Session.Get(p)));
             Session.Set("MessageDurationSelected", "2");
             Session.Set("MessageDurationTypeSelected", "Hours");
             Session.Set("MessageDurationSenderSelected", "3");
@@ -209,7 +229,9 @@ namespace Dratador.Tests
             await Session.Call("NavigateToAddContact");
             await Session.Call("NavigateToCreatingNewGroup");
             Assert.Equal("InstantMessageNewGroupViewModel", Screen);
-            var jane = Assert.Single((List<ChatContact>)Session.Get("ChatUsers"));
+            var contacts = (List<ChatContact>)Session.Get("ChatUsers");
+            Assert.Equal(new[] { "Jane Doe", "Dr. Amy Lee" }, contacts.Select(c => c.DisplayName));
+            var jane = contacts[0];
 
             // no name: nothing is saved
             Assert.False((bool)await Session.Call("SaveChatGroupInfo"));

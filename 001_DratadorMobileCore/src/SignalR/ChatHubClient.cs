@@ -108,7 +108,7 @@ namespace Dratador.Mobile.Core.SignalR
                         {
                             chatMessages.ForEach(async (msg) =>
                             {
-                                await SendChatMessage(msg.Message, msg.GroupName, msg.ToId);
+                                await SendChatMessage(msg.Message, msg.GroupName, msg.UserGroupId ?? msg.ToId, msg.UserGroupId != null);
                                 await Mvx.IoCProvider.Resolve<IInstantMessageRepository>().DeleteChatMessageAsync(msg);
                             });
                         };
@@ -183,8 +183,11 @@ namespace Dratador.Mobile.Core.SignalR
         {
             get
             {
+                // A new client starts its connection in its constructor; checking it here as well
+                // would set up a second connection and register every handler twice.
+                if (_instance != null)
+                    Task.Run(() => _instance.ValidateConnection());
                 _instance = _instance ?? new ChatHubClient();
-                Task.Run(() => _instance.ValidateConnection());
                 return _instance;
             }
         }

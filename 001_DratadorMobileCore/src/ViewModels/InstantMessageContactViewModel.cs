@@ -19,14 +19,17 @@ namespace Dratador.Mobile.Core.ViewModels
     {
         protected readonly IMvxNavigationService _mvxNavigationService;
         protected readonly IInstantMessageService _instantMessageService;
+        protected readonly IInstantMessageSettingsService _instantMessageSettingsService;
         private List<ChatContact> _chatUsers;
 
         public InstantMessageContactViewModel(IMvxMessenger messenger,
             IMvxNavigationService mvxNavigationService,
-            IInstantMessageService instantMessageService) : base(messenger)
+            IInstantMessageService instantMessageService,
+            IInstantMessageSettingsService instantMessageSettingsService) : base(messenger)
         {
             _mvxNavigationService = mvxNavigationService;
             _instantMessageService = instantMessageService;
+            _instantMessageSettingsService = instantMessageSettingsService;
         }
 
         public override async Task Initialize()
@@ -35,6 +38,8 @@ namespace Dratador.Mobile.Core.ViewModels
             var chatContacts = await _instantMessageService.GetChatContacts(Convert.ToInt64(UserAccount.MemberId));
             chatContacts?.ForEach(c => c.LastChatDatetime = c.LastChatDatetime?.ToLocalTime());
             ChatUsers = chatContacts;
+            // the expiry settings a chat's settings screen opens with
+            DataStore.IMSettings = await _instantMessageSettingsService.GetIMSettings(Convert.ToInt64(UserAccount.MemberId));
         }
 
         /// <summary>

@@ -384,6 +384,7 @@ namespace Dratador.Mobile.Core.ViewModels
                     message.MessageDate = message.MessageDate.Value.ToLocalTime();
                     ChatMessages.Add(new ChatMessage()
                     {
+                        ChatId = message.ChatId,
                         Displayname = message.Displayname,
                         FromId = message.FromId,
                         GroupName = message.GroupName,
@@ -414,6 +415,7 @@ namespace Dratador.Mobile.Core.ViewModels
                 message.MessageDate = message.MessageDate.Value.ToLocalTime();
                 messages.Add(new ChatMessage()
                 {
+                    ChatId = message.ChatId,
                     Displayname = message.Displayname,
                     FromId = message.FromId,
                     GroupName = message.GroupName,
