@@ -24,6 +24,16 @@ namespace Dratador.Host
 
         public Task ShowToast(string message, string title) => Show("TOAST", title, message);
 
+        /// <summary>The open question: answered by the typed line "yes" or "no", or by a test.</summary>
+        public TaskCompletionSource<bool> Question { get; private set; }
+
+        public Task<bool> ShowConfirmAsync(string message, string title, string yesText, string noText)
+        {
+            Question = new TaskCompletionSource<bool>();
+            Show("QUESTION", title, $"{message} (yes: {yesText} | no: {noText})");
+            return Question.Task;
+        }
+
         Task Show(string kind, string title, string message)
         {
             lock (Shown)

@@ -35,6 +35,7 @@ namespace Dratador.Host
                         case "quit": return;
                         case "show": break;
                         case "back": await session.Back(); break;
+                        case "yes": case "no": session.Setup.Dialogs.Question?.TrySetResult(words[0] == "yes"); break;
                         case "set": session.Set(words[1], words.Length > 2 ? words[2] : ""); break;
                         case "run": await session.Run(words[1], words.Length > 2 ? words[2] : null); break;
                         case "call":

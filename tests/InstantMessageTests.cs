@@ -67,6 +67,8 @@ namespace Dratador.Tests
         public async Task G1_ChatSendsToTheOtherMemberAndShowsTheirAnswer()
         {
             var (patient, proxy, received) = await PatientOnHub();
+            proxy.On<JObject>("StartVideoChat", v => { lock (received) received.Add(v); });
+            proxy.On<JObject>("JoinVideoChat", v => { lock (received) received.Add(v); });
             // the chat has history before it is opened
             await proxy.Invoke("Send", "2001", "Jane Doe", "Are you in today?", null, "1001", false, null);
 
@@ -92,6 +94,28 @@ namespace Dratador.Tests
             await Session.Call("LoadChatHistory", (string)answer["ChatId"]);
             await Session.SettleAsync(800);
             Assert.Single((List<ChatMessage>)Session.Get("ChatMessages"), m => m.Message == "Hi doctor");
+
+            // Jane calls: the doctor is asked and takes the call, and both are in its session
+            await proxy.Invoke("InitiateVideo", "2001", "1001", false, null);
+            await WaitUntil(() => Session.Setup.Dialogs.Question != null && LastAlert.StartsWith("Jane Doe is calling"));
+            Assert.StartsWith("Jane Doe is calling", LastAlert);
+            Session.Setup.Dialogs.Question.SetResult(true);
+            await Session.SettleAsync();
+            Assert.Equal("VideoChatViewModel", Screen);
+            var call = ((VideoChatViewModel)Session.Current).Parameters;
+            Assert.True(await Arrived(received, m => (string)m["SessionId"] == call.SessionId && (string)m["UserId"] == "1001"));
+
+            // the doctor calls Jane from the chat: the call opens when she takes it
+            await Session.Back();
+            await Session.Call("NavigateToVideoChat");
+            Assert.True(await Arrived(received, m => m["SessionId"] != null && (string)m["UserId"] == "1001" && (string)m["SessionId"] != call.SessionId));
+            string session;
+            lock (received)
+                session = (string)received.Last(m => m["SessionId"] != null)["SessionId"];
+            await proxy.Invoke("JoinVideoChat", "2001", session);
+            await WaitUntil(() => Screen == "VideoChatViewModel");
+            Assert.Equal(session, ((VideoChatViewModel)Session.Current).Parameters.SessionId);
+            Assert.Equal("Jane Doe", ((VideoChatViewModel)Session.Current).Parameters.UserName);
             patient.Stop();
         }
 

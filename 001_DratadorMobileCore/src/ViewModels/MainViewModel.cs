@@ -7,7 +7,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Contracts.ViewModel;
+using Dratador.Mobile.Core.Messages;
 using Dratador.Mobile.Core.Model;
+using Dratador.Mobile.Core.Model.App;
 using Dratador.Mobile.Core.SignalR;
 using Dratador.Mobile.Core.Utility;
 
@@ -22,6 +24,8 @@ namespace Dratador.Mobile.Core.ViewModels
     {
         protected readonly IMvxNavigationService _mvxNavigationService;
         protected readonly IMainService _mainService;
+        protected readonly IDialogService _dialogService;
+        private MvxSubscriptionToken _videoChatRequestMessageToken;
         private AppUpdate _appUpdate;
         private bool _isRequestProcessing;
 
@@ -34,11 +38,17 @@ namespace Dratador.Mobile.Core.ViewModels
 
         private ChatHubClient _chatHub = ChatHubClient.Instance;
 
-        public MainViewModel(IMvxMessenger messenger, IMvxNavigationService mvxNavigationService, IMasterDataService masterDataService, IMainService mainService)
+        public MainViewModel(IMvxMessenger messenger, IMvxNavigationService mvxNavigationService, IMasterDataService masterDataService, IMainService mainService, IDialogService dialogService)
             : base(messenger)
         {
             _mvxNavigationService = mvxNavigationService;
             _mainService = mainService;
+            _dialogService = dialogService;
+
+            // Video calls placed from a chat: the called member is asked; the caller opens the call
+            // when the hub says it was taken.
+            _videoChatRequestMessageToken = Messenger.Subscribe<VideoChatRequestMessage>(OnVideoChatRequestMessage);
+            _chatHub.joinVideoChatEvent += async (sender, chatInfo) => await ShowVideoChat(chatInfo);
 
             // The tab menu is only fetched while the last fetch has not succeeded. The call runs
             // in the background, so TabMenuList stays null until it returns.
@@ -305,6 +315,50 @@ namespace Dratador.Mobile.Core.ViewModels
         public async Task ShowSettingsMenu()
         {
             await _mvxNavigationService.Navigate<SettingsViewModel>();
+        }
+
+        /// <summary>
+        /// Taking the call joins its session and opens the call screen; refusing it publishes the
+        /// rejection.
+        /// </summary>
+        private async void OnVideoChatRequestMessage(VideoChatRequestMessage message)
+        {
+            try
+            {
+                if (await _dialogService.ShowConfirmAsync(message.ChatInfo.UserName + " is calling. Take the video call?", "Video Call", "Yes", "No"))
+                {
+                    new PublishMessage().PublishVideoChatJoinMessage(message.ChatInfo.SessionId);
+                    await ShowVideoChat(message.ChatInfo);
+                }
+                else
+                {
+                    new PublishMessage().PublishVideoChatRejectMessage();
+                }
+            }
+            catch (Exception ex)
+            {
+                PostException(ex);
+            }
+        }
+
+        private async Task ShowVideoChat(VideoChat chatInfo)
+        {
+            try
+            {
+                await _mvxNavigationService.Navigate<VideoChatViewModel, VideoChatViewModelParams>(new VideoChatViewModelParams
+                {
+                    SessionId = chatInfo.SessionId,
+                    AppId = chatInfo.AppId,
+                    TokenId = chatInfo.TokenId,
+                    UserId = chatInfo.UserId,
+                    UserName = chatInfo.UserName,
+                    DisplayName = chatInfo.UserName
+                });
+            }
+            catch (Exception ex)
+            {
+                PostException(ex);
+            }
         }
 
         public ProviderPatientAppointmentsCount ProviderPatientAppointmentsCount

@@ -44,7 +44,7 @@ public sealed class ChatHub
     readonly Dictionary<string, HubConnectionState> _connections = new();
     readonly Dictionary<string, Conversation> _conversations = new();
     readonly Dictionary<string, string> _names = new();
-    readonly Dictionary<string, HashSet<string>> _videoSessions = new();
+    readonly Dictionary<string, string> _videoCallers = new();
     long _lastChatId;
 
     public ChatHub(CancellationToken stopping) => _stopping = stopping;
@@ -169,17 +169,16 @@ public sealed class ChatHub
     {
         Identify(conn, member);
         var session = "session-" + Guid.NewGuid().ToString("N");
-        var members = new HashSet<string>(Conv(member, chatToId, isGroup, null).Members) { member };
-        _videoSessions[session] = members;
-        PushTo(members.Where(m => m != member), Out("StartVideoChat", Video(session, member)));
+        _videoCallers[session] = member;
+        PushTo(Conv(member, chatToId, isGroup, null).Members.Where(m => m != member), Out("StartVideoChat", Video(session, member)));
     }
 
+    // the member who placed the call hears that it was taken, and by whom
     void JoinVideoChat(HubConnectionState conn, string member, string sessionId)
     {
         Identify(conn, member);
-        if (sessionId == null || !_videoSessions.TryGetValue(sessionId, out var members)) members = new HashSet<string>();
-        members.Add(member);
-        PushTo(members, Out("JoinVideoChat", Video(sessionId, member)));
+        if (sessionId != null && _videoCallers.TryGetValue(sessionId, out var caller) && caller != member)
+            PushTo(new[] { caller }, Out("JoinVideoChat", Video(sessionId, member)));
     }
 
     VideoChat Video(string session, string member) =>

@@ -28,6 +28,21 @@ namespace Dratador.Mobile.Droid.Services.Dialog
             return closed.Task;
         }
 
+        /// <summary>Completes with true when the user takes the positive button.</summary>
+        public Task<bool> ShowConfirmAsync(string message, string title, string yesText, string noText)
+        {
+            var answered = new TaskCompletionSource<bool>();
+            var activity = TopActivity;
+            activity.RunOnUiThread(() => new AlertDialog.Builder(activity)
+                .SetTitle(title)
+                .SetMessage(message)
+                .SetCancelable(false)
+                .SetPositiveButton(yesText, (s, e) => answered.TrySetResult(true))
+                .SetNegativeButton(noText, (s, e) => answered.TrySetResult(false))
+                .Show());
+            return answered.Task;
+        }
+
         public Task ShowToast(string message, string title)
         {
             var activity = TopActivity;
