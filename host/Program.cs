@@ -11,7 +11,7 @@ namespace Dratador.Host
     public static class Program
     {
         const string Help = "show | set <Property or Constants.Name> <value> | run <Command> [argument] | call <Method> [arguments...]"
-            + " | open <ViewModel> | publish <PublishMessage method> [arguments...] | network none|internet | back | quit"
+            + " | open <ViewModel> | publish <PublishMessage method> [arguments...] | network none|internet | yes|no | back | quit"
             + "   (a property or argument may be a path A.B[i].C; an argument \"quoted text\" or JSON)";
 
         public static async Task Main(string[] args)
@@ -40,6 +40,11 @@ namespace Dratador.Host
                         case "quit": return;
                         case "show": break;
                         case "back": await session.Back(); break;
+                        case "yes":
+                        case "no":
+                            session.Setup.Dialogs.Question?.TrySetResult(words[0] == "yes");
+                            await session.SettleAsync();
+                            break;
                         case "set":
                             session.Set(words[1], words.Length > 2 ? words[2] : "");
                             await session.SettleAsync();
