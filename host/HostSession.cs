@@ -143,8 +143,9 @@ namespace Dratador.Host
 
         static object Read(object owner, string name)
         {
+            var member = Member(owner, name);
             var target = owner is Type ? null : owner;
-            return Member(owner, name) is PropertyInfo property ? property.GetValue(target) : ((FieldInfo)Member(owner, name)).GetValue(target);
+            return member is PropertyInfo property ? property.GetValue(target) : ((FieldInfo)member).GetValue(target);
         }
 
         static object Item(object list, int? index) => index == null ? list : ((IEnumerable)list).Cast<object>().ElementAt(index.Value);
