@@ -247,6 +247,21 @@ namespace Dratador.Tests
         }
 
         [Fact]
+        public async Task G3_ChatShownAgainAfterItsSettingsShowsWhatArrives()
+        {
+            var (patient, proxy, _) = await PatientOnHub();
+            await OpenChats();
+            await Session.Call("NavigateToChat", "ChatUsers[0]");
+            await Session.Call("NavigateToSettings");
+            await Session.Back();
+            Assert.Equal("InstantMessageViewModel", Screen);
+            await proxy.Invoke("Send", "2001", "Jane Doe", "Back from settings", Session.Get("ConversationID"), "1001", false, null);
+            await WaitUntil(() => Session.Get("ChatMessages") is List<ChatMessage> shown && shown.Any(m => m.Message == "Back from settings"));
+            Assert.Single((List<ChatMessage>)Session.Get("ChatMessages"), m => m.Message == "Back from settings");
+            patient.Stop();
+        }
+
+        [Fact]
         public async Task G4_NewGroupIsCreatedWithItsParticipants()
         {
             await OpenChats();

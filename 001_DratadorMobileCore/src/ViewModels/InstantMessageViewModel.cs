@@ -192,20 +192,7 @@ namespace Dratador.Mobile.Core.ViewModels
 
             try
             {
-                // Each handler is removed before it is added, so calling PrepareChat more than
-                // once does not attach duplicate handlers to the shared singleton hub. Duplicates
-                // would process every event twice.
-                _chatHub.chatWindowEvent -= _chatHub_chatWindowEvent;
-                _chatHub.chatWindowEvent += _chatHub_chatWindowEvent;
-
-                _chatHub.loadHistoryEvent -= _chatHub_loadHistoryEvent;
-                _chatHub.loadHistoryEvent += _chatHub_loadHistoryEvent;
-
-                _chatHub.messageReceivedEvent -= _chatHub_messageReceivedEvent;
-                _chatHub.messageReceivedEvent += _chatHub_messageReceivedEvent;
-
-                _chatHub.hubConnectionStateChangedEvent -= _chatHub_hubConnectionStateChangedEvent;
-                _chatHub.hubConnectionStateChangedEvent += _chatHub_hubConnectionStateChangedEvent;
+                AttachHubHandlers();
                 // If the hub is not yet connected, the chat window is created later by the
                 // state-changed handler once the connection comes up.
                 if (_chatHub.State == Microsoft.AspNet.SignalR.Client.ConnectionState.Connected)
@@ -216,6 +203,24 @@ namespace Dratador.Mobile.Core.ViewModels
             catch (Exception)
             {
             }
+        }
+
+        private void AttachHubHandlers()
+        {
+            // Each handler is removed before it is added, so attaching again (PrepareChat, then
+            // ViewAppearing) does not add duplicate handlers to the shared singleton hub.
+            // Duplicates would process every event twice.
+            _chatHub.chatWindowEvent -= _chatHub_chatWindowEvent;
+            _chatHub.chatWindowEvent += _chatHub_chatWindowEvent;
+
+            _chatHub.loadHistoryEvent -= _chatHub_loadHistoryEvent;
+            _chatHub.loadHistoryEvent += _chatHub_loadHistoryEvent;
+
+            _chatHub.messageReceivedEvent -= _chatHub_messageReceivedEvent;
+            _chatHub.messageReceivedEvent += _chatHub_messageReceivedEvent;
+
+            _chatHub.hubConnectionStateChangedEvent -= _chatHub_hubConnectionStateChangedEvent;
+            _chatHub.hubConnectionStateChangedEvent += _chatHub_hubConnectionStateChangedEvent;
         }
 
         private void _chatHub_hubConnectionStateChangedEvent(object sender, StateChange e)
@@ -252,6 +257,7 @@ namespace Dratador.Mobile.Core.ViewModels
         public override void ViewAppearing()
         {
             base.ViewAppearing();
+            AttachHubHandlers();
             _chatHub.isChatActive = true;
             isInVideoChat = false;
         }
@@ -263,8 +269,7 @@ namespace Dratador.Mobile.Core.ViewModels
                 base.ViewDisappeared();
                
                 // Handlers are detached when the view disappears, so hub events do not update a
-                // hidden screen. ViewAppearing does not reattach them; PrepareChat, called from
-                // Initialize, does.
+                // hidden screen. ViewAppearing attaches them again.
                 _chatHub.chatWindowEvent -= _chatHub_chatWindowEvent;
                 _chatHub.loadHistoryEvent -= _chatHub_loadHistoryEvent;
                 _chatHub.messageReceivedEvent -= _chatHub_messageReceivedEvent;
