@@ -16,30 +16,28 @@ namespace Dratador.Mobile.Droid.Services.Dialog
 
         /// <summary>Completes when the user closes the alert.</summary>
         public Task ShowAlertAsync(string message, string title, string buttonText)
-        {
-            var closed = new TaskCompletionSource<bool>();
-            var activity = TopActivity;
-            activity.RunOnUiThread(() => new AlertDialog.Builder(activity)
-                .SetTitle(title)
-                .SetMessage(message)
-                .SetCancelable(false)
-                .SetPositiveButton(string.IsNullOrWhiteSpace(buttonText) ? "OK" : buttonText, (s, e) => closed.TrySetResult(true))
-                .Show());
-            return closed.Task;
-        }
+            => Ask(message, title, string.IsNullOrWhiteSpace(buttonText) ? "OK" : buttonText, null);
 
         /// <summary>Completes with true when the user takes the positive button.</summary>
         public Task<bool> ShowConfirmAsync(string message, string title, string yesText, string noText)
+            => Ask(message, title, yesText, noText);
+
+        /// <summary>An alert dialog with a positive button (true) and, given its text, a negative one (false).</summary>
+        static Task<bool> Ask(string message, string title, string yesText, string noText)
         {
             var answered = new TaskCompletionSource<bool>();
             var activity = TopActivity;
-            activity.RunOnUiThread(() => new AlertDialog.Builder(activity)
-                .SetTitle(title)
-                .SetMessage(message)
-                .SetCancelable(false)
-                .SetPositiveButton(yesText, (s, e) => answered.TrySetResult(true))
-                .SetNegativeButton(noText, (s, e) => answered.TrySetResult(false))
-                .Show());
+            activity.RunOnUiThread(() =>
+            {
+                var dialog = new AlertDialog.Builder(activity)
+                    .SetTitle(title)
+                    .SetMessage(message)
+                    .SetCancelable(false)
+                    .SetPositiveButton(yesText, (s, e) => answered.TrySetResult(true));
+                if (noText != null)
+                    dialog.SetNegativeButton(noText, (s, e) => answered.TrySetResult(false));
+                dialog.Show();
+            });
             return answered.Task;
         }
 
