@@ -26,9 +26,9 @@ namespace Dratador.Mobile.Core.Converters
             if (!dt.Equals(DateTime.MinValue))
             {
                 //if Monthly append 
-                if (dt.Year.Equals(DateTime.Now.Year) && dt.Day != DateTime.Now.Day)
+                if (dt.Year.Equals(DateTime.Now.Year) && dt.Date != DateTime.Now.Date)
                 {
-                    // Any same-year date whose day of month differs from today's takes this
+                    // Any same-year date other than today takes this
                     // branch, even in another month.
                     return dt.ToString("MMM dd");
                 }
@@ -45,7 +45,7 @@ namespace Dratador.Mobile.Core.Converters
                     // Reached only when the date is today, and shows a 12-hour time with AM/PM.
                     return dt.ToString("hh:mm tt");
                 }
-                // Reached for same-year dates in another month that share today's day of month.
+                // Fallback; the branches above cover every parsed date.
                 return dt.ToString("yyyy MMM dd");
             }  
             return string.Empty;

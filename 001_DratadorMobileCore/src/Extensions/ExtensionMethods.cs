@@ -36,10 +36,10 @@ namespace Dratador.Mobile.Core.Extensions
             if (!dtApptDate.Equals(DateTime.MinValue))
             {
                 //if Monthly append 
-                if (dtApptDate.Year.Equals(DateTime.Now.Year) && dtApptDate.Day < DateTime.Now.Day)
+                if (dtApptDate.Year.Equals(DateTime.Now.Year) && dtApptDate.Date != DateTime.Now.Date)
                 {
-                    // Same-year dates whose day of month is lower than today's show as month and
-                    // day, whatever the month.
+                    // Any same-year date other than today shows as month and day, whatever the
+                    // month.
                     return dtApptDate.ToString("MMM dd");
                 }
 
@@ -62,8 +62,7 @@ namespace Dratador.Mobile.Core.Extensions
                     return dtApptDate.ToString("hh:mm tt");
                 }
                 
-                // Reached for same-year dates that are not today and whose day of month is not
-                // lower than today's.
+                // Fallback; the branches above cover every parsed date.
                 return dtApptDate.ToString("yyyy MMM dd");
             }
             return string.Empty;
