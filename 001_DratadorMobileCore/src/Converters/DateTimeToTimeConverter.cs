@@ -19,9 +19,9 @@ namespace Dratador.Mobile.Core.Converters
         /// <param name="culture">Culture.</param>
         protected override string Convert(DateTime value, Type targetType, object parameter, CultureInfo culture)
         {
-            // "hh" is a 12-hour clock with no AM/PM marker, so 01:00 and 13:00 both show as
-            // "01:00".
-            return value.ToString("hh:mm");
+            // "hh" is a 12-hour clock with the AM/PM marker, as the app shows times elsewhere, so
+            // 01:00 and 13:00 show as "01:00 AM" and "01:00 PM".
+            return value.ToString("hh:mm tt");
         }
     }
 }
