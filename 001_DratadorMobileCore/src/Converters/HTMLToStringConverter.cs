@@ -22,7 +22,7 @@ namespace Dratador.Mobile.Core.Converters
         {
             // The non-greedy match removes each tag separately. Entities such as &amp; are left as
             // they are, and '.' does not cross newlines, so tags that span lines stay.
-            return Regex.Replace(value, @"<.*?>", string.Empty);
+            return Regex.Replace(value ?? string.Empty, @"<.*?>", string.Empty);
         }
     }
 }

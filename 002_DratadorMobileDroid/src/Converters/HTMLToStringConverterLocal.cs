@@ -7,7 +7,7 @@ namespace Dratador.Mobile.Droid.Converters
     {
         public static string Convert(string value)
         {
-            return Regex.Replace(value, "<.*?>", String.Empty);        
+            return Regex.Replace(value ?? String.Empty, "<.*?>", String.Empty);        
         }
     }
 }
