@@ -36,6 +36,7 @@ namespace Dratador.Mobile.Core.Repositories
             catch (Exception ex)
             {
                 var message = ex.Message;
+                PostException(ex);
                 return false;
             }
         }
@@ -90,7 +91,7 @@ namespace Dratador.Mobile.Core.Repositories
                     }
                 }
 
-                var synclist = await repositoryConnection.Table<Dictation>().Where(d => (AppointmentId == null || d.EpisodeAppointmentRequestId == AppointmentId) && d.UploadedToServer == false).ToListAsync();
+                var synclist = await repositoryConnection.Table<Dictation>().Where(d => (AppointmentId == null || d.EpisodeAppointmentRequestId == AppointmentId) && (d.UploadedToServer == null || d.UploadedToServer == false)).ToListAsync();
                 var appointmentDictationIds = new Dictionary<int, int?>();
                 foreach (Dictation row in synclist)
                 {

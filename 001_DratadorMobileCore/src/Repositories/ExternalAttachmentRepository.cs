@@ -20,7 +20,7 @@ namespace Dratador.Mobile.Core.Repositories
 		public ExternalAttachmentRepository(IExternalAttachmentService externalAttachmentService)
 		{
 			_ExternalAttachmentService = externalAttachmentService;
-			repositoryConnection.CreateTableAsync<ExternalAttachmentDB>();
+			repositoryConnection.CreateTableAsync<ExternalAttachmentDB>().GetAwaiter().GetResult();
 		}
 
 		#endregion Constructor
@@ -86,6 +86,7 @@ namespace Dratador.Mobile.Core.Repositories
 			catch (Exception ex)
 			{
 				var message = ex.Message;
+				PostException(ex);
 				return false;
 			}
 			return false;
@@ -163,7 +164,7 @@ namespace Dratador.Mobile.Core.Repositories
 					if (SyncAllFiles)
 						await UpdateUnSyncedFiles();
 
-					var synclist = await repositoryConnection.Table<ExternalAttachmentDB>().Where(d => (AppointmentId == null || d.Id == AppointmentId) && d.UploadedToServer.Equals(false)).ToListAsync();
+					var synclist = await repositoryConnection.Table<ExternalAttachmentDB>().Where(d => (AppointmentId == null || d.Id == AppointmentId) && (d.UploadedToServer == null || d.UploadedToServer == false)).ToListAsync();
 					var retryCounter = 0;
 					if (synclist != null)
 					{
