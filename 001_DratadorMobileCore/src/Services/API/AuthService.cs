@@ -95,7 +95,7 @@ namespace Dratador.Mobile.Core.Services.API
 
         public async Task<bool> GetUserToken(long MemberId, string AppPhoneNumber,string DeviceToken)
         {
-            LoginResponse _tokenResponse = await _restService.GetData<LoginResponse>(string.Format("https://qaapi.dratador.example/api/Account/GetUserToken?MemberId={0}&AppPhoneNo={1}&DeviceToken={2}", MemberId, AppPhoneNumber, DeviceToken), false, true);
+            LoginResponse _tokenResponse = await _restService.GetData<LoginResponse>(string.Format("https://qaapi.dratador.example/api/Account/GetUserToken?MemberId={0}&AppPhoneNo={1}&DeviceToken={2}", MemberId, WebUtility.UrlEncode(AppPhoneNumber), WebUtility.UrlEncode(DeviceToken)), false, true);
             if (_tokenResponse != null && _tokenResponse.Header != null)
             {
                 if (_tokenResponse.Header.StatusCode.Equals(200))
@@ -114,7 +114,7 @@ namespace Dratador.Mobile.Core.Services.API
 
         public async Task<bool> GetResendOTP(long MemberId, string AppPhoneNumber)
         {
-            APIResponse _otpResponse = await _restService.GetData<APIResponse>(string.Format("https://qaapi.dratador.example/api/Account/ResendOTP?memberId={0}&AppPhoneNo={1}", MemberId, AppPhoneNumber), false, true);
+            APIResponse _otpResponse = await _restService.GetData<APIResponse>(string.Format("https://qaapi.dratador.example/api/Account/ResendOTP?memberId={0}&AppPhoneNo={1}", MemberId, WebUtility.UrlEncode(AppPhoneNumber)), false, true);
             if (_otpResponse != null && _otpResponse.Header != null)
             {
                 if (_otpResponse.Header.StatusCode.Equals(200))
