@@ -20,12 +20,12 @@ namespace Dratador.Mobile.Core.Services.API
         }
 
         /// <summary>
-        /// A null MemberId formats as an empty value, and the search text is placed into the URL
-        /// unescaped.
+        /// A null MemberId formats as an empty value, and the search text is escaped before it is
+        /// placed into the URL.
         /// </summary>
         public async Task<Locations> GetMemberLocationsForRequestAppointment(long? MemberId, string SearchLocationString)
         {
-            return await _restService.GetData<Locations>(string.Format(MobileServices.InviteServices.GetMemberLocationsForRequestAppointment, MemberId, SearchLocationString));
+            return await _restService.GetData<Locations>(string.Format(MobileServices.InviteServices.GetMemberLocationsForRequestAppointment, MemberId, Uri.EscapeDataString(SearchLocationString ?? string.Empty)));
         }
 
         public async Task<GeneralAppointmentRequest> PostInviteAppointmentRequest(GeneralAppointmentRequest InviteappointmentRequest)
