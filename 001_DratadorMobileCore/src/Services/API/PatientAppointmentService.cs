@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 using ModernHttpClient;
 using Newtonsoft.Json;
@@ -51,13 +52,13 @@ namespace Dratador.Mobile.Core.Services.API
         }
 
         /// <summary>
-        /// SearchModelJson is serialized JSON placed straight into the query string. Its quotes,
-        /// braces and any '&amp;' must be URL-encoded by the caller, and a large model can exceed
+        /// SearchModelJson is serialized JSON, escaped before it is placed into the query string,
+        /// so its quotes, braces and any '&amp;' stay part of the value; a large model can exceed
         /// URL length limits.
         /// </summary>
         public async Task<MembersList> GetProvidersForRequestAppointment(string SearchModelJson)
         {
-            string Url = string.Format("https://qaapi.patientportal.example/api/Patient/GetProvidersForRequestAppointment?SearchModelJson={0}", SearchModelJson);
+            string Url = string.Format("https://qaapi.patientportal.example/api/Patient/GetProvidersForRequestAppointment?SearchModelJson={0}", Uri.EscapeDataString(SearchModelJson ?? string.Empty));
             MembersList memberList = await this._restService.GetData<MembersList>(Url, false, false);
             return memberList;
         }
@@ -77,22 +78,22 @@ namespace Dratador.Mobile.Core.Services.API
         }
 
         /// <summary>
-        /// A null MemberId is sent as "MemberId=". SearchLocationString is inserted unescaped.
+        /// A null MemberId is sent as "MemberId=". SearchLocationString is escaped before it is inserted.
         /// </summary>
         public async Task<Locations> GetMemberLocationsForRequestAppointment(int? MemberId, string SearchLocationString)
         {
-            string Url = string.Format("https://qaapi.patientportal.example/api/Patient/GetMemberLocationsForRequestAppointment?MemberId={0}&SearchLocationString={1}", MemberId, SearchLocationString);
+            string Url = string.Format("https://qaapi.patientportal.example/api/Patient/GetMemberLocationsForRequestAppointment?MemberId={0}&SearchLocationString={1}", MemberId, Uri.EscapeDataString(SearchLocationString ?? string.Empty));
             Locations locations = await this._restService.GetData<Locations>(Url, false, false);
             return locations;
         }
 
         /// <summary>
-        /// Same rule as GetProvidersForRequestAppointment: the caller must encode the JSON before
-        /// passing it.
+        /// Same rule as GetProvidersForRequestAppointment: the JSON is escaped here, not by the
+        /// caller.
         /// </summary>
         public async Task<EpisodeAppointmentRequestList> GetPatientAppointmentPast(string SearchModelJson)
         {
-            string Url = string.Format("https://qaapi.patientportal.example/api/Patient/GetPatientAppointmentPast?SearchModelJson={0}", SearchModelJson);
+            string Url = string.Format("https://qaapi.patientportal.example/api/Patient/GetPatientAppointmentPast?SearchModelJson={0}", Uri.EscapeDataString(SearchModelJson ?? string.Empty));
             EpisodeAppointmentRequestList episodeAppointmentRequestList = await this._restService.GetData<EpisodeAppointmentRequestList>(Url, false, false);
             return episodeAppointmentRequestList;
         }
@@ -168,12 +169,13 @@ namespace Dratador.Mobile.Core.Services.API
         }
 
         /// <summary>
-        /// string.Format uses the current culture for double?. Under a culture with a comma decimal
-        /// separator, 12.5 becomes "12,5" in the URL. A null coordinate is sent as an empty value.
+        /// string.Format uses the invariant culture for double?, so 12.5 is written as "12.5" in
+        /// the URL whatever the device culture, and the search text is escaped. A null coordinate
+        /// is sent as an empty value.
         /// </summary>
         public async Task<Locations> GetPatientNearestLocations(double? Latitude, double? Longitude, string LocationSearchString)
         {
-            string Url = string.Format("https://qaapi.patientportal.example/api/PatientPortal/GetPatientNearestLocations?Latitude={0}&Longitude={1}&LocationSearchString={2}", Latitude, Longitude, LocationSearchString);
+            string Url = string.Format(CultureInfo.InvariantCulture, "https://qaapi.patientportal.example/api/PatientPortal/GetPatientNearestLocations?Latitude={0}&Longitude={1}&LocationSearchString={2}", Latitude, Longitude, Uri.EscapeDataString(LocationSearchString ?? string.Empty));
             Locations locations = await this._restService.GetData<Locations>(Url, false, false);
             return locations;
         }
