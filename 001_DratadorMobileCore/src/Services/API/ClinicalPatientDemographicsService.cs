@@ -63,7 +63,7 @@ namespace Dratador.Mobile.Core.Services.API
 
         public async Task<Attachment> GetClinicalAppointmentReport(long? AppointmentId, int? ReportTypeId, string FileName)
         {
-            Attachment _response = await _restService.GetData<Attachment>(string.Format("https://qaapi.dratador.example/api/Patient/GetClinicalAppointmentReport?AppointmentId={0}&ReportTypeId={1}&FileName={2}", AppointmentId, ReportTypeId, FileName));
+            Attachment _response = await _restService.GetData<Attachment>(string.Format("https://qaapi.dratador.example/api/Patient/GetClinicalAppointmentReport?AppointmentId={0}&ReportTypeId={1}&FileName={2}", AppointmentId, ReportTypeId, Uri.EscapeDataString(FileName ?? string.Empty)));
             return _response;
         }
 

@@ -62,12 +62,12 @@ namespace Dratador.Mobile.Core.Services.API
             return await _restService.GetData<List<Dratador.Mobile.Core.Model.DB.Dictation>>(string.Format(MobileServices.DictationServices.GetExternalDictationAudioFile, MemberId,PageIndex));
         }
         /// <summary>
-        /// The file name is inserted into the URL unescaped, so names with reserved URL characters
-        /// change the request path.
+        /// The file name is escaped before it is inserted into the URL, so names with reserved URL
+        /// characters stay whole.
         /// </summary>
         public async Task<string> GetDictationAudioFile(string fileName)
         {
-            return await _restService.GetData<string>(string.Format(MobileServices.DictationServices.DownloadDictationFile, fileName));
+            return await _restService.GetData<string>(string.Format(MobileServices.DictationServices.DownloadDictationFile, Uri.EscapeDataString(fileName ?? string.Empty)));
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace Dratador.Mobile.Core.Services.API
         }
         public async Task<Dratador.Mobile.Core.Model.Attachment> GetDicatationAttachment(string FileName)
         {
-            return await _restService.GetData<Dratador.Mobile.Core.Model.Attachment>(string.Format(MobileServices.DictationServices.GetDictationAttachment, FileName));
+            return await _restService.GetData<Dratador.Mobile.Core.Model.Attachment>(string.Format(MobileServices.DictationServices.GetDictationAttachment, Uri.EscapeDataString(FileName ?? string.Empty)));
         }
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace Dratador.Mobile.Core.Services.API
 
         public async Task<MemberPhoto> GetPatientProfileImage(string PatientProfileImageName)
         {
-            return await _restService.GetData<MemberPhoto>(string.Format(MobileServices.DictationServices.PatientProfileImage, PatientProfileImageName));
+            return await _restService.GetData<MemberPhoto>(string.Format(MobileServices.DictationServices.PatientProfileImage, Uri.EscapeDataString(PatientProfileImageName ?? string.Empty)));
         }
         /// <summary>
         /// Same URL parameters as GetPreviousDictaionAudioFiles, but this call returns only the

@@ -27,7 +27,7 @@ namespace Dratador.Mobile.Core.Services.API
         /// </summary>
         public async Task<Model.Attachment> GetExternalAttachment(string FileName)
         {
-            return await _restService.GetData<Model.Attachment>(string.Format(MobileServices.DictationServices.GetDictationAttachment, FileName));
+            return await _restService.GetData<Model.Attachment>(string.Format(MobileServices.DictationServices.GetDictationAttachment, Uri.EscapeDataString(FileName ?? string.Empty)));
         }
 
         public async Task<List<ExternalAttachmentDB>> GetExternalAttachmentFiles(long MemberId, string PageIndex)
@@ -63,7 +63,7 @@ namespace Dratador.Mobile.Core.Services.API
         /// </summary>
         public async Task<Model.Attachment> GetExternalAttachmentDocument(string FileName)
         {
-            return await _restService.GetData<Model.Attachment>(string.Format(MobileServices.ExternalAttachmentServices.GetExternalAttachmentDocument, FileName));
+            return await _restService.GetData<Model.Attachment>(string.Format(MobileServices.ExternalAttachmentServices.GetExternalAttachmentDocument, Uri.EscapeDataString(FileName ?? string.Empty)));
         }
 
         /// <summary>

@@ -83,12 +83,12 @@ namespace Dratador.Mobile.Core.Services.API
         }
 
         /// <summary>
-        /// PhysicalFileName goes into the URL exactly as given. A name containing '&amp;', '#', '?'
-        /// or spaces must be escaped by the caller, or the query string splits.
+        /// PhysicalFileName is escaped before it goes into the URL, so a name containing '&amp;',
+        /// '#', '?' or spaces stays whole.
         /// </summary>
         public async Task<EpisodeDocument> GetPatientDiagnosticTestDocumentFile(string PhysicalFileName)
         {
-            string Url = string.Format("https://qaapi.patientportal.example/api/Patient/GetDiagnosticTestDocumentsForPatientPortal?PhysicalFileName={0}", PhysicalFileName);
+            string Url = string.Format("https://qaapi.patientportal.example/api/Patient/GetDiagnosticTestDocumentsForPatientPortal?PhysicalFileName={0}", Uri.EscapeDataString(PhysicalFileName ?? string.Empty));
             EpisodeDocument patientModelData = await _restService.GetData<EpisodeDocument>(Url, false, false);
             return patientModelData;
         }

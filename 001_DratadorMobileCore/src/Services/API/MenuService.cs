@@ -16,12 +16,12 @@ namespace Dratador.Mobile.Core.Services.API
         }
 
         /// <summary>
-        /// Filename goes into the query string unescaped. A file name with '&amp;' or spaces must
-        /// be encoded before this call.
+        /// Filename is escaped before it goes into the query string, so a file name with '&amp;'
+        /// or spaces stays whole.
         /// </summary>
         public async Task<MemberPhoto> GetProfileImage(long MemberId, string Filename)
         {
-            string Url = string.Format("https://qaapi.patientportal.example/api/Account/DownloadMemberPhoto/?memberId={0}&profilePhoto={1}", MemberId, Filename);
+            string Url = string.Format("https://qaapi.patientportal.example/api/Account/DownloadMemberPhoto/?memberId={0}&profilePhoto={1}", MemberId, System.Uri.EscapeDataString(Filename ?? string.Empty));
             MemberPhoto memberModel = await _restService.GetData<MemberPhoto>(Url, false, false);
             return memberModel;
         }

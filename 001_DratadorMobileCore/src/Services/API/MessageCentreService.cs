@@ -17,25 +17,25 @@ namespace Dratador.Mobile.Core.Services.API
         }
 
         /// <summary>
-        /// SearchString is inserted unescaped. Search text containing '&amp;', '=' or '#' would
-        /// corrupt the query, so encode it first. A null search or page is sent as an empty value,
+        /// SearchString is escaped before it is inserted, so search text containing '&amp;', '='
+        /// or '#' stays part of the search. A null search or page is sent as an empty value,
         /// and the server decides what that means.
         /// </summary>
         public async Task<InboxResponse> GetInbox(string MemberId, string SearchString, string PageIndex)
         {
-            string Url = string.Format("https://qaapi.patientportal.example/api/Message/Inbox?MemberId={0}&SearchString={1}&PageIndex={2}", MemberId, SearchString, PageIndex);
+            string Url = string.Format("https://qaapi.patientportal.example/api/Message/Inbox?MemberId={0}&SearchString={1}&PageIndex={2}", MemberId, System.Uri.EscapeDataString(SearchString ?? string.Empty), PageIndex);
             return await _restService.GetData<InboxResponse>(Url, false, false);
         }
 
         public async Task<SentResponse> GetSent(string MemberId, string SearchString, string PageIndex)
         {
-            string Url = string.Format("https://qaapi.patientportal.example/api/Message/Sent?MemberId={0}&SearchString={1}&PageIndex={2}", MemberId, SearchString, PageIndex);
+            string Url = string.Format("https://qaapi.patientportal.example/api/Message/Sent?MemberId={0}&SearchString={1}&PageIndex={2}", MemberId, System.Uri.EscapeDataString(SearchString ?? string.Empty), PageIndex);
             return await _restService.GetData<SentResponse>(Url, false, false);
         }
 
         public async Task<DraftResponse> GetDraft(string MemberId, string SearchString, string PageIndex)
         {
-            string Url = string.Format("https://qaapi.patientportal.example/api/Message/Draft?MemberId={0}&SearchString={1}&PageIndex={2}", MemberId, SearchString, PageIndex);
+            string Url = string.Format("https://qaapi.patientportal.example/api/Message/Draft?MemberId={0}&SearchString={1}&PageIndex={2}", MemberId, System.Uri.EscapeDataString(SearchString ?? string.Empty), PageIndex);
             return await _restService.GetData<DraftResponse>(Url, false, false);
         }
     }

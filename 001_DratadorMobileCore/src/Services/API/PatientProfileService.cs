@@ -30,10 +30,10 @@ namespace Dratador.Mobile.Core.Services.API
 
         public async Task<MemberPhoto> GetPatientProfileImage(long MemberId, string Filename)
         {
-            // The file name is inserted unescaped, so names with spaces, ampersands or other
-            // reserved characters change the query string the server sees.
+            // The file name is escaped, so names with spaces, ampersands or other reserved
+            // characters reach the server whole.
             return await _restService.GetData<MemberPhoto>(string.Format("https://qaapi.patientportal.example/api/Account/DownloadMemberPhoto/?memberId={0}&profilePhoto={1}",
-                MemberId, Filename));
+                MemberId, Uri.EscapeDataString(Filename ?? string.Empty)));
         }
 
         /// <summary>
@@ -87,12 +87,12 @@ namespace Dratador.Mobile.Core.Services.API
         }
 
         /// <summary>
-        /// The image name goes into the query unescaped, like the photo file name above.
+        /// The image name goes into the query escaped, like the photo file name above.
         /// </summary>
         public async Task<PatientInsuranceInfo> GetPatientInsuranceImageFileContent(string InsuranceImageName)
         {
             return await _restService.GetData<PatientInsuranceInfo>(string.Format("https://qaapi.patientportal.example/api/PatientPortal/GetPatientInsuranceImageFileContent?FileName={0}",
-                InsuranceImageName));
+                Uri.EscapeDataString(InsuranceImageName ?? string.Empty)));
         }
 
         public async Task<PatientConditionsList> GetPatientFamilyHistoryList(long? PatientId)

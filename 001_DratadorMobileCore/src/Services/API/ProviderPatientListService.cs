@@ -14,15 +14,15 @@ namespace Dratador.Mobile.Core.Services.API
         }
 
         /// <summary>
-        /// PageIndex is passed as a string and inserted as given, and the search text is not
-        /// escaped, so characters like "&amp;" or "#" in it break the query.
+        /// PageIndex is passed as a string and inserted as given, and the search text is
+        /// escaped, so characters like "&amp;" or "#" in it stay part of the search string.
         /// </summary>
         public async Task<ProviderPatientList> GetPatientList(long? MemberId, string SearchLocationString, string PageIndex)
         {
             // With null MemberId the URL carries "MemberId=" followed by the other parameters, so
             // paging still applies.
             return await _restService.GetData<ProviderPatientList>(string.Format("https://qaapi.patientportal.example/api/Patient/GetPatientList?MemberId={0}&SearchString={1}&Page={2}",
-                       MemberId,SearchLocationString,PageIndex));
+                       MemberId,Uri.EscapeDataString(SearchLocationString ?? string.Empty),PageIndex));
         }
         /// <summary>
         /// The endpoint name is spelled "GetCaseDetials" on the server path; correcting the
@@ -68,21 +68,21 @@ namespace Dratador.Mobile.Core.Services.API
                        EpisodeID, MemberId,BodyPartId));
         }
         /// <summary>
-        /// The search model travels as raw JSON in the query string without URL encoding, so
-        /// braces, quotes and spaces reach the server as typed, and a large model makes a long URL.
+        /// The search model travels as URL-encoded JSON in the query string, so braces, quotes
+        /// and spaces reach the server as typed after decoding, and a large model makes a long URL.
         /// </summary>
         public async Task<ProviderPatientAssesmentList> GetProviderPatientAssesments(String SearchModelJson)
         {
             return await _restService.GetData<ProviderPatientAssesmentList>(string.Format("https://qaapi.patientportal.example/api/Patient/GetProviderPatientAssesments?SearchModelJson={0}",
-                       SearchModelJson));
+                       Uri.EscapeDataString(SearchModelJson ?? string.Empty)));
         }
         /// <summary>
-        /// The physical file name is placed in the query without escaping.
+        /// The physical file name is escaped before it is placed in the query.
         /// </summary>
         public async Task<EpisodeDocument> GetPatientDocumentFile(String physicalFileName)
         {
             return await _restService.GetData<EpisodeDocument>(string.Format("https://qaapi.patientportal.example/api/Patient/GetDiagnosticTestDocumentsForPatientPortal?PhysicalFileName={0}",
-                       physicalFileName));
+                       Uri.EscapeDataString(physicalFileName ?? string.Empty)));
         }
     }
 }

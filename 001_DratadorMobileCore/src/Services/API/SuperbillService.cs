@@ -9,7 +9,7 @@ namespace Dratador.Mobile.Core.Services.API
 {
     /// <summary>
     /// REST calls of the superbill screens (the SuperBills endpoints of UrlConstants). Search
-    /// strings go into the URL unescaped, like the other services' search calls.
+    /// strings are escaped before they go into the URL.
     /// </summary>
     public class SuperbillService : ISuperbillService
     {
@@ -41,7 +41,7 @@ namespace Dratador.Mobile.Core.Services.API
 
         public async Task<ProblemsList> SearchProblemTag(string na)
         {
-            return await _restService.GetData<ProblemsList>(string.Format(UrlConstants.SearchProblemTagAPI, na));
+            return await _restService.GetData<ProblemsList>(string.Format(UrlConstants.SearchProblemTagAPI, System.Uri.EscapeDataString(na ?? string.Empty)));
         }
 
         public async Task<SuperBillDiagnosisBodyParts> PostSuperBillDiagnosis(SuperBillDiagnosisBodyParts superBillDiagnosisBodyParts)
@@ -52,7 +52,7 @@ namespace Dratador.Mobile.Core.Services.API
 
         public async Task<SpecialistMemberList> GetSpecialistMembersForSupBill(string na, int val)
         {
-            return await _restService.GetData<SpecialistMemberList>(string.Format(UrlConstants.GetSpecialistMembersForSupBillAPI, na, val));
+            return await _restService.GetData<SpecialistMemberList>(string.Format(UrlConstants.GetSpecialistMembersForSupBillAPI, System.Uri.EscapeDataString(na ?? string.Empty), val));
         }
 
         public async Task<SuperBillPlannedAppointments> PostSuperBillPlannedAppointments(SuperBillPlannedAppointments supBillPlannedAppointments)
@@ -101,12 +101,12 @@ namespace Dratador.Mobile.Core.Services.API
         /// </summary>
         public async Task<SurgeryList> SuperBillTreatmentSummaryCPTCodes(int AppointmentId, string visitTreatmentSummaryCptCodeSearchString, bool DisplayMode)
         {
-            return await _restService.GetData<SurgeryList>(string.Format(UrlConstants.SuperBillTreatmentSummaryCPTCodesAPI, visitTreatmentSummaryCptCodeSearchString, AppointmentId, DisplayMode));
+            return await _restService.GetData<SurgeryList>(string.Format(UrlConstants.SuperBillTreatmentSummaryCPTCodesAPI, System.Uri.EscapeDataString(visitTreatmentSummaryCptCodeSearchString ?? string.Empty), AppointmentId, DisplayMode));
         }
 
         public async Task<SurgeryList> GetSuperBillXRayCPTCodes(string searchStr)
         {
-            return await _restService.GetData<SurgeryList>(string.Format(UrlConstants.GetSuperBillXRayCPTCodesAPI, searchStr));
+            return await _restService.GetData<SurgeryList>(string.Format(UrlConstants.GetSuperBillXRayCPTCodesAPI, System.Uri.EscapeDataString(searchStr ?? string.Empty)));
         }
 
         public async Task<SupBIllExistDiagnosisAndProgress> SuperBillDiagnosisAndProgressList(long? AppointmentId)
