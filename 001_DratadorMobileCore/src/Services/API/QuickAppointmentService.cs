@@ -56,14 +56,14 @@ namespace Dratador.Mobile.Core.Services.API
         }
 
         /// <summary>
-        /// The search model is passed as raw JSON in the query, unescaped; the route spelling
+        /// The search model is passed as URI-escaped JSON in the query; the route spelling
         /// "Matcing" must match the server.
         /// </summary>
         public async Task<QuickAppointmentPatientList> GetSearchForExistingPatient(string PatientSearchModelJson)
         {
             
             return await _restService.GetData<QuickAppointmentPatientList>(string.Format(
-                "https://qaapi.patientportal.example/api/Admin/GetQuickAppointmentMatcingPatients?SearchModelJson={0}", PatientSearchModelJson));
+                "https://qaapi.patientportal.example/api/Admin/GetQuickAppointmentMatcingPatients?SearchModelJson={0}", Uri.EscapeDataString(PatientSearchModelJson)));
         }
 
         /// <summary>
