@@ -18,7 +18,7 @@ namespace Dratador.Mobile.Core.Services.API
 
         public async Task<BillingClaimsResponse> GetBillingClaims(string SearchModelJson)
         {
-            BillingClaimsResponse _myBillingClaimsResponse = await _restService.GetData<BillingClaimsResponse>(string.Format("https://qaapi.dratador.example/api/Patient/MyBillingClaims?SearchModelJson={0}", SearchModelJson));
+            BillingClaimsResponse _myBillingClaimsResponse = await _restService.GetData<BillingClaimsResponse>(string.Format("https://qaapi.dratador.example/api/Patient/MyBillingClaims?SearchModelJson={0}", Uri.EscapeDataString(SearchModelJson ?? string.Empty)));
             return _myBillingClaimsResponse;
         }
 

@@ -16,12 +16,11 @@ namespace Dratador.Mobile.Core.Services.API
         }
 
         /// <summary>
-        /// The schedule search model goes into the query as unescaped JSON, like the other
-        /// SearchModelJson calls.
+        /// The schedule search model goes into the query as an escaped JSON value.
         /// </summary>
         public async Task<ScheduleResponse> GetSchedules(string SearchModelJson)
         {
-            return await _restService.GetData<ScheduleResponse>(string.Format("https://qaapi.patientportal.example/api/Patient/ProviderSchedules?SearchModelJson={0}", SearchModelJson));
+            return await _restService.GetData<ScheduleResponse>(string.Format("https://qaapi.patientportal.example/api/Patient/ProviderSchedules?SearchModelJson={0}", Uri.EscapeDataString(SearchModelJson ?? string.Empty)));
         }
 
         public async Task<TranscriptionFileInfo> GetTranscriptionFile(int AppointmentId, int TranscriptionId, int DictationTypeId)

@@ -19,12 +19,12 @@ namespace Dratador.Mobile.Core.Services.API
         }
 
         /// <summary>
-        /// param is the search model as JSON; it goes into the query unescaped, like the other
+        /// param is the search model as JSON; it goes into the query escaped, like the other
         /// SearchModelJson calls.
         /// </summary>
         public async Task<TelMedScheduleSearchModel> GetTelemedicineAppointmentList(string param)
         {
-            return await _restService.GetData<TelMedScheduleSearchModel>(string.Format(UrlConstants.GetTelemedicineAppointmentListApi, param));
+            return await _restService.GetData<TelMedScheduleSearchModel>(string.Format(UrlConstants.GetTelemedicineAppointmentListApi, System.Uri.EscapeDataString(param ?? string.Empty)));
         }
 
         public async Task<SendPatientMailSMSPostData> PostSendPatientMailORSMS(SendPatientMailSMSPostData postSendPatientMailORSMS)
