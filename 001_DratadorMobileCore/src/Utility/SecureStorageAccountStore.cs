@@ -42,20 +42,27 @@ namespace Dratador.Mobile.Core.Utility
                 return;
             }
 
-            await SecureStorage.SetAsync("XamarinAuthAccountStoreMigrated", "1");
-
-
             await FindAccountsForServiceAsync(serviceId);
 
 
-            await SecureStorage.SetAsync("UserName", accountStore?.Properties["UserName"]);
-            await SecureStorage.SetAsync("Password", accountStore?.Properties["Password"]);
-            await SecureStorage.SetAsync("Token", accountStore?.Properties["Token"]);
-            await SecureStorage.SetAsync("LoginPIN", accountStore?.Properties["LoginPIN"]);
-            await SecureStorage.SetAsync("PINCreationSkipped", accountStore?.Properties["PINCreationSkipped"]);
-            await SecureStorage.SetAsync("MemberId", accountStore?.Properties["MemberId"]);
-            await SecureStorage.SetAsync("TouchAuth", accountStore?.Properties["TouchAuth"]);
-            await SecureStorage.SetAsync("AppPhoneNo", accountStore?.Properties["AppPhoneNo"]);
+            await SetIfPresentAsync(accountStore, "UserName");
+            await SetIfPresentAsync(accountStore, "Password");
+            await SetIfPresentAsync(accountStore, "Token");
+            await SetIfPresentAsync(accountStore, "LoginPIN");
+            await SetIfPresentAsync(accountStore, "PINCreationSkipped");
+            await SetIfPresentAsync(accountStore, "MemberId");
+            await SetIfPresentAsync(accountStore, "TouchAuth");
+            await SetIfPresentAsync(accountStore, "AppPhoneNo");
+
+            await SecureStorage.SetAsync("XamarinAuthAccountStoreMigrated", "1");
+        }
+
+        private static async Task SetIfPresentAsync(Account account, string key)
+        {
+            if (account?.Properties != null && account.Properties.TryGetValue(key, out var value) && value != null)
+            {
+                await SecureStorage.SetAsync(key, value);
+            }
         }
     }
 }
