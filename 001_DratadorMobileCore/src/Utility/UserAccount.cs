@@ -62,7 +62,8 @@ namespace Dratador.Mobile.Core.Utility
             await SecureStorage.SetAsync(propertyMemberId, MemberId);
             await SecureStorage.SetAsync(propertyTouchAuth, Convert.ToString(TouchAuth));
             await SecureStorage.SetAsync(propertyAppPhoneNo, AppPhoneNo);
-            await SecureStorage.SetAsync(propertyPatientId, PatientId);
+            if (PatientId != null)
+                await SecureStorage.SetAsync(propertyPatientId, PatientId);
 
         }
 
