@@ -292,9 +292,9 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             catch (Exception ex)
             {
-                // Exceptions are reported and false is returned, but the slot list is not cleared
-                // on this path.
+                // Exceptions are reported, the slot list is cleared and false is returned.
                 PostException(ex);
+                AppointmentDateTimeList.Clear();
             }
             return false;
         }
