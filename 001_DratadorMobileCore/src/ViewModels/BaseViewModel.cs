@@ -20,8 +20,8 @@ namespace Dratador.Mobile.Core.ViewModels
         }
 
         /// <summary>
-        /// Any exception from InitializeAsync is swallowed, so a failed reload leaves the old data
-        /// in place.
+        /// Any exception from InitializeAsync is reported and not rethrown, so a failed reload leaves
+        /// the old data in place.
         /// </summary>
         protected async Task ReloadDataAsync()
         {
@@ -29,8 +29,9 @@ namespace Dratador.Mobile.Core.ViewModels
             {
                 await InitializeAsync();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                PostException(ex);
             }
         }
 
