@@ -28,7 +28,7 @@ namespace Dratador.Mobile.Core.ViewModels
         }
 
         /// <summary>
-        /// Errors from InitializeAsync are swallowed silently.
+        /// Errors from InitializeAsync are reported through PostException.
         /// </summary>
         protected async Task ReloadDataAsync()
         {
@@ -36,8 +36,9 @@ namespace Dratador.Mobile.Core.ViewModels
             {
                 await InitializeAsync();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                PostException(ex);
             }
         }
 

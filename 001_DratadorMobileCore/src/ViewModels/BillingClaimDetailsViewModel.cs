@@ -56,8 +56,8 @@ namespace Dratador.Mobile.Core.ViewModels
         }
 
         /// <summary>
-        /// Start is async void, so exceptions are not seen by the caller; ReloadDataAsync swallows
-        /// them anyway.
+        /// Start is async void, so exceptions are not seen by the caller; ReloadDataAsync reports
+        /// them through PostException.
         /// </summary>
         public override async void Start()
         {
