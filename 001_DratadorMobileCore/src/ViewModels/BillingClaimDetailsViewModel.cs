@@ -1,6 +1,7 @@
 using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
@@ -107,7 +108,7 @@ namespace Dratador.Mobile.Core.ViewModels
                 if (billingClaimDetailsResponse.BillingChargesToList != null)
                 {
                     StringBuilder sbCharges = new StringBuilder();
-                    double totalCost = 0;
+                    decimal totalCost = 0;
                     foreach (var charge in billingClaimDetailsResponse.BillingChargesToList)
                     {
                         // Each charge becomes one line, e.g. "99213 - $75.00"; an empty fee still
@@ -115,13 +116,13 @@ namespace Dratador.Mobile.Core.ViewModels
                         sbCharges.Append(string.Format("{0} - ${1}{2}", charge.CptCode, charge.ProcedureFee, Environment.NewLine));
                         if (!string.IsNullOrEmpty(charge.ProcedureFee))
                         {
-                            totalCost += Convert.ToDouble(charge.ProcedureFee);
+                            totalCost += Convert.ToDecimal(charge.ProcedureFee, CultureInfo.InvariantCulture);
                         }
                     }
                     CptCharges = sbCharges.ToString();
-                    // The total uses default double formatting, e.g. 75.00 plus 40.50 shows "Total
-                    // - $115.5".
-                    CptChargeTotal = string.Format("Total - ${0}", totalCost.ToString());
+                    // The total is rounded to cents without trailing zeros, e.g. 75.00 plus 40.50
+                    // shows "Total - $115.5".
+                    CptChargeTotal = string.Format("Total - ${0}", totalCost.ToString("0.##", CultureInfo.InvariantCulture));
                 }
             }
         }
