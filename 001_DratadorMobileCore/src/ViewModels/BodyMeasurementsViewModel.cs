@@ -74,9 +74,9 @@ namespace Dratador.Mobile.Core.ViewModels
             set
             {
                 SetProperty(ref _heightUnits, value);
-                // Setting HeightUnits to null would throw here, because the name list is rebuilt
-                // from it with no null check.
-                HeightNames = _heightUnits.Select(p => p.Name).ToList();
+                // The name list is rebuilt from HeightUnits, and is null when HeightUnits is
+                // null.
+                HeightNames = _heightUnits?.Select(p => p.Name).ToList();
             }
         }
 
