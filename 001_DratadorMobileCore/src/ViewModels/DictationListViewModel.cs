@@ -262,8 +262,8 @@ namespace Dratador.Mobile.Core.ViewModels
                         IsEnableStatFile = true;
                         _viewModelParams.Schedule.IsEnableStatFile = true;
                         // Second write for the same file: the lookup now finds the row saved
-                        // above, so only its UploadedToServer flag is updated and the DictationId
-                        // set on dictationFile is not copied onto the stored row.
+                        // above, so its UploadedToServer flag and the server DictationId are
+                        // updated.
                         await SaveUpdateDictationToLocal(PhysicalFilePath, dictationPicList, fileName, uploadStatus, dictationFile);
                     }
                 }
@@ -285,7 +285,7 @@ namespace Dratador.Mobile.Core.ViewModels
         /// <summary>
         /// Finds an existing local row by file name when there is an audio path, or by the
         /// comma-joined photo names for a photo-only dictation. With no match it inserts
-        /// dictationFile; with a match it only updates the upload flag.
+        /// dictationFile; with a match it updates the upload flag and any known DictationId.
         /// </summary>
         private async Task SaveUpdateDictationToLocal(string PhysicalFilePath, List<Attachment> dictationPicList, string fileName, bool isUploaded, DBDictation dictationFile)
         {
@@ -299,6 +299,7 @@ namespace Dratador.Mobile.Core.ViewModels
             else
             {
                 dictationLocal.UploadedToServer = isUploaded;
+                dictationLocal.DictationId = dictationFile.DictationId ?? dictationLocal.DictationId;
                 await _dictationRepository.UpdateDictationAsync(dictationLocal);
             }
         }
@@ -319,6 +320,8 @@ namespace Dratador.Mobile.Core.ViewModels
             {
                 InvokeOnMainThread(() =>
                 {
+                    try
+                    {
                     if (DictationStatusId.HasValue)
                     {
                         // For appointment type 7 the label changes only when
@@ -339,8 +342,9 @@ namespace Dratador.Mobile.Core.ViewModels
                         else _viewModelParams.Schedule.DisplayLine4 = (DictationStatusId == Convert.ToInt32(DictationRecordStatus.SaveAndContinue)) ? _dictationStatusInProgress : ((DictationStatusId == Convert.ToInt32(DictationRecordStatus.Completed)) ? _dictationStatusCompleted : _viewModelParams.Schedule.DisplayLine4);
                         // The matching row in the schedule list is updated as well, so the list
                         // shows the new status without being reloaded. If the appointment is not
-                        // in the list, only the schedule held here changes.
-                        var scheduleItem = _viewModelParams.ScheduleViewModel.Schedules.Where(s => s.Item.EpisodeAppointmentRequestId.Equals(_viewModelParams.Schedule.EpisodeAppointmentRequestId)).Select(s => s).FirstOrDefault();
+                        // in the list, or there is no schedule screen (opened from the assessments
+                        // screen), only the schedule held here changes.
+                        var scheduleItem = _viewModelParams.ScheduleViewModel?.Schedules.Where(s => s.Item.EpisodeAppointmentRequestId.Equals(_viewModelParams.Schedule.EpisodeAppointmentRequestId)).Select(s => s).FirstOrDefault();
                         if (scheduleItem != null)
                         {
                             scheduleItem.Item.DictationId = _viewModelParams.Schedule.DictationId;
@@ -348,11 +352,16 @@ namespace Dratador.Mobile.Core.ViewModels
                             scheduleItem.Item.DictationStatus = _viewModelParams.Schedule.DisplayLine4;
                         }
                     }
+                    }
+                    catch (Exception exception)
+                    {
+                        PostException(exception);
+                    }
                 }, true);
             }
             catch (Exception exc)
             {
-                var message = exc.Message;
+                PostException(exc);
             }
         }
         /// <summary>
