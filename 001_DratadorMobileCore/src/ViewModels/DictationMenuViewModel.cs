@@ -104,24 +104,45 @@ namespace Dratador.Mobile.Core.ViewModels
             {
                 Task.Run(async () =>
                 {
-                    await GetAppointmentDictations();
-                    await NavigatetoDictatationList(isDictation, isAllPreviousDictation, isMyPreviousDictation);
+                    try
+                    {
+                        await GetAppointmentDictations();
+                        await NavigatetoDictatationList(isDictation, isAllPreviousDictation, isMyPreviousDictation);
+                    }
+                    catch (Exception ex)
+                    {
+                        PostException(ex);
+                    }
                 });
             }
             else if (isAllPreviousDictation)
             {
                 Task.Run(async () =>
                 {
-                    await GetPreviousAppointmentDictations();
-                    await NavigatetoDictatationList(isDictation, isAllPreviousDictation, isMyPreviousDictation);
+                    try
+                    {
+                        await GetPreviousAppointmentDictations();
+                        await NavigatetoDictatationList(isDictation, isAllPreviousDictation, isMyPreviousDictation);
+                    }
+                    catch (Exception ex)
+                    {
+                        PostException(ex);
+                    }
                 });
             }
             else if (isMyPreviousDictation)
             {
                 Task.Run(async () =>
                 {
-                    await GetMyPreviousAppointmentDictations();
-                    await NavigatetoDictatationList(isDictation, isAllPreviousDictation, isMyPreviousDictation);
+                    try
+                    {
+                        await GetMyPreviousAppointmentDictations();
+                        await NavigatetoDictatationList(isDictation, isAllPreviousDictation, isMyPreviousDictation);
+                    }
+                    catch (Exception ex)
+                    {
+                        PostException(ex);
+                    }
                 });
             }
         }
@@ -208,14 +229,18 @@ namespace Dratador.Mobile.Core.ViewModels
             try
             {
                 DictationsCount = await _dictationService.GetDictaionCount(_viewModelParams.Schedule.EpisodeId.Value, _viewModelParams.Schedule.EpisodeAppointmentRequestId.Value, Convert.ToInt32(UserAccount.MemberId));
-                // Only a positive server count replaces the appointment count. A zero or missing
-                // count keeps the current value.
+                // Only a positive server count sets the appointment count. A zero or missing
+                // count clears it.
                 if (DictationsCount != null && DictationsCount.DictationCount != null && DictationsCount.DictationCount.DictationsCount != null && DictationsCount.DictationCount.DictationsCount > 0)
                 {
                     AppointmentDicatationCount = DictationsCount.DictationCount.DictationsCount;
                 }
+                else
+                {
+                    AppointmentDicatationCount = null;
+                }
                 // Recordings stored on the device but not yet uploaded are counted on top of the
-                // server figure. For example, a current value of 4 and 1 pending file gives 5.
+                // server figure. For example, a server count of 4 and 1 pending file gives 5.
                 var dictationFilesNotUploaded = (await _dictationRepository.GetAppointmentDictationsAsync(_viewModelParams.Schedule.EpisodeAppointmentRequestId.Value)).Where(f => f.UploadedToServer.Equals(false)).ToList();
                 if (dictationFilesNotUploaded != null && dictationFilesNotUploaded.Count > 0)
                 {
