@@ -594,8 +594,8 @@ namespace Dratador.Mobile.Core.ViewModels
 
         /// <summary>
         /// Looks up an existing row by file name when there is an audio path, or by the
-        /// comma-joined photo names for photo-only dictations. An existing row only gets its
-        /// UploadedToServer flag updated; a new row is inserted whole.
+        /// comma-joined photo names for photo-only dictations. An existing row gets its
+        /// UploadedToServer flag and any known DictationId updated; a new row is inserted whole.
         /// </summary>
         private async Task SaveUpdateDictationToLocal(string PhysicalFilePath, List<Attachment> dictationPicList, string fileName, bool isUploaded, DB.Dictation dictationFile)
         {
@@ -617,6 +617,7 @@ namespace Dratador.Mobile.Core.ViewModels
             else
             {
                 existingDictationFile.UploadedToServer = isUploaded;
+                existingDictationFile.DictationId = dictationFile.DictationId ?? existingDictationFile.DictationId;
                 await _dictationRepository.UpdateDictationAsync(existingDictationFile);
             }
         }
@@ -755,7 +756,7 @@ namespace Dratador.Mobile.Core.ViewModels
                 {
                     AppointmentId = _viewModelParams.Schedule.EpisodeAppointmentRequestId.Value,
                     DictationViewModel = this,
-                    SuperBillId = superbillDoc.SuperbillDetailsid,
+                    SuperBillId = superbillDoc != null ? superbillDoc.SuperbillDetailsid : default,
                     SuperbillSections = superbillDetails
                 });
             }
