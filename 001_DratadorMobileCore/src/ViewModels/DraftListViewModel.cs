@@ -136,6 +136,11 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             else
             {
+                if (_isIncrementalLoad)
+                {
+                    _currentPageNumber = _previousPageNumber;
+                    _isIncrementalLoad = false;
+                }
                 await _dialogService.ShowAlertAsync("No internet available", "Dratador", "OK");
             }
         }
@@ -176,7 +181,9 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             catch(Exception ex)
             {
-                var error = ex.Message;
+                PostException(ex);
+                _currentPageNumber = _previousPageNumber;
+                _isIncrementalLoad = false;
             }
         }
         #endregion
