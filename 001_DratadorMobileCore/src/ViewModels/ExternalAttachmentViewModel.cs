@@ -624,12 +624,14 @@ namespace Dratador.Mobile.Core.ViewModels
         /// </summary>
         public async Task<List<ExternalAttachmentDB>> LoadExternalAttachmentList(bool IsIncrementalLoad = false)
         {
+            var advancedPage = false;
             if (IsIncrementalLoad)
             {
                 if (_currentPageNumber.Equals(_previousPageNumber))
                 {
                     _isIncrementalLoad = true;
                     _currentPageNumber++;
+                    advancedPage = true;
                 }
             }
             else
@@ -637,7 +639,7 @@ namespace Dratador.Mobile.Core.ViewModels
                 _previousPageNumber = _currentPageNumber = 1;
             }
 
-            if (!IsIncrementalLoad || _isIncrementalLoad)
+            if (!IsIncrementalLoad || advancedPage)
             {
                 var aResponse = await _externalAttachmentService.GetExternalAttachmentFiles(Convert.ToInt64(UserAccount.MemberId), _currentPageNumber.ToString());
 
@@ -662,6 +664,7 @@ namespace Dratador.Mobile.Core.ViewModels
                     var allFinancialInfos = externalAttachmentFilesArr.ToList();
                     if (externalAttachments != null)
                     {
+                        externalAttachments.ForEach(f => { f.CreatedDate = f.CreatedDate == null ? f.CreatedDate : ((DateTime)f.CreatedDate).UtcToClientTime(); });
                         allFinancialInfos?.AddRange(externalAttachments);
                     }
 
@@ -705,8 +708,11 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             catch (Exception ex)
             {
-                // Any failure returns null, which the caller assigns to the list as it is.
-                var mess = ex.Message;
+                // Any failure is reported, resets the paging state and returns null, which the
+                // caller does not assign.
+                PostException(ex);
+                _currentPageNumber = _previousPageNumber;
+                _isIncrementalLoad = false;
             }
 
             return null;
@@ -716,9 +722,12 @@ namespace Dratador.Mobile.Core.ViewModels
         {
             try
             {
-                // Assigns whatever comes back. A skipped incremental load returns null and so
-                // clears the list.
-                ExternalAttachmentList = await LoadExternalAttachmentList(IsIncrementalLoad);
+                // A skipped incremental load or a failure returns null and keeps the current list.
+                var externalAttachments = await LoadExternalAttachmentList(IsIncrementalLoad);
+                if (externalAttachments != null)
+                {
+                    ExternalAttachmentList = externalAttachments;
+                }
             }
             catch (Exception ex)
             {

@@ -259,9 +259,8 @@ namespace Dratador.Mobile.Core.ViewModels
                         .Where(p => p.Name.Equals(value))
                         .Select(s => s.Id)
                         .FirstOrDefault());
-                    // This compares the chosen name with "0". Picking "Select" passes the check,
-                    // so a CPT lookup still runs for id 0.
-                    if (!value.Equals("0"))
+                    // A CPT lookup runs only for a matched appointment type, not for id 0.
+                    if (AppointmentTypeId != null && AppointmentTypeId.Value != 0)
                     {
                         Task.Run(async () => await GetAppointmentTypesCptCodes());
                     }
@@ -648,9 +647,10 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             else
             {
-                // Only the upload flag is changed on an existing record. Its other stored fields
-                // stay as they were first saved.
+                // Only the upload flag and any known DictationId are changed on an existing
+                // record. Its other stored fields stay as they were first saved.
                 dictationFileExist.UploadedToServer = isUploaded;
+                dictationFileExist.DictationId = dictationFile.DictationId ?? dictationFileExist.DictationId;
                 SaveDictationLocalResult = await _dictationRepository.UpdateDictationAsync(dictationFileExist);
                 UpdateAppointmentDication(dictationFile);
             }
@@ -662,10 +662,8 @@ namespace Dratador.Mobile.Core.ViewModels
         {
             try
             {
-                // This changes the passed-in record's CreatedDate to client time. It runs on each
-                // save, so on the second save after a successful upload it converts an already
-                // converted value. It also throws if CreatedDate has no value.
-                dictationFile.CreatedDate = dictationFile.CreatedDate.Value.UtcToClientTime();
+                // A record added to the list has its CreatedDate changed to client time. A record
+                // already listed is not converted again. This throws if CreatedDate has no value.
                  // The work is done on a copy, and ExternalDictations is then replaced. Assigning
                  // a new list raises the property change that bound views react to.
                  var uploadCopyListFromAppointment = new Model.DB.Dictation[ExternalDictations == null ? 0 : ExternalDictations.Count];
@@ -677,6 +675,7 @@ namespace Dratador.Mobile.Core.ViewModels
                 var dictation = appointmentDictations.Where(d => d.EpisodeAppointmentRequestId == dictationFile.EpisodeAppointmentRequestId && ((!string.IsNullOrEmpty(dictationFile.FileName) && d.FileName == dictationFile.FileName) || (String.IsNullOrEmpty(dictationFile.FileName) && d.PhotoNameList == dictationFile.PhotoNameList))).FirstOrDefault();
                 if (dictation == null)
                 {
+                    dictationFile.CreatedDate = dictationFile.CreatedDate.Value.UtcToClientTime();
                     appointmentDictations.Add(dictationFile);
                 }
                 else
@@ -717,6 +716,7 @@ namespace Dratador.Mobile.Core.ViewModels
 
         public async Task<List<Model.DB.Dictation>> LoadData(bool IsIncrementalLoad = false)
         {
+            var advancedPage = false;
             if (!IsIncrementalLoad)
             {
                 // Not an incremental load, so paging starts again from page 1. A later incremental
@@ -733,13 +733,14 @@ namespace Dratador.Mobile.Core.ViewModels
                 {
                     _isIncrementalLoad = true;
                     _currentPageNumber++;
+                    advancedPage = true;
                 }
             }
 
             // An incremental call goes ahead only if it has just advanced the page. If it did not,
-            // the method falls through and returns null, and GetExternalDictations then sets
-            // ExternalDictations to null.
-            if (!IsIncrementalLoad || _isIncrementalLoad)
+            // the method falls through and returns null, and GetExternalDictations then keeps
+            // the current ExternalDictations.
+            if (!IsIncrementalLoad || advancedPage)
             {
                 var dictations = await _dictationService.GetExternalDictaionAudioFiles(Convert.ToInt64(UserAccount.MemberId), _currentPageNumber.ToString());
                 return await BindResponse(dictations);
@@ -757,14 +758,15 @@ namespace Dratador.Mobile.Core.ViewModels
                 if (_isIncrementalLoad)
                 {
                     // This assumes ExternalDictations is not null. If a first load has not set it,
-                    // this throws, the catch below swallows the error, and the method returns null
-                    // with _isIncrementalLoad still true.
+                    // this throws, the catch below reports it and resets the paging state, and the
+                    // method returns null.
                     var currentExternalDictations = new Model.DB.Dictation[ExternalDictations.Count];
                     ExternalDictations.CopyTo(currentExternalDictations);
                     var externalDictationFiles = currentExternalDictations.ToList();
 
                     if (dictations != null)
                     {
+                        dictations.ForEach(f => { f.CreatedDate = !f.CreatedDate.HasValue ? f.CreatedDate : f.CreatedDate.Value.UtcToClientTime(); });
                         externalDictationFiles?.AddRange(dictations);
                     }
                     _previousPageNumber = _currentPageNumber;
@@ -788,8 +790,8 @@ namespace Dratador.Mobile.Core.ViewModels
                     }
 
                     // Server and local dates are converted from UTC to client time here, just once
-                    // per load. The incremental branch above returns before this step, so its
-                    // pages keep their UTC dates.
+                    // per load. The incremental branch above converts its own page before
+                    // appending it.
                     dictationFiles.ForEach(f => { f.CreatedDate = !f.CreatedDate.HasValue ? f.CreatedDate : f.CreatedDate.Value.UtcToClientTime(); });
                 }
                 else
@@ -808,7 +810,9 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             catch (Exception ex)
             {
-                _ = ex.Message;
+                PostException(ex);
+                _currentPageNumber = _previousPageNumber;
+                _isIncrementalLoad = false;
             }
             return null;
         }
@@ -817,7 +821,11 @@ namespace Dratador.Mobile.Core.ViewModels
         {
             try
             {
-                ExternalDictations = await LoadData(IsIncrementalLoad);
+                var dictations = await LoadData(IsIncrementalLoad);
+                if (dictations != null)
+                {
+                    ExternalDictations = dictations;
+                }
             }
             catch (Exception ex)
             {
