@@ -97,6 +97,11 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             else
             {
+                if (_isIncrementalLoad)
+                {
+                    _currentPageNumber = _previousPageNumber;
+                    _isIncrementalLoad = false;
+                }
                 await _dialogService.ShowAlertAsync("No internet available", "Dratador", "OK");
             }            
         }
@@ -110,7 +115,7 @@ namespace Dratador.Mobile.Core.ViewModels
             {
                 if (InboxMessages != null && InboxMessages.Messages != null && InboxMessages.Messages.Count > 0)
                 {
-                    if (_isIncrementalLoad == true)
+                    if (_isIncrementalLoad == true && Inbox != null && Inbox.Messages != null)
                     {
                         // The existing messages are copied and the new page added after them, and
                         // the combined list replaces the response's own list, so Inbox is a new
@@ -144,7 +149,9 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             catch (Exception ex)
             {
-                string StrErrorMsg = ex.Message;
+                PostException(ex);
+                _currentPageNumber = _previousPageNumber;
+                _isIncrementalLoad = false;
             }
         }
 
