@@ -116,6 +116,9 @@ namespace Dratador.Mobile.Core.ViewModels
             {
                 List<GroupedIMContacts> updatedGroupedContactList = new List<GroupedIMContacts>();
                 var chatContact = await _instantMessageService.GetChatContacts(Convert.ToInt64(UserAccount.MemberId), IsBackgroundProcess);
+                // With no list from the service, the contacts shown stay as they were.
+                if (chatContact == null)
+                    return;
                 // Last chat times are turned to local time here, before the list is shared by
                 // ChatUsers and ChatUsersSource.
                 chatContact.ForEach(c => c.LastChatDatetime = c.LastChatDatetime?.ToLocalTime());

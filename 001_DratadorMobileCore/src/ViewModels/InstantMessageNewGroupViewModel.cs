@@ -88,7 +88,7 @@ namespace Dratador.Mobile.Core.ViewModels
                 list = (await _instantMessageService
                     .GetFriendsChatContactList(ToInt64(UserAccount.MemberId))).FriendsList;
 
-            if (Parameters.ExistingMembers != null && Parameters.ExistingMembers.Count > 0)
+            if (list != null && Parameters.ExistingMembers != null && Parameters.ExistingMembers.Count > 0)
             {
                 var existingContacts = Parameters.ExistingMembers == null
                     ? new List<long?>()
@@ -113,7 +113,7 @@ namespace Dratador.Mobile.Core.ViewModels
 
             // Sections are keyed on the first character of NameInitials, which throws if that
             // string is empty.
-            foreach (var GroupImList in ChatUsers.GroupBy(chatuser => chatuser.NameInitials[0]))
+            foreach (var GroupImList in (ChatUsers ?? new List<ChatContact>()).GroupBy(chatuser => chatuser.NameInitials[0]))
             {
                 // Members of a section are matched on the first character of FirstName, not
                 // NameInitials, and the match is case sensitive. A contact whose FirstName starts
