@@ -242,9 +242,9 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             else
             {
-                // Creating a fresh IMSettings assumes its Settings list is already initialised,
-                // since Add is called on it straight away.
+                // A missing settings object or Settings list is created before Add is called.
                 DataStore.IMSettings = DataStore.IMSettings ?? new IMSettings();
+                DataStore.IMSettings.Settings = DataStore.IMSettings.Settings ?? new List<IMSetting>();
                 DataStore.IMSettings.Settings.Add(Setting);
             }
         }
