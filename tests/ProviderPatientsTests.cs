@@ -193,9 +193,8 @@ namespace Dratador.Tests
             Session.Set("PatientPhoneNumber", "0000000000");
             await Session.Call("SendInviteRequest");
             Assert.Equal("Please enter the valid PhoneNumber", LastAlert);
-            // Online alone is not enough: the check asks for the In person choice.
+            // Neither Online nor In person chosen: the check asks for one of them.
             Session.Set("PatientPhoneNumber", "5550100404");
-            Constants.IsPatientOnline = true;
             Assert.Equal(false, await Session.Call("SendInviteRequest"));
             Assert.Equal("Please select the Online  or In Person", LastAlert);
             Assert.DoesNotContain(Api.Received, r => r.Path.EndsWith("/Admin/SaveAppointmentRequestLatest"));

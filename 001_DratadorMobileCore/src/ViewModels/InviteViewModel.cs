@@ -43,7 +43,10 @@ namespace Dratador.Mobile.Core.ViewModels
     {
             // The member id is read from the stored account and converted to a number here; a
             // member id that cannot be converted makes Convert throw before the service is called.
-            Locations = await _InviteService.GetMemberLocationsForRequestAppointment(Convert.ToInt64(UserAccount.MemberId), PatientLocationNameSearchString);
+            var searchString = PatientLocationNameSearchString;
+            var locations = await _InviteService.GetMemberLocationsForRequestAppointment(Convert.ToInt64(UserAccount.MemberId), searchString);
+            if (searchString == PatientLocationNameSearchString)
+                Locations = locations;
         }
 
         public string PatientName { get
@@ -114,14 +117,14 @@ namespace Dratador.Mobile.Core.ViewModels
         }
         /// <summary>
         /// Each change of the search text starts a location lookup on a background thread with
-        /// nothing awaiting it. Two lookups in flight can finish in either order, so Locations may
-        /// end up holding the result for an older search string.
+        /// nothing awaiting it. Two lookups in flight can finish in either order; a result is kept
+        /// only if its search string is still the current one.
         /// </summary>
         public string PatientLocationNameSearchString
         {
             get { return _patientLocationNameSearchString; }
             set {SetProperty(ref _patientLocationNameSearchString, value);
-                Task.Run(async () => { await GetProviderLocations(); });
+                Task.Run(async () => { try { await GetProviderLocations(); } catch (Exception ex) { PostException(ex); } });
             }
         }
         /// <summary>
@@ -131,7 +134,7 @@ namespace Dratador.Mobile.Core.ViewModels
         /// </summary>
         public async Task<bool> ValidateForInviteReques() 
         {
-            Regex BaseregExpression = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+            Regex BaseregExpression = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$");
             if (string.IsNullOrEmpty(PatientName))
             {
                 await _dialogService.
@@ -156,9 +159,9 @@ namespace Dratador.Mobile.Core.ViewModels
                  ShowAlertAsync("Please enter the PhoneNumber", "Alert!", "OK");
                 return false;
             }
-            // The length is counted in characters, not digits, so "(555)55555" passes with exactly
-            // 10 characters.
-            if (PatientPhoneNumber.Length < 10)
+            // A value shorter than 10 characters, or with any character other than a digit, is
+            // rejected here.
+            if (PatientPhoneNumber.Length < 10 || !Regex.IsMatch(PatientPhoneNumber, @"^\d+$"))
             {
                 await _dialogService.
                   ShowAlertAsync("Please enter the 10 digit PhoneNumber", "Alert!", "OK");
@@ -180,9 +183,8 @@ namespace Dratador.Mobile.Core.ViewModels
                     ShowAlertAsync("Please enter the valid PhoneNumber", "Alert!", "OK");
                 return false;
             }
-            // This check depends only on the in-person flag. When only the online flag is set it
-            // still fails, even though SendInviteRequest below handles the online case.
-            if (!Constants.IsPatientInPerson) { 
+            // This check fails only when neither the in-person nor the online flag is set.
+            if (!Constants.IsPatientInPerson && !Constants.IsPatientOnline) { 
                 await _dialogService.
                     ShowAlertAsync("Please select the Online  or In Person", "Alert", "OK");
                 return false;
@@ -228,9 +230,9 @@ namespace Dratador.Mobile.Core.ViewModels
 
                     AppointmentDateTime appointmentDateTime = new AppointmentDateTime();
                     appointmentDateTime.StartDateTime = AppointmentDate;
-                    // The date is appended to a list that persists across calls. It is cleared
-                    // only on the server-failure path below, so a success or an exception leaves
-                    // the entry in place, and the next send then carries both dates.
+                    // The list persists across calls, so it is cleared before the date is added
+                    // and each send carries only the current date.
+                    AppointmentDateTimeList.Clear();
                     AppointmentDateTimeList.Add(appointmentDateTime);
 
                     generalAppointmentRequest.AppointmentDateTimeList = AppointmentDateTimeList;
