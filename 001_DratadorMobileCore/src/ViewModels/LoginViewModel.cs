@@ -170,9 +170,8 @@ namespace Dratador.Mobile.Core.ViewModels
             // nothing else changes.
             if (await _connectionService.CheckOnline())
             {
-                // This toggles the flag instead of setting it, so if a failed attempt left it
-                // true, the spinner is switched off here.
-                IsLoading = !IsLoading;
+                // The loading flag is switched on for the duration of the request.
+                IsLoading = true;
                 IsLoginOrSignUp = IsLoginOrSignUp;
                 bool res = false;
                 // isNetwork is always true, so the branches guarded by its false value never run.
@@ -183,9 +182,9 @@ namespace Dratador.Mobile.Core.ViewModels
                 {
                     if (isNetwork)
                     {
-                        // Username is trimmed before the call, and a null Username throws. The
+                        // Username is trimmed before the call, and a null Username is sent as empty. The
                         // password is sent as entered.
-                        res = await _loginService.Login(Username.Trim(), Password);
+                        res = await _loginService.Login((Username ?? string.Empty).Trim(), Password);
                     }
                     else if (!string.IsNullOrEmpty(UserAccount.UserName.Trim()) && UserAccount.UserName.Trim().Equals(Username) && !string.IsNullOrEmpty(UserAccount.Password) && UserAccount.Password.Equals(Crypto.EncodePassword(Password)))
                     {
@@ -219,7 +218,7 @@ namespace Dratador.Mobile.Core.ViewModels
                     }
                     else
                     {
-                        if (string.IsNullOrEmpty(Username.Trim()) || string.IsNullOrWhiteSpace(Username.Trim()))
+                        if (string.IsNullOrEmpty(Username?.Trim()) || string.IsNullOrWhiteSpace(Username?.Trim()))
                             await _dialogService
                             .ShowAlertAsync("Please enter the UserId",
                                 "Alert!",
@@ -243,8 +242,10 @@ namespace Dratador.Mobile.Core.ViewModels
                 }
                 else
                 {
+                    bool isValid = false;
                     if (isNetwork)
-                        if (await Validation())
+                        isValid = await Validation();
+                    if (isValid)
                         {
                             MemberSignUp user = new MemberSignUp()
                             {
@@ -293,10 +294,10 @@ namespace Dratador.Mobile.Core.ViewModels
                     }
                     else
                     {
-                        // Validation runs again here. When the form is invalid it shows its own
-                        // field alert, and the generic failure alert appears only for a valid form
+                        // The form is validated only once: an invalid form has already shown its
+                        // own field alert, so the generic failure alert appears only for a valid form
                         // that the server rejected.
-                        if (await Validation())
+                        if (isValid)
                         {
                             await _dialogService
                             .ShowAlertAsync("Please try again!",
@@ -391,7 +392,7 @@ namespace Dratador.Mobile.Core.ViewModels
                 }
                 if (!string.IsNullOrEmpty(EmailID))
                 {
-                    Regex BaseregExpression = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+                    Regex BaseregExpression = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$");
                     // Email is trimmed before matching, so leading and trailing spaces are
                     // accepted, but the untrimmed value is what gets sent.
                     if (!BaseregExpression.Match(EmailID.Trim())
