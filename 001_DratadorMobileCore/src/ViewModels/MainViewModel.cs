@@ -69,7 +69,14 @@ namespace Dratador.Mobile.Core.ViewModels
                 // the appointments screen loads.
                 Task.Run(async () =>
                 {
-                    await GetEpisodes();
+                    try
+                    {
+                        await GetEpisodes();
+                    }
+                    catch (Exception ex)
+                    {
+                        PostException(ex);
+                    }
                     await _mvxNavigationService.Navigate<PatientAppointmentsViewModel>();
                 });
             }
