@@ -87,6 +87,10 @@ namespace Dratador.Mobile.Core.ViewModels
             // The member id is always taken from the signed-in account, overriding whatever the
             // form holds. The success alert is shown only for the success code, and other results
             // are silent.
+            if (MemberProfileInfo == null)
+            {
+                return;
+            }
             MemberProfileInfo.MemberId = Convert.ToInt32(UserAccount.MemberId);
             var response = await _memberProfileService.PostMemberProfileInfo(MemberProfileInfo);
             if (response != null)
@@ -115,10 +119,13 @@ namespace Dratador.Mobile.Core.ViewModels
             // UserAccount.MemberId.
             memberPhoto.MemberId = UserAccount.User.UserId;
 
-            // The local photo name is updated before the upload is awaited. It changes even if the
-            // upload fails.
-            UserAccount.User.ProfilePhoto = name;
-            return await _memberProfileService.PostMemberProfilePic(memberPhoto); 
+            // The local photo name is updated only after the upload succeeds.
+            var result = await _memberProfileService.PostMemberProfilePic(memberPhoto);
+            if (result != null && result.Header != null && result.Header.StatusCode == APIStaticErrorCodes.GENERIC_STATIC_API_SUCCESS_OK)
+            {
+                UserAccount.User.ProfilePhoto = name;
+            }
+            return result;
         }
 
         public async Task<bool> RemoveUserAccount()
@@ -132,7 +139,7 @@ namespace Dratador.Mobile.Core.ViewModels
             // Credentials are deleted and the app returns to login only on the success code. Any
             // other result returns false and leaves the session in place.
             var response = await _memberProfileService.MemberDeleteAccount(deviceInfo);
-            if (response.Header != null)
+            if (response != null && response.Header != null)
             {
                 if (response.Header.StatusCode.Equals(APIStaticErrorCodes.GENERIC_STATIC_API_SUCCESS_OK))
                 {
