@@ -44,6 +44,7 @@ namespace Dratador.Mobile.Core.ViewModels
         private DateTime? _toDate;
         private string _providerIds;
         private string _appointmentTypeIds;
+        private int _pastLoadVersion;
 
         private List<AppointmentTimeSolt> _appointmentTimeSlots;
 
@@ -149,18 +150,22 @@ namespace Dratador.Mobile.Core.ViewModels
             if (_pastDateChangeMessageToken != null)
             {
                 Messenger.Unsubscribe<ScheduleDateChangedMessage>(_pastDateChangeMessageToken);
+                _pastDateChangeMessageToken = null;
             }
             if (_pastProviderFilterMessageToken != null)
             {
                 Messenger.Unsubscribe<ProvidersListFilterChangedMessage>(_pastProviderFilterMessageToken);
+                _pastProviderFilterMessageToken = null;
             }
             if (_pastAppointmentTypeChangeMessageToken != null)
             {
                 Messenger.Unsubscribe<AppointmentTypeFilterChangedMessage>(_pastAppointmentTypeChangeMessageToken);
+                _pastAppointmentTypeChangeMessageToken = null;
             }
             if (_pastClearFilterMessageToken != null)
             {
                 Messenger.Unsubscribe<ClearFilterMessage>(_pastClearFilterMessageToken);
+                _pastClearFilterMessageToken = null;
             }
         }
 
@@ -260,6 +265,7 @@ namespace Dratador.Mobile.Core.ViewModels
         /// </summary>
         public async Task LoadPastAppointmentsData()
         {
+            var version = System.Threading.Interlocked.Increment(ref _pastLoadVersion);
             PastSearchModel pastSearchModel = new PastSearchModel();
             // Missing bounds are sent as an empty string rather than null. Set bounds use a
             // four-digit year, then two-digit month and day, joined by hyphens.
@@ -276,7 +282,12 @@ namespace Dratador.Mobile.Core.ViewModels
 
             // The service receives the search as one JSON string, not as an object.
             var filter = JsonConvert.SerializeObject(pastSearchModel);
-            BindResponse(await _patientAppointmentService.GetPatientAppointmentPast(filter));
+            var response = await _patientAppointmentService.GetPatientAppointmentPast(filter);
+            // Only the most recently started load binds its result.
+            if (version == System.Threading.Volatile.Read(ref _pastLoadVersion))
+            {
+                BindResponse(response);
+            }
         }
 
         public void BindResponse(EpisodeAppointmentRequestList episodeAppointmentRequestList)
@@ -316,7 +327,7 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             catch (Exception ex)
             {
-                var exMessage = ex.Message;
+                PostException(ex);
             }
         }
 
