@@ -115,7 +115,7 @@ namespace Dratador.Mobile.Core.ViewModels
                 if (string.IsNullOrEmpty(AppointmentDate))
                 {
                     // Today in the form the service request takes, e.g. 2024/03/05.
-                    AppointmentDate = DateTime.Now.ToString("yyyy/MM/dd");
+                    AppointmentDate = DateTime.Now.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
                 }
 
                 // A location id of 0 is sent as null. Convert.ToInt32 turns a null ProviderId into

@@ -62,7 +62,7 @@ namespace Dratador.Mobile.Core.ViewModels
                     patientId = item.PatientId;
                     // Sends the date as text in the form year/month/day, for example 2023/04/09. A
                     // null date stays null.
-                    appointmentDate = item.ApoointmentDate?.ToString("yyyy/MM/dd");
+                    appointmentDate = item.ApoointmentDate?.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
                     // Convert.ToInt32 throws OverflowException when ProviderId is outside the int
                     // range.
                     memberId = Convert.ToInt32(item.ProviderId);

@@ -50,7 +50,7 @@ namespace Dratador.Mobile.Droid.Views
 
             patientCreateAppointmentCalender = view.FindViewById<CalendarView>(Resource.Id.patientCreateAppointmentCalender);
             patientCreateAppointmentCalender.MinDate = (long)(DateTime.Now.Date - new DateTime(1970, 1, 1)).TotalMilliseconds;
-            ViewModel.AppointmentDate = DateTime.Now.ToString("yyyy/MM/dd");
+            ViewModel.AppointmentDate = DateTime.Now.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
             patientCreateAppointmentCalender.DateChange -= PatientCreateAppointmentCalender_DateChange;
             patientCreateAppointmentCalender.DateChange += PatientCreateAppointmentCalender_DateChange;
 
@@ -60,7 +60,7 @@ namespace Dratador.Mobile.Droid.Views
 
         private void PatientCreateAppointmentCalender_DateChange(object sender, CalendarView.DateChangeEventArgs e)
         {
-            ViewModel.AppointmentDate = new DateTime(e.Year, (e.Month + 1), e.DayOfMonth).ToString("yyyy/MM/dd");
+            ViewModel.AppointmentDate = new DateTime(e.Year, (e.Month + 1), e.DayOfMonth).ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
             Task.Run(async () =>
             {
                 //Fetching appointment time slots
