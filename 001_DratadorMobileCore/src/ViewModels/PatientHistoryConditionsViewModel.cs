@@ -256,8 +256,7 @@ namespace Dratador.Mobile.Core.ViewModels
             }
         }
         /// <summary>
-        /// The allergy save sends only the name, so a description typed on this screen is not
-        /// included.
+        /// The allergy save sends the name and the description typed on this screen.
         /// </summary>
         public async Task SavePatientAllergiesConditions()
         {
@@ -268,7 +267,8 @@ namespace Dratador.Mobile.Core.ViewModels
                     CreatedBy = Convert.ToInt64(UserAccount.MemberId),
                     PatientId = UserAccount.User.PatientId.Value,
                     ModifiedBy = Convert.ToInt32(UserAccount.MemberId),
-                    Name = PatientConditionsName
+                    Name = PatientConditionsName,
+                    Description = PatientConditionDescription
                 };
 
                 if (PatientAllergiesHistoryItem != null)
