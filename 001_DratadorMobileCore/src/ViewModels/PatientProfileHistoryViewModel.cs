@@ -82,15 +82,13 @@ namespace Dratador.Mobile.Core.ViewModels
                     if (response.Header.StatusCode.Equals(200))
                     {
                         PatientSocialHistoryDetails = response;
-                        // .Value throws when Smoke or Drug is null. The catch posts the exception,
-                        // and the ID and type name are then left unset.
-                        IsSmoke = PatientSocialHistoryDetails.Smoke.Value;
-                        IsDrug = PatientSocialHistoryDetails.Drug.Value;
-                        // The ID is set twice. The type-name setter that follows recomputes it
-                        // from the description, so the ID from the server can be overwritten, or
-                        // become 0 when no description matches.
-                        PatientAlcoholId = PatientSocialHistoryDetails.PatientAlcoholId;
+                        // A missing Smoke or Drug answer reads as false.
+                        IsSmoke = PatientSocialHistoryDetails.Smoke.GetValueOrDefault();
+                        IsDrug = PatientSocialHistoryDetails.Drug.GetValueOrDefault();
+                        // The ID is set twice. The type-name setter recomputes it from the
+                        // description, so the ID from the server is assigned after it and is kept.
                         PatientAlcoholTypeName = PatientSocialHistoryDetails.PatientAlcoholDescription;
+                        PatientAlcoholId = PatientSocialHistoryDetails.PatientAlcoholId;
                     }
                 }
             }
