@@ -115,9 +115,8 @@ namespace Dratador.Mobile.Core.ViewModels
             MemberPhoto memberPhoto = new MemberPhoto();
             memberPhoto.Content = FileBase64String;
             memberPhoto.Name = name;
-            // MemberId here is set from User.UserId, while the removal call uses
-            // UserAccount.MemberId.
-            memberPhoto.MemberId = UserAccount.User.UserId;
+            // MemberId is the stored member id, the same one the removal call uses.
+            memberPhoto.MemberId = Convert.ToInt64(UserAccount.MemberId);
 
             // The local photo name is updated only after the upload succeeds.
             var result = await _memberProfileService.PostMemberProfilePic(memberPhoto);

@@ -159,7 +159,7 @@ namespace Dratador.Mobile.Core.ViewModels
             {
                 Content = FileBase64String,
                 Name = UserAccount.User.ProfilePhoto,
-                MemberId = UserAccount.User.UserId
+                MemberId = Convert.ToInt64(UserAccount.MemberId)
             };
             MemberPhoto apiRes = await _patientProfileService.PostPatientProfileImage(memberPhoto);
 
