@@ -73,6 +73,7 @@ namespace Dratador.Mobile.Core.ViewModels
             {
                 // A full reload starts again from page 1 on both counters.
                 _previousUpcomingAppointmentPageNumber = _currentUpcomingAppointmentPageNumber = 1;
+                _isUpcomingIncrementalLoad = false;
             }
 
             if (await _connectionService.CheckOnline())
@@ -187,6 +188,7 @@ namespace Dratador.Mobile.Core.ViewModels
             else
             {
                 _previousPastAppointmentPageNumber = _currentPastAppointmentPageNumber = 1;
+                _isPastIncrementalLoad = false;
             }
 
             if (await _connectionService.CheckOnline())
