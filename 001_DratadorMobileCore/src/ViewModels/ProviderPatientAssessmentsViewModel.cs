@@ -288,9 +288,6 @@ namespace Dratador.Mobile.Core.ViewModels
                         // True only when actually moving back. Staying on page 1 leaves this
                         // false, so a fetch can still happen.
                         loadPreviousData = pageNo < bodyPartSide.PageNumber;
-                        // The new page is stored on the side before fetching, so it stays advanced
-                        // even if the fetch is skipped or fails.
-                        bodyPartSide.PageNumber = pageNo;
                     }
                 }
 
@@ -332,13 +329,20 @@ namespace Dratador.Mobile.Core.ViewModels
                                     bodyPartSide.IsEndOfData = (pageNo * ItemsPerPage) >= providerPatientAssesmentList.PagingInfo.TotalItems;
 
                                 }
+                                else
+                                {
+                                    pageNo = bodyPartSide.PageNumber;
+                                }
                             }
                             else
                             {
+                                pageNo = bodyPartSide.PageNumber;
                                 await _dialogService.ShowAlertAsync("No internet available", "Dratador", "OK");
                             }
                         }
                     }
+                    // The page is stored on the side only once it is known to be available.
+                    bodyPartSide.PageNumber = pageNo;
                 }
                 // Next is enabled while cached items remain beyond this page or the server may
                 // have more.
