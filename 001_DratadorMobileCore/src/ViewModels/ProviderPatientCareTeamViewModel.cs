@@ -107,12 +107,10 @@ namespace Dratador.Mobile.Core.ViewModels
                         {
                             CareTeamMemberList = careTeamMemberList;
 
-                            // The key pairs the header with the upper-cased first letter of
-                            // DisplayName, so two members with the same header but different first
-                            // letters make two groups with the same title. An empty DisplayName
-                            // makes First() throw, and a null CareTeamMembers fails here too.
+                            // The key is the header alone, so all members with the same header
+                            // land in one group. A null CareTeamMembers fails here.
                             groupedCareTeamList = CareTeamMemberList.CareTeamMembers
-                            .GroupBy(g => new { g.CareTeamAlphabetHeader, PatientAlpha = g.DisplayName.First().ToString().ToUpper() })
+                            .GroupBy(g => new { g.CareTeamAlphabetHeader })
                             .Select(s => new GroupedCareTeamList()
                             {
                                 HeaderTitle = $"{s.Key.CareTeamAlphabetHeader}",

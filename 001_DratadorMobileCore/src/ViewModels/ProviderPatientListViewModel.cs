@@ -140,10 +140,10 @@ namespace Dratador.Mobile.Core.ViewModels
                     // Counts the page as received, which lets the next incremental load go ahead.
                     _previousPageNumber = _currentPageNumber;
 
-                    // Same grouping as the care team: header plus the upper-cased first letter of
-                    // the name. An empty PatientName makes First() throw.
+                    // Same grouping as the care team: the key is the header alone, so all
+                    // patients with the same header land in one group.
                     groupedPatientList = ProviderPatientList.ProviderPatients
-                    .GroupBy(g => new { g.PatientAlphabetHeader, PatientAlpha = g.PatientName.First().ToString().ToUpper() })
+                    .GroupBy(g => new { g.PatientAlphabetHeader })
                     .Select(s => new GroupedPatientList()
                     {
                         HeaderTitle = $"{s.Key.PatientAlphabetHeader}",
