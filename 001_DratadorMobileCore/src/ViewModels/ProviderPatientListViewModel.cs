@@ -93,6 +93,7 @@ namespace Dratador.Mobile.Core.ViewModels
             else
             {
                 _previousPageNumber = _currentPageNumber = 1;
+                _isIncrementalLoad = false;
             }
 
             if (await _connectionService.CheckOnline())
