@@ -40,9 +40,8 @@ namespace Dratador.Mobile.Core.ViewModels
         #endregion
         #region District - Methods
         /// <summary>
-        /// Runs before the view binds, so all display strings are fixed here. Any exception, such
-        /// as a null contact field hitting Trim(), goes to PostException and leaves the fields set
-        /// so far.
+        /// Runs before the view binds, so all display strings are fixed here. Any exception goes
+        /// to PostException and leaves the fields set so far.
         /// </summary>
         public override void Prepare(ProviderPatientListViewModelParams parameter)
         {
@@ -57,12 +56,12 @@ namespace Dratador.Mobile.Core.ViewModels
                     // An age of zero or less shows as an empty string, and that blank also decides
                     // the gender line below.
                     PatientAge = _viewModelParams.providerPatient.Age > 0 ? _viewModelParams.providerPatient.Age.ToString() : "";
-                    // Trim() is used only for the emptiness test; the untrimmed value is what gets
-                    // shown. A null ContactNumber throws before the "N/A" fallback is reached, and
-                    // the same holds for Email and Adderess below.
-                    PatientPhoneNumber = string.IsNullOrEmpty(_viewModelParams.providerPatient.ContactNumber.Trim()) ? "N/A" : _viewModelParams.providerPatient.ContactNumber;
-                    PatientEmail = string.IsNullOrEmpty(_viewModelParams.providerPatient.Email.Trim()) ? "N/A" : _viewModelParams.providerPatient.Email;
-                    PatientAddress = string.IsNullOrEmpty(_viewModelParams.providerPatient.Adderess.Trim()) ? "N/A" : _viewModelParams.providerPatient.Adderess;
+                    // Whitespace is ignored only for the emptiness test; the untrimmed value is what
+                    // gets shown. A null or blank ContactNumber shows "N/A", and the same holds for
+                    // Email and Adderess below.
+                    PatientPhoneNumber = string.IsNullOrWhiteSpace(_viewModelParams.providerPatient.ContactNumber) ? "N/A" : _viewModelParams.providerPatient.ContactNumber;
+                    PatientEmail = string.IsNullOrWhiteSpace(_viewModelParams.providerPatient.Email) ? "N/A" : _viewModelParams.providerPatient.Email;
+                    PatientAddress = string.IsNullOrWhiteSpace(_viewModelParams.providerPatient.Adderess) ? "N/A" : _viewModelParams.providerPatient.Adderess;
                     // The source value "NA" becomes blank, so it never shows and cannot start the
                     // combined line.
                     PatientGender = _viewModelParams.providerPatient.Gender == "NA" ? "" : _viewModelParams.providerPatient.Gender;
@@ -74,9 +73,8 @@ namespace Dratador.Mobile.Core.ViewModels
                     // even if a DOB exists.
                     if (!string.IsNullOrEmpty(PatientGender) || !string.IsNullOrEmpty(PatientAge))
                     {
-                        // The separating space is added only when both gender and age are present,
-                        // so "Male" with no age and a DOB gives "Male01/02/1980".
-                        if (!string.IsNullOrEmpty(PatientGender) && !string.IsNullOrEmpty(PatientAge))
+                        // The separating space is added when gender is followed by a DOB or an age.
+                        if (!string.IsNullOrEmpty(PatientGender) && (!string.IsNullOrEmpty(PatientAge) || !string.IsNullOrEmpty(PatientDob)))
                         {
                             PatientGender = PatientGender + " ";
                         }
