@@ -4,6 +4,7 @@ using Dratador.Mobile.Core.Contracts.ViewModel;
 using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Model.App;
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Utility;
@@ -163,6 +164,7 @@ namespace Dratador.Mobile.Core.ViewModels
                 SetProperty(ref _notesForAppointment, value);
             }
         }
+        int _locationSearchVersion;
         string _patientLocationNameSearchString;
         public string PatientLocationNameSearchString
         {
@@ -174,11 +176,22 @@ namespace Dratador.Mobile.Core.ViewModels
             {
                 SetProperty(ref _patientLocationNameSearchString, value);
                 // Each keystroke starts a separate background query with no cancel or debounce.
-                // Responses can come back out of order, so Locations shows whichever finished
-                // last. Exceptions inside this Task are not seen by the setter.
+                // Only the response for the latest search text is applied, and a failed query
+                // goes to PostException.
+                var version = Interlocked.Increment(ref _locationSearchVersion);
+                var searchText = value;
                 Task.Run(async () =>
                 {
-                    await GetProviderLocations();
+                    try
+                    {
+                        var result = await _patientAppointmentService.GetPatientNearestLocations(LocationLatitude, LocationLongitude, searchText);
+                        if (version == Volatile.Read(ref _locationSearchVersion))
+                            Locations = result;
+                    }
+                    catch (Exception ex)
+                    {
+                        PostException(ex);
+                    }
                 });
             }
         }
