@@ -117,7 +117,7 @@ namespace Dratador.Mobile.Core.ViewModels
                     // A null result leaves CaseTypes null. Assigning a null inner list would make
                     // the setter throw while it builds the name list.
                     CaseTypeList caseTypeList = await _quickAppointmentService.GetQuickAppointmentCaseTypes();
-                    if (caseTypeList != null)
+                    if (caseTypeList?.CaseTypes != null)
                         CaseTypes = caseTypeList?.CaseTypes;
                 }
 
@@ -196,10 +196,14 @@ namespace Dratador.Mobile.Core.ViewModels
         {
             if (PracticeLocationId != null)
             {
-                var providersList = await _masterDataService.GetPracticeLocationAssociatedProvider(Convert.ToInt64(UserAccount.MemberId), (int)PracticeLocationId);
-                // A null provider list makes the Providers setter throw while it builds names.
-                // That exception is not caught here.
-                this.Providers = providersList?.ProviderList;
+                int? locationId = PracticeLocationId;
+                var providersList = await _masterDataService.GetPracticeLocationAssociatedProvider(Convert.ToInt64(UserAccount.MemberId), (int)locationId);
+                // A result for a location that is no longer selected is dropped.
+                if (locationId != PracticeLocationId)
+                    return;
+                // A missing provider list is replaced by an empty one so the Providers setter can
+                // build names.
+                this.Providers = providersList?.ProviderList ?? new List<Provider>();
                 // Setting the backing field skips the ProviderName setter, so the name is cleared
                 // without raising a change notice or looking up an id.
                 _providerName = null;
