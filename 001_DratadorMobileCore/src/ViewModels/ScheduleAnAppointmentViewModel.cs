@@ -273,8 +273,8 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             else
             {
-                // PracticeLocationId is not passed to the date and time step, while Member,
-                // SpecialityIds and SpecialityNames are. Any value the next screen needs must be
+                // PracticeLocationId, Member, SpecialityIds and SpecialityNames are passed to the
+                // date and time step. Any value the next screen needs must be
                 // added to this object, since each step rebuilds its state only from these
                 // parameters.
                 await _mvxNavigationService.Navigate<PatientCreateAppointmentViewModel, ProviderListModelParams>(new ProviderListModelParams
@@ -286,7 +286,8 @@ namespace Dratador.Mobile.Core.ViewModels
                     BodyPartIds = BodyPartId,
                     BodyPartsNames = BodyPartName,
                     Member = Member,
-                    ReasonForAppointment = NotesForAppointment
+                    ReasonForAppointment = NotesForAppointment,
+                    PracticeLocationId = PracticeLocationId
                 }); //Navigate to the View Date and Time Screen
             }
         }
