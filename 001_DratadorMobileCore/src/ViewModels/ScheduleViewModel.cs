@@ -385,7 +385,10 @@ namespace Dratador.Mobile.Core.ViewModels
                 }
                 // The total comes from the server's paging info even when the page was empty, and
                 // it feeds the "(n)" in the title.
-                TotalScheduleCount = Convert.ToInt32(schedules.PagingInfo.TotalItems);
+                if (schedules?.PagingInfo != null || !_isIncrementalLoad)
+                {
+                    TotalScheduleCount = Convert.ToInt32(schedules?.PagingInfo?.TotalItems);
+                }
                 _isIncrementalLoad = false;
             }
             catch (Exception ex)
