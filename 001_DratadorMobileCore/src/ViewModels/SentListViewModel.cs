@@ -121,6 +121,11 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             else
             {
+                if (_isIncrementalLoad)
+                {
+                    _currentPageNumber = _previousPageNumber;
+                    _isIncrementalLoad = false;
+                }
                 await _dialogService.ShowAlertAsync("No internet available", "Dratador", "OK");
             }
         }
@@ -133,7 +138,7 @@ namespace Dratador.Mobile.Core.ViewModels
             {
                 if (messages != null && messages.Messages != null && messages.Messages.Count > 0)
                 {
-                    if (_isIncrementalLoad)
+                    if (_isIncrementalLoad && Sent?.Messages != null)
                     {
                         // The existing items are copied into a new list, so Sent becomes a new
                         // object and bindings see a change.
@@ -165,7 +170,9 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             catch (Exception ex)
             {
-                var Message = ex.Message;
+                PostException(ex);
+                _currentPageNumber = _previousPageNumber;
+                _isIncrementalLoad = false;
             }
         }
     }
