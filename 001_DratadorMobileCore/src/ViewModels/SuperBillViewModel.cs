@@ -57,10 +57,17 @@ namespace Dratador.Mobile.Core.ViewModels
             base.ViewAppeared();
 
             // Loading runs on a background task so the view is not held up. Anything raised during
-            // the load is not observed by this method.
+            // the load is passed to PostException.
             Task.Run(async () =>
             {
-                await LoadMasterData();
+                try
+                {
+                    await LoadMasterData();
+                }
+                catch (Exception ex)
+                {
+                    PostException(ex);
+                }
             });
         }
 
@@ -1376,6 +1383,10 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             catch (Exception ex)
             {
+                if (SupBIllExistingDiagnosisAndProgress == null)
+                {
+                    _isExistingDiagnosisAndProgressLoaded = false;
+                }
                 PostException(ex);
             }
         }
