@@ -21,11 +21,12 @@ namespace Dratador.Mobile.Core.ViewModels
     {
         /// <summary>
         /// Page counters and the incremental flag are static, so every instance of this view model
-        /// shares them, and the upcoming and past lists share them too. Loading one list from the
-        /// start resets the page for the other.
+        /// shares them. The upcoming and past lists keep separate page counters but share the flag.
         /// </summary>
         private static int _previousPageNumber = 1;
         private static int _currentPageNumber = 1;
+        private static int _previousPastPageNumber = 1;
+        private static int _currentPastPageNumber = 1;
         private static bool _isIncrementalLoad = false;
         private readonly IDialogService _dialogService;
         protected readonly IMvxNavigationService _mvxNavigationService;
@@ -98,6 +99,7 @@ namespace Dratador.Mobile.Core.ViewModels
             else
             {
                 _previousPageNumber = _currentPageNumber = 1; //always reset page number to 1 if details loaded from start
+                _isIncrementalLoad = false;
             }
             if (await _connectionService.CheckOnline())
             {
@@ -186,6 +188,10 @@ namespace Dratador.Mobile.Core.ViewModels
                 }
                 else
                 {
+                    // A null answer (a failed request) lets the next scroll ask the same page again;
+                    // after an empty page, scrolling stays stopped until a load from the start.
+                    if (AppointmentList == null)
+                        _currentPageNumber = _previousPageNumber;
                     if (!_isIncrementalLoad)
                     {
                         TelemedicineUpcomingAppointmentList = null;
@@ -211,18 +217,19 @@ namespace Dratador.Mobile.Core.ViewModels
         /// <returns></returns>
         public async Task GetTelemedicinePastAppointmentList(bool IsIncrementalLoad = false, string SerachString = null, DateTime? appointmentStartDate = null, DateTime? appointmentEndDate = null)
         {
-            // Same paging rules as the upcoming list. Both lists share the same static counters.
+            // Same paging rules as the upcoming list, with its own page counters. The incremental flag is shared.
             if (IsIncrementalLoad)
             {
-                if (_currentPageNumber.Equals(_previousPageNumber))
+                if (_currentPastPageNumber.Equals(_previousPastPageNumber))
                 {
                     _isIncrementalLoad = true;
-                    _currentPageNumber++;
+                    _currentPastPageNumber++;
                 }
             }
             else
             {
-                _previousPageNumber = _currentPageNumber = 1; //always reset page number to 1 if details loaded from start
+                _previousPastPageNumber = _currentPastPageNumber = 1; //always reset page number to 1 if details loaded from start
+                _isIncrementalLoad = false;
             }
             if (await _connectionService.CheckOnline())
             {
@@ -233,7 +240,7 @@ namespace Dratador.Mobile.Core.ViewModels
                         MemberId = Convert.ToInt32(UserAccount.MemberId),
                         DisplayMode = (int)TelemedicineDisplayMode.Past,
                         PatientSearchString = SerachString,
-                        Page = _currentPageNumber,
+                        Page = _currentPastPageNumber,
                         AppointmentStartDate = !appointmentStartDate.HasValue ? "" : appointmentStartDate.Value.ToString("yyyy-MM-dd"),
                         AppointmentEndDate = !appointmentEndDate.HasValue ? "" : appointmentEndDate.Value.ToString("yyyy-MM-dd"),
                         VirtualVisitStatusIds = VirtualVisitStatusId
@@ -277,7 +284,7 @@ namespace Dratador.Mobile.Core.ViewModels
                     #region List Group by AppointmentStartDate
                     // Marks the requested page as bound, which allows the next incremental request
                     // to go ahead.
-                    _previousPageNumber = _currentPageNumber;
+                    _previousPastPageNumber = _currentPastPageNumber;
                     foreach (var schedulelist in TelemedicinePastAppointmentList.ScheduleList.GroupBy(g => g.AppointmentStartDate.Value.Date).Select(s => new
                     {
                         AppointmentStartDate = s.Key,
@@ -301,6 +308,8 @@ namespace Dratador.Mobile.Core.ViewModels
                 }
                 else
                 {
+                    if (AppointmentList == null)
+                        _currentPastPageNumber = _previousPastPageNumber;
                     if (!_isIncrementalLoad)
                     {
                         TelemedicinePastAppointmentList = null;
@@ -644,9 +653,10 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             else
             {
-                // On an existing row, only the upload flag changes. The new DictationId on
-                // dictationFile is not copied onto it.
+                // On an existing row, the upload flag changes and any new DictationId on
+                // dictationFile is copied onto it.
                 dictation.UploadedToServer = isUploaded;
+                dictation.DictationId = dictationFile.DictationId ?? dictation.DictationId;
                 await _dictationRepository.UpdateDictationAsync(dictation);
             }
         }
