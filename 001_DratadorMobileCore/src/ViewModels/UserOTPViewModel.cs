@@ -98,7 +98,7 @@ namespace Dratador.Mobile.Core.ViewModels
                 var response = await _authService.UserOTPPIN(memberSignUpResendModel);
 
                 // Once the count reaches the limit, every further submit returns false with no
-                // alert. Nothing in this class resets the count, not even ResendOtp.
+                // alert until a successful ResendOtp resets the count.
                 if (userAttemptCounts < userSubmitAttempts)
                 {
                     if (response)
@@ -141,7 +141,7 @@ namespace Dratador.Mobile.Core.ViewModels
         public async Task<bool> ResendOtp()
         {
             // Convert.ToInt64 returns 0 for a null memberId. Resend does not clear the entered
-            // code or reset the attempt count.
+            // code; a successful resend resets the attempt count.
             var detail = await _authService.GetResendOTP(Convert.ToInt64(oTPViewModelParams.memberId), oTPViewModelParams.AppPhoneNo);
             if (detail == false)
             {
@@ -150,6 +150,7 @@ namespace Dratador.Mobile.Core.ViewModels
             }
             else
             {
+                userAttemptCounts = 0;
                 await _dialogService.ShowAlertAsync("OTP Request has been sent successfully.", "", "OK");
 
                 return true;
