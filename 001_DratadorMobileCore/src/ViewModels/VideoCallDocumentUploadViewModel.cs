@@ -177,18 +177,25 @@ namespace Dratador.Mobile.Core.ViewModels
             string[] ImageTypes = new string[] { ".JPEG", ".PNG", ".GIF", ".TIFF", ".PSD", ".EPS", ".AI", ".INDD", ".RAW", ".JPG" };
             // Extensions are fetched only while the list is null, so later calls keep the first
             // result.
-            if (ImageExtensions == null)
+            try
             {
-                var result = await _masterDataService.GetImageExtensions();
-                if (result != null)
+                if (ImageExtensions == null)
                 {
-                    ImageExtensions = result;
-                }
-                else
-                {
-                    ImageExtensions = ImageTypes;
-                }
+                    var result = await _masterDataService.GetImageExtensions();
+                    if (result != null)
+                    {
+                        ImageExtensions = result;
+                    }
+                    else
+                    {
+                        ImageExtensions = ImageTypes;
+                    }
 
+                }
+            }
+            catch (Exception ex)
+            {
+                PostException(ex);
             }
         }
 
