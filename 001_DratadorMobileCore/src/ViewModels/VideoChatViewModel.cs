@@ -9,6 +9,7 @@ using Dratador.Mobile.Core.Utility;
 using MvvmCross.Navigation;
 using System.Threading.Tasks;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 namespace Dratador.Mobile.Core.ViewModels
 {
@@ -101,7 +102,7 @@ namespace Dratador.Mobile.Core.ViewModels
                     {
                         // Each .Value throws when the date is null. Fields assigned before that
                         // point remain set.
-                        DOB = _viewModelParams.TelMedScheduleParams.DOB.Value.ToString("MM/dd/yyyy");
+                        DOB = _viewModelParams.TelMedScheduleParams.DOB.Value.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
                         Gender = _viewModelParams.TelMedScheduleParams.Gender;
                         AppointmentType = _viewModelParams.TelMedScheduleParams.AppointmentType;
                         AppointmentDate = _viewModelParams.TelMedScheduleParams.AppointmentStartDate.Value.ToString("MM/dd/yyyy");
@@ -480,16 +481,13 @@ namespace Dratador.Mobile.Core.ViewModels
                 {
                     // FirstOrDefault yields the default value when nothing matches, for example
                     // when the "Select" placeholder is picked. The provider reload below is
-                    // started with Task.Run and not awaited, so this setter returns before
-                    // Providers is replaced. Any exception from that reload is not caught here.
+                    // not awaited, so this setter returns before
+                    // Providers is replaced. Any exception from that reload goes to PostException.
                     PracticeLocationId = PracticeLocations.Where(p => p.Name.Equals(_practiceLocationName)).Select(s => s.PracticeLocationId).FirstOrDefault();
 
                     // Reloading providers on every location change keeps the provider picker
                     // limited to providers tied to the chosen location.
-                    Task.Run(async () =>
-                    {
-                        await GetPracticeLocationAssociatedProvider();
-                    });
+                    ReloadPracticeLocationAssociatedProvider();
                 }
             }
         }
@@ -566,7 +564,7 @@ namespace Dratador.Mobile.Core.ViewModels
                 if (AppointmentTypes == null)
                 {
                     var response = await _videoChatService.GetQuickAppointmentAppointmentTypes();
-                    if (response != null)
+                    if (response?.AppointmentTypeList != null)
                     {
                         AppointmentTypes = response?.AppointmentTypeList;
                     }
@@ -594,9 +592,20 @@ namespace Dratador.Mobile.Core.ViewModels
             if (PracticeLocationId != null)
             {
                 var providers = await _masterDataService.GetPracticeLocationAssociatedProvider(Convert.ToInt64(UserAccount.MemberId), PracticeLocationId.Value);
-                // A null response clears Providers to null, and the Providers setter then throws
-                // in Select.
-                Providers = providers?.ProviderList;
+                // A null response or provider list clears Providers to an empty list.
+                Providers = providers?.ProviderList ?? new List<Model.Provider>();
+            }
+        }
+
+        private async void ReloadPracticeLocationAssociatedProvider()
+        {
+            try
+            {
+                await GetPracticeLocationAssociatedProvider();
+            }
+            catch (Exception exception)
+            {
+                PostException(exception);
             }
         }
 
