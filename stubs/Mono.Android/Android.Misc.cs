@@ -57,6 +57,7 @@ namespace Android.Webkit
         public virtual void SetWebViewClient(WebViewClient client) { }
         public virtual void LoadUrl(string url) { }
         public virtual void LoadData(string data, string mimeType, string encoding) { }
+        public virtual void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) { }
     }
     public abstract class WebSettings : Java.Lang.Object
     {

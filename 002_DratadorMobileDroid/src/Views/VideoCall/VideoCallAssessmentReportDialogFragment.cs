@@ -36,7 +36,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                 WebView webView = view.FindViewById<WebView>(Resource.Id.webView);
                 webView.Settings.JavaScriptEnabled = true;
                 webView.SetWebViewClient(new HybridWebViewClient());
-                webView.LoadData(AssesmentReportText, "text/html; charset=UTF-8", null);
+                webView.LoadDataWithBaseURL(null, AssesmentReportText, "text/html", "utf-8", null);
             }
             catch (System.Exception ex)
             {

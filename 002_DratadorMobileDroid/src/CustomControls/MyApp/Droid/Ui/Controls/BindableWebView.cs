@@ -27,7 +27,7 @@ namespace Dratador.Mobile.Droid.CustomControls.MyApp.Droid.Ui.Controls
                 }
 
                 _text = value;
-                LoadData(_text, "text/html", "utf-8");
+                LoadDataWithBaseURL(null, _text, "text/html", "utf-8", null);
                 UpdatedHtmlContent();
             }
         }
