@@ -118,30 +118,30 @@ namespace Dratador.Mobile.Droid.CustomControls
                 {
                     if (checkFlag == 1)
                     {
-                        Common.ShowForceUpdateAlert(loginAndSignUpActivity, AppUpdateAlert, AppstoreUrl);
+                        Common.ShowForceUpdateAlert(loginAndSignUpActivity, ForceUpdateAlert, AppstoreUrl);
                     }
                     else if (checkFlag == 2)
                     {
-                        Common.ShowForceUpdateAlert(pinActivity, AppUpdateAlert, AppstoreUrl);
+                        Common.ShowForceUpdateAlert(pinActivity, ForceUpdateAlert, AppstoreUrl);
                     }
                     else
                     {
-                        Common.ShowForceUpdateAlert(mainActivity, AppUpdateAlert, AppstoreUrl);
+                        Common.ShowForceUpdateAlert(mainActivity, ForceUpdateAlert, AppstoreUrl);
                     }
                 }
                 else if (!Core.Utility.Constants.IsRemindMeLater)
                 {
                     if (checkFlag == 1)
                     {
-                        Common.ShowUpdateAlert(loginAndSignUpActivity, ForceUpdateAlert, AppstoreUrl);
+                        Common.ShowUpdateAlert(loginAndSignUpActivity, AppUpdateAlert, AppstoreUrl);
                     }
                     else if (checkFlag == 2)
                     {
-                        Common.ShowUpdateAlert(pinActivity, ForceUpdateAlert, AppstoreUrl);
+                        Common.ShowUpdateAlert(pinActivity, AppUpdateAlert, AppstoreUrl);
                     }
                     else
                     {
-                        Common.ShowUpdateAlert(mainActivity, ForceUpdateAlert, AppstoreUrl);
+                        Common.ShowUpdateAlert(mainActivity, AppUpdateAlert, AppstoreUrl);
                     }
                 }
             }
