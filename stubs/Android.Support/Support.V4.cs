@@ -58,6 +58,8 @@ namespace Android.Support.V4.App
     {
         public const int PopBackStackInclusive = 1;
         public abstract int BackStackEntryCount { get; }
+        public abstract bool IsStateSaved { get; }
+        public abstract bool IsDestroyed { get; }
         public abstract System.Collections.Generic.IList<Fragment> Fragments { get; }
         public abstract FragmentTransaction BeginTransaction();
         public abstract Fragment FindFragmentById(int id);

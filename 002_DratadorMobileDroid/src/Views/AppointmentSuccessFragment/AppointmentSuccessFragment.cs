@@ -61,6 +61,8 @@ namespace Dratador.Mobile.Droid.Views.AppointmentSuccessFragment
         {
             base.OnDestroyView();
             var fragmentManager = this.Activity.SupportFragmentManager;
+            if (fragmentManager.IsStateSaved || fragmentManager.IsDestroyed)
+                return;
             var count = this.Activity.SupportFragmentManager.BackStackEntryCount;
             for (int i = 1; i < count; i++)
             {
