@@ -97,14 +97,14 @@ namespace Dratador.Mobile.Droid.Views
                 {
                     _thisActivity.RunOnUiThread(() =>
                     {
-                        AppointmentCreateProgressBar.Dismiss();
+                        AppointmentCreateProgressBar?.Dismiss();
                     });
                 }
                 else
                 {
                     _thisActivity.RunOnUiThread(() =>
                     {
-                        AppointmentCreateProgressBar.Dismiss();
+                        AppointmentCreateProgressBar?.Dismiss();
                     });
                 }
             });
@@ -141,6 +141,8 @@ namespace Dratador.Mobile.Droid.Views
         public override void OnDestroyView()
         {
             base.OnDestroyView();
+            AppointmentCreateProgressBar?.Dismiss();
+            AppointmentCreateProgressBar = null;
             _thisActivity.epiosde_filter.Visibility = ViewStates.Gone;
 
             if (IsBackStackEventSelected)
