@@ -66,7 +66,7 @@ namespace Dratador.Mobile.Droid.Views
         {
             try
             {
-                var selectedAppointmentTypes = _appointmentTypes.Where(s => s.IsSelected == true).ToList();
+                var selectedAppointmentTypes = _appointmentTypes?.Where(s => s.IsSelected == true).ToList();
                 var AppointmentTypesCollections = new List<AppointmentType>();
                 if (selectedAppointmentTypes != null && selectedAppointmentTypes.Count > 0)
                 {
