@@ -123,6 +123,7 @@ namespace Android.App
         public virtual void OnPause() { }
         public virtual void OnStop() { }
         public virtual void OnDestroyView() { }
+        public virtual void OnSaveInstanceState(Bundle outState) { }
     }
     public class DialogFragment : Fragment
     {

@@ -35,6 +35,8 @@ namespace Android.OS
     {
         public Bundle() { }
         public void PutBoolean(string key, bool value) { }
+        public void PutString(string key, string value) { }
+        public string GetString(string key) => null;
     }
     public class Handler : Java.Lang.Object
     {

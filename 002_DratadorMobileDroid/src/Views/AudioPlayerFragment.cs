@@ -36,6 +36,10 @@ namespace Dratador.Mobile.Droid.Views
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            if (FilePath == null)
+            {
+                FilePath = savedInstanceState?.GetString("filePath");
+            }
             var rootView = inflater.Inflate(Resource.Layout.audio_player, container, false);
             position = rootView.FindViewById<TextView>(Resource.Id.txtPosition);
             duration = rootView.FindViewById<TextView>(Resource.Id.txtDuration);
@@ -46,7 +50,7 @@ namespace Dratador.Mobile.Droid.Views
             {
                 player = new MediaPlayer();
             }
-            else
+            if (player != null)
             {
                 player.Reset();
                 player.SetDataSource(FilePath);
@@ -92,8 +96,17 @@ namespace Dratador.Mobile.Droid.Views
             {
                 seekTimer = new Timer(state =>
                 {
-                    Activity.RunOnUiThread(() =>
+                    var activity = Activity;
+                    if (activity == null)
                     {
+                        return;
+                    }
+                    activity.RunOnUiThread(() =>
+                    {
+                        if (player == null)
+                        {
+                            return;
+                        }
                         seekbar.Progress = player.CurrentPosition;
                         var currentTime = TimeSpan.FromMilliseconds(player.CurrentPosition);
                         string currentTimeText = currentTime.ToString("hh\\:mm\\:ss");
@@ -113,7 +126,15 @@ namespace Dratador.Mobile.Droid.Views
             base.OnDestroyView();
             player?.Release();
             player?.Dispose();
+            player = null;
             seekTimer?.Dispose();
+            seekTimer = null;
+        }
+
+        public override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+            outState.PutString("filePath", FilePath);
         }
 
         void AudioCompleted()
