@@ -13,6 +13,8 @@ namespace Android.Views
     [Flags] public enum WindowManagerFlags { KeepScreenOn = 128 }
     public enum WindowFeatures { NoTitle = 1 }
     public enum Keycode { Del = 67 }
+    public enum KeyEventActions { Down = 0, Up = 1 }
+    public class KeyEvent : Java.Lang.Object { public KeyEventActions Action => KeyEventActions.Down; }
     public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
 
     public class View : Java.Lang.Object
@@ -66,7 +68,7 @@ namespace Android.Views
         public virtual bool OnTouchEvent(MotionEvent e) => false;
         public class TouchEventArgs : EventArgs { }
         public class FocusChangeEventArgs : EventArgs { public bool HasFocus => false; }
-        public class KeyEventArgs : EventArgs { public bool Handled { get; set; } public Keycode KeyCode => 0; }
+        public class KeyEventArgs : EventArgs { public bool Handled { get; set; } public Keycode KeyCode => 0; public KeyEvent Event => null; }
         public sealed class MeasureSpec : Java.Lang.Object { public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => 0; }
         public interface IOnClickListener : Android.Runtime.IJavaObject { void OnClick(View v); }
         public interface IOnLongClickListener : Android.Runtime.IJavaObject { bool OnLongClick(View v); }

@@ -120,16 +120,19 @@ namespace Dratador.Mobile.Droid.Views
 			base.OnDestroyView();
 			var compose_Send = (Activity as MainActivity).FindViewById<ImageButton>(Resource.Id.iv_compose_send);
 			compose_Send.Visibility = ViewStates.Gone;
+			compose_Send.Click -= Compose_send_Click;
 			var attachFile = (Activity as MainActivity).FindViewById<ImageButton>(Resource.Id.iv_attach_file);
 			attachFile.Visibility = ViewStates.Gone;
+			attachFile.Click -= Attach_file_Click;
 		}
 
 		private void MultiAutoCompleteTextView_KeyPress(object sender, View.KeyEventArgs e)
 		{
 
-			e.Handled = true;
-			if (e.KeyCode == Keycode.Del)
+			e.Handled = false;
+			if (e.KeyCode == Keycode.Del && e.Event.Action == KeyEventActions.Down)
 			{
+				e.Handled = true;
 				int currentText = Convert.ToInt32(multiAutoCompleteTextView.Text.LastIndexOf(",")); ;
 				int firstoccuranceOfText = Convert.ToInt32(multiAutoCompleteTextView.Text.IndexOf(","));
 
@@ -153,8 +156,8 @@ namespace Dratador.Mobile.Droid.Views
 				{
 					multiAutoCompleteTextView.Text = string.Empty;
 				}
+				multiAutoCompleteTextView.SetSelection(multiAutoCompleteTextView.Text.Length, 0);
 			}
-			multiAutoCompleteTextView.SetSelection(multiAutoCompleteTextView.Text.Length, 0);
 		}
 
 		async void Compose_send_Click(object sender, EventArgs e)
@@ -173,7 +176,8 @@ namespace Dratador.Mobile.Droid.Views
 
 		protected async Task SendMail(string Message_to, string Message_Subject, string Message_Body)
 		{
-			string[] userNamesForid = multiAutoCompleteTextView.Text.Trim().Substring(0, multiAutoCompleteTextView.Text.Trim().Length-1).Split(new char[] { ',' });
+			msgtiId = null;
+			string[] userNamesForid = multiAutoCompleteTextView.Text.Trim().TrimEnd(',').Split(new char[] { ',' });
 			for (int i = 0; i < userNamesForid.Length; i++)
 			{
 
