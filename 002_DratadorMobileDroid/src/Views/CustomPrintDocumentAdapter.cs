@@ -49,11 +49,11 @@ namespace Dratador.Mobile.Droid.Views
 			}
 			catch (FileNotFoundException ex)
 			{
-
+				callback.OnWriteFailed(ex.Message);
 			}
 			catch (System.Exception ex)
 			{
-
+				callback.OnWriteFailed(ex.Message);
 			}
 			finally
 			{
