@@ -135,7 +135,17 @@ namespace Dratador.Mobile.Droid.Views
         {
             try
             {
-                Task.Run(async () => { await superBillViewModel.GetCPTcodeList(e.Text.ToString()); });
+                Task.Run(async () =>
+                {
+                    try
+                    {
+                        await superBillViewModel.GetCPTcodeList(e.Text.ToString());
+                    }
+                    catch (Exception taskEx)
+                    {
+                        superBillViewModel.PostException(taskEx);
+                    }
+                });
             }
             catch (Exception ex)
             {
