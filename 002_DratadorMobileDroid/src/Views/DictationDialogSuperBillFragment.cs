@@ -196,6 +196,8 @@ namespace Dratador.Mobile.Droid.Views
             }
             catch (Exception ex)
             {
+                recorder?.Release();
+                recorder = null;
                 superBillViewModel.PostException(ex);
             }
         }
@@ -300,6 +302,7 @@ namespace Dratador.Mobile.Droid.Views
             catch (System.Exception ex)
             {
                 superBillViewModel.PostException(ex);
+                throw;
             }
         }
 
