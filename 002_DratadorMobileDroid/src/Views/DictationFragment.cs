@@ -348,12 +348,14 @@ namespace Dratador.Mobile.Droid.Views
             base.OnResume();
             dictationStatus = ViewModel.DisplayLine4;
 
+            _DictationChanged?.Dispose();
             _DictationChanged = this.WeakSubscribe(() => ViewModel.DictationListToBind, (sender, eventArgs) =>
                  {
                      BindDictationList();
                  });
             BindDictationList();
 
+            _DictationRefresh?.Dispose();
             _DictationRefresh = this.WeakSubscribe(() => ViewModel.DisplayLine4, (sender, eventArgs) =>
                {
                    dictationStatus = ViewModel.DisplayLine4;
@@ -398,6 +400,7 @@ namespace Dratador.Mobile.Droid.Views
                 alert.SetButton("OK", (c, ev) =>
                 {
                 });
+                alert.Show();
             }
 
             fragmentActivity = _thisActivity;
@@ -506,7 +509,7 @@ namespace Dratador.Mobile.Droid.Views
                                               {
                                                   Task.Run(async () =>
                                                   {
-                                                      RadialMenuLayout.Visibility = ViewStates.Visible;
+                                                      _thisActivity.RunOnUiThread(() => RadialMenuLayout.Visibility = ViewStates.Visible);
 
                                                       await StopAndSaveRecording(Convert.ToInt32(DictationRecordStatus.SubmittedToNuance));
                                                       await ViewModel.SuperBillingClick();
@@ -565,12 +568,12 @@ namespace Dratador.Mobile.Droid.Views
                     {
                         if (ViewModel.IsStatFile == true)
                         {
-                            IsStatFile.Checked = true;
+                            _thisActivity.RunOnUiThread(() => IsStatFile.Checked = true);
                             ViewModel.IsStatFile = true;
                         }
                         else
                         {
-                            IsStatFile.Checked = false;
+                            _thisActivity.RunOnUiThread(() => IsStatFile.Checked = false);
                             ViewModel.IsStatFile = false;
                         }
                         _thisActivity.RunOnUiThread(() =>
@@ -732,6 +735,10 @@ namespace Dratador.Mobile.Droid.Views
                 {
                     _thisActivity.RunOnUiThread(() =>
                     {
+                        if (DictationUploadProgressBar != null && DictationUploadProgressBar.IsShowing)
+                        {
+                            DictationUploadProgressBar.Dismiss();
+                        }
                         Toast.MakeText(_thisActivity, "Please select image to submit.", ToastLength.Long).Show();
                     });
                 }
@@ -850,8 +857,11 @@ namespace Dratador.Mobile.Droid.Views
                         Task.Run(async () =>
                         {
                             await StopAndSaveRecording(Convert.ToInt32(DictationRecordStatus.SubmittedToNuance));
-                            ReleaseObject();
-                            OnDestroy();
+                            _thisActivity.RunOnUiThread(() =>
+                            {
+                                ReleaseObject();
+                                OnDestroy();
+                            });
                         });
                         alert.Dismiss();
                     });
@@ -1345,7 +1355,7 @@ namespace Dratador.Mobile.Droid.Views
                     {
                         for (int i = 0; i < DictationMainPhotoLinearLayout.ChildCount; i++)
                         {
-                            var photolayout = DictationMainPhotoLinearLayout.GetChildAt(0) as LinearLayout;
+                            var photolayout = DictationMainPhotoLinearLayout.GetChildAt(i) as LinearLayout;
 
                             if (photolayout != null && photolayout.ChildCount > 0)
                             {
@@ -1491,6 +1501,7 @@ namespace Dratador.Mobile.Droid.Views
                             InSampleSize = 2
                         };
 
+                        using (inputStream)
                         using (var bitmap = BitmapFactory.DecodeStream(inputStream, null, options))
                         {
                             var bitmapFinal = bitmap;
@@ -1527,6 +1538,10 @@ namespace Dratador.Mobile.Droid.Views
                             {
                                 Android.Net.Uri uri = clipData.GetItemAt(i).Uri;
                                 var selectedImagePath = GetRealPathFromURI(uri);
+                                if (selectedImagePath == null)
+                                {
+                                    continue;
+                                }
                                 imageInByte = ImageHelper.ImageToBinary(selectedImagePath);
                                 int lastSlashPos = selectedImagePath.LastIndexOf('/');
                                 if (lastSlashPos != -1)
@@ -1542,6 +1557,10 @@ namespace Dratador.Mobile.Droid.Views
                         //Single Image selection
                         Android.Net.Uri uri = data.Data;
                         var selectedImagePath = GetRealPathFromURI(uri);
+                        if (selectedImagePath == null)
+                        {
+                            return;
+                        }
                         imageInByte = ImageHelper.ImageToBinary(selectedImagePath);
                         int lastSlashPos = selectedImagePath.LastIndexOf('/');
                         if (lastSlashPos != -1)
