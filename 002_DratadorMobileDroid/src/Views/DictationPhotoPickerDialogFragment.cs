@@ -79,7 +79,7 @@ namespace Dratador.Mobile.Droid.Views
                 cameraIntent.PutExtra("imagefrom", "camera");
 
                 _dictationPicDialogFragment.isCameraSelected = true;
-                StartActivityForResult(cameraIntent, 0);
+                _dictationPicDialogFragment.StartActivityForResult(cameraIntent, 0);
                 this.Dismiss();
             }
             catch (Exception ex)
@@ -99,7 +99,7 @@ namespace Dratador.Mobile.Droid.Views
 
                 gallery.SetAction(Intent.ActionGetContent);
                 _dictationPicDialogFragment.isCameraSelected = false;
-                StartActivityForResult(Intent.CreateChooser(gallery, "Select photos"), 1);
+                _dictationPicDialogFragment.StartActivityForResult(Intent.CreateChooser(gallery, "Select photos"), 1);
                 this.Dismiss();
             }
             catch (Exception ex)
