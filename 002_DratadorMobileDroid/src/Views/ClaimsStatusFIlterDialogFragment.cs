@@ -24,7 +24,7 @@ namespace Dratador.Mobile.Droid.Views
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
 			View v = inflater.Inflate(Resource.Layout.ClaimsStatusFilter_Layout, container, false);
-			if (DataStore.Locations != null)
+			if (DataStore.BillingClaimStatus != null)
 			{
 				claimsStatus = DataStore.BillingClaimStatus.Select(s => s.Name).ToArray();
 				lvClaimsStatus = v.FindViewById<ListView>(Resource.Id.lv_Status);

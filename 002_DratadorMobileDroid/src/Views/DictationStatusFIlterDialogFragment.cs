@@ -19,7 +19,7 @@ namespace Dratador.Mobile.Droid.Views
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             View view = inflater.Inflate(Resource.Layout.dictation_status_filter_dialogfragment, container, false);
-            if (DataStore.Locations != null)
+            if (DataStore.DictationStatus != null)
             {
                 dictataionStatus = DataStore.DictationStatus.Select(s => { return s.Name; }).ToArray();
                 lvDictationStatus = view.FindViewById<ListView>(Resource.Id.lvDictationfilterStatus);
