@@ -183,6 +183,7 @@ namespace Dratador.Mobile.Droid.Views.Dictations
                     if (player.IsPlaying)
                     {
                         player.Pause();
+                        _thisActivity.Window.ClearFlags(WindowManagerFlags.KeepScreenOn);
                     }
                     else
                     {
@@ -328,6 +329,7 @@ namespace Dratador.Mobile.Droid.Views.Dictations
                            toaz4.Show();
                            return;
                        });
+                        return;
                     }
 
                 }
@@ -357,6 +359,7 @@ namespace Dratador.Mobile.Droid.Views.Dictations
                 playpause.Toggle();
                 seekbar.Progress = 0;
                 position.Text = "00:00";
+                _thisActivity?.Window?.ClearFlags(WindowManagerFlags.KeepScreenOn);
                 if (seekTimer != null)
                 {
                     seekTimer.Stop();
@@ -394,6 +397,7 @@ namespace Dratador.Mobile.Droid.Views.Dictations
                 seekTimer = null;
             }
             currentPlayingFileName = null;
+            _thisActivity?.Window?.ClearFlags(WindowManagerFlags.KeepScreenOn);
         }
 
         public void GetDuration()
@@ -424,6 +428,8 @@ namespace Dratador.Mobile.Droid.Views.Dictations
                         }
 
                         DictationAudioLength.Text = miniutes + " : " + secs;
+                        mediaPlayer.Release();
+                        mediaPlayer = null;
                     }
 
                 });

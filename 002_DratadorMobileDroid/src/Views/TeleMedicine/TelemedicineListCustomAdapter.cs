@@ -423,6 +423,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                     if (player.IsPlaying)
                     {
                         player.Pause();
+                        _thisActivity.Window.ClearFlags(WindowManagerFlags.KeepScreenOn);
                     }
                     else
                     {
@@ -559,6 +560,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                             toast.SetGravity(GravityFlags.Center, 0, 0);
                             toast.Show();
                         });
+                        return;
                     }
                 }
                 if (!PrepareAudioPlayer(filePath, true))
@@ -586,6 +588,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                 playpause.Toggle();
                 seekbar.Progress = 0;
                 position.Text = "00:00";
+                _thisActivity?.Window?.ClearFlags(WindowManagerFlags.KeepScreenOn);
                 if (seekTimer != null)
                 {
                     seekTimer.Stop();
@@ -620,6 +623,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                 seekTimer = null;
             }
             currentPlayingFileName = null;
+            _thisActivity?.Window?.ClearFlags(WindowManagerFlags.KeepScreenOn);
         }
 
 
@@ -645,6 +649,8 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                             durSecString = "0" + durSec.ToString();
 
                         DictationAudioLength.Text = durMinString + " : " + durSecString; ;
+                        mediaPlayer.Release();
+                        mediaPlayer = null;
                     }
                 });
             }
