@@ -206,7 +206,10 @@ namespace Dratador.Mobile.Droid.Views.Dictations
             await StopAndSaveRecording((int)Core.Utility.Enumeration.DictationRecordStatus.InProgress);
             if (_dictationFragment != null)
             {
-                _dictationFragment.SubmitButton.Visibility = ViewStates.Visible;
+                _thisActivity.RunOnUiThread(() =>
+                {
+                    _dictationFragment.SubmitButton.Visibility = ViewStates.Visible;
+                });
             }
         }
         #endregion
@@ -272,12 +275,15 @@ namespace Dratador.Mobile.Droid.Views.Dictations
         void DictationRecorderDeleteCancelBtn_Click(object sender, EventArgs e)
         {
             DictationDeleteDialog.Dismiss();
-            if(timer!= null)
-            timer.Start();
-            recorder.Resume();
-            isRecording = true;
-            DictationRecord.SetImageResource(Resource.Drawable.mic_press);
-            LoadAudioWaveAnimatingImages();
+            if (!isRecordingPaused)
+            {
+                if(timer!= null)
+                timer.Start();
+                recorder.Resume();
+                isRecording = true;
+                DictationRecord.SetImageResource(Resource.Drawable.mic_press);
+                LoadAudioWaveAnimatingImages();
+            }
         }
 
         void DeleteDictation()
@@ -405,6 +411,7 @@ namespace Dratador.Mobile.Droid.Views.Dictations
             catch (Exception ex)
             {
                 DictationViewModel.PostException(ex);
+                EnableDisableDictationControls();
             }
 
         }
