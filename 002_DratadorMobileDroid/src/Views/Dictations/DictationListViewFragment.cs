@@ -565,6 +565,8 @@ namespace Dratador.Mobile.Droid.Views.Dictations
                                 toast.SetGravity(GravityFlags.Center, 0, 0);
                                 toast.Show();
                             });
+                            _dictationListViewFragment.currentPlayingFileName = null;
+                            return;
                         }
                     }
                     if (!_dictationListViewFragment.PrepareAudioPlayer(filePath, true))
@@ -595,6 +597,8 @@ namespace Dratador.Mobile.Droid.Views.Dictations
 
                     Task.Run(async () =>
                     {
+                        try
+                        {
                         var attachments = new List<Core.Model.Attachment>();
 
                         if (!string.IsNullOrEmpty(dictationItem.PhotoNameList))
@@ -674,6 +678,17 @@ namespace Dratador.Mobile.Droid.Views.Dictations
                                 _dictationListViewFragment.BindDictationAudioFileItems();
                             });
                         }
+                        }
+                        catch (Exception ex)
+                        {
+                            _dictationListViewModel.PostException(ex);
+                            ((Android.App.Activity)base.Context).RunOnUiThread(() => {
+                                if (_dictationListViewFragment.DictationUploadProgressBar != null && _dictationListViewFragment.DictationUploadProgressBar.IsShowing)
+                                {
+                                    _dictationListViewFragment.DictationUploadProgressBar.Dismiss();
+                                }
+                            });
+                        }
                     });
                 }
                 catch (Exception ex)
@@ -692,7 +707,17 @@ namespace Dratador.Mobile.Droid.Views.Dictations
 
                         Task.Run(async () =>
                         {
-                            TranscriptionFileInfo fileInfo = await _dictationListViewModel.GetTranscriptionFile(appointmentId, TranscriptionId, DictationTypeId);
+                            TranscriptionFileInfo fileInfo;
+                            try
+                            {
+                                fileInfo = await _dictationListViewModel.GetTranscriptionFile(appointmentId, TranscriptionId, DictationTypeId);
+                            }
+                            catch (Exception ex)
+                            {
+                                Common.IsPdfDocumentLoaded = false;
+                                _dictationListViewModel.PostException(ex);
+                                return;
+                            }
 
                             ((Android.App.Activity)base.Context).RunOnUiThread(() =>
                              {
