@@ -413,8 +413,7 @@ namespace Dratador.Mobile.Droid.Views
                 Task.Run(async () =>
                 {
                     return await target.ViewModel.LoadData(false).ContinueWith(c => this.isFetching = false);
-                });
-                Thread.Sleep(1000);
+                }).Wait();
                 isLazyload = false;
             }
         }

@@ -148,8 +148,7 @@ namespace Dratador.Mobile.Droid.Views
         {
             if (new WeakReference<MvxFragment<DraftListViewModel>>(this).TryGetTarget(out var target))
             {
-                Task.Run(async () => await target.ViewModel.LoadData(false, null).ContinueWith(c => isFetching = false));
-                System.Threading.Thread.Sleep(1000);
+                Task.Run(async () => await target.ViewModel.LoadData(false, null).ContinueWith(c => isFetching = false)).Wait();
                 isLazyload = false;
             }
         }
@@ -157,9 +156,12 @@ namespace Dratador.Mobile.Droid.Views
         {
             base.OnResume();
             listView = Activity.FindViewById<MvxListView>(Resource.Id.list_Drafts);
+            listView.Scroll -= ListView_Scroll;
             listView.Scroll += ListView_Scroll;
+            listView.ScrollStateChanged -= ListView_ScrollStateChanged;
             listView.ScrollStateChanged += ListView_ScrollStateChanged;
 
+            _draftlist?.Dispose();
             _draftlist = ViewModel.WeakSubscribe(() => ViewModel.Draft, (sender, eventArgs) =>
             {
                 adapter = new DraftListCustomAdapter(Activity, BindingContext, ViewModel.Draft, this);
@@ -351,6 +353,10 @@ namespace Dratador.Mobile.Droid.Views
         Button episodeOkBtn;
         List<Episode> _episodeList;
 
+        public EpisodesFilterDialogFragment()
+        {
+        }
+
         public EpisodesFilterDialogFragment(MainActivity mainActivity, MainViewModel mainViewModel, List<Episode> episodeList)
         {
             _mainActivity = mainActivity;
@@ -391,7 +397,7 @@ namespace Dratador.Mobile.Droid.Views
 
         private void EpisodeOkBtn_Click(object sender, EventArgs e)
         {
-            if (_mainViewModel.EpisodeTypeId.HasValue)
+            if (_mainViewModel != null && _mainViewModel.EpisodeTypeId.HasValue)
             {
                 UserAccount.User.EpisodeId = Convert.ToInt64(_mainViewModel.EpisodeTypeId);
                 IsBackStackEventSelected = true;

@@ -400,8 +400,7 @@ namespace Dratador.Mobile.Droid.Views
         {
             if (new WeakReference<MvxFragment<ScheduleViewModel>>(this).TryGetTarget(out var target))
             {
-                Task.Run(async () => await target.ViewModel.LoadData(false).ContinueWith(c => isFetching = false));
-                Thread.Sleep(1000);
+                Task.Run(async () => await target.ViewModel.LoadData(false).ContinueWith(c => isFetching = false)).Wait();
                 isLazyload = false;
             }
         }

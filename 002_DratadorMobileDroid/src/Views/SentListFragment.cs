@@ -180,9 +180,8 @@ namespace Dratador.Mobile.Droid.Views
                         return isFetching = false;
                     });
 
-                });
+                }).Wait();
 
-                System.Threading.Thread.Sleep(1000);
                 isLazyload = false;
             }
         }
