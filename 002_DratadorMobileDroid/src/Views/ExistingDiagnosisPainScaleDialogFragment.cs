@@ -30,6 +30,7 @@ namespace Dratador.Mobile.Droid.Views
         string PainScaleString;
         Spinner spinnerpaintypeObj;
         Spinner spinnerpainlevelObj;
+        Dictionary<Spinner, SupBIllExistingDiagnosisAndProgress> painScalesBySpinner = new Dictionary<Spinner, SupBIllExistingDiagnosisAndProgress>();
         #endregion
 
         public ExistingDiagnosisPainScaleDialogFragment(SuperBillFragment superBillFragment, SuperBillViewModel superBillViewModel, SuperBillFragment.ExistingDiagnosisAndProgressCustomAdapter existingDiagnosisAndProgressCustomAdapter, SupBIllExistingDiagnosisAndProgress _supBIllExistingDiagnosisAndProgress)
@@ -54,7 +55,7 @@ namespace Dratador.Mobile.Droid.Views
             v.FindViewById<Button>(Resource.Id.painscalebtnAdd).Click += Painscale_add_btn_Click;
             layout = v.FindViewById<LinearLayout>(Resource.Id.fragmentLinearLayout);
             Dialog.SetCanceledOnTouchOutside(false);
-            Dialog.SetCancelable(false);
+            Cancelable = false;
 
             AddUpdatePainScales();
 
@@ -96,6 +97,7 @@ namespace Dratador.Mobile.Droid.Views
         private void Ok_btn_existing_painlevel_Click(object sender, EventArgs e)
         {
             var bodyPartPainScale = new List<BodyPartPainScale>();
+            PainScaleString = string.Empty;
             if (layout.ChildCount > 0)
             {
                 for (int j = 0; j < layout.ChildCount; j++)
@@ -221,11 +223,15 @@ namespace Dratador.Mobile.Droid.Views
                 {
                     SupBIllExistingDiagnosisAndProgress supBIllExistingDiagnosisAndProgressNew = new SupBIllExistingDiagnosisAndProgress();
 
-                    supBIllExistingDiagnosisAndProgress.PainTypeId = _superBillViewModel.BodyPartPainTypeAndPainLevelLists.ChiefComplaintBodyPartPainsList.Where(pl => pl.Name == spinnerPain.SelectedItem.ToString()).FirstOrDefault().Id;
-                    supBIllExistingDiagnosisAndProgress.PainLevelId = _superBillViewModel.BodyPartPainTypeAndPainLevelLists.ChiefComplaintBodyPartPainLevels.Where(pl => pl.Name == spinnerlevel.SelectedItem.ToString()).FirstOrDefault().Id;
+                    supBIllExistingDiagnosisAndProgressNew.PainTypeId = _superBillViewModel.BodyPartPainTypeAndPainLevelLists.ChiefComplaintBodyPartPainsList.Where(pl => pl.Name == spinnerPain.SelectedItem.ToString()).FirstOrDefault().Id;
+                    supBIllExistingDiagnosisAndProgressNew.PainLevelId = _superBillViewModel.BodyPartPainTypeAndPainLevelLists.ChiefComplaintBodyPartPainLevels.Where(pl => pl.Name == spinnerlevel.SelectedItem.ToString()).FirstOrDefault().Id;
 
-                    supBIllExistingDiagnosisAndProgressNew.PainTypeId = supBIllExistingDiagnosisAndProgress.PainTypeId;
-                    supBIllExistingDiagnosisAndProgressNew.PainLevelId = supBIllExistingDiagnosisAndProgress.PainLevelId;
+                    SupBIllExistingDiagnosisAndProgress previousPainScale;
+                    if (_superBillFragment.ViewModel.SuperBillDiagnosisAndProgressListViewModel != null && painScalesBySpinner.TryGetValue(spinnerlevel, out previousPainScale))
+                    {
+                        _superBillFragment.ViewModel.SuperBillDiagnosisAndProgressListViewModel.BodyPartPainScale.Remove(previousPainScale);
+                    }
+                    painScalesBySpinner[spinnerlevel] = supBIllExistingDiagnosisAndProgressNew;
 
                     if (_superBillFragment.ViewModel.SuperBillDiagnosisAndProgressListViewModel == null)
                     {
@@ -308,7 +314,8 @@ namespace Dratador.Mobile.Droid.Views
                 spinnerpainlevelObj.SetSelection(painLevelObjList.IndexOf(_superBillFragment.ViewModel.BodyPartPainTypeAndPainLevelLists.ChiefComplaintBodyPartPainLevels.Where(s => s.Id == painScale.PainLevelId).FirstOrDefault().Name));
             }
 
-            spinnerpainlevelObj.ItemSelected += (spinnerSender, ItemSelectedEventArg) => SpinnerpainlevelObj_ItemSelected(spinnerSender, ItemSelectedEventArg, spinnerpaintypeObj);
+            var rowPainTypeSpinner = spinnerpaintypeObj;
+            spinnerpainlevelObj.ItemSelected += (spinnerSender, ItemSelectedEventArg) => SpinnerpainlevelObj_ItemSelected(spinnerSender, ItemSelectedEventArg, rowPainTypeSpinner);
             layout.AddView(tableRow);
         }
     }
