@@ -156,6 +156,7 @@ namespace Dratador.Mobile.Droid.Views
         {
             base.OnDestroyView();
             _existingproviderlist?.Dispose();
+            _existingproviderlist = null;
             _thisActivity.epiosde_filter.Visibility = ViewStates.Gone;
             Common.IsBackStackEventSelected = true;
         }
@@ -208,7 +209,7 @@ namespace Dratador.Mobile.Droid.Views
                 ProviderSpecialities = convertView.FindViewById<TextView>(Resource.Id.txt_providers_specialities);
                 CardViewItem = convertView.FindViewById<CardView>(Resource.Id.provider_list_item);
                 //for setting data
-                ProviderName.Text = !string.IsNullOrEmpty(currentProvider.DisplayName.Trim()) ? ProviderName.Text = currentProvider.DisplayName : "-NA-";
+                ProviderName.Text = !string.IsNullOrEmpty(currentProvider.DisplayName?.Trim()) ? ProviderName.Text = currentProvider.DisplayName : "-NA-";
                 ProviderSpecialities.Text = !string.IsNullOrEmpty(currentProvider.SpecialityName) ? ProviderSpecialities.Text = currentProvider.SpecialityName : "-NA-";
                 CardViewItem.Click -= (sender, e) => CardViewItemBtn_Click(sender, e, _existingproviderList[position], position);
                 CardViewItem.Click += (sender, e) => CardViewItemBtn_Click(sender, e, _existingproviderList[position], position);
