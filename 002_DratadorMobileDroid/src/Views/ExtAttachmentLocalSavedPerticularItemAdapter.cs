@@ -99,8 +99,16 @@ namespace Dratador.Mobile.Droid.Views
                                         viewModel.PostException(ex);
                                     }
                                 }
+                                else
+                                {
+                                    DocumentNotFoundMessage();
+                                }
                             }
                         }
+                    }
+                    else
+                    {
+                        DocumentNotFoundMessage();
                     }
                 }
                 else
