@@ -104,6 +104,10 @@ namespace Dratador.Mobile.Droid.Views
                                         viewModel.PostException(ex);
                                     }
                                 }
+                                else
+                                {
+                                    DocumentNotFoundMessage();
+                                }
                             }
                         }
                     }
