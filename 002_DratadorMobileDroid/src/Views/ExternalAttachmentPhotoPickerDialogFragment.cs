@@ -84,7 +84,7 @@ namespace Dratador.Mobile.Droid.Views
                     i.PutExtra(MediaStore.ExtraOutput, _externalDictationPicDialogFragment.outputImgUri);
                     i.PutExtra("imagefrom", "camera");
                     _externalDictationPicDialogFragment.isCameraSelected = true;
-                    StartActivityForResult(i, 0);
+                    _externalDictationPicDialogFragment.StartActivityForResult(i, 0);
                     this.Dismiss();
                 }
             }
@@ -104,7 +104,7 @@ namespace Dratador.Mobile.Droid.Views
             intent.PutExtra("imagefrom", "Gallery");
             intent.SetAction(Intent.ActionGetContent);
             _externalDictationPicDialogFragment.isCameraSelected = false;
-            StartActivityForResult(Intent.CreateChooser(intent, "Select photos"), 1);
+            _externalDictationPicDialogFragment.StartActivityForResult(Intent.CreateChooser(intent, "Select photos"), 1);
             this.Dismiss();
         }
     }

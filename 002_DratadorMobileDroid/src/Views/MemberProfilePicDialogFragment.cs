@@ -88,7 +88,7 @@ namespace Dratador.Mobile.Droid.Views
             Intent iCamera = new Intent(MediaStore.ActionImageCapture);
             iCamera.PutExtra(MediaStore.ExtraOutput, (IParcelable)_memberProfilePicDialogFragment.outputImgUri);
             _memberProfilePicDialogFragment.isCameraSelectedIsTrue = true;
-            StartActivityForResult(iCamera, 0);
+            _memberProfilePicDialogFragment.StartActivityForResult(iCamera, 0);
             this.Dismiss();
         }
 
@@ -97,7 +97,7 @@ namespace Dratador.Mobile.Droid.Views
             Intent intent = new Intent(Intent.ActionGetContent);
             intent.SetType("image/*");
             _memberProfilePicDialogFragment.isCameraSelectedIsTrue = false;
-            StartActivityForResult(Intent.CreateChooser(intent, "Select Picture"), 1);
+            _memberProfilePicDialogFragment.StartActivityForResult(Intent.CreateChooser(intent, "Select Picture"), 1);
             this.Dismiss();
         }
     }

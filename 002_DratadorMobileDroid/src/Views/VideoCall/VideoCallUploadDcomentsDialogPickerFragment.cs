@@ -75,7 +75,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                 _videoCallUploadedFilesViewingDialogFragment.isDocumentSelected = true;
                 _videoCallUploadedFilesViewingDialogFragment.isCameraSelected = false;
 
-                StartActivityForResult(Intent.CreateChooser(documentIntent, "Select documents"), 1003);
+                _videoCallUploadedFilesViewingDialogFragment.StartActivityForResult(Intent.CreateChooser(documentIntent, "Select documents"), 1003);
                 Dismiss();
             }
             catch (Exception exception)
@@ -114,7 +114,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                     _videoCallUploadedFilesViewingDialogFragment.isCameraSelected = true;
                     _videoCallUploadedFilesViewingDialogFragment.isDocumentSelected = false;
 
-                    StartActivityForResult(cameraIntent, 1002);
+                    _videoCallUploadedFilesViewingDialogFragment.StartActivityForResult(cameraIntent, 1002);
                     Dismiss();
                 }
             }
@@ -138,7 +138,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                 _videoCallUploadedFilesViewingDialogFragment.isCameraSelected = false;
                 _videoCallUploadedFilesViewingDialogFragment.isDocumentSelected = false;
 
-                StartActivityForResult(Intent.CreateChooser(galleryIntent, "Select photos"), 1001);
+                _videoCallUploadedFilesViewingDialogFragment.StartActivityForResult(Intent.CreateChooser(galleryIntent, "Select photos"), 1001);
                 Dismiss();
             }
             catch (Exception exception)
