@@ -24,6 +24,10 @@ namespace Java.Lang
     {
         public String(string value) { }
     }
+    public class Throwable : System.Exception { }
+    public class Exception : Throwable { }
+    public class RuntimeException : Exception { }
+    public class IllegalStateException : RuntimeException { }
     public sealed class Integer : Object
     {
         public Integer(int value) { }

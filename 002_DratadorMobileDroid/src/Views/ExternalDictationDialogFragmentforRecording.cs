@@ -39,7 +39,7 @@ namespace Dratador.Mobile.Droid.Views
         private bool IsRecordingCanceled;
         private MainActivity _thisActivity;
         private AlertDialog alert;
-        public static AlertDialog externalDictationDialogProgressBar;
+        public AlertDialog externalDictationDialogProgressBar;
 
         public ExternalDictationDialogFragmentforRecording(ExternalDictationFragment _externalFragment, ExternalDictationViewModel _externalDictationViewModel)
         {
@@ -130,7 +130,7 @@ namespace Dratador.Mobile.Droid.Views
             });
             alert.SetButton2("NO", (c, ev) =>
             {
-                if (recorder != null && Common.IsVersionSupportedForPauseRecording)
+                if (recorder != null && Common.IsVersionSupportedForPauseRecording && isRecording)
                 {
                     recorder.Resume();
                     timer.Start();
@@ -231,8 +231,17 @@ namespace Dratador.Mobile.Droid.Views
             recorder.SetAudioEncodingBitRate(10000);
             recorder.SetAudioSamplingRate(50000);
             recorder.SetOutputFile(fullFilePath);
-            recorder.Prepare();
-            recorder.Start();
+            try
+            {
+                recorder.Prepare();
+                recorder.Start();
+            }
+            catch
+            {
+                recorder.Release();
+                recorder = null;
+                throw;
+            }
             StartTimer();
             if (timer != null)
             {
@@ -291,7 +300,7 @@ namespace Dratador.Mobile.Droid.Views
                 }
                 if (recorder != null)
                 {
-                    recorder.Stop();
+                    StopRecorder();
                     recorder.Release();
                     recorder = null;
                     isRecording = false;
@@ -363,6 +372,14 @@ namespace Dratador.Mobile.Droid.Views
             catch (Exception ex)
             {
                 System.Console.WriteLine(ex.Message);
+                _thisActivity.RunOnUiThread(() =>
+                {
+                    if (externalDictationDialogProgressBar != null && externalDictationDialogProgressBar.IsShowing)
+                    {
+                        externalDictationDialogProgressBar.Dismiss();
+                    }
+                });
+                externalDictationViewModel.PostException(ex);
             }
         }
 
@@ -454,11 +471,23 @@ namespace Dratador.Mobile.Droid.Views
             }
             if (recorder != null)
             {
-                recorder.Stop();
+                StopRecorder();
                 recorder.Release();
                 recorder = null;
                 isRecording = false;
                 isRecordingPaused = false;
+            }
+        }
+
+        private void StopRecorder()
+        {
+            try
+            {
+                recorder.Stop();
+            }
+            catch (Java.Lang.IllegalStateException)
+            {
+                // Recorder was already stopped.
             }
         }
 
@@ -484,7 +513,7 @@ namespace Dratador.Mobile.Droid.Views
                 }
                 else
                 {
-                    recorder.Stop();
+                    StopRecorder();
                     hrs = 0;
                     min = 0;
                     sec = 0;
