@@ -93,7 +93,7 @@ namespace Dratador.Mobile.Droid.Views
                     takePictureIntent.PutExtra("imagefrom", "camera"); //To identify the selected selection
                     _externalDictationPicDialogFragment.isCameraSelected = true;
 
-                    StartActivityForResult(takePictureIntent, 0);
+                    _externalDictationPicDialogFragment.StartActivityForResult(takePictureIntent, 0);
                     this.Dismiss();
                 }
             }
@@ -111,7 +111,7 @@ namespace Dratador.Mobile.Droid.Views
             intent.PutExtra("imagefrom", "Gallery");
             intent.SetAction(Intent.ActionGetContent);
             _externalDictationPicDialogFragment.isCameraSelected = false;
-            StartActivityForResult(Intent.CreateChooser(intent, "Select photos"), 1);
+            _externalDictationPicDialogFragment.StartActivityForResult(Intent.CreateChooser(intent, "Select photos"), 1);
             this.Dismiss();
         }
     }
