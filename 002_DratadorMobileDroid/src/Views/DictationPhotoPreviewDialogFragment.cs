@@ -81,7 +81,6 @@ namespace Dratador.Mobile.Droid.Views
         {
             base.OnDestroyView();
             GC.Collect();
-            this.Dispose();
         }
     }
 }

@@ -73,6 +73,7 @@ namespace Dratador.Mobile.Droid.Views
                     PhotoNameList.Reverse();
                 }
                 #region Load Dictation Photo Properly
+                firstPhotoName = string.Empty;
                 foreach (string _photoName in PhotoNameList)
                 {                    
                     string FilePath = System.IO.Path.Combine(FileAccessHelper.GetManualDictationFolderPath(), _photoName);
@@ -136,7 +137,6 @@ namespace Dratador.Mobile.Droid.Views
                         
                     }                    
                 }
-                firstPhotoName = string.Empty;
                 #endregion
             }
             catch (Exception ex)
@@ -287,7 +287,6 @@ namespace Dratador.Mobile.Droid.Views
             finally
             {
                 GC.Collect();
-                this.Dispose();
             }
         }
     }

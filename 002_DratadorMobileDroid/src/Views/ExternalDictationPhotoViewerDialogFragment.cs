@@ -62,6 +62,7 @@ namespace Dratador.Mobile.Droid.Views
             manualDictationImageLinearLayout = view.FindViewById<LinearLayout>(Resource.Id.manualdictationLinearLayout);
             manualDictationPhoto = view.FindViewById<ImageView>(Resource.Id.EDphotoImageView);
 
+            firstPhotoName = string.Empty;
             string[] arrayPhotoName = _manualDictationItem.PhotoNameList.Split(',');
             for (int i = 0; i < arrayPhotoName.Length; i++)
             {
@@ -121,7 +122,6 @@ namespace Dratador.Mobile.Droid.Views
                     });
                 }
             }
-            firstPhotoName = string.Empty;
         }
 
         private static bool IsInsideFolder(string folderPath, string filePath)
@@ -264,7 +264,6 @@ namespace Dratador.Mobile.Droid.Views
             finally
             {
                 GC.Collect();
-                Dispose();
             }
         }
     }
