@@ -275,11 +275,13 @@ namespace Dratador.Mobile.Droid.Views
         {
             base.OnDestroyView();
             ExitChatGroup.Click -= ExitChatGroup_Click;
+            _groupmembers?.Dispose();
+            _groupmembers = null;
         }
         public override void OnDestroy()
         {
             base.OnDestroy();
-            if (_thisActivity.InstantMessageGroupBackStackCount > 0)
+            if (_thisActivity.InstantMessageGroupBackStackCount > 1)
             {
                 FragmentManager.PopBackStack(_thisActivity.InstantMessageGroupBackStackCount - 2, 0);
             }
