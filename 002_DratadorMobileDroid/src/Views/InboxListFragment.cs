@@ -103,8 +103,11 @@ namespace Dratador.Mobile.Droid.Views
         {
             base.OnResume();
             listView = Activity.FindViewById<MvxListView>(Resource.Id.lst_inbox);
+            listView.Scroll -= ListView_Scroll;
             listView.Scroll += ListView_Scroll;
+            listView.ScrollStateChanged -= ListView_ScrollStateChanged;
             listView.ScrollStateChanged += ListView_ScrollStateChanged;
+            _inboxlist?.Dispose();
             _inboxlist = this.ViewModel.WeakSubscribe(() => ViewModel.Inbox, (sender, eventArgs) => {
                 adapter = new InboxListFragment.InboxCustomAdapter(this.Activity, (IMvxAndroidBindingContext)this.BindingContext, ViewModel.Inbox, ViewModel, this);
                 listView.Adapter = adapter;
@@ -172,10 +175,10 @@ namespace Dratador.Mobile.Droid.Views
         {
             if(new WeakReference<MvxFragment<InboxListViewModel>>(this).TryGetTarget(out MvxFragment<InboxListViewModel> target))
             {
-                Task.Run(async () => {
+                var load = Task.Run(async () => {
                     return await target.ViewModel.LoadData(false).ContinueWith(c => isFetching = false);
                 });
-                Thread.Sleep(1000);
+                load.Wait();
                 isLazyload = false;
             }
         }

@@ -192,7 +192,9 @@ namespace Dratador.Mobile.Droid.Views
 
             listView = Activity.FindViewById<MvxListView>(Resource.Id.sendListView);
 
+            listView.Scroll -= ListView_Scroll;
             listView.Scroll += ListView_Scroll;
+            listView.ScrollStateChanged -= ListView_ScrollStateChanged;
             listView.ScrollStateChanged += ListView_ScrollStateChanged;
 
             _sentlist = this.ViewModel.WeakSubscribe(() => this.ViewModel.Sent, (sender, eventArgs) => {

@@ -397,11 +397,10 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
                 // Only calling search api when no search is performed
                 if (string.IsNullOrEmpty(ViewModel.PatientSearchString))
                 {
-                    Task.Run(async () => { return await target.ViewModel.GetPatientList(false, null).ContinueWith(c => { return isFetching = false; }); });
+                    Task.Run(async () => { return await target.ViewModel.GetPatientList(false, null).ContinueWith(c => { return isFetching = false; }); }).Wait();
                 }
 
                 //Thread complte action will be handled in work_runworkercomplted 
-                System.Threading.Thread.Sleep(1000);
             }
         }
     }

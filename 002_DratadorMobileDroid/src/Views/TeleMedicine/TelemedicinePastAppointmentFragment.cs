@@ -123,7 +123,9 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
             base.OnResume();
             try
             {
+                TelemedicinePastAppointmentsList.Scroll -= TelemedicinePastAppointmentsList_Scroll;
                 TelemedicinePastAppointmentsList.Scroll += TelemedicinePastAppointmentsList_Scroll;
+                TelemedicinePastAppointmentsList.ScrollStateChanged -= TelemedicinePastAppointmentsList_ScrollStateChanged;
                 TelemedicinePastAppointmentsList.ScrollStateChanged += TelemedicinePastAppointmentsList_ScrollStateChanged;
                 _telemedicinePastListChanged = _teleMedicineViewModel.WeakSubscribe(() => _teleMedicineViewModel.GroupedTelemedicinePast, (sender, eventArgs) =>
                  {

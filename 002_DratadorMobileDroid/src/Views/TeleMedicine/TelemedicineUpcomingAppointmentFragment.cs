@@ -95,7 +95,9 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
             try
             {
                 
+                    TelemedicineUpcomingAppointmentsList.Scroll -= TelemedicineUpcomingAppointmentsList_Scroll;
                     TelemedicineUpcomingAppointmentsList.Scroll += TelemedicineUpcomingAppointmentsList_Scroll;
+                    TelemedicineUpcomingAppointmentsList.ScrollStateChanged -= TelemedicineUpcomingAppointmentsList_ScrollStateChanged;
                     TelemedicineUpcomingAppointmentsList.ScrollStateChanged += TelemedicineUpcomingAppointmentsList_ScrollStateChanged;
                     _telemedicineUpcomingListChanged = _teleMedicineViewModel.WeakSubscribe(() => _teleMedicineViewModel.GroupedTelemedicineUpcoming,
                            (sender, eventArgs) =>
