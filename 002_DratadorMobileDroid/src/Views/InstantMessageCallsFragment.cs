@@ -137,7 +137,7 @@ namespace Dratador.Mobile.Droid.Views
                 contactName.SetTypeface(fontButton, TypefaceStyle.Normal);
                     CircularTextView = convertView.FindViewById<TextView>(Resource.Id.tv_callcircular);
                     Typeface fontTV = Typeface.CreateFromAsset(Context.Assets, "Quicksand-Medium.ttf");
-                    contactName.SetTypeface(fontTV, TypefaceStyle.Normal);
+                    CircularTextView.SetTypeface(fontTV, TypefaceStyle.Normal);
                  callType = convertView.FindViewById<ImageView>(Resource.Id.calltype);
             callduration = convertView.FindViewById<TextView>(Resource.Id.calldutrartion);
 
