@@ -183,12 +183,15 @@ namespace Dratador.Mobile.Droid.Views
             listView.DividerHeight = 0;
             listView.Clickable = false;
             stickyHeader = _thisActivity.FindViewById<TextView>(Resource.Id.stickyheader);
+            _instantmessagechanged?.Dispose();
             _instantmessagechanged = ViewModel.WeakSubscribe(() => ViewModel.GroupedChatMessages, (sender, eventArgs) => BindChatListView());
             Task.Run(() => ViewModel.PrepareChat());
             Constants.IMFriendId = 0;
+            listView.ScrollStateChanged -= ListView_ScrollStateChanged;
             listView.ScrollStateChanged += ListView_ScrollStateChanged;
             _thisActivity.SetCustomTitle("");
             toolbarTitle.Text = ViewModel.ViewParameters.ChatUser.DisplayName;
+            _isValidateUserAccount?.Dispose();
             _isValidateUserAccount = ViewModel.WeakSubscribe(() => ViewModel.IsValidateUserAccount, (sender, eventArgs) => IsValidateUserAccount());
 
         }
@@ -252,7 +255,7 @@ namespace Dratador.Mobile.Droid.Views
                 {
                     if (isLazyload)
                     {
-                        listView.SetSelection(list.Count - previousTotalCount);
+                        listView.SetSelection(adapter.Count - previousTotalCount);
                         isLazyload = false;
                         previousTotalCount = 0;
                     }
@@ -402,7 +405,7 @@ namespace Dratador.Mobile.Droid.Views
 
             public long GetHeaderId(int position)
             {               
-                return list[position].MessageDate.Value.Day;
+                return list[position].MessageDate.Value.Date.Ticks;
             }
 
             public View GetHeaderView(int position, View convertView, ViewGroup parent)
