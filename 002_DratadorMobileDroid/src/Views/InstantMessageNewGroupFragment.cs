@@ -110,6 +110,7 @@ namespace Dratador.Mobile.Droid.Views
                });
             }
 
+            _instantMessageContactSearch?.Dispose();
             _instantMessageContactSearch = ViewModel.WeakSubscribe(() => ViewModel.IMContactSearchedList,
              (sender, eventArgs) =>
              {
@@ -218,6 +219,7 @@ namespace Dratador.Mobile.Droid.Views
             base.OnDestroyView();
 
             _chatMembers?.Dispose();
+            _chatMembers = null;
             _instantMessageContactSearch?.Dispose();
             Toolbar_Create_Button = _thisActivity.FindViewById<Button>(Resource.Id.Toolbar_Search_Button);
             Toolbar_Create_Button.Visibility = ViewStates.Gone;
@@ -282,6 +284,7 @@ namespace Dratador.Mobile.Droid.Views
             private Activities.MainActivity acontext;
             private List<ChatContact> _chatContactList;
             private InstantMessageNewGroupFragment _instantMessageNewGroupFragment;
+            private Dictionary<InstantMessageNGItemViewHolder, EventHandler> _rowClickHandlers = new Dictionary<InstantMessageNGItemViewHolder, EventHandler>();
 
             public IMNewGroupCustomAdapter(MainActivity context, InstantMessageNewGroupViewModel viewModel, List<ChatContact> ChatContactList, InstantMessageNewGroupFragment instantMessageNewGroupFragment)
             {
@@ -361,8 +364,12 @@ namespace Dratador.Mobile.Droid.Views
                         viewHolder.ProviderName.SetTypeface(fontim, TypefaceStyle.Normal);
                         viewHolder.ProviderName.Text = chatContactobj.DisplayName;
                         viewHolder.CircularTextView.Text = chatContactobj.NameInitials;
-                        viewHolder.MemberLayout.Click -= (sender, eArgs) => IMGM_Checkbox_CheckedChange1(sender, eArgs, chatContactobj, viewHolder.IMNG_CheckImageView, acontext);
-                        viewHolder.MemberLayout.Click += (sender, eArgs) => IMGM_Checkbox_CheckedChange1(sender, eArgs, chatContactobj, viewHolder.IMNG_CheckImageView, acontext);
+                        EventHandler rowClick;
+                        if (_rowClickHandlers.TryGetValue(viewHolder, out rowClick))
+                            viewHolder.MemberLayout.Click -= rowClick;
+                        rowClick = (sender, eArgs) => IMGM_Checkbox_CheckedChange1(sender, eArgs, chatContactobj, viewHolder.IMNG_CheckImageView, acontext);
+                        _rowClickHandlers[viewHolder] = rowClick;
+                        viewHolder.MemberLayout.Click += rowClick;
                     }
                 }
                 catch (Exception e)
@@ -404,6 +411,12 @@ namespace Dratador.Mobile.Droid.Views
                 {
                     _viewModel.ChatGroupInfo.GroupMembers.Add(new ChatGroupMember { GroupId = chatContactobj.GroupId, MemberId = chatContactobj.FriendId, ModifiedBy = Convert.ToInt64(UserAccount.MemberId) });
                 }
+                else if (ChatUser != null && !ChatUser.Selected)
+                {
+                    var obj = _viewModel.ChatGroupInfo.GroupMembers.Where(c => c.MemberId.Equals(chatContactobj.FriendId)).FirstOrDefault();
+                    if (obj != null)
+                        _viewModel.ChatGroupInfo.GroupMembers.Remove(obj);
+                }
 
                 _instantMessageNewGroupFragment.Mainlinear_layout.Visibility = ViewStates.Visible;
                 _instantMessageNewGroupFragment.Mainlinear_layout.RemoveAllViewsInLayout();
@@ -436,6 +449,11 @@ namespace Dratador.Mobile.Droid.Views
                     }
 
                     _instantMessageNewGroupFragment.Mainlinear_layout.AddView(SublinearLayout);
+                }
+                if (_viewModel.ChatUsers.Where(c => c.Selected.Equals(true)).ToList().Count <= 0)
+                {
+                    _instantMessageNewGroupFragment.NewGroupSelectedMemberCount.Visibility = ViewStates.Gone;
+                    _instantMessageNewGroupFragment.Mainlinear_layout.Visibility = ViewStates.Gone;
                 }
                 _instantMessageNewGroupFragment.BindGroupListView();
             }
