@@ -90,6 +90,7 @@ namespace Dratador.Mobile.Droid.Views
         public override void OnResume()
         {
             base.OnResume();
+            _imSettingChanged?.Dispose();
             _imSettingChanged = this.ViewModel.WeakSubscribe(() => this.ViewModel.ApplyToAll,
                 (sender, eventArgs) =>
                 {
@@ -112,6 +113,7 @@ namespace Dratador.Mobile.Droid.Views
                 switchApplytoAll.Checked = false;
             }
 
+            _showSenderConfigSection?.Dispose();
             _showSenderConfigSection = this.ViewModel.WeakSubscribe(() => this.ViewModel.ShowSenderConfigSection,
                (sender, eventArgs) =>
                {
@@ -145,6 +147,8 @@ namespace Dratador.Mobile.Droid.Views
             base.OnDestroyView();
             _imSettingChanged?.Dispose();
             _showSenderConfigSection?.Dispose();
+            if (toolbar_savebutton != null)
+                toolbar_savebutton.Click -= Savebutton_Click;
             (Activity as MainActivity).FindViewById<Android.Widget.Button>(Resource.Id.toolbar_savebutton).Visibility = ViewStates.Gone;
         }
     }
