@@ -307,7 +307,7 @@ namespace Dratador.Mobile.Droid.Views
             for (int i = 0; i < totalfragment; i++)
             {
                 var getcuurentfragment = _thisActivity.SupportFragmentManager.GetBackStackEntryAt(i).Name;
-                if (getcuurentfragment.Equals(dictationFragment))
+                if (dictationFragment.Equals(getcuurentfragment))
                 {
                     fragmentManager.PopBackStack(getcuurentfragment, Android.Support.V4.App.FragmentManager.PopBackStackInclusive);
                     Task.Run(async () =>

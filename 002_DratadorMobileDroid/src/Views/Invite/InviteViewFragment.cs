@@ -169,14 +169,14 @@ namespace Dratador.Mobile.Droid.Views.Invite
                     for (int i = 0; i < count; i++)
                     {
                         var name = _thisActivity.SupportFragmentManager.GetBackStackEntryAt(i).Name;
-                        if (name.Equals(tag))
+                        if (tag.Equals(name))
                         {
                             fm.PopBackStack(name, FragmentManager.PopBackStackInclusive);
                         }
                     }
 
                     await ViewModel.NavigateToDashboard();
-                });
+                }).ContinueWith(t => ViewModel.PostException(t.Exception.GetBaseException()), TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception ex)
             {
@@ -277,7 +277,11 @@ namespace Dratador.Mobile.Droid.Views.Invite
                                 Common.IsPdfDocumentLoaded = false;
                             }
                         });
-                    });
+                    }).ContinueWith(t =>
+                    {
+                        Common.IsPdfDocumentLoaded = false;
+                        ViewModel.PostException(t.Exception.GetBaseException());
+                    }, TaskContinuationOptions.OnlyOnFaulted);
                 }
             }
             catch (Exception ex)
@@ -305,14 +309,14 @@ namespace Dratador.Mobile.Droid.Views.Invite
                     for (int i = 0; i < count; i++)
                     {
                         var name = _thisActivity.SupportFragmentManager.GetBackStackEntryAt(i).Name;
-                        if (name.Equals(tag))
+                        if (tag.Equals(name))
                         {
                             fm.PopBackStack(name, FragmentManager.PopBackStackInclusive);
                         }
                     }
 
                     await ViewModel.NavigateToDashboard();
-                });
+                }).ContinueWith(t => ViewModel.PostException(t.Exception.GetBaseException()), TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception ex)
             {
@@ -396,6 +400,7 @@ namespace Dratador.Mobile.Droid.Views.Invite
             base.OnResume();
             try
             {
+                _locationSearchNameChanged?.Dispose();
                 _locationSearchNameChanged = ViewModel.WeakSubscribe(() => this.ViewModel.PatientLocationNameSearchString, (sender, eventArgs) =>
                  {
                      OnLocationSearchNameChanged(sender, eventArgs);
