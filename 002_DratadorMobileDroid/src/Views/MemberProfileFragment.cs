@@ -328,6 +328,8 @@ namespace Dratador.Mobile.Droid.Views
                 {
                     Task.Run(async () =>
                     {
+                        try
+                        {
                         if (validateUserDeatils())
                         {
                             var fistName = userFirstName.Text;
@@ -346,6 +348,11 @@ namespace Dratador.Mobile.Droid.Views
                                 ViewModel.MemberProfileInfo.DOB = memberDOB;
                             }
                             await ViewModel.SubmitUserDetailsAsync();
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            ViewModel.PostException(ex);
                         }
                     });
                 });
@@ -435,7 +442,8 @@ namespace Dratador.Mobile.Droid.Views
                     {
                         if (isCameraSelectedIsTrue)
                         {
-                            using (Bitmap bitmap = BitmapFactory.DecodeStream(resolver.OpenInputStream(outputImgUri)))
+                            using (Stream imageStream = resolver.OpenInputStream(outputImgUri))
+                            using (Bitmap bitmap = BitmapFactory.DecodeStream(imageStream))
                             {
                                 circularprofilepic.SetImageBitmap(bitmap);
                             }
@@ -533,6 +541,7 @@ namespace Dratador.Mobile.Droid.Views
         {
             base.OnDestroyView();
             _memberProfileInfo?.Dispose();
+            _memberProfileInfo = null;
             circularprofilepic.Click -= Circularprofilepic_Click;
 
             if (memberProfileSaveBtn != null)
@@ -597,7 +606,16 @@ namespace Dratador.Mobile.Droid.Views
                 else if (isDownloadsDocument(uri))
                 {
                     string id = Android.Provider.DocumentsContract.GetDocumentId(uri);
-                    Android.Net.Uri contentUri = ContentUris.WithAppendedId(Android.Net.Uri.Parse("content://downloads/public_downloads"), long.Parse(id));
+                    if (id.StartsWith("raw:", StringComparison.Ordinal))
+                    {
+                        return id.Substring(4);
+                    }
+                    long numericId;
+                    if (!long.TryParse(id, out numericId))
+                    {
+                        return getDataColumn(_thisActivity, uri, null, null);
+                    }
+                    Android.Net.Uri contentUri = ContentUris.WithAppendedId(Android.Net.Uri.Parse("content://downloads/public_downloads"), numericId);
 
                     return getDataColumn(_thisActivity, contentUri, null, null);
                 }

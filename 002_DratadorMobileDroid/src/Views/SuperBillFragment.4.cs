@@ -242,6 +242,8 @@ namespace Dratador.Mobile.Droid.Views
             _existingDiagnosisCodeProgressList?.Dispose();
             _existingDiagnosisCodeProgressUpdatedList?.Dispose();
             _groupSurgeryUpdatedLists?.Dispose();
+            _PagerAdapter = _superbillingsection = _diagnosisSection = _xraySurgeries = _workStatus = _grouptreatmentSurgeries = _recommendedTreatmentPlan = null;
+            _problems = _diagnostictest = _existingDiagnosisCode = _existingDiagnosisCodeProgressList = _existingDiagnosisCodeProgressUpdatedList = _groupSurgeryUpdatedLists = null;
 
             super_bill_save_btn = _thisActivity.FindViewById<Button>(Resource.Id.super_bill_save_btn);
             super_bill_save_btn.Visibility = ViewStates.Gone;

@@ -299,8 +299,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
 
                             try
                             {
-                                var stream = contentResolver.OpenInputStream(outputImgUri);
-
+                                using (var stream = contentResolver.OpenInputStream(outputImgUri))
                                 using (var options = new BitmapFactory.Options())
                                 {
                                     options.InSampleSize = 2;
@@ -566,8 +565,17 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                 {
 
                     String id = DocumentsContract.GetDocumentId(uri);
+                    if (id.StartsWith("raw:", StringComparison.Ordinal))
+                    {
+                        return id.Substring(4);
+                    }
+                    long numericId;
+                    if (!long.TryParse(id, out numericId))
+                    {
+                        return getDataColumn(this.Context, uri, null, null);
+                    }
 
-                    Uri contentUri = ContentUris.WithAppendedId(Uri.Parse("content://downloads/public_downloads"), long.Parse(id));
+                    Uri contentUri = ContentUris.WithAppendedId(Uri.Parse("content://downloads/public_downloads"), numericId);
 
                     return getDataColumn(this.Context, contentUri, null, null);
 
