@@ -29,7 +29,7 @@ namespace Dratador.Mobile.Droid.Views
         private Activities.MainActivity _mainActivity;
         private MainViewModel _viewModel;
 
-        private static GridView gridView;
+        private GridView gridView;
         public static ButtonAdapter buttonAdapter;
         public Activities.MainActivity _thisActivity;
         public IDisposable _providerPatientAppointmentCountChanged;
@@ -106,6 +106,11 @@ namespace Dratador.Mobile.Droid.Views
 
                 var DepositionsText = view.FindViewById<TextView>(Resource.Id.DepositionsText);
                 DepositionsCountText = view.FindViewById<TextView>(Resource.Id.DepositionsCountText);
+
+                InitialEvaluationText.Click += InitialEvaluationText_Click;
+                ClaimsText.Click += ClaimsText_Click;
+                DictationsText.Click += DictationsText_Click;
+                PendingDictationApprovalText.Click += PendingDictationApprovalText_Click;
 
                 DateTime dt = DateTime.Now;
                 var customerTextView = view.FindViewById<Button>(Resource.Id.bt_date);
@@ -260,6 +265,7 @@ namespace Dratador.Mobile.Droid.Views
         {
             base.OnDestroyView();
             _providerPatientAppointmentCountChanged?.Dispose();
+            buttonAdapter = null;
             Common.IsDialogFrgamentLoaded = false;
         }
 
