@@ -41,6 +41,7 @@ namespace Dratador.Mobile.Droid.Views
             username = View.FindViewById<TextView>(Resource.Id.username);
             var userrole = View.FindViewById<TextView>(Resource.Id.user_role);
             PicSelectionBtn = View.FindViewById<CircleImageView>(Resource.Id.imageBtn);
+            PicSelectionBtn.Click += PicSelectionBtn_Click;
             if (UserAccount.User != null)
             {
                 username.Text = UserAccount.User.DisplayName;
@@ -51,11 +52,13 @@ namespace Dratador.Mobile.Droid.Views
 
         private void OnDrawerOpenedKeyEvent(object sender, string e)
         {
+            var user = UserAccount.User;
+            if (user == null) return;
             Activity.RunOnUiThread(new Action(() =>
             {
-                username.Text = UserAccount.User.DisplayName;
+                username.Text = user.DisplayName;
             }));
-            if (string.IsNullOrEmpty(UserAccount.User.ProfilePhoto))
+            if (string.IsNullOrEmpty(user.ProfilePhoto))
             {
                 Activity.RunOnUiThread(new Action(() =>
                 {
