@@ -83,6 +83,7 @@ namespace Dratador.Mobile.Droid.Views
                 adapter.addFragment(patientPastFrgment, "Past");
                 adapter.addFragment(patientUpcomingFragment, "Upcoming");
                 adapter.addFragment(patientRequestFragment, "Requested");
+                Common.IsRecordPastAppointmentClick=false;
             }
 
             viewPager.Adapter = adapter;
