@@ -216,6 +216,10 @@ namespace Dratador.Mobile.Droid.Views
             base.OnDestroyView();
 
             _appointmentTime?.Dispose();
+            _appointmentTime = null;
+            patientCreateAppointmentCalender = null;
+            gridView = null;
+            buttonAdapter = null;
             Common.IsBackStackEventSelected = true;
 
         }
