@@ -170,7 +170,14 @@ namespace Dratador.Mobile.Droid.Views
                 {
                     Task.Run(async () =>
                    {
-                       await ViewModel.PostPatientDemographics();
+                       try
+                       {
+                           await ViewModel.PostPatientDemographics();
+                       }
+                       catch (Exception ex)
+                       {
+                           ViewModel.PostException(ex);
+                       }
                    });
                 });
             }
@@ -186,6 +193,7 @@ namespace Dratador.Mobile.Droid.Views
             _thisActivity.PatientBottomMenuLayout.Visibility = ViewStates.Visible;
             _thisActivity.RadialMenuLinearLayout.Visibility = ViewStates.Visible;
             _patientProfileInfo?.Dispose();
+            _patientProfileInfo = null;
             var toolbarLayoutParams = (RelativeLayout.LayoutParams)_thisActivity.toolbar.LayoutParameters;
             toolbarLayoutParams.Height = 150;
             _thisActivity.toolbar.LayoutParameters = toolbarLayoutParams;
