@@ -124,6 +124,7 @@ namespace Android.App
         public virtual void OnStop() { }
         public virtual void OnDestroyView() { }
         public virtual void OnSaveInstanceState(Bundle outState) { }
+        public Bundle Arguments { get; set; }
     }
     public class DialogFragment : Fragment
     {
