@@ -81,6 +81,7 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
 
             NoRecordsFoundText = _thisActivity.FindViewById<TextView>(Resource.Id.noRecordsFoundText);
 
+            _PatientAllergiesList?.Dispose();
             _PatientAllergiesList = _viewmodel.WeakSubscribe(() => _viewmodel.PatientAllergyList, (sender, eventArgs) =>
             {
                 BindPatientAllergiesList();
