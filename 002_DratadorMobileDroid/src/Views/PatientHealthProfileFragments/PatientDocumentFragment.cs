@@ -84,6 +84,7 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
 
             NoRecordsFoundText = _thisActivity.FindViewById<TextView>(Resource.Id.noRecordsFoundText);
 
+            _PatientDocumentsList?.Dispose();
             _PatientDocumentsList = _viewmodel.WeakSubscribe(() => _viewmodel.EpisodeDocumentsList, (sender, eventArgs) =>
             {
                 BindPatientDocumentsList();
@@ -204,7 +205,7 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
                             var fileInfo = await _viewModel.GetPatientDiagnosticTestDocumentFile(physicalFileName);
                             if (System.IO.Path.GetExtension(physicalFileName.ToUpper()).Equals(".MP4"))
                             {
-                                if (!string.IsNullOrEmpty(fileInfo.FileAttachmentUrl))
+                                if (fileInfo != null && !string.IsNullOrEmpty(fileInfo.FileAttachmentUrl))
                                 {   
                                     Intent videoFragment = new Intent(_patientDocumentFragment._thisActivity, typeof(ViewingUploadedVideoFileDialogFragment));
                                     videoFragment.PutExtra("url", fileInfo.FileAttachmentUrl);
@@ -241,6 +242,13 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
                                     }
                                 });
                             }
+                        }
+                    }).ContinueWith(t =>
+                    {
+                        if (t.IsFaulted)
+                        {
+                            Common.IsPdfDocumentLoaded = false;
+                            _viewModel.PostException(t.Exception);
                         }
                     });
 
