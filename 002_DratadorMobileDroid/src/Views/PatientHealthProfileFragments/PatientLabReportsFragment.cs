@@ -57,6 +57,7 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
             PatientLabDocumentList = _thisActivity.FindViewById<ListView>(Resource.Id.PatientLabDocumentList);
             NoRecordsFoundText = _thisActivity.FindViewById<TextView>(Resource.Id.NoRecordsFoundText);
 
+            _PatientLabDocumentsList?.Dispose();
             _PatientLabDocumentsList = ViewModel.WeakSubscribe(() => ViewModel.PatientLabReportsList,
                 (sender, eventArgs) =>
                     {
@@ -76,6 +77,7 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
             }
             else
             {
+                PatientLabDocumentList.Adapter = null;
                 NoRecordsFoundText.Visibility = ViewStates.Visible;
             }
         }
@@ -158,12 +160,14 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
 
             private void ReportBtn_ViewPdfClick(object objSender, EventArgs eArgs, string physicalFileName)
             {
+                if (Common.IsPdfDocumentLoaded)
+                    return;
+                Common.IsPdfDocumentLoaded = true;
+
                 Task.Run(async () =>
                 {
-                    if (!Common.IsPdfDocumentLoaded)
+                    try
                     {
-                        Common.IsPdfDocumentLoaded = true;
-
                         var fileInfo = await _viewModel.GetPatientDiagnosticTestDocumentFile(physicalFileName);
 
                         ((Activity)acontext).RunOnUiThread(() =>
@@ -183,6 +187,10 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
                                 Common.IsPdfDocumentLoaded = false;
                             }
                         });
+                    }
+                    catch (Exception)
+                    {
+                        Common.IsPdfDocumentLoaded = false;
                     }
                 });
             }
