@@ -61,6 +61,7 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
             PatientLabList = _thisActivity.FindViewById<ListView>(Resource.Id.PatientLabList);
             NoRecordsFoundText = _thisActivity.FindViewById<TextView>(Resource.Id.NoRecordsFoundText);
 
+            _PatientLabList?.Dispose();
             _PatientLabList = _viewmodel.WeakSubscribe(() => _viewmodel.PatientDiagnosticsTestList,
                 (sender, eventArgs) =>
                 {
