@@ -63,6 +63,7 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
             MedicationsList = _thisActivity.FindViewById<ListView>(Resource.Id.medications_list);
             NoRecordsFoundText = _thisActivity.FindViewById<TextView>(Resource.Id.tv_records_found);
 
+            _PatientMedicationList?.Dispose();
             _PatientMedicationList = _viewmodel.WeakSubscribe(() => _viewmodel.PatientMedicationsList, (sender, eventArgs) =>
             {
                 BindPatientMedicationsList();
