@@ -61,6 +61,7 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
             ProblemList = _thisActivity.FindViewById<ListView>(Resource.Id.problem_list);
             NoRecordsFoundText = _thisActivity.FindViewById<TextView>(Resource.Id.tv_records_found);
 
+            _PatientProblemsList?.Dispose();
             _PatientProblemsList = _viewmodel.WeakSubscribe(() => _viewmodel.PatientDiagnosisList, (sender, eventArgs) =>
             {
                 BindProblemList();
