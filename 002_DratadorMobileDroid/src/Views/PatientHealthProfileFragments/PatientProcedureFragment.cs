@@ -61,6 +61,7 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
             base.OnResume();
             ProcedureList = _thisActivity.FindViewById<ListView>(Resource.Id.ProcedureList);
             NoRecordsFoundText = _thisActivity.FindViewById<TextView>(Resource.Id.noRecordsFoundText);
+            _PatientProcedureList?.Dispose();
             _PatientProcedureList = _viewmodel.WeakSubscribe(() => _viewmodel.PatientProceduresList, (sender, eventArgs) =>
             {
                 BindPatientProcedureList();
@@ -177,6 +178,8 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
                 {
                     Task.Run(async () =>
                     {
+                        try
+                        {
                         if (!Common.IsPdfDocumentLoaded)
                         {
                             Common.IsPdfDocumentLoaded = true;
@@ -198,6 +201,12 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
                                 }
                             });
 
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            Common.IsPdfDocumentLoaded = false;
+                            _viewModel.PostException(ex);
                         }
                     });
 
