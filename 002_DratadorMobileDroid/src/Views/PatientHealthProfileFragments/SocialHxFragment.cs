@@ -19,6 +19,10 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
     public class SocialHxFragment : MvxFragment
     {
         private PatientHealthProfileViewModel _viewmodel;
+        public SocialHxFragment()
+        {
+        }
+
         public SocialHxFragment(PatientHealthProfileViewModel viewmodel)
         {
             this._viewmodel = viewmodel;
