@@ -61,6 +61,7 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
             base.OnResume();
             AppointmentList = _thisActivity.FindViewById<ListView>(Resource.Id.AppointmentList);
             NoRecordsFoundText = _thisActivity.FindViewById<TextView>(Resource.Id.noRecordsFoundText);
+            _AppointmentList?.Dispose();
             _AppointmentList = _viewmodel.WeakSubscribe(() => _viewmodel.AppointmentList, (sender, eventArgs) =>
             {
                 BindAppointmentListView();
@@ -78,6 +79,7 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
             }
             else
             {
+                AppointmentList.Adapter = null;
                 NoRecordsFoundText.Visibility = ViewStates.Visible;
             }
         }
@@ -178,8 +180,8 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
                 string AppointmentDate = episodeAppointmentRequest.ApoointmentDate?.ToString("yyyy/MM/dd");
 
 
-                ReportImage.Click -= (objSender, eArgs) => ReportBtn_ViewPdfClick(objSender, eArgs, episodeAppointmentRequest.EpisodeId, episodeAppointmentRequest.PatientId, AppointmentDate, (int)episodeAppointmentRequest.ProviderId.Value, episodeAppointmentRequest.EpisodeAudioTranscriptionId);
-                ReportImage.Click += (objSender, eArgs) => ReportBtn_ViewPdfClick(objSender, eArgs, episodeAppointmentRequest.EpisodeId, episodeAppointmentRequest.PatientId, AppointmentDate, (int)episodeAppointmentRequest.ProviderId.Value, episodeAppointmentRequest.EpisodeAudioTranscriptionId);
+                ReportImage.Click -= (objSender, eArgs) => ReportBtn_ViewPdfClick(objSender, eArgs, episodeAppointmentRequest.EpisodeId, episodeAppointmentRequest.PatientId, AppointmentDate, (int?)episodeAppointmentRequest.ProviderId, episodeAppointmentRequest.EpisodeAudioTranscriptionId);
+                ReportImage.Click += (objSender, eArgs) => ReportBtn_ViewPdfClick(objSender, eArgs, episodeAppointmentRequest.EpisodeId, episodeAppointmentRequest.PatientId, AppointmentDate, (int?)episodeAppointmentRequest.ProviderId, episodeAppointmentRequest.EpisodeAudioTranscriptionId);
 
                 return convertView;
             }
@@ -194,6 +196,8 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
                         {
                             Common.IsPdfDocumentLoaded = true;                          
                            
+                            try
+                            {
                             var fileInfo = await _viewModel.GetPatientAppointmentDocument((int)episodeId, (int)patientId, appointmentDate, memberId, episodeAudioTranscriptionId);
                             (acontext as Activity).RunOnUiThread(() =>
                             {
@@ -211,6 +215,12 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
                                     Common.IsPdfDocumentLoaded = false;
                                 }
                             });
+                            }
+                            catch (Exception ex)
+                            {
+                                Common.IsPdfDocumentLoaded = false;
+                                _viewModel.PostException(ex);
+                            }
                         }
                     });
                 }
