@@ -88,6 +88,7 @@ namespace Dratador.Mobile.Droid.Views
             base.OnResume();
             InsuranceList = _thisActivity.FindViewById<ListView>(Resource.Id.PatientInsurnceList);
             PreviousInsuranceList = _thisActivity.FindViewById<TextView>(Resource.Id.PreviousInsuranceList);
+            _InsuranceList?.Dispose();
             _InsuranceList = this.WeakSubscribe(this.ViewModel,
               () => this.ViewModel.PatientInsuranceInfo,
               (sender, eventArgs) =>
