@@ -78,6 +78,7 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
         {
             base.OnResume();
 
+            _patientvituals?.Dispose();
             _patientvituals = ViewModel.WeakSubscribe(() => ViewModel.HeightUnits, (sender, eventArgs) =>
              {
                  if (ViewModel.HeightUnits != null && ViewModel.HeightUnits.Count > 0)
@@ -89,6 +90,7 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
 
             BindPatientVitualsDetails();
 
+            _patientHeightUnitId?.Dispose();
             _patientHeightUnitId = ViewModel.WeakSubscribe(() => ViewModel.HeightUnitId, (sender, eventArgs) =>
             {
                 if (ViewModel.HeightUnitId != null)
