@@ -92,6 +92,8 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
             catch (Exception ex)
             {
                 System.Console.WriteLine(ex);
+                _patientInsuranceDetailFragment.isCameraSelectedIsTrue = false;
+                _patientInsuranceDetailFragment.outputImgUri = null;
             }
         }
 

@@ -63,7 +63,7 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
             intent.SetType("image/*");
             intent.SetAction(Intent.ActionGetContent);
             _patientInsuranceDetailFragment.isCameraSelectedIsTrue = false;
-            StartActivityForResult(Intent.CreateChooser(intent, "Select Picture"), 1);
+            _patientInsuranceDetailFragment.StartActivityForResult(Intent.CreateChooser(intent, "Select Picture"), 1);
             Dismiss();
         }
 
@@ -86,12 +86,14 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
                 Intent captureIntent = new Intent(Android.Provider.MediaStore.ActionImageCapture);
                 captureIntent.PutExtra(Android.Provider.MediaStore.ExtraOutput, _patientInsuranceDetailFragment.outputImgUri);
                 _patientInsuranceDetailFragment.isCameraSelectedIsTrue = true;
-                StartActivityForResult(captureIntent, 0);
+                _patientInsuranceDetailFragment.StartActivityForResult(captureIntent, 0);
                 Dismiss();
             }
             catch (Exception ex)
             {
                 System.Console.WriteLine(ex);
+                _patientInsuranceDetailFragment.isCameraSelectedIsTrue = false;
+                _patientInsuranceDetailFragment.outputImgUri = null;
             }
         }
 
