@@ -59,6 +59,7 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
             PatientRecordsList = _thisActivity.FindViewById<ListView>(Resource.Id.patientRecordsList);
             NoRecordsFoundText = _thisActivity.FindViewById<TextView>(Resource.Id.noRecordsFoundText);
 
+            _PatientRecordsList?.Dispose();
             _PatientRecordsList = ViewModel.WeakSubscribe(() => ViewModel.PatientHealthRecordList, (sender, eventArgs) =>
             {
                 BindPatientRecordsList();
@@ -78,6 +79,7 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
             }
             else
             {
+                PatientRecordsList.Adapter = null;
                 NoRecordsFoundText.Visibility = ViewStates.Visible;
             }           
         }
@@ -162,6 +164,8 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
                     if(!Common.IsPdfDocumentLoaded)
                     {
                         Common.IsPdfDocumentLoaded = true;
+                        try
+                        {
                         var fileInfo = await _viewModel.GetPatientDiagnosticTestDocumentFile(physicalFileName);
                         ((Android.App.Activity)acontext).RunOnUiThread(() =>
                         {
@@ -179,6 +183,12 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
                                 Common.IsPdfDocumentLoaded = false;
                             }
                         });
+                        }
+                        catch (Exception ex)
+                        {
+                            Common.IsPdfDocumentLoaded = false;
+                            _viewModel.PostException(ex);
+                        }
                     }
                 });
             }
