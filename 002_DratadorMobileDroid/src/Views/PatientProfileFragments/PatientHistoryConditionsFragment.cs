@@ -161,7 +161,7 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
             ConditionSaveButton.Visibility = ViewStates.Gone;
             ConditionSaveButton.Click -= ConditionSaveButton_Click;
             epiosde_filter.Visibility = ViewStates.Visible;
-            if(_thisActivity.ProfileHistoryBackStackCount > 0)
+            if(_thisActivity.ProfileHistoryBackStackCount > 1)
             {
                 FragmentManager.PopBackStack( (_thisActivity.ProfileHistoryBackStackCount - 2), 0);
             }
