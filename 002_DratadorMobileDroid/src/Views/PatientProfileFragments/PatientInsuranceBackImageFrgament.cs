@@ -79,8 +79,12 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
                 alert.SetIcon(Resource.Drawable.alert);
                 alert.SetButton("OK", (c, ev) => {
                     Task.Run(async () => {
-                        await _viewmodel.RemoveInsuranceImage(2);
-                        RemoveInsuarnceBackImageFromLocal();
+                        try {
+                            await _viewmodel.RemoveInsuranceImage(2);
+                            RemoveInsuarnceBackImageFromLocal();
+                        } catch (Exception ex) {
+                            _viewmodel.PostException(ex);
+                        }
                     });
                     alert.Dismiss();
                 });
@@ -144,6 +148,13 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
 			}
 		}
 
+		public override void OnPause()
+		{
+			_patientInsuranceBackImage?.Dispose();
+			_patientInsuranceBackImage = null;
+			base.OnPause();
+		}
+
 		private void ImageChanged(object sender, System.ComponentModel.PropertyChangedEventArgs eventArgs) {
             BindInsuranceBackImage();
         }
@@ -173,15 +184,19 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
                 }
             } else {
                 Task preFrontImageTask = Task.Run(async () => {
-                    await _viewmodel.GetPatientInsuranceImageFileContent(insuarnceImageName);
-                    if (_viewmodel.InsuranceImageContent != null) {
-                        var bytes = System.Convert.FromBase64String(_viewmodel.InsuranceImageContent);
-                        File.WriteAllBytes(_fileName, bytes);
-                        Activity.RunOnUiThread(() => {
-                            using (Android.Graphics.Bitmap bitmap = Android.Graphics.BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length)) {
-                                InsuranceBackImageView.SetImageBitmap(bitmap);
-                            }
-                        });
+                    try {
+                        await _viewmodel.GetPatientInsuranceImageFileContent(insuarnceImageName);
+                        if (_viewmodel.InsuranceImageContent != null) {
+                            var bytes = System.Convert.FromBase64String(_viewmodel.InsuranceImageContent);
+                            File.WriteAllBytes(_fileName, bytes);
+                            Activity?.RunOnUiThread(() => {
+                                using (Android.Graphics.Bitmap bitmap = Android.Graphics.BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length)) {
+                                    InsuranceBackImageView.SetImageBitmap(bitmap);
+                                }
+                            });
+                        }
+                    } catch (Exception ex) {
+                        _viewmodel.PostException(ex);
                     }
                 });
             }
