@@ -152,6 +152,7 @@ namespace Android.Provider
         public sealed class Audio : Java.Lang.Object { public sealed class Media : Java.Lang.Object { public static Android.Net.Uri ExternalContentUri => null; } }
         public sealed class Images : Java.Lang.Object { public sealed class Media : Java.Lang.Object { public static Android.Net.Uri ExternalContentUri => null; } }
         public sealed class Video : Java.Lang.Object { public sealed class Media : Java.Lang.Object { public static Android.Net.Uri ExternalContentUri => null; } }
+        public sealed class Files : Java.Lang.Object { public static Android.Net.Uri GetContentUri(string volumeName) => null; }
     }
     public sealed class DocumentsContract : Java.Lang.Object
     {

@@ -1802,7 +1802,12 @@ namespace Dratador.Mobile.Droid.Views
                     }
                     else if (isDownloadsDocument(uri))
                     {
-                        string id = DocumentsContract.GetDocumentId(uri); Android.Net.Uri contentUri = ContentUris.WithAppendedId(
+                        string id = DocumentsContract.GetDocumentId(uri);
+                        if (id.StartsWith("raw:", StringComparison.Ordinal))
+                            return id.Substring(4);
+                        if (id.StartsWith("msf:", StringComparison.Ordinal))
+                            return getDataColumn(_thisActivity, MediaStore.Files.GetContentUri("external"), "_id=?", new string[] { id.Substring(4) });
+                        Android.Net.Uri contentUri = ContentUris.WithAppendedId(
                                 Android.Net.Uri.Parse("content://downloads/public_downloads"), long.Parse(id));
                         return getDataColumn(_thisActivity, contentUri, null, null);
                     }

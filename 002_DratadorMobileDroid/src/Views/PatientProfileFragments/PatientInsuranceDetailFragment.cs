@@ -132,8 +132,10 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
                     {
                         if (isCameraSelectedIsTrue)
                         {
-                            var imageStream = contentResolver.OpenInputStream(outputImgUri);
-                            InsuranceImageView = BitmapFactory.DecodeStream(imageStream);
+                            using (var imageStream = contentResolver.OpenInputStream(outputImgUri))
+                            {
+                                InsuranceImageView = BitmapFactory.DecodeStream(imageStream);
+                            }
                             if (InsuranceImageView.Width > InsuranceImageView.Height)
                             {
                                 Matrix matrix = new Matrix();
@@ -234,6 +236,10 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
                 else if (isDownloadsDocument(uri))
                 {
                     string id = DocumentsContract.GetDocumentId(uri);
+                    if (id.StartsWith("raw:", StringComparison.Ordinal))
+                        return id.Substring(4);
+                    if (id.StartsWith("msf:", StringComparison.Ordinal))
+                        return getDataColumn(_thisActivity, MediaStore.Files.GetContentUri("external"), "_id=?", new string[] { id.Substring(4) });
                     Android.Net.Uri contentUri = ContentUris.WithAppendedId(
                             Android.Net.Uri.Parse("content://downloads/public_downloads"), Convert.ToInt64(id));
                     return getDataColumn(_thisActivity, contentUri, null, null);

@@ -566,16 +566,11 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
 
                     String id = DocumentsContract.GetDocumentId(uri);
                     if (id.StartsWith("raw:", StringComparison.Ordinal))
-                    {
                         return id.Substring(4);
-                    }
-                    long numericId;
-                    if (!long.TryParse(id, out numericId))
-                    {
-                        return getDataColumn(this.Context, uri, null, null);
-                    }
+                    if (id.StartsWith("msf:", StringComparison.Ordinal))
+                        return getDataColumn(this.Context, MediaStore.Files.GetContentUri("external"), "_id=?", new String[] { id.Substring(4) });
 
-                    Uri contentUri = ContentUris.WithAppendedId(Uri.Parse("content://downloads/public_downloads"), numericId);
+                    Uri contentUri = ContentUris.WithAppendedId(Uri.Parse("content://downloads/public_downloads"), long.Parse(id));
 
                     return getDataColumn(this.Context, contentUri, null, null);
 
