@@ -130,6 +130,7 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
             base.OnResume();
             try
             {
+                _patientInsuranceFrontImage?.Dispose();
                 _patientInsuranceFrontImage = _viewmodel.WeakSubscribe(() => _viewmodel.InsuranceFrontImageName, (sender, eventArgs) =>
                 {
                     BindInsuranceFrontImage();
@@ -182,7 +183,7 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
                     {
                         byte[] bytes = Convert.FromBase64String(_viewmodel.InsuranceImageContent);
                         System.IO.File.WriteAllBytes(filePath, bytes);
-                        Activity.RunOnUiThread(() =>
+                        Activity?.RunOnUiThread(() =>
                         {
                             using (Bitmap decodedByte = BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length))
                             {
