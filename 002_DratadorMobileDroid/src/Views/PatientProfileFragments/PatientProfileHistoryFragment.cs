@@ -134,6 +134,12 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
             FamilyHistoryList = _thisActivity.FindViewById<ListView>(Resource.Id.PatientFamilyHistoryListView);
             AllergieList = _thisActivity.FindViewById<ListView>(Resource.Id.PatientAllergiesListView);
 
+            _SocialHistoryList?.Dispose();
+            _PatientMedicalHistoryList?.Dispose();
+            _PatientSurgicalHistoryList?.Dispose();
+            _PatientFamilyHistoryList?.Dispose();
+            _PatientAllergiesList?.Dispose();
+
 
             _SocialHistoryList = ViewModel.WeakSubscribe(() => ViewModel.PatientSocialHistoryDetails,
             (sender, eventArgs) => { BindPatientSocialHistoryDetails(); });
@@ -182,10 +188,17 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
             {
                 System.Threading.Tasks.Task.Run(async () =>
                 {
-                    var patientAlcohol = ViewModel.PatientAlcoholList[e.Position];
-                    ViewModel.PatientAlcoholId = patientAlcohol.Id;
-                    ViewModel.PatientAlcoholTypeName = patientAlcohol.Description;
-                    await ViewModel.SavePatientSocialHistory();
+                    try
+                    {
+                        var patientAlcohol = ViewModel.PatientAlcoholList[e.Position];
+                        ViewModel.PatientAlcoholId = patientAlcohol.Id;
+                        ViewModel.PatientAlcoholTypeName = patientAlcohol.Description;
+                        await ViewModel.SavePatientSocialHistory();
+                    }
+                    catch (Exception ex)
+                    {
+                        ViewModel.PostException(ex);
+                    }
                 });
             }
             catch (Exception ex)
