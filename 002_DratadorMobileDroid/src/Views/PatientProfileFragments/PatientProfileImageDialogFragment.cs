@@ -18,6 +18,9 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
         private PatientProfileMenuViewModel _patientProfileMenuViewModel;
         private Button RemoveImageBtn, GalleyBtn, CameraBtn;
         private LinearLayout mainLinearLayout;
+        public PatientProfileImageDialogFragment()
+        {
+        }
         public PatientProfileImageDialogFragment(PatientProfileMenuFragment _fragment, PatientProfileMenuViewModel viewModel)
         {
             _patientProfileMenuFragment = _fragment;
@@ -32,6 +35,11 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
+            if (_patientProfileMenuFragment == null)
+            {
+                DismissAllowingStateLoss();
+                return;
+            }
             (Activity as MainActivity).SetCustomTitle("");
             Dialog.Window.SetBackgroundDrawableResource(Resource.Drawable.RectangleBorder);
             GalleyBtn = View.FindViewById<Button>(Resource.Id.GalleyBtn);
@@ -51,6 +59,10 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
         public override void OnResume()
         {
             base.OnResume();
+            if (mainLinearLayout == null)
+            {
+                return;
+            }
             if (!string.IsNullOrEmpty(UserAccount.User.ProfilePhoto))
             {
                 mainLinearLayout.WeightSum = 3f;
@@ -67,7 +79,7 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
             intent.SetType("image/*");
             intent.SetAction(Intent.ActionGetContent);
             _patientProfileMenuFragment.isCameraSelectedIsTrue = false;
-            StartActivityForResult(Intent.CreateChooser(intent, "Select Picture"), 1);
+            _patientProfileMenuFragment.StartActivityForResult(Intent.CreateChooser(intent, "Select Picture"), 1);
             Dismiss();
         }
         private void CameraBtn_Click(object sender, EventArgs e)
@@ -83,7 +95,7 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
             Intent intent = new Intent(Android.Provider.MediaStore.ActionImageCapture);
             intent.PutExtra(Android.Provider.MediaStore.ExtraOutput, _patientProfileMenuFragment.outputImgUri);
             _patientProfileMenuFragment.isCameraSelectedIsTrue = true;
-            StartActivityForResult(intent, 0);
+            _patientProfileMenuFragment.StartActivityForResult(intent, 0);
             Dismiss();
         }
         private void RemoveImageBtn_Click(object sender, EventArgs e)
