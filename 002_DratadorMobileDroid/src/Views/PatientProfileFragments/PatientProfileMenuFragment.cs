@@ -180,7 +180,8 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
                     {
                         if (isCameraSelectedIsTrue)
                         {
-                            using (Bitmap bitmap = Android.Graphics.BitmapFactory.DecodeStream(mContentResolver.OpenInputStream(outputImgUri)))
+                            using (var imageStream = mContentResolver.OpenInputStream(outputImgUri))
+                            using (Bitmap bitmap = Android.Graphics.BitmapFactory.DecodeStream(imageStream))
                             {
                                 PatientProfilePicture.SetImageBitmap(bitmap);
                             }
@@ -297,6 +298,10 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
                 {
 
                     var id = DocumentsContract.GetDocumentId(uri);
+                    if (id.StartsWith("raw:", StringComparison.Ordinal))
+                        return id.Substring(4);
+                    if (id.StartsWith("msf:", StringComparison.Ordinal))
+                        return getDataColumn(_thisActivity, MediaStore.Files.GetContentUri("external"), "_id=?", new String[] { id.Substring(4) });
                     var contentUri = ContentUris.WithAppendedId(Android.Net.Uri.Parse("content://downloads/public_downloads"), long.Parse(id));
 
                     return getDataColumn(_thisActivity, contentUri, null, null);
