@@ -22,6 +22,10 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
         private Button BodyPartsOkButton, BodyPartsCancelButton;
         ScheduleAnAppointmentNotesDialogFragment _scheduleAnAppointmentNotesDialogFragment;
 
+        public BodyPartRangeListDialogFragment()
+        {
+        }
+
         public BodyPartRangeListDialogFragment(ScheduleAnAppointmentFragment fragment, ScheduleAnAppointmentViewModel viewmodel, List<ChiefComplaintBodyPart> chiefComplaintBodyParts)
         {
             _fragment = fragment;
@@ -32,6 +36,12 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
         Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
+
+            if (_viewmodel == null)
+            {
+                DismissAllowingStateLoss();
+                return null;
+            }
 
             //get the View
             View view = inflater.Inflate(Resource.Layout.fragment_patient_bodypart_list, container, false);
