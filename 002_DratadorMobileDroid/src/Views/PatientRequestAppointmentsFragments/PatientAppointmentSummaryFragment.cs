@@ -102,7 +102,7 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
                     }
                     // time
                     var _StartTime = ViewModel.EpisodeAppointmentRequest.AppointmentStartTime;
-                    ScheduleTime.Text = ViewModel.EpisodeAppointmentRequest.AppointmentStartTime.ToString("h:mm tt") + " - " + ViewModel.EpisodeAppointmentRequest.AppointmentEndTime.ToString("h: mm tt");
+                    ScheduleTime.Text = ViewModel.EpisodeAppointmentRequest.AppointmentStartTime.ToString("h:mm tt") + " - " + ViewModel.EpisodeAppointmentRequest.AppointmentEndTime.ToString("h:mm tt");
                     // status
                     Status.Text = string.IsNullOrEmpty(ViewModel.EpisodeAppointmentRequest.StatusesName) ? "-NA-" : ViewModel.EpisodeAppointmentRequest.StatusesName;
 
@@ -146,6 +146,8 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
                         foreach (var data in split)
                         {
                             var splitdata = data.Split(',');
+                            startdate = null;
+                            enddate = null;
                             if (!string.IsNullOrEmpty(splitdata[0]))
                             {
                                 startdate = DateTime.Parse(splitdata[0]);
@@ -204,7 +206,14 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
                 {
                     Task.Run(async () =>
                     {
-                        await ViewModel.NavigateToVideoChat();
+                        try
+                        {
+                            await ViewModel.NavigateToVideoChat();
+                        }
+                        catch (Exception ex)
+                        {
+                            ViewModel.PostException(ex);
+                        }
                     });
                 }
             }

@@ -197,6 +197,8 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
                     foreach (string time in timeslots)
                     {
                         var timearr = time.Split(',');
+                        fromdatetimevalue = null;
+                        todatetimevalue = null;
                         if (!string.IsNullOrEmpty(timearr[0]))
                         {
                             fromdatetimevalue = DateTime.Parse(timearr[0]);
