@@ -99,6 +99,7 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
         {
             base.OnResume();
             patientpastappointments_filter = _thisActivity.FindViewById<Android.Support.V7.Widget.AppCompatImageButton>(Resource.Id.patientpastappointments_filter);
+            _patientpastlist?.Dispose();
             _patientpastlist = _viewmodel.WeakSubscribe(() => _viewmodel.PastAppointmentLists, OnPastAppointmentListsChanged);
             BindPatientPastAppointmentList();
         }
