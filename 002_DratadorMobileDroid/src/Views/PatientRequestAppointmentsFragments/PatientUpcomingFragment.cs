@@ -99,11 +99,12 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
             Task.Run(async () =>
             {
                 await _viewmodel.GetPatientFutureAppointment();
-            });
-            Thread.Sleep(1000);
+            }).GetAwaiter().GetResult();
         }
         private void Work_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+                _viewmodel.PostException(e.Error);
             _swipeupcomingRefresh.Refreshing = false;
         }
         public void LoadProgressBar()
@@ -147,9 +148,15 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
         
 
             base.OnDestroyView();
+            if (_patientupcominglist != null)
+            {
+                _patientupcominglist.Dispose();
+                _patientupcominglist = null;
+            }
             if (UpcomingProgressBar != null)
             {
                 UpcomingProgressBar.Dismiss();
+                UpcomingProgressBar = null;
             }
         }
 
@@ -362,16 +369,23 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
                                  {
                                      PatientUpcomingFragment.UpcomingProgressBar.Show();
                                  });
+                                 string cancellationReason = CancellationText.Text.Trim();
                                  Task.Run(async () =>
                                  {
-                                     await _viewModel.PostFutureAppointmentCancellationStatus(CancellationText.Text.Trim(), appointmentRequstId, cancelstatusId);
-                                     await _viewModel.GetPatientFutureAppointment();
-                                 });
-                                 _patientUpcomingFragment._thisActivity.RunOnUiThread(() =>
-                                 {
-                                     if(PatientUpcomingFragment.UpcomingProgressBar != null &&
-                                           PatientUpcomingFragment.UpcomingProgressBar.IsShowing){
-                                         PatientUpcomingFragment.UpcomingProgressBar.Dismiss();
+                                     try
+                                     {
+                                         await _viewModel.PostFutureAppointmentCancellationStatus(cancellationReason, appointmentRequstId, cancelstatusId);
+                                         await _viewModel.GetPatientFutureAppointment();
+                                     }
+                                     finally
+                                     {
+                                         _patientUpcomingFragment._thisActivity.RunOnUiThread(() =>
+                                         {
+                                             if(PatientUpcomingFragment.UpcomingProgressBar != null &&
+                                                   PatientUpcomingFragment.UpcomingProgressBar.IsShowing){
+                                                 PatientUpcomingFragment.UpcomingProgressBar.Dismiss();
+                                             }
+                                         });
                                      }
                                  });
                               
