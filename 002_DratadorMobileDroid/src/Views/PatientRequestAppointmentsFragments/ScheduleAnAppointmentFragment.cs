@@ -210,6 +210,7 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
                 ViewModel.LocationId = null;
                 ViewModel.PracticeLocationId = null;
                 LinearLayoutInPerson.Background = null;
+                LinearLayoutOnline.Background = null;
 
                 LinearLayoutOnline.Visibility = ViewStates.Visible;
                 LinearLayoutInPerson.Visibility = ViewStates.Visible;
@@ -301,6 +302,7 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
             {
                 base.OnDestroyView();
                 _bodyparts?.Dispose();
+                _bodyparts = null;
             }
             catch (Exception exception)
             {
