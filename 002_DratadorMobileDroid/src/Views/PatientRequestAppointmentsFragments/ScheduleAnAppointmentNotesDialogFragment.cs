@@ -17,6 +17,10 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
         public MainActivity _thisActivity;
         private ScheduleAnAppointmentFragment _scheduleAnAppointmentFragment;
 
+        public ScheduleAnAppointmentNotesDialogFragment()
+        {
+        }
+
         public ScheduleAnAppointmentNotesDialogFragment(ScheduleAnAppointmentViewModel scheduleAnAppointmentViewModel, ScheduleAnAppointmentFragment scheduleAnAppointmentFragment)
         {
             _scheduleAnAppointmentViewModel = scheduleAnAppointmentViewModel;
@@ -26,6 +30,10 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (_scheduleAnAppointmentViewModel == null || _scheduleAnAppointmentFragment == null)
+            {
+                DismissAllowingStateLoss();
+            }
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -81,7 +89,7 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
         public override void OnDestroyView()
         {
             base.OnDestroyView();
-            if (!isContinueBtnClicked)
+            if (!isContinueBtnClicked && _scheduleAnAppointmentViewModel != null)
             {
                 _scheduleAnAppointmentViewModel.BodyPartName = string.Empty;
                 _scheduleAnAppointmentViewModel.BodyPartId = null;
