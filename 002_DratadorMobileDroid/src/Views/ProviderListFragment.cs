@@ -75,6 +75,7 @@ namespace Dratador.Mobile.Droid.Views
         {
             base.OnDestroyView();
             _providerlist?.Dispose();
+            _providerlist = null;
             isFetching = false;
             isDataLoaded = false;
             _thisActivity.epiosde_filter.Visibility = Android.Views.ViewStates.Gone;
@@ -153,7 +154,7 @@ namespace Dratador.Mobile.Droid.Views
                 ProviderSpecialities = convertView.FindViewById<TextView>(Resource.Id.provider_list_title);
                 CardViewItem = convertView.FindViewById<CardView>(Resource.Id.cardview);
 
-                ProviderName.Text = !string.IsNullOrEmpty(currentProvider.DisplayName.Trim()) ? ProviderName.Text = currentProvider.DisplayName : "-NA-";
+                ProviderName.Text = !string.IsNullOrEmpty(currentProvider.DisplayName?.Trim()) ? ProviderName.Text = currentProvider.DisplayName : "-NA-";
 
                 ProviderSpecialities.Text = !string.IsNullOrEmpty(currentProvider.SpecialityName) ? ProviderSpecialities.Text = currentProvider.SpecialityName : "-NA-";
 
