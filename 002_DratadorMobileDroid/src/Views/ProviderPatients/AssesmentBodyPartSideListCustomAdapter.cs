@@ -6,6 +6,7 @@ using Android.Widget;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.ViewModels;
@@ -17,6 +18,7 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
     {
         private ProviderPatientAssessmentsViewModel _providerPatientAssessmentsViewModel;
         private ProviderPatientAssessmentsFragment _providerPatientAssessmentsFragment;
+        private readonly SemaphoreSlim _assessmentFetchLock = new SemaphoreSlim(1, 1);
         private readonly LayoutInflater inflater;
         private Context acontext;
         List<ProviderPatientAssesmentBodyPartSides> _providerPatientAssesmentBodyPartSides;
@@ -88,26 +90,48 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
                     VH.AssessmentSecondCPTcodeText.Text = assessment2.CPTCodes;
                     VH.AssessmentSecondDXcodeText.Text = assessment2.DxCodes;
                 }
+                else
+                {
+                    VH.AssessmentSecondAppointmentDate.Text = string.Empty;
+                    VH.AssessmentSecondBodyPartSideName.Text = string.Empty;
+                    VH.AssessmentSecondDisabilityText.Text = string.Empty;
+                    VH.AssessmentSecondDisabilityPersentageText.Text = string.Empty;
+                    VH.AssessmentSecondProgressText.Text = string.Empty;
+                    VH.AssessmentSecondPainScaleText.Text = string.Empty;
+                    VH.AssessmentSecondCPTcodeText.Text = string.Empty;
+                    VH.AssessmentSecondDXcodeText.Text = string.Empty;
+                }
 
                 if (!VH.AssessmentArrowRightIcon.HasOnClickListeners)
                 {
                     VH.AssessmentArrowRightIcon.Click += delegate
                     {
+                        var clickedPosition = VH.AdapterPosition;
+                        if (clickedPosition == RecyclerView.NoPosition)
+                            return;
                         Task.Run(async () =>
                         {
-                            var _providerPatientAssesment = _providerPatientAssesmentBodyPartSides[position];
+                            await _assessmentFetchLock.WaitAsync();
+                            try
+                            {
+                                var _providerPatientAssesment = _providerPatientAssesmentBodyPartSides[clickedPosition];
 
-                            var ProviderPatientAssesmentBodyPartSideDetails = new ProviderPatientAssesment();
+                                var ProviderPatientAssesmentBodyPartSideDetails = new ProviderPatientAssesment();
 
-                            _providerPatientAssessmentsViewModel.AppointmentDate = null;
-                            _providerPatientAssessmentsViewModel.BodyPartId = Convert.ToInt64(_providerPatientAssesment.BodyPartId);
-                            _providerPatientAssessmentsViewModel.BodyPartSideId = Convert.ToInt64(_providerPatientAssesment.BodyParSideId);
-                            _providerPatientAssessmentsViewModel.ItemsPerPage = 2;
-                            await _providerPatientAssessmentsViewModel.GetProviderPatientAssesments(true);
+                                _providerPatientAssessmentsViewModel.AppointmentDate = null;
+                                _providerPatientAssessmentsViewModel.BodyPartId = Convert.ToInt64(_providerPatientAssesment.BodyPartId);
+                                _providerPatientAssessmentsViewModel.BodyPartSideId = Convert.ToInt64(_providerPatientAssesment.BodyParSideId);
+                                _providerPatientAssessmentsViewModel.ItemsPerPage = 2;
+                                await _providerPatientAssessmentsViewModel.GetProviderPatientAssesments(true);
+                            }
+                            finally
+                            {
+                                _assessmentFetchLock.Release();
+                            }
 
                             _providerPatientAssessmentsFragment._thisActivity.RunOnUiThread(() =>
                               {
-                                  _providerPatientAssessmentsFragment.assesmentBodyPartSideListCustomAdapter.NotifyItemChanged(position);
+                                  _providerPatientAssessmentsFragment.assesmentBodyPartSideListCustomAdapter.NotifyItemChanged(clickedPosition);
                               });
                         });
                     };
@@ -117,21 +141,32 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
                 {
                     VH.AssessmentArrowLeftIcon.Click += delegate
                     {
+                        var clickedPosition = VH.AdapterPosition;
+                        if (clickedPosition == RecyclerView.NoPosition)
+                            return;
                         Task.Run(async () =>
                         {
-                            var _providerPatientAssesment = _providerPatientAssesmentBodyPartSides[position];
+                            await _assessmentFetchLock.WaitAsync();
+                            try
+                            {
+                                var _providerPatientAssesment = _providerPatientAssesmentBodyPartSides[clickedPosition];
 
-                            var ProviderPatientAssesmentBodyPartSideDetails = new ProviderPatientAssesment();
+                                var ProviderPatientAssesmentBodyPartSideDetails = new ProviderPatientAssesment();
 
-                            _providerPatientAssessmentsViewModel.AppointmentDate = null;
-                            _providerPatientAssessmentsViewModel.BodyPartId = Convert.ToInt64(_providerPatientAssesment.BodyPartId);
-                            _providerPatientAssessmentsViewModel.BodyPartSideId = Convert.ToInt64(_providerPatientAssesment.BodyParSideId);
-                            _providerPatientAssessmentsViewModel.ItemsPerPage = 2;
-                            await _providerPatientAssessmentsViewModel.GetProviderPatientAssesments(false);
+                                _providerPatientAssessmentsViewModel.AppointmentDate = null;
+                                _providerPatientAssessmentsViewModel.BodyPartId = Convert.ToInt64(_providerPatientAssesment.BodyPartId);
+                                _providerPatientAssessmentsViewModel.BodyPartSideId = Convert.ToInt64(_providerPatientAssesment.BodyParSideId);
+                                _providerPatientAssessmentsViewModel.ItemsPerPage = 2;
+                                await _providerPatientAssessmentsViewModel.GetProviderPatientAssesments(false);
+                            }
+                            finally
+                            {
+                                _assessmentFetchLock.Release();
+                            }
 
                             _providerPatientAssessmentsFragment._thisActivity.RunOnUiThread(() =>
                             {
-                                _providerPatientAssessmentsFragment.assesmentBodyPartSideListCustomAdapter.NotifyItemChanged(position);
+                                _providerPatientAssessmentsFragment.assesmentBodyPartSideListCustomAdapter.NotifyItemChanged(clickedPosition);
                             });
                         });
                     };
