@@ -2,6 +2,7 @@ using Android.Graphics;
 using Android.Support.V7.Widget;
 using Android.Views;
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.ViewModels;
@@ -16,6 +17,7 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
         private ProviderPatientAssessmentsFragment _providerPatientAssessmentsFragment;
         public ProviderPatientAssesmentBodyPartList _patientBodyParts;
         private int SelectedBodyPartIndex;
+        private readonly SemaphoreSlim _loadLock = new SemaphoreSlim(1, 1);
 
         public AssessmentBodyPartsCustomAdapter(MainActivity mainActivity, ProviderPatientAssessmentsFragment providerPatientAssessmentsFragment)
         {
@@ -30,7 +32,13 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
         {
             View itemView = LayoutInflater.From(parent.Context).
                         Inflate(Resource.Layout.ProviderPatientBodyPartsListItem, parent, false);
-            return new AssessmentBodyPartsViewHolder(itemView);
+            var viewHolder = new AssessmentBodyPartsViewHolder(itemView);
+            viewHolder.BodyPartNameButton.Click += delegate
+            {
+                SelectedBodyPartIndex = viewHolder.AdapterPosition;
+                NotifyDataSetChanged();
+            };
+            return viewHolder;
         }
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
@@ -43,11 +51,6 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
                 VH.BodyPartNameButton.Text = bodyparts.BodyPartName;
                 VH.BodyPartNameButton.SetAllCaps(false);
                 VH.BodyPartNameButton.SetTextSize(Android.Util.ComplexUnitType.Sp, 16);
-                VH.BodyPartNameButton.Click += delegate
-                {
-                    SelectedBodyPartIndex = position;
-                    NotifyDataSetChanged();
-                };
 
                 if (SelectedBodyPartIndex == position)
                 {
@@ -77,18 +80,29 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
             {
                 Task.Run(async () =>
                 {
-                    var BodyPartSide = await _providerPatientAssessmentsViewModel.GetProviderPatientAssesmentsBodyPartSides(bodyPartId);
-                    foreach (var bodyPart in BodyPartSide)
+                    await _loadLock.WaitAsync();
+                    try
                     {
-                        _providerPatientAssessmentsViewModel.AppointmentDate = null;
-                        _providerPatientAssessmentsViewModel.BodyPartId = Convert.ToInt64(bodyPart.BodyPartId);
-                        _providerPatientAssessmentsViewModel.BodyPartSideId = Convert.ToInt64(bodyPart.BodyParSideId);
-                        _providerPatientAssessmentsViewModel.ItemsPerPage = 2;
-                        await _providerPatientAssessmentsViewModel.GetProviderPatientAssesments(false);
+                        var BodyPartSide = await _providerPatientAssessmentsViewModel.GetProviderPatientAssesmentsBodyPartSides(bodyPartId);
+                        foreach (var bodyPart in BodyPartSide)
+                        {
+                            _providerPatientAssessmentsViewModel.AppointmentDate = null;
+                            _providerPatientAssessmentsViewModel.BodyPartId = Convert.ToInt64(bodyPart.BodyPartId);
+                            _providerPatientAssessmentsViewModel.BodyPartSideId = Convert.ToInt64(bodyPart.BodyParSideId);
+                            _providerPatientAssessmentsViewModel.ItemsPerPage = 2;
+                            await _providerPatientAssessmentsViewModel.GetProviderPatientAssesments(false);
+                        }
+
+                        _providerPatientAssessmentsFragment.LoadAssesmentAdapter(bodyPartId);
                     }
-
-                     _providerPatientAssessmentsFragment.LoadAssesmentAdapter(bodyPartId);
-
+                    catch (Exception ex)
+                    {
+                        _providerPatientAssessmentsViewModel.PostException(ex);
+                    }
+                    finally
+                    {
+                        _loadLock.Release();
+                    }
                 });
             }
             catch (Exception ex)
