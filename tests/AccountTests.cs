@@ -132,6 +132,20 @@ namespace Dratador.Tests
         }
 
         [Fact]
+        public async Task A5_AfterThreeMissesAResentOtpOpensTheHome()
+        {
+            await StartApp();
+            await SignUp();
+            await WaitFor("UserOTPViewModel");
+            await SubmitOtp("9999");
+            await SubmitOtp("9998");
+            await SubmitOtp("9997");
+            Assert.True((bool)await Session.Call("ResendOtp"));
+            Assert.True(await SubmitOtp("1234"));
+            await WaitFor("ScheduleViewModel");
+        }
+
+        [Fact]
         public async Task A6_APhoneRegisteredSessionResumesWithANewToken()
         {
             await SignUpAndVerify();

@@ -79,6 +79,17 @@ namespace Dratador.Tests
         }
 
         [Fact]
+        public async Task D1_ThePastListAsksItsOwnNextPage()
+        {
+            await OpenTelemedicine();
+            await Session.Call("GetTelemedicineUpcomingAppointmentList", "true");
+            await Session.Call("GetTelemedicinePastAppointmentList", "true");
+            var past = Query("/Patient/TelMedProviderSchedules");
+            Assert.Contains("\"DisplayMode\":2", past);
+            Assert.Contains("\"Page\":2", past);
+        }
+
+        [Fact]
         public async Task D1_OfflineTheListsAlertAndAskNothing()
         {
             await OpenTelemedicine();
