@@ -222,6 +222,7 @@ namespace Dratador.Mobile.Droid.Activities
                     }
                 });
 
+                _pinCode4Changed?.Dispose();
                 _pinCode4Changed = ViewModel.WeakSubscribe(
                 () => ViewModel.Code4,
                 (sender, eventArgs) =>

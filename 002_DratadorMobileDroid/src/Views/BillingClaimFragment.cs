@@ -281,6 +281,7 @@ namespace Dratador.Mobile.Droid.Views
             cancel_btn.Click -= Cancel_btn_Click;
             cancel_btn.Click += Cancel_btn_Click;
 
+            _imageChanged?.Dispose();
             _imageChanged = ViewModel.WeakSubscribe(() => ViewModel.BillingClaims, (sender, eventArgs) =>
             {
                 adapter = new CustomAdapter(Activity, (IMvxAndroidBindingContext)BindingContext, ViewModel, this);
@@ -294,6 +295,7 @@ namespace Dratador.Mobile.Droid.Views
                     }
                 });
             });
+            _clearFilter?.Dispose();
             _clearFilter = ViewModel.WeakSubscribe(() => ViewModel.HasFilter, (sender, eventArgs) =>
             {
                 if (ViewModel.HasFilter == false)
@@ -320,6 +322,7 @@ namespace Dratador.Mobile.Droid.Views
                 claimsListview.SetSelection(LastVisibleItem - (LastVisibleItem - currentFirstVisibleItem));
                 selectedItem = 0;
             }
+            _claimsCountChanged?.Dispose();
             _claimsCountChanged = ViewModel.WeakSubscribe(() => ViewModel.ClaimTitle, (sender, eventArgs) =>
             {
                 (Activity as MainActivity).SetCustomTitle(ViewModel.ClaimTitle);

@@ -247,6 +247,7 @@ namespace Dratador.Mobile.Droid.Views
                 cancel_btn.Click -= Cancel_btn_Click;
                 cancel_btn.Click += Cancel_btn_Click;
             }
+            _clearFilter?.Dispose();
             _clearFilter = ViewModel.WeakSubscribe(() => ViewModel.HasFilter, (sender, eventArgs) =>
             {
                 if (!ViewModel.HasFilter)
@@ -258,6 +259,7 @@ namespace Dratador.Mobile.Droid.Views
                     }
                 }
             });
+            _scheduleCountChanged?.Dispose();
             _scheduleCountChanged = ViewModel.WeakSubscribe(() => ViewModel.ScheduleTitle, (sender, eventArgs) =>
             {
                 _thisActivity.SetCustomTitle(ViewModel.ScheduleTitle);
@@ -268,6 +270,7 @@ namespace Dratador.Mobile.Droid.Views
                 ScheduleRecyclerView.ScrollToPosition(LastVisibleItem - (LastVisibleItem - currentFirstVisibleItem));
                 selectedItem = 0;
             }
+            _groupSchedule?.Dispose();
             _groupSchedule = ViewModel.WeakSubscribe(() => ViewModel.GroupedSchedules, (sender, eventArgs) =>
             {
                 if (!isDataLoaded)

@@ -197,6 +197,7 @@ namespace Dratador.Mobile.Droid.Views
             listView.ScrollStateChanged -= ListView_ScrollStateChanged;
             listView.ScrollStateChanged += ListView_ScrollStateChanged;
 
+            _sentlist?.Dispose();
             _sentlist = this.ViewModel.WeakSubscribe(() => this.ViewModel.Sent, (sender, eventArgs) => {
 
                 adapter = new SentListCustomAdapter(Activity, (IMvxAndroidBindingContext)this.BindingContext, this.ViewModel.Sent, this);

@@ -74,6 +74,7 @@ namespace Dratador.Mobile.Droid.Views
         {
             base.OnResume();
 
+            _TabMenuChanged?.Dispose();
             _TabMenuChanged = this.ViewModel.WeakSubscribe(() => this.ViewModel.TabMenuList, (sender, eventArgs) =>
             {
                 AddingHeaderItem();

@@ -80,6 +80,7 @@ namespace Dratador.Mobile.Droid.Views
             UpdatePinCode4.KeyPress -= UpdatePin_KeyPress;
             UpdatePinCode4.KeyPress += UpdatePin_KeyPress;
 
+            _pinCode1Changed?.Dispose();
             _pinCode1Changed = ViewModel.WeakSubscribe(() => ViewModel.Code1, (sender, eventArgs) =>
             {
                 if (ViewModel.ClearOnInvalidPIN == false)
@@ -99,6 +100,7 @@ namespace Dratador.Mobile.Droid.Views
                 }
             });
 
+            _pinCode2Changed?.Dispose();
             _pinCode2Changed = ViewModel.WeakSubscribe(() => ViewModel.Code2, (sender, eventArgs) =>
             {
                 if (ViewModel.ClearOnInvalidPIN == false)
@@ -107,6 +109,7 @@ namespace Dratador.Mobile.Droid.Views
                 }
             });
 
+            _pinCode3Changed?.Dispose();
             _pinCode3Changed = ViewModel.WeakSubscribe(() => ViewModel.Code3, (sender, eventArgs) =>
             {
                 if (ViewModel.ClearOnInvalidPIN == false)
@@ -115,6 +118,7 @@ namespace Dratador.Mobile.Droid.Views
                 }
             });
 
+            _pinCode4Changed?.Dispose();
             _pinCode4Changed = ViewModel.WeakSubscribe(() => ViewModel.Code4, (sender, eventArgs) =>
             {
                 DismissKeyboard();

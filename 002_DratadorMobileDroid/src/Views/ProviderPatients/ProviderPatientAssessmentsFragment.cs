@@ -74,6 +74,7 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
         public override void OnResume()
         {
             base.OnResume();
+            _bodyPartsListChanged?.Dispose();
             _bodyPartsListChanged = ViewModel.WeakSubscribe(() => ViewModel.ProviderPatientAssesmentBodyPartList,
                 (sender, eventArgs) => BindPatientBodyPartsList(true));
             BindPatientBodyPartsList(false);

@@ -74,6 +74,7 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
         {
             base.OnResume();
 
+            _careTeamListChanged?.Dispose();
             _careTeamListChanged = this.ViewModel.WeakSubscribe(() => this.ViewModel.GroupedCareTeamList,
                (sender, eventArgs) =>
                {

@@ -70,6 +70,7 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
         public override void OnResume()
         {
             base.OnResume();
+            _patientDocumentListHeaderChanged?.Dispose();
             _patientDocumentListHeaderChanged = ViewModel.WeakSubscribe(() => ViewModel.ProviderPatientDocumentList, (sender, eventArgs) =>
             {
                 BindPatientDocumentHeaderList(true);

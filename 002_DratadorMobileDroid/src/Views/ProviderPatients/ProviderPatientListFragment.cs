@@ -166,6 +166,7 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
         {
             base.OnResume();
 
+            _patientListChanged?.Dispose();
             _patientListChanged = (this.ViewModel as INotifyPropertyChanged).WeakSubscribe((nameof(ProviderPatientListViewModel.GroupedPatientList)), (sender, eventArgs) =>
              {
                  if (isDataLoaded)

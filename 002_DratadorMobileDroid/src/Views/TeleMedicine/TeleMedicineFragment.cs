@@ -119,6 +119,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
         public override void OnResume()
         {
             base.OnResume();
+            _appointmentStatusChanged?.Dispose();
             _appointmentStatusChanged = ViewModel.WeakSubscribe(() => ViewModel.VirtualVisitStatusesList,
                 (sender, eventArgs) =>
                 {

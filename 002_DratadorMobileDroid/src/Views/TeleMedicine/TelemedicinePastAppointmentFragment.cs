@@ -127,6 +127,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                 TelemedicinePastAppointmentsList.Scroll += TelemedicinePastAppointmentsList_Scroll;
                 TelemedicinePastAppointmentsList.ScrollStateChanged -= TelemedicinePastAppointmentsList_ScrollStateChanged;
                 TelemedicinePastAppointmentsList.ScrollStateChanged += TelemedicinePastAppointmentsList_ScrollStateChanged;
+                _telemedicinePastListChanged?.Dispose();
                 _telemedicinePastListChanged = _teleMedicineViewModel.WeakSubscribe(() => _teleMedicineViewModel.GroupedTelemedicinePast, (sender, eventArgs) =>
                  {
                      OrderedPastAppointmentList();

@@ -99,6 +99,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                     TelemedicineUpcomingAppointmentsList.Scroll += TelemedicineUpcomingAppointmentsList_Scroll;
                     TelemedicineUpcomingAppointmentsList.ScrollStateChanged -= TelemedicineUpcomingAppointmentsList_ScrollStateChanged;
                     TelemedicineUpcomingAppointmentsList.ScrollStateChanged += TelemedicineUpcomingAppointmentsList_ScrollStateChanged;
+                    _telemedicineUpcomingListChanged?.Dispose();
                     _telemedicineUpcomingListChanged = _teleMedicineViewModel.WeakSubscribe(() => _teleMedicineViewModel.GroupedTelemedicineUpcoming,
                            (sender, eventArgs) =>
                            {

@@ -141,39 +141,47 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
             try
             {
 
+                _clinicalPatientDemographicsChanged?.Dispose();
                 _clinicalPatientDemographicsChanged = ViewModel.WeakSubscribe(() => ViewModel.PatientClinicalDemographics, (sender, eventArgs) =>
                 {
                     BindPatientDemographicsList();
                 });
 
+                _clinicalAssesmentsChanged?.Dispose();
                 _clinicalAssesmentsChanged = ViewModel.WeakSubscribe(() => ViewModel.ClinicalAssesmentsDetailList, (sender, eventArgs) =>
                 {
                     BindClinicalBodyPartList();
                 });
 
+                _futureAppointmentChanged?.Dispose();
                 _futureAppointmentChanged = ViewModel.WeakSubscribe(() => ViewModel.ClinicalUpcomingAppointmentList, (sender, eventArgs) =>
                 {
                     BindFutureAppointmentList();
                 });
 
+                _pastAppointmentChanged?.Dispose();
                 _pastAppointmentChanged = ViewModel.WeakSubscribe(() => ViewModel.ClinicalPastAppointmentList, (sender, eventArgs) =>
                 {
                     BindPastAppointmentList();
                 });
 
+                _AppointmentCountChanged?.Dispose();
                 _AppointmentCountChanged = ViewModel.WeakSubscribe(() => ViewModel.ClinicalAppointmentCounts, (sender, eventArgs) =>
                 {
                     BindAppointmenCountList();
                 });
+                _clinicalMedicationsChanged?.Dispose();
                 _clinicalMedicationsChanged = ViewModel.WeakSubscribe(() => ViewModel.ClinicalAllergyMedicationCaseMemo, (sender, eventArgs) =>
                 {
                     BindMedications();
                 });
 
+                _clinicalAppointmentTypeChanged?.Dispose();
                 _clinicalAppointmentTypeChanged = ViewModel.WeakSubscribe(() => ViewModel.AppointmentTypeList, (sender, eventArgs) =>
                 {
                     BindAppointmentTypeFilter();
                 });
+                _clinicalProviderTypeChanged?.Dispose();
                 _clinicalProviderTypeChanged = ViewModel.WeakSubscribe(() => ViewModel.ProvidersTypeList, (sender, eventArgs) =>
                 {
                     BindProviderTypeFilter();

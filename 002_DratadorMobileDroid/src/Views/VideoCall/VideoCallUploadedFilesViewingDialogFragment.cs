@@ -989,6 +989,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
         public override void OnResume()
         {
             base.OnResume();
+            _uploadedFilesChanged?.Dispose();
             _uploadedFilesChanged = ViewModel.WeakSubscribe<PatientUploadDocuments>(() => ViewModel.PatientUploadedDocuments, (sender, eventArgs) =>
             {
                 BindVideoCallUploadedFilesList();

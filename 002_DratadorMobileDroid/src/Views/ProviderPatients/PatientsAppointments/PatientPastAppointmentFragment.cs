@@ -79,6 +79,7 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients.PatientsAppointments
         public override void OnResume()
         {
             base.OnResume();
+            _patientPastAppointmentChanged?.Dispose();
             _patientPastAppointmentChanged = _providerPatientAppointmentViewModel.WeakSubscribe(() => _providerPatientAppointmentViewModel.ProviderPatientPastAppointmentList, (sender, eventArgs) =>
             {
                 if (!isDataLoaded)

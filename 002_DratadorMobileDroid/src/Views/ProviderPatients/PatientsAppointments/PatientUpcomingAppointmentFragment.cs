@@ -80,6 +80,7 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients.PatientsAppointments
         public override void OnResume()
         {
             base.OnResume();
+            _patientUpcomingAppointmentChanged?.Dispose();
             _patientUpcomingAppointmentChanged = _providerPatientAppointmentViewModel.WeakSubscribe(() => _providerPatientAppointmentViewModel.ProviderPatientUpcomingAppointmentList,
                                           (sender, eventArgs) =>
                                           {
