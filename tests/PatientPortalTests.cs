@@ -309,6 +309,20 @@ namespace Dratador.Tests
         }
 
         [Fact]
+        public async Task I6_AnAllergysEditedDescriptionIsSaved()
+        {
+            await SignInSkippingPin("jdoe");
+            await Open<PatientProfileHistoryViewModel>();
+            Session.Set("PatientConditions", "4");
+            await Session.Call("NavigateToAddOrModifyConditions", "null", "null", "PatientAllergiesList[0]");
+            Assert.Equal("Penicillin", Session.Get("PatientConditionsName"));
+            Session.Set("PatientConditionDescription", "Rash and hives");
+            await Session.Call("SavePatientAllergiesConditions");
+            Assert.Equal("Saved Successfully", LastAlert);
+            Assert.Contains("\"Description\":\"Rash and hives\"", Sent("/UpdatePatientAllergies"));
+        }
+
+        [Fact]
         public async Task I7_DemographicsShowAndUpdateTheAddress()
         {
             await SignInSkippingPin("jdoe");

@@ -179,6 +179,20 @@ namespace Dratador.Tests
         }
 
         [Fact]
+        public async Task H7_InviteAPatientOnline()
+        {
+            await SignInAndOpen<InviteViewModel>();
+            Session.Set("PatientName", "Ann Lee");
+            Session.Set("PatientEmail", "ann.lee@example.com");
+            Session.Set("PatientPhoneNumber", "5550100404");
+            Session.Set("AppointmentDate", "07-01-2026");
+            // The Online choice alone.
+            Constants.IsPatientOnline = true;
+            Assert.Equal(true, await Session.Call("SendInviteRequest"));
+            Assert.Contains("\"GeneralAppointmentType\":1", Sent("/Admin/SaveAppointmentRequestLatest"));
+        }
+
+        [Fact]
         public async Task H7_InviteChecksEmailPhoneAndInPerson()
         {
             await SignInAndOpen<InviteViewModel>();
