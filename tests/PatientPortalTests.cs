@@ -110,6 +110,40 @@ namespace Dratador.Tests
         }
 
         [Fact]
+        public async Task I3_NearbyLocationsOnAPhoneWithADecimalCommaSendTheCoordinatesWithAPoint()
+        {
+            await SignInSkippingPin("jdoe");
+            await Open<ScheduleAnAppointmentViewModel>();
+            ChooseKnee();
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                await Session.Call("NavigateToLocationForAppointment", "39.78", "-89.65");
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Contains(Api.Received, r => r.Path.EndsWith("/PatientPortal/GetPatientNearestLocations") && r.QueryString.Contains("Latitude=39.78&Longitude=-89.65"));
+            Assert.Contains("Main Street Clinic", Json(Session.Get("Locations")));
+        }
+
+        [Fact]
+        public async Task I3_NearbyLocationSearchSendsTextWithAnAmpersandWhole()
+        {
+            await SignInSkippingPin("jdoe");
+            await Open<ScheduleAnAppointmentViewModel>();
+            ChooseKnee();
+            await Session.Call("NavigateToLocationForAppointment", "39.78", "-89.65");
+            Session.Set("PatientLocationNameSearchString", "Main & Elm");
+            System.Func<string> searched = () => Api.Received.Where(r => r.Path.EndsWith("/PatientPortal/GetPatientNearestLocations"))
+                .Select(r => System.Web.HttpUtility.ParseQueryString(r.QueryString)["LocationSearchString"]).LastOrDefault();
+            await WaitUntil(() => !string.IsNullOrEmpty(searched()));
+            Assert.Equal("Main & Elm", searched());
+        }
+
+        [Fact]
         public async Task I3_RequestAnInPersonVisitAtANearbyLocation()
         {
             await SignInSkippingPin("jdoe");
