@@ -78,7 +78,7 @@ namespace Dratador.Mobile.Core.ViewModels
                         // Convert.ToDateTime parses using the current culture. The output uses a
                         // numeric month/day/year date and a 12-hour time with an AM/PM marker, and
                         // an empty source gives an empty string.
-                        AppointmentDate = !string.IsNullOrEmpty(_viewModelParams.ScheduleParams.AppointmentStartDate) ? Convert.ToDateTime(_viewModelParams.ScheduleParams.AppointmentStartDate).ToString("MM/dd/yyyy") : string.Empty;
+                        AppointmentDate = !string.IsNullOrEmpty(_viewModelParams.ScheduleParams.AppointmentStartDate) ? Convert.ToDateTime(_viewModelParams.ScheduleParams.AppointmentStartDate).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) : string.Empty;
                         AppointmentStartTime = !string.IsNullOrEmpty(_viewModelParams.ScheduleParams.AppointmentStartDate) ? Convert.ToDateTime(_viewModelParams.ScheduleParams.AppointmentStartDate).ToString("hh:mm tt") : string.Empty;
                         AppointmentEndTime = !string.IsNullOrEmpty(_viewModelParams.ScheduleParams.AppointmentEndDate) ? Convert.ToDateTime(_viewModelParams.ScheduleParams.AppointmentEndDate).ToString("hh:mm tt") : string.Empty;
                         CasetypeNumber = _viewModelParams.ScheduleParams.LynxId;
@@ -105,7 +105,7 @@ namespace Dratador.Mobile.Core.ViewModels
                         DOB = _viewModelParams.TelMedScheduleParams.DOB.Value.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
                         Gender = _viewModelParams.TelMedScheduleParams.Gender;
                         AppointmentType = _viewModelParams.TelMedScheduleParams.AppointmentType;
-                        AppointmentDate = _viewModelParams.TelMedScheduleParams.AppointmentStartDate.Value.ToString("MM/dd/yyyy");
+                        AppointmentDate = _viewModelParams.TelMedScheduleParams.AppointmentStartDate.Value.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
                         AppointmentStartTime = _viewModelParams.TelMedScheduleParams.AppointmentStartDate.Value.ToString("hh:mm tt");
                         AppointmentEndTime = _viewModelParams.TelMedScheduleParams.AppointmentEndDate.Value.ToString("hh:mm tt");
                         CasetypeNumber = _viewModelParams.TelMedScheduleParams.LynxId;
@@ -818,8 +818,8 @@ namespace Dratador.Mobile.Core.ViewModels
             {
                 RescheduleAppointmentPostData data = new RescheduleAppointmentPostData()
                 {
-                    StartDateTime = DateTime.ParseExact(startTime, "MM-dd-yyyy hh:mm tt", null),
-                    EndDateTime = DateTime.ParseExact(endTime, "MM-dd-yyyy hh:mm tt", null),
+                    StartDateTime = DateTime.ParseExact(startTime, "MM-dd-yyyy hh:mm tt", CultureInfo.InvariantCulture),
+                    EndDateTime = DateTime.ParseExact(endTime, "MM-dd-yyyy hh:mm tt", CultureInfo.InvariantCulture),
                     AppointmentId = Convert.ToInt32(VideoChatModel.AppointmentId),
                     Reason = ReasonForRescheduleAppointment,
                     CreatedBy = Convert.ToInt64(UserAccount.MemberId)

@@ -61,7 +61,7 @@ namespace Dratador.Mobile.Droid.Views
             var dateOfBirth = view.FindViewById<TextView>(Resource.Id.ea_date_of_birth);
             dateOfBirth.Click += (s, e) => ExternalDictationFragment.DatePickerFragment.NewInstance(date =>
             {
-                ViewModel.DOB = date.ToString("MM/dd/yyyy");
+                ViewModel.DOB = date.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 dateOfBirth.Text = ViewModel.DOB;
             }).Show(FragmentManager, ExternalDictationFragment.DatePickerFragment.TAG);
 

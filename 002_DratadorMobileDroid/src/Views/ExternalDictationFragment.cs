@@ -59,7 +59,7 @@ namespace Dratador.Mobile.Droid.Views
             _dateOfBirth = view.FindViewById<TextView>(Resource.Id.ea_date_of_birth);
             _dateOfBirth.Click += (s, e) => DatePickerFragment.NewInstance(date =>
             {
-                ViewModel.DOB = date.ToString("MM/dd/yyyy");
+                ViewModel.DOB = date.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 _dateOfBirth.Text = ViewModel.DOB;
             }).Show(FragmentManager, DatePickerFragment.TAG);
 

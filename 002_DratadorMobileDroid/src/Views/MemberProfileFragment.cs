@@ -200,7 +200,7 @@ namespace Dratador.Mobile.Droid.Views
 
                 userLastName.Text = ViewModel.MemberProfileInfo.LastName;
                 userLastName.SetSelection(userLastName.Text.Length);
-                userDateOfBirthText.Text = ViewModel.MemberProfileInfo.DOB?.ToString("dd/MM/yyyy");
+                userDateOfBirthText.Text = ViewModel.MemberProfileInfo.DOB?.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                 useremailText.Text = ViewModel.MemberProfileInfo.Email;
                 userPhonenumber.Text = ViewModel.MemberProfileInfo.AppPhoneNo;
 

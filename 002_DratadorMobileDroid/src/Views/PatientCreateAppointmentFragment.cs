@@ -188,7 +188,7 @@ namespace Dratador.Mobile.Droid.Views
                 clickedButton.Background = drawable;
 
                 string AppointmentDate = _viewModel.AppointmentDate;
-                AppointmentDate = Convert.ToDateTime(AppointmentDate).ToString("MM/dd/yyyy");
+                AppointmentDate = Convert.ToDateTime(AppointmentDate, System.Globalization.CultureInfo.InvariantCulture).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
                 _viewModel.AppointmentTimeSlot = appointmentStartTime;
                 //Getting appointment full date and time ie Appointment Start date and time
@@ -198,10 +198,10 @@ namespace Dratador.Mobile.Droid.Views
                 DateTime appointmentEndDate = appointmentStartDate.AddMinutes(15);
 
                 //Converting the Appointment Start time in 24 hour format HH:mm:ss
-                string AppointmentStartDateTime = appointmentStartDate.ToString("HH:mm:ss");
+                string AppointmentStartDateTime = appointmentStartDate.ToString("HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 
                 //Converting the Appointment End time in 24 hour format HH:mm:ss
-                string AppointmentEndDateTime = appointmentEndDate.ToString("HH:mm:ss");
+                string AppointmentEndDateTime = appointmentEndDate.ToString("HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 
                 Task.Run(async () =>
                 {

@@ -166,7 +166,7 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
                 PatientText.Text = string.IsNullOrEmpty(episodeSurgery.Member.DisplayName) ? "-NA-" : episodeSurgery.Member.DisplayName;
                 Location.Text = string.IsNullOrEmpty(episodeSurgery.Location.Name) ? "-NA-" : episodeSurgery.Location.Name;
 
-                string ScheduledDate = episodeSurgery.ScheduledDate?.ToString("yyyy/MM/dd");
+                string ScheduledDate = episodeSurgery.ScheduledDate?.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
                 ReportImage.Click -= (objSender, eArgs) => ReportBtn_ViewPdfClick(objSender, eArgs, episodeSurgery.EpisodeId, episodeSurgery.PatientId, ScheduledDate, episodeSurgery.Member.MemberId, episodeSurgery.EpisodeAudioTranscriptionId);
                 ReportImage.Click += (objSender, eArgs) => ReportBtn_ViewPdfClick(objSender, eArgs, episodeSurgery.EpisodeId, episodeSurgery.PatientId, ScheduledDate, episodeSurgery.Member.MemberId, episodeSurgery.EpisodeAudioTranscriptionId);
                 return convertView;

@@ -177,7 +177,7 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
                     Time.Text = episodeAppointmentRequest.AppointmentStartTime.ToString("hh:mm tt") + " - " + episodeAppointmentRequest.AppointmentEndTime.ToString("hh:mm tt");
                 }
                 PatientName.Text = string.IsNullOrEmpty(episodeAppointmentRequest.StatusesName) ? "-NA-" : episodeAppointmentRequest.StatusesName;
-                string AppointmentDate = episodeAppointmentRequest.ApoointmentDate?.ToString("yyyy/MM/dd");
+                string AppointmentDate = episodeAppointmentRequest.ApoointmentDate?.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
 
 
                 ReportImage.Click -= (objSender, eArgs) => ReportBtn_ViewPdfClick(objSender, eArgs, episodeAppointmentRequest.EpisodeId, episodeAppointmentRequest.PatientId, AppointmentDate, (int?)episodeAppointmentRequest.ProviderId, episodeAppointmentRequest.EpisodeAudioTranscriptionId);

@@ -65,7 +65,7 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
                 Toast.MakeText(Activity, "Please select the date and time.", ToastLength.Short).Show();
                 return;
             }
-            var day = _date.Value.ToString("MM/dd/yyyy");
+            var day = _date.Value.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
             Dismiss();
             await SendAsync(day + " " + _startSpinner.SelectedItem, day + " " + _endSpinner.SelectedItem);
         }

@@ -127,7 +127,7 @@ namespace Dratador.Mobile.Droid.Views.QuickAppointment
             var text = view.FindViewById<TextView>(id);
             text.Click += (s, e) => CustomDatePicker.NewInstance(date =>
             {
-                text.Text = date.ToString("MM/dd/yyyy");
+                text.Text = date.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 set(text.Text);
             }).Show(FragmentManager, CustomDatePicker.TAG);
             return text;

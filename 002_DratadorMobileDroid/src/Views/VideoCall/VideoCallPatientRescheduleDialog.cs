@@ -347,7 +347,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
             {
                 var fragment = CustomDatePicker.NewInstance(delegate (DateTime time)
                 {
-                    preferedDate.Text = time.ToString("MM-dd-yyyy");
+                    preferedDate.Text = time.ToString("MM-dd-yyyy", System.Globalization.CultureInfo.InvariantCulture);
                     DateChange(time);
                 });
 

@@ -396,7 +396,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
             {
                 var frag = CustomDatePicker.NewInstance(delegate (DateTime time)
                 {
-                    preferedDate.Text = time.ToString("MM-dd-yyyy");
+                    preferedDate.Text = time.ToString("MM-dd-yyyy", System.Globalization.CultureInfo.InvariantCulture);
                     DateChange(time);
                 });
                 frag.IsPreviousDateEnable = false;
