@@ -48,6 +48,23 @@ namespace Dratador.Tests
         }
 
         [Fact]
+        public async Task E2_ClaimTotalIsRightOnAPhoneWithACommaDecimalSeparator()
+        {
+            await SignInSkippingPin();
+            await Session.Back();
+            await Session.Call("ShowBillingClaims");
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            try
+            {
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                ((BillingClaimViewModel)Session.Current).BillingClaims[0].ClaimClick.Execute(null);
+                await Session.SettleAsync();
+            }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+            Assert.Equal("Total - $570", Session.Get("CptChargeTotal"));
+        }
+
+        [Fact]
         public async Task E1_ApproveAndRejectSendOneRequestPerClaim()
         {
             await SignInSkippingPin();
