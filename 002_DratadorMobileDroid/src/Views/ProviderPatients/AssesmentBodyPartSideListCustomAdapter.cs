@@ -104,78 +104,52 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
 
                 if (!VH.AssessmentArrowRightIcon.HasOnClickListeners)
                 {
-                    VH.AssessmentArrowRightIcon.Click += delegate
-                    {
-                        var clickedPosition = VH.AdapterPosition;
-                        if (clickedPosition == RecyclerView.NoPosition)
-                            return;
-                        Task.Run(async () =>
-                        {
-                            await _assessmentFetchLock.WaitAsync();
-                            try
-                            {
-                                var _providerPatientAssesment = _providerPatientAssesmentBodyPartSides[clickedPosition];
-
-                                var ProviderPatientAssesmentBodyPartSideDetails = new ProviderPatientAssesment();
-
-                                _providerPatientAssessmentsViewModel.AppointmentDate = null;
-                                _providerPatientAssessmentsViewModel.BodyPartId = Convert.ToInt64(_providerPatientAssesment.BodyPartId);
-                                _providerPatientAssessmentsViewModel.BodyPartSideId = Convert.ToInt64(_providerPatientAssesment.BodyParSideId);
-                                _providerPatientAssessmentsViewModel.ItemsPerPage = 2;
-                                await _providerPatientAssessmentsViewModel.GetProviderPatientAssesments(true);
-                            }
-                            finally
-                            {
-                                _assessmentFetchLock.Release();
-                            }
-
-                            _providerPatientAssessmentsFragment._thisActivity.RunOnUiThread(() =>
-                              {
-                                  _providerPatientAssessmentsFragment.assesmentBodyPartSideListCustomAdapter.NotifyItemChanged(clickedPosition);
-                              });
-                        });
-                    };
+                    VH.AssessmentArrowRightIcon.Click += delegate { LoadAssessmentPage(VH, true); };
                 }
 
                 if (!VH.AssessmentArrowLeftIcon.HasOnClickListeners)
                 {
-                    VH.AssessmentArrowLeftIcon.Click += delegate
-                    {
-                        var clickedPosition = VH.AdapterPosition;
-                        if (clickedPosition == RecyclerView.NoPosition)
-                            return;
-                        Task.Run(async () =>
-                        {
-                            await _assessmentFetchLock.WaitAsync();
-                            try
-                            {
-                                var _providerPatientAssesment = _providerPatientAssesmentBodyPartSides[clickedPosition];
-
-                                var ProviderPatientAssesmentBodyPartSideDetails = new ProviderPatientAssesment();
-
-                                _providerPatientAssessmentsViewModel.AppointmentDate = null;
-                                _providerPatientAssessmentsViewModel.BodyPartId = Convert.ToInt64(_providerPatientAssesment.BodyPartId);
-                                _providerPatientAssessmentsViewModel.BodyPartSideId = Convert.ToInt64(_providerPatientAssesment.BodyParSideId);
-                                _providerPatientAssessmentsViewModel.ItemsPerPage = 2;
-                                await _providerPatientAssessmentsViewModel.GetProviderPatientAssesments(false);
-                            }
-                            finally
-                            {
-                                _assessmentFetchLock.Release();
-                            }
-
-                            _providerPatientAssessmentsFragment._thisActivity.RunOnUiThread(() =>
-                            {
-                                _providerPatientAssessmentsFragment.assesmentBodyPartSideListCustomAdapter.NotifyItemChanged(clickedPosition);
-                            });
-                        });
-                    };
+                    VH.AssessmentArrowLeftIcon.Click += delegate { LoadAssessmentPage(VH, false); };
                 }
             }
             catch (Exception ex)
             {
                 _providerPatientAssessmentsViewModel.PostException(ex);
             }
-        }           
+        }
+
+        /// <summary>
+        /// An arrow tap loads the next (or previous) page of assessments for the row the holder
+        /// shows when tapped, one fetch at a time, and then redraws that row.
+        /// </summary>
+        private void LoadAssessmentPage(AssessmentBodyPartSideViewHolder VH, bool loadNextPage)
+        {
+            var clickedPosition = VH.AdapterPosition;
+            if (clickedPosition == RecyclerView.NoPosition)
+                return;
+            Task.Run(async () =>
+            {
+                await _assessmentFetchLock.WaitAsync();
+                try
+                {
+                    var _providerPatientAssesment = _providerPatientAssesmentBodyPartSides[clickedPosition];
+
+                    _providerPatientAssessmentsViewModel.AppointmentDate = null;
+                    _providerPatientAssessmentsViewModel.BodyPartId = Convert.ToInt64(_providerPatientAssesment.BodyPartId);
+                    _providerPatientAssessmentsViewModel.BodyPartSideId = Convert.ToInt64(_providerPatientAssesment.BodyParSideId);
+                    _providerPatientAssessmentsViewModel.ItemsPerPage = 2;
+                    await _providerPatientAssessmentsViewModel.GetProviderPatientAssesments(loadNextPage);
+                }
+                finally
+                {
+                    _assessmentFetchLock.Release();
+                }
+
+                _providerPatientAssessmentsFragment._thisActivity.RunOnUiThread(() =>
+                {
+                    _providerPatientAssessmentsFragment.assesmentBodyPartSideListCustomAdapter.NotifyItemChanged(clickedPosition);
+                });
+            });
+        }
     }
 }
