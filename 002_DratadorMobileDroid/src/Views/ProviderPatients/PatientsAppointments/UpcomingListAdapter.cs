@@ -54,8 +54,8 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients.PatientsAppointments
                 {
                     string img = appointmentInfo.ProviderPhoto.Trim();
                     ImageService.Instance.LoadUrl(img)
-                               .LoadingPlaceholder("https://i.stack.imgur.com/l60Hf.png", ImageSource.Filepath)
-                               .ErrorPlaceholder("https://i.stack.imgur.com/l60Hf.png", ImageSource.Filepath)
+                               .LoadingPlaceholder("https://i.stack.imgur.com/l60Hf.png", ImageSource.Url)
+                               .ErrorPlaceholder("https://i.stack.imgur.com/l60Hf.png", ImageSource.Url)
                                .Retry(3, 200)
                                .DownSample(width: 300, height: 300)
                                .Into(viewHolder.UpcomingMemberProfileImage); /*load async image*/
