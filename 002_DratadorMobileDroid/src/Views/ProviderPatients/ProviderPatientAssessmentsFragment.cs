@@ -79,6 +79,12 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
                 (sender, eventArgs) => BindPatientBodyPartsList(true));
             BindPatientBodyPartsList(false);
         }
+        public override void OnPause()
+        {
+            _bodyPartsListChanged?.Dispose();
+            _bodyPartsListChanged = null;
+            base.OnPause();
+        }
         private void BindPatientBodyPartsList(bool isInitialLoad)
         {
             if (ViewModel.ProviderPatientAssesmentBodyPartList != null &&
