@@ -112,11 +112,11 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
             }
         }
 
-        private void AssesmentsLayout_Click(object sender, EventArgs e)
+        private async void AssesmentsLayout_Click(object sender, EventArgs e)
         {
             try
             {
-                Task.Run(async () =>
+                await Task.Run(async () =>
                 {
                     await ViewModel.NavigateToPatientAssessmentsViewModel();
                 });
@@ -128,11 +128,11 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
             }
         }
 
-        private void AppointmentLayout_Click(object sender, EventArgs e)
+        private async void AppointmentLayout_Click(object sender, EventArgs e)
         {
             try
             {
-                Task.Run(async () =>
+                await Task.Run(async () =>
                 {
                     await ViewModel.NavigateToPatientAppointmentsViewModel();
                 });
@@ -144,11 +144,11 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
             }
         }
 
-        private void DocumentLayout_Click(object sender, EventArgs e)
+        private async void DocumentLayout_Click(object sender, EventArgs e)
         {
             try
             {
-                ViewModel.NavigateToPatientDocumentsViewModel();
+                await ViewModel.NavigateToPatientDocumentsViewModel();
             }
             catch (Exception ex)
             {
@@ -156,11 +156,11 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
             }
         }
 
-        private void CareTeamLayout_Click(object sender, EventArgs e)
+        private async void CareTeamLayout_Click(object sender, EventArgs e)
         {
             try
             {
-                Task.Run(async () =>
+                await Task.Run(async () =>
                 {
                     await ViewModel.NavigateToPatientCareTeamViewModel();
                 });
