@@ -78,6 +78,13 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
             BindPatientDocumentHeaderList(false);
         }
 
+        public override void OnPause()
+        {
+            _patientDocumentListHeaderChanged?.Dispose();
+            _patientDocumentListHeaderChanged = null;
+            base.OnPause();
+        }
+
         #endregion
 
         #region --------------- Private methods ---------------
@@ -283,7 +290,15 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
                             var selectedDocument = patientDocumentItemHolder.Document;
                             Task.Run(async () =>
                             {
-                                EpisodeDocument fileInfo = await _providerPatientDocumentsViewModel.GetPatientDocumentFile(selectedDocument.PhysicalFileName);
+                                EpisodeDocument fileInfo = null;
+                                try
+                                {
+                                    fileInfo = await _providerPatientDocumentsViewModel.GetPatientDocumentFile(selectedDocument.PhysicalFileName);
+                                }
+                                catch (Exception ex)
+                                {
+                                    _providerPatientDocumentsViewModel.PostException(ex);
+                                }
                                 _providerPatientDocumentsFragment._thisActivity.RunOnUiThread(() =>
                                 {
                                     if (fileInfo != null && !string.IsNullOrEmpty(fileInfo.Base64Content))
