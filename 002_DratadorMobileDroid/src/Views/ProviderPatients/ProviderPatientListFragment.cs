@@ -521,9 +521,14 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
 
                 Task.Run(async () =>
                 {
+                    try
                     {
                         ProviderPatient providerPatient = _patientList[position];
                         await _providerPatientListViewModel.NavigateToPatientOverviewViewModel(providerPatient);
+                    }
+                    catch (Exception ex)
+                    {
+                        _providerPatientListViewModel.PostException(ex);
                     }
                 });
             }
