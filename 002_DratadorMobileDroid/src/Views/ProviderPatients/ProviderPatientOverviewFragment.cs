@@ -179,8 +179,15 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
                 var position = _providerPatientOverviewFragment.mRecyclerView.GetChildAdapterPosition((View)sender);
                 Task.Run(async () =>
                 {
-                    var _pastcase = EpisodesList[position];
-                    await _providerPatientOverviewViewModel.NavigateToPatientCaseDetailsViewModel(_pastcase);
+                    try
+                    {
+                        var _pastcase = EpisodesList[position];
+                        await _providerPatientOverviewViewModel.NavigateToPatientCaseDetailsViewModel(_pastcase);
+                    }
+                    catch (Exception ex)
+                    {
+                        _providerPatientOverviewViewModel.PostException(ex);
+                    }
                 });
             }
             catch (Exception ex)
