@@ -128,7 +128,7 @@ namespace Dratador.Mobile.Droid.Views
         {
             return this.ViewModel.WeakSubscribe(() => ViewModel.Locations, (sender, eventArgs) =>
             {
-                if (ViewModel.Locations != null && ViewModel.Locations.LocationList.Count > 0)
+                if (ViewModel.Locations != null)
                 {
                     locationlist = ViewModel.Locations.LocationList;
                     BindProvidersLocationListView();
@@ -189,7 +189,7 @@ namespace Dratador.Mobile.Droid.Views
                 ProviderLocationDistance = convertView.FindViewById<TextView>(Resource.Id.provider_locationdistance);
                 ProviderLocationCityZip = convertView.FindViewById<TextView>(Resource.Id.provider_citystatezip);
 
-                ProviderLocationName.Text = !string.IsNullOrEmpty(_providerLocatonList[position].Name.Trim()) ? ProviderLocationName.Text = _providerLocatonList[position].Name : "-NA-";
+                ProviderLocationName.Text = !string.IsNullOrEmpty(_providerLocatonList[position].Name?.Trim()) ? ProviderLocationName.Text = _providerLocatonList[position].Name : "-NA-";
                 ProviderLocationAddress.Text = !string.IsNullOrEmpty((_providerLocatonList[position].Address)) ? ProviderLocationAddress.Text = _providerLocatonList[position].Address : "-NA-";
                 double? Distance = _providerLocatonList[position].DistanceInMiles;
                 double? DistanceInMiles = null;
