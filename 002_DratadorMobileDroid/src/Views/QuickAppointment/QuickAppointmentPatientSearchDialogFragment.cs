@@ -28,6 +28,10 @@ namespace Dratador.Mobile.Droid.Views.QuickAppointment
         private Button CreateNewPatient;
         private TextView NoRecordsFoundText;
 
+        public QuickAppointmentPatientSearchDialogFragment()
+        {
+        }
+
         public QuickAppointmentPatientSearchDialogFragment(QuickAppointmentViewModel quickAppointmentViewModel, QuickAppointmentFragment quickAppointmentFragment)
         {
             _quickAppointmentViewModel = quickAppointmentViewModel;
@@ -49,6 +53,12 @@ namespace Dratador.Mobile.Droid.Views.QuickAppointment
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
+
+            if (_quickAppointmentFragment == null || _quickAppointmentViewModel == null)
+            {
+                Dismiss();
+                return;
+            }
 
             NoRecordsFoundText = (TextView)view.FindViewById(Resource.Id.NoRecordsFoundTextExisting);
 
@@ -75,7 +85,7 @@ namespace Dratador.Mobile.Droid.Views.QuickAppointment
         {
             base.OnResume();
 
-            if (_quickAppointmentViewModel.SearchedExistingPatients != null)
+            if (_quickAppointmentViewModel != null && _quickAppointmentViewModel.SearchedExistingPatients != null)
             {
                 BindSearchForExistingPatient();
             }
