@@ -51,6 +51,7 @@ namespace Dratador.Mobile.Droid.Views
         ScheduleFragment scheduleFragment;
 
         private bool IsRecordingCanceled;
+        private volatile bool isSavingOnStop;
         private MainActivity _thisActivity;
         private OTPActivity _oTPActivity;
 
@@ -378,11 +379,13 @@ namespace Dratador.Mobile.Droid.Views
                             {
                                 Dialog.Dismiss();
                             }
+                            isSavingOnStop = true;
                             Task.Run(async () =>
                             {
                                 await StopAndSaveRecording(Convert.ToInt32(DictationRecordStatus.Paused));
 
                                 ReleaseObject();
+                                isSavingOnStop = false;
                             });
                             return;
                         }
@@ -425,7 +428,7 @@ namespace Dratador.Mobile.Droid.Views
                     builder.Show();
                 }
             }
-            else
+            else if (!isSavingOnStop)
             {
                 ReleaseObject();
             }
