@@ -77,6 +77,7 @@ namespace Dratador.Mobile.Droid.Views
             {
                 var msg = string.Empty;
 
+                ViewModel.BodyPartIds = string.Empty;
                 if (selectedbodyPartList != null && selectedbodyPartList.Count > 0)
                 {
                     msg = selectedbodyPartList != null ? String.Join(", ", selectedbodyPartList.Select(s => s.Name).ToArray()) : string.Empty;
@@ -98,6 +99,7 @@ namespace Dratador.Mobile.Droid.Views
             try 
             {
                 var msg = string.Empty;
+                ViewModel.SpecialityIds = string.Empty;
                 if (providerSpecalitiy != null && providerSpecalitiy.Count > 0)
                 {
                     msg = providerSpecalitiy != null ? String.Join(", ", providerSpecalitiy.Select(s => s.Name).ToArray()) : string.Empty;
