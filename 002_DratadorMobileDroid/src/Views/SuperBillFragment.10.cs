@@ -70,10 +70,12 @@ namespace Dratador.Mobile.Droid.Views
 
             public async Task SaveTreatmentPlan()
             {
+                bool saveStarted = false;
                 try
                 {
                     if(!isSaveInProgress || isSaveAll)
                     {
+                        saveStarted = true;
                         isSaveInProgress = true;                
                         if (_superbillFragment.ViewModel.SuperBillPlannedAppointments == null)
                             _superbillFragment.ViewModel.SuperBillPlannedAppointments = new SuperBillPlannedAppointments();
@@ -140,7 +142,8 @@ namespace Dratador.Mobile.Droid.Views
                 }
                 finally
                 {
-                    isSaveInProgress = false;
+                    if (saveStarted)
+                        isSaveInProgress = false;
                 }
             }
 
@@ -254,10 +257,12 @@ namespace Dratador.Mobile.Droid.Views
 
             public async Task SaveNotes()
             {
+                bool saveStarted = false;
                 try
                 {
                     if (!isSaveInProgress || isSaveAll)
                     {
+                        saveStarted = true;
                         _superbillFragment.ViewModel.SupBillWorkState.Notes = _superbillFragment.NoteSpeechToTextEditText.Text.Trim();
                         isSaveInProgress = true;
                         await _superbillFragment.ViewModel.SaveSuperBill(_superbillFragment.ViewModel.SupBillWorkState.Notes, _superbillFragment.selectedTab);
@@ -271,7 +276,8 @@ namespace Dratador.Mobile.Droid.Views
                 }
                 finally
                 {
-                    isSaveInProgress = false;
+                    if (saveStarted)
+                        isSaveInProgress = false;
                 }
             }
 
@@ -361,10 +367,12 @@ namespace Dratador.Mobile.Droid.Views
 
             public async Task SaveVisitActivityTreatmentSummary()
             {
+                bool saveStarted = false;
                 try
                 {
                     if (!isSaveInProgress || isSaveAll)
                     {
+                        saveStarted = true;
                         isSaveInProgress = true;
                         TreatmentSummary treatmentSummary = new TreatmentSummary();
                         List<Treatment> treatmentsList = new List<Treatment>();
@@ -435,7 +443,8 @@ namespace Dratador.Mobile.Droid.Views
                 }
                 finally
                 {
-                    isSaveInProgress = false;
+                    if (saveStarted)
+                        isSaveInProgress = false;
                 }
             }
 
