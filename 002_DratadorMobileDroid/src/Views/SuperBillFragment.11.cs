@@ -240,21 +240,22 @@ namespace Dratador.Mobile.Droid.Views
 
                 DisplaySeletedBodyParts(chiefComplaintBodyPart, selectedtextBodyParts);
 
-                Ch_left.CheckedChange -= (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
-                Ch_Right.CheckedChange -= (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
-                Ch_both.CheckedChange -= (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
-                Ch_bilateral.CheckedChange -= (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
-                Ch_na.CheckedChange -= (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
+                EventHandler<CompoundButton.CheckedChangeEventArgs> sideCheckedChangeHandler = (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
+                Ch_left.CheckedChange -= sideCheckedChangeHandler;
+                Ch_Right.CheckedChange -= sideCheckedChangeHandler;
+                Ch_both.CheckedChange -= sideCheckedChangeHandler;
+                Ch_bilateral.CheckedChange -= sideCheckedChangeHandler;
+                Ch_na.CheckedChange -= sideCheckedChangeHandler;
 
                 diagnosis_code.Click -= (editSender, evg) => { Diagnosis_code_Click(editSender, evg, chiefComplaintBodyPart.Id, position); };
                 diagnosis_code.TextChanged -= Diagnosis_code_TextChanged;
 
 
-                Ch_left.CheckedChange += (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
-                Ch_Right.CheckedChange += (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
-                Ch_both.CheckedChange += (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
-                Ch_bilateral.CheckedChange += (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
-                Ch_na.CheckedChange += (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
+                Ch_left.CheckedChange += sideCheckedChangeHandler;
+                Ch_Right.CheckedChange += sideCheckedChangeHandler;
+                Ch_both.CheckedChange += sideCheckedChangeHandler;
+                Ch_bilateral.CheckedChange += sideCheckedChangeHandler;
+                Ch_na.CheckedChange += sideCheckedChangeHandler;
                 diagnosis_code.Click += (editSender, evg) => { Diagnosis_code_Click(editSender, evg, chiefComplaintBodyPart.Id, position); };
                 diagnosis_code.TextChanged += Diagnosis_code_TextChanged;
 
@@ -276,45 +277,45 @@ namespace Dratador.Mobile.Droid.Views
                     if (chiefComplaintSide.Name == Ch_left.Text && chiefComplaintSide.IsActive)
                     {
                         Ch_left.SetTypeface(Ch_left.Typeface, TypefaceStyle.Bold);
-                        Ch_left.CheckedChange -= (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
+                        Ch_left.CheckedChange -= sideCheckedChangeHandler;
                         Ch_left.Checked = true;
-                        Ch_left.CheckedChange += (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
+                        Ch_left.CheckedChange += sideCheckedChangeHandler;
                     }
 
                     if (chiefComplaintSide.Name == Ch_Right.Text && chiefComplaintSide.IsActive)
                     {
                         Ch_Right.SetTypeface(Ch_Right.Typeface, TypefaceStyle.Bold);
-                        Ch_Right.CheckedChange -= (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
+                        Ch_Right.CheckedChange -= sideCheckedChangeHandler;
 
                         Ch_Right.Checked = true;
-                        Ch_Right.CheckedChange += (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
+                        Ch_Right.CheckedChange += sideCheckedChangeHandler;
                     }
 
                     if (chiefComplaintSide.Name == Ch_both.Text && chiefComplaintSide.IsActive)
                     {
                         Ch_both.SetTypeface(Ch_Right.Typeface, TypefaceStyle.Bold);
-                        Ch_both.CheckedChange -= (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
+                        Ch_both.CheckedChange -= sideCheckedChangeHandler;
 
                         Ch_both.Checked = true;
-                        Ch_both.CheckedChange += (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
+                        Ch_both.CheckedChange += sideCheckedChangeHandler;
                     }
 
                     if (chiefComplaintSide.Name == Ch_bilateral.Text && chiefComplaintSide.IsActive)
                     {
                         Ch_bilateral.SetTypeface(Ch_Right.Typeface, TypefaceStyle.Bold);
-                        Ch_bilateral.CheckedChange -= (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
+                        Ch_bilateral.CheckedChange -= sideCheckedChangeHandler;
 
                         Ch_bilateral.Checked = true;
-                        Ch_bilateral.CheckedChange += (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
+                        Ch_bilateral.CheckedChange += sideCheckedChangeHandler;
                     }
 
                     if (chiefComplaintSide.Name == Ch_na.Text && chiefComplaintSide.IsActive)
                     {
                         Ch_na.SetTypeface(Ch_Right.Typeface, TypefaceStyle.Bold);
-                        Ch_na.CheckedChange -= (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
+                        Ch_na.CheckedChange -= sideCheckedChangeHandler;
 
                         Ch_na.Checked = true;
-                        Ch_na.CheckedChange += (checksender, evg) => { Ch_left_CheckedChange(checksender, evg, chiefComplaintBodyPart, selectedtextBodyParts); };
+                        Ch_na.CheckedChange += sideCheckedChangeHandler;
                     }
                 }
                 if (chiefComplaintBodyPart.IsSelected)
@@ -378,8 +379,8 @@ namespace Dratador.Mobile.Droid.Views
                         if (!String.IsNullOrEmpty(v.ICD10))
                         {
                             str.SetSpan(new StyleSpan(TypefaceStyle.Bold), 0, v.ICD10.Length, SpanTypes.ExclusiveExclusive);
-                            SelectedBodypart.TextFormatted = str;
                         }
+                        SelectedBodypart.TextFormatted = str;
                         selctedBodyParts.AddView(view);
 
                     }
