@@ -132,6 +132,7 @@ namespace Dratador.Mobile.Droid.Views
                                                 //Add choosen cptcode
                                                 _superBillFragment.ViewModel.SelectedSurgeryItems.Add(surgeryListResponse.Surgeries);
                                             }
+                                            RefreshSelectionAfterConfirm();
 										});
 										alert.SetButton2("No", (s, ev) =>
 										{
@@ -208,7 +209,7 @@ namespace Dratador.Mobile.Droid.Views
 
 						_superBillFragment.ViewModel.UpdateSelectedGroupedSurgeryList(_superBillFragment.ViewModel.SelectedSurgeryItems);
                         
-                            if (_SelectedSurgeryList != null && _SelectedSurgeryList.Count > 0)
+                            if (_SelectedSurgeryList != null)
 						{
 							var _selectedSurgery = _SelectedSurgeryList.Where(sg => sg.Selected).ToList();
 							if (_selectedSurgery != null && _selectedSurgery.Count > 0)
@@ -266,6 +267,7 @@ namespace Dratador.Mobile.Droid.Views
 											}
 											_superBillFragment.ViewModel.SelectedSurgeryItems.Add(surgeryListResponse.Surgeries);
 										}
+										RefreshSelectionAfterConfirm();
 									});
 									alert.SetButton2("No", (s, ev) =>
 									{
@@ -340,7 +342,7 @@ namespace Dratador.Mobile.Droid.Views
 
 						_superBillFragment.ViewModel.UpdateSelectedGroupedSurgeryList(_superBillFragment.ViewModel.SelectedSurgeryItems);
 
-						if (_SelectedSurgeryList != null && _SelectedSurgeryList.Count > 0)
+						if (_SelectedSurgeryList != null)
 						{
 							var _selectedSurgery = _SelectedSurgeryList.Where(sg => sg.Selected).ToList();
 							if (_selectedSurgery != null && _selectedSurgery.Count > 0)
@@ -395,6 +397,7 @@ namespace Dratador.Mobile.Droid.Views
 											}
 											_superBillFragment.ViewModel.SelectedSurgeryItems.Add(surgeryListResponse.Surgeries);
 										}
+										RefreshSelectionAfterConfirm();
 									});
 									alert.SetButton2("No", (s, ev) =>
 									{
@@ -469,7 +472,7 @@ namespace Dratador.Mobile.Droid.Views
 
 						_superBillFragment.ViewModel.UpdateSelectedGroupedSurgeryList(_superBillFragment.ViewModel.SelectedSurgeryItems);
 
-						if (_SelectedSurgeryList != null && _SelectedSurgeryList.Count > 0)
+						if (_SelectedSurgeryList != null)
 						{
 							var _selectedSurgery = _SelectedSurgeryList.Where(sg => sg.Selected).ToList();
 							if (_selectedSurgery != null && _selectedSurgery.Count > 0)
@@ -492,6 +495,19 @@ namespace Dratador.Mobile.Droid.Views
 				{
 					_superBillFragment.ViewModel.PostException(ex);
 				}
+			}
+
+			private void RefreshSelectionAfterConfirm()
+			{
+				var _SelectedSurgeryList = _superBillFragment.ViewModel.SelectedGroupedSurgeryLists.SelectMany(g => g.Surgeries).Where(g => g.Selected).Distinct().ToList();
+				_superBillFragment.ViewModel.SelectedSurgeryItems = _superBillFragment.ViewModel.SelectedSurgeryItems.Where(b => b.Selected).ToList();
+				_superBillFragment.ViewModel.UpdateSelectedGroupedSurgeryList(_superBillFragment.ViewModel.SelectedSurgeryItems);
+				if (_superBillFragment.VisitTreatmentSummaryTab == (int)H_Enums.VisitTreatmentSummaryTab.TreatmentRendered)
+				{
+					_samplePagerAdapter.SelectedTreatmentSummaryItemCountText_Ref.Visibility = _SelectedSurgeryList.Count > 0 ? ViewStates.Visible : ViewStates.Gone;
+					_samplePagerAdapter.SelectedTreatmentSummaryItemCountText_Ref.Text = _SelectedSurgeryList.Count + " Selected";
+				}
+				_superBillFragment.treatmentsummary_adapter.NotifyDataSetChanged();
 			}
 		}
 	}
