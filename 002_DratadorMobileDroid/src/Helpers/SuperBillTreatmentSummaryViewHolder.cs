@@ -12,6 +12,7 @@ namespace Dratador.Mobile.Droid.Helpers
         public Button setStateButton { get; private set; }
         public CheckedTextView displayName { get; private set; }
         public TextView cptPrice { get; private set; }
+        public System.EventHandler DisplayNameClick { get; set; }
 
         public SuperBillTreatmentSummaryViewHolder(View itemView) : base(itemView)
         {

@@ -45,14 +45,14 @@ namespace Dratador.Mobile.Droid.Views
 
                     if (surgeryListResponse.SurgeryHeader == CommonConstant.CHIEF_COMPLAINT)
                     {
-                        surgeryListResponse.SurgeryHeader = CommonConstant.CHIEF_COMPLAINT_DISPLAY;
+                        vh.displayName.Text = CommonConstant.CHIEF_COMPLAINT_DISPLAY;
                         vh.cptPrice.Visibility = ViewStates.Gone;
                         vh.setStateButton.Text = Android.Text.Html.FromHtml("<font color ='#ffffffff'><u>" + "Set Diagnosis" + "</u></font>").ToString();
                         vh.setStateButton.TextAlignment = Android.Views.TextAlignment.ViewEnd;
                     }
                     else if (surgeryListResponse.SurgeryHeader == CommonConstant.XRAY_STATUS)
                     {
-                        surgeryListResponse.SurgeryHeader = CommonConstant.XRAY_STATUS_DISPLAY;
+                        vh.displayName.Text = CommonConstant.XRAY_STATUS_DISPLAY;
                         vh.cptPrice.Visibility = ViewStates.Gone;
 
                         if (appointmentType == AppointmentType.TeleMedicineInitialConsult || appointmentType == AppointmentType.TeleMedicineStandardConsult)
@@ -62,7 +62,7 @@ namespace Dratador.Mobile.Droid.Views
                     }
                     else if (surgeryListResponse.SurgeryHeader == CommonConstant.PROGRESS_STATUS)
                     {
-                        surgeryListResponse.SurgeryHeader = CommonConstant.PROGRESSION_STATUS_DISPLAY;
+                        vh.displayName.Text = CommonConstant.PROGRESSION_STATUS_DISPLAY;
                         vh.cptPrice.Visibility = ViewStates.Gone;
                         vh.setStateButton.Text = Android.Text.Html.FromHtml("<font color ='#ffffffff'><u>" + "Set Progress" + "</u></font>").ToString();
                         vh.setStateButton.TextAlignment = Android.Views.TextAlignment.ViewEnd;
@@ -74,7 +74,7 @@ namespace Dratador.Mobile.Droid.Views
                     }
                     else if (surgeryListResponse.SurgeryHeader == CommonConstant.DIAGNOSIS_STATUS)
                     {
-                        surgeryListResponse.SurgeryHeader = CommonConstant.DIAGNOSIS_STATUS_DISPLAY;
+                        vh.displayName.Text = CommonConstant.DIAGNOSIS_STATUS_DISPLAY;
                         vh.cptPrice.Visibility = ViewStates.Gone;
                         vh.setStateButton.Text = Android.Text.Html.FromHtml("<font color ='#ffffffff'><u>" + "Set Diagnosis" + "</u></font>").ToString();
                         vh.setStateButton.TextAlignment = Android.Views.TextAlignment.ViewEnd;
@@ -85,7 +85,7 @@ namespace Dratador.Mobile.Droid.Views
                     }
                     else if (surgeryListResponse.SurgeryHeader == CommonConstant.PREAUTH_STATUS)
                     {
-                        surgeryListResponse.SurgeryHeader = CommonConstant.PREAUTH_STATUS_DISPLAY;
+                        vh.displayName.Text = CommonConstant.PREAUTH_STATUS_DISPLAY;
                         vh.cptPrice.Visibility = ViewStates.Gone;
 
                         if (appointmentType == AppointmentType.ProcedureVisit ||
@@ -97,7 +97,7 @@ namespace Dratador.Mobile.Droid.Views
                     }
                     else if (surgeryListResponse.SurgeryHeader == CommonConstant.POST_OP_STATUS)
                     {
-                        surgeryListResponse.SurgeryHeader = CommonConstant.POST_OP_STATUS_DISPLAY;
+                        vh.displayName.Text = CommonConstant.POST_OP_STATUS_DISPLAY;
                         vh.cptPrice.Visibility = ViewStates.Gone;
 
                         if (appointmentType == AppointmentType.ProcedureVisit)
@@ -143,7 +143,9 @@ namespace Dratador.Mobile.Droid.Views
                     vh.cptPrice.Text = "$" + surgeryListResponse.Surgeries.Cost.ToString();
                 }
 
-                vh.displayName.Click += (sender, e) =>
+                if (vh.DisplayNameClick != null)
+                    vh.displayName.Click -= vh.DisplayNameClick;
+                vh.DisplayNameClick = (sender, e) =>
                 {
                     if (vh.displayName.Checked)
                     {
@@ -378,6 +380,7 @@ namespace Dratador.Mobile.Droid.Views
                         });
                     }
                 };
+                vh.displayName.Click += vh.DisplayNameClick;
             }
         }
 
