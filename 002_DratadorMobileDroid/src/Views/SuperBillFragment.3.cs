@@ -241,8 +241,8 @@ namespace Dratador.Mobile.Droid.Views
                 tabLayout.SetupWithViewPager(viewPagerSuperBill);
                 viewPagerSuperBill.PageSelected -= ViewPagerSuperBill_PageSelected;
                 viewPagerSuperBill.PageSelected += ViewPagerSuperBill_PageSelected;
-                ViewModel.SuperBillSections.SuperBillSectionsList = ViewModel.SuperBillSections.SuperBillSectionsList.OrderBy(section => section.OrderNo).ToList(); ;
-                viewPagerPositionMax = ViewModel.SuperBillSections.SuperBillSectionsList.Count;
+                ViewModel.SuperBillSections.SuperBillSectionsList = ViewModel.SuperBillSections.SuperBillSectionsList?.OrderBy(section => section.OrderNo).ToList(); ;
+                viewPagerPositionMax = ViewModel.SuperBillSections.SuperBillSectionsList?.Count ?? 0;
 
                 if(ViewModel.SuperBillSections.SuperBillSectionsList != null && ViewModel.SuperBillSections.SuperBillSectionsList.Count >0)
                 {
