@@ -54,11 +54,11 @@ namespace Dratador.Mobile.Droid.Views
     {
         #region oninit events
 
-        void ViewPagerSuperBill_PageSelected(object sender, ViewPager.PageSelectedEventArgs e)
+        async void ViewPagerSuperBill_PageSelected(object sender, ViewPager.PageSelectedEventArgs e)
         {
             try
             {
-                Task.Run(async () =>
+                await Task.Run(async () =>
                 {
                     await SaveSuperBillSection(false);
                     _thisActivity.RunOnUiThread(() =>
