@@ -233,8 +233,11 @@ namespace Dratador.Mobile.Droid.Views
                     follow_up_weeksAdapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
                     _superbillFragment.follow_up_spinner = view.FindViewById<Spinner>(Resource.Id.follow_up_weeks_spinner);
                     _superbillFragment.follow_up_spinner.Adapter = follow_up_weeksAdapter;
-                    _superbillFragment.follow_up_spinner.SetSelection(1);
-                    _superbillFragment.ViewModel.TreatmentplanFUWeek = 1;
+                    if (_superbillFragment.ViewModel.TreatmentplanFUWeek == 0)
+                    {
+                        _superbillFragment.follow_up_spinner.SetSelection(1);
+                        _superbillFragment.ViewModel.TreatmentplanFUWeek = 1;
+                    }
                     _superbillFragment.follow_up_spinner.ItemSelected -= Follow_up_spinner_ItemSelected;
                     _superbillFragment.follow_up_spinner.ItemSelected += Follow_up_spinner_ItemSelected;
 
