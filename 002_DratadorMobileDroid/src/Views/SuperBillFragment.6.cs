@@ -237,9 +237,13 @@ namespace Dratador.Mobile.Droid.Views
                 {
                     Task.Run(async () =>
                     {
+                        try
+                        {
                         if (_superbillFragment.VisitTreatmentSummaryTab == 2)
                         {
                             await _superbillFragment.ViewModel.GetSurgeriesMasterData(_superbillFragment.TreatmentSummarySearchText.Text, true);
+                            if (_superbillFragment.VisitTreatmentSummaryTab != 2)
+                                return;
 
                             if (_superbillFragment.ViewModel.GroupedPreviousSurgeryLists != null && _superbillFragment.ViewModel.GroupedPreviousSurgeryLists.Count > 0)
                             {
@@ -295,6 +299,11 @@ namespace Dratador.Mobile.Droid.Views
                                 });
                             }
                         }
+                        }
+                        catch (System.Exception ex)
+                        {
+                            _superbillFragment.ViewModel.PostException(ex);
+                        }
                     });
                 }
                 catch (System.Exception ex)
@@ -309,9 +318,13 @@ namespace Dratador.Mobile.Droid.Views
                 {
                     Task.Run(async () =>
                     {
+                        try
+                        {
                         if (_superbillFragment.VisitTreatmentSummaryTab == 3)
                         {
                             await _superbillFragment.ViewModel.GetSurgeriesMasterData(_superbillFragment.TreatmentSummarySearchText.Text, false);
+                            if (_superbillFragment.VisitTreatmentSummaryTab != 3)
+                                return;
                             if (_superbillFragment.ViewModel.GroupedAllSurgeryLists != null && _superbillFragment.ViewModel.GroupedAllSurgeryLists.Count > 0)
                             {
                                 ((Activity)_context).RunOnUiThread(() =>
@@ -366,6 +379,11 @@ namespace Dratador.Mobile.Droid.Views
                                         treatment_summary_view.SetAdapter(_superbillFragment.treatmentsummary_adapter);
                                 });
                             }
+                        }
+                        }
+                        catch (System.Exception ex)
+                        {
+                            _superbillFragment.ViewModel.PostException(ex);
                         }
                     });
                 }
