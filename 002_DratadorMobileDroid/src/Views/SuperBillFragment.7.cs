@@ -41,13 +41,13 @@ namespace Dratador.Mobile.Droid.Views
                   FaxNumberText.Text = (string.IsNullOrEmpty(_superbillFragment.ViewModel.PatientDemographics.LocationFax)) ? " N/A " : _superbillFragment.ViewModel.PatientDemographics.LocationFax;
                   if (!string.IsNullOrEmpty(TelephoneNumberText.Text.Trim()))
                   {
-                     TelephoneNumberText.Click -= (sender, evg) => TelephoneNumberText_Click(sender, evg, TelephoneNumberText.Text.Trim());
-                     TelephoneNumberText.Click += (sender, evg) => TelephoneNumberText_Click(sender, evg, TelephoneNumberText.Text.Trim());
+                     TelephoneNumberText.Click -= TelephoneNumberText_DialClick;
+                     TelephoneNumberText.Click += TelephoneNumberText_DialClick;
                   }
                   if (!string.IsNullOrEmpty(FaxNumberText.Text.Trim()))
                   {
-                     FaxNumberText.Click -= (sender, evg) => TelephoneNumberText_Click(sender, evg, FaxNumberText.Text.Trim());
-                     FaxNumberText.Click += (sender, evg) => TelephoneNumberText_Click(sender, evg, FaxNumberText.Text.Trim());
+                     FaxNumberText.Click -= FaxNumberText_DialClick;
+                     FaxNumberText.Click += FaxNumberText_DialClick;
                   }
                   //checked_in_time
                   checked_in_time_text.Text = _superbillFragment.ViewModel.PatientDemographics.CheckedInTime == null ? "N/A" : _superbillFragment.ViewModel.PatientDemographics.CheckedInTime.Value.ToString("MM/dd/yyyy hh:mm tt");
@@ -168,6 +168,16 @@ namespace Dratador.Mobile.Droid.Views
                }
             }
 
+         }
+
+         private void TelephoneNumberText_DialClick(object sender, EventArgs e)
+         {
+            TelephoneNumberText_Click(sender, e, TelephoneNumberText.Text.Trim());
+         }
+
+         private void FaxNumberText_DialClick(object sender, EventArgs e)
+         {
+            TelephoneNumberText_Click(sender, e, FaxNumberText.Text.Trim());
          }
 
          /// <summary>
