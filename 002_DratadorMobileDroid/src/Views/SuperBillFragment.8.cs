@@ -115,7 +115,7 @@ namespace Dratador.Mobile.Droid.Views
                     }
                     else
                     {
-                        _superbillFragment.ViewModel.SupBillWorkState.CanPatientReturnWork = false;
+                        _superbillFragment.ViewModel.SupBillWorkState.CanPatientReturnWork = null;
 
                         CanPatientRetrunToWorkYes.SetBackgroundResource(Resource.Drawable.button_border_round_green);
                         CanPatientRetrunToWorkYes.SetTextColor(Color.ParseColor("#6CDB97"));
@@ -145,7 +145,7 @@ namespace Dratador.Mobile.Droid.Views
                     }
                     else
                     {
-                        _superbillFragment.ViewModel.SupBillWorkState.CanPatientReturnWork = false;
+                        _superbillFragment.ViewModel.SupBillWorkState.CanPatientReturnWork = null;
                         LinearLayoutReturnDate.Visibility = ViewStates.Gone;
 
                         CanPatientRetrunToWorkNo.SetBackgroundResource(Resource.Drawable.button_border_round);
@@ -249,17 +249,17 @@ namespace Dratador.Mobile.Droid.Views
                                 if (CurrentlyDisabledTotal != null)
                                 { 
                                     CurrentlyDisabledTotal.SetBackgroundResource(Resource.Drawable.button_border_round);
-                                    CurrentlyDisabledTotal.SetTextColor(Color.ParseColor("#FFFFFF"));
+                                    CurrentlyDisabledTotal.SetTextColor(Color.ParseColor("#69B1FF"));
                                 }
                                 if (CurrentlyDisabledPartial != null)
                                 {
                                     CurrentlyDisabledPartial.SetBackgroundResource(Resource.Drawable.button_border_round);
-                                    CurrentlyDisabledPartial.SetTextColor(Color.ParseColor("#FFFFFF"));
+                                    CurrentlyDisabledPartial.SetTextColor(Color.ParseColor("#69B1FF"));
                                 }
                                 if (CurrentlyDisabledOther != null)
                                 {
                                     CurrentlyDisabledOther.SetBackgroundResource(Resource.Drawable.button_border_round);
-                                    CurrentlyDisabledOther.SetTextColor(Color.ParseColor("#FFFFFF"));
+                                    CurrentlyDisabledOther.SetTextColor(Color.ParseColor("#69B1FF"));
                                 }
                             }
                         }
@@ -316,10 +316,12 @@ namespace Dratador.Mobile.Droid.Views
             }
             public async Task SaveWorkStatus()
             {
+                bool saveStarted = false;
                 try
                 {
                     if (!isSaveInProgress || isSaveAll)
                     {
+                        saveStarted = true;
                         isSaveInProgress = true;
                         _superbillFragment.ViewModel.SupBillWorkState.Appointmentid = _superbillFragment.ViewModel.Parameter.AppointmentId;
                         _superbillFragment.ViewModel.SupBillWorkState.EpisodeId = _superbillFragment.ViewModel.Parameter.DictationViewModel.Parameters.Schedule.EpisodeId;
@@ -340,7 +342,8 @@ namespace Dratador.Mobile.Droid.Views
                 }
                 finally
                 {
-                    isSaveInProgress = false;
+                    if (saveStarted)
+                        isSaveInProgress = false;
                 }
             }
             public void BindExistingDiagnosisAndProgressView()
@@ -419,7 +422,7 @@ namespace Dratador.Mobile.Droid.Views
                     _superbillFragment.ViewModel.PostException(ex);
                 }
             }
-            private void Dianosis_ok_btn_Click(object sender, EventArgs e)
+            private async void Dianosis_ok_btn_Click(object sender, EventArgs e)
             {
                 try
                 {
@@ -432,11 +435,11 @@ namespace Dratador.Mobile.Droid.Views
                         _superbillFragment.diagnosisandprogress_view.Visibility = ViewStates.Visible;
                         _superbillFragment.existingdiagnosis_bodypart_detail_listview.Visibility = ViewStates.Visible;
                         _superbillFragment._diagnosisandprogresscomment.Visibility = ViewStates.Visible;
-                        Task.Run(async () =>
+                        await Task.Run(async () =>
                         {
                             await _superbillFragment.ViewModel.UpdateDaignosisToDiagnosticTest(null);
                         });
-                        Task.Run(async () =>
+                        await Task.Run(async () =>
                         {
                             return await _superbillFragment.ViewModel.SaveDiagnosis();
 
