@@ -92,6 +92,7 @@ namespace Dratador.Mobile.Droid.Views
                                     snackbar.Show();
                                     return;
                                 });
+                                return;
                             }
 
                             if (_superbillFragment.ViewModel.SupBIllExistingDiagnosisAndProgress.DiagnosisAndProgressList.Where((SupBIllExistingDiagnosisAndProgress s) => { return (s.NewDisabilityTypeName != null && s.NewDegreeOfDisabilityName != null && s.NewDisabilityTypeName.Equals(DisabilityStatus.TOTAL.ToString()) && s.NewDegreeOfDisabilityName != "100"); }).FirstOrDefault() != null)
@@ -104,6 +105,7 @@ namespace Dratador.Mobile.Droid.Views
                                         snackbar.Show();
                                         return;
                                     });
+                                    return;
                                 }
                             }
 
@@ -119,6 +121,7 @@ namespace Dratador.Mobile.Droid.Views
                                         snackbar.Show();
                                         return;
                                     });
+                                    return;
                                 }
 
                             }
@@ -134,6 +137,7 @@ namespace Dratador.Mobile.Droid.Views
                                         snackbar.Show();
                                         return;
                                     });
+                                    return;
                                 }
                             }
                         }
