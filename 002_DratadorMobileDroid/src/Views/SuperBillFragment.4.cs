@@ -227,6 +227,7 @@ namespace Dratador.Mobile.Droid.Views
         public override void OnDestroyView()
         {
             base.OnDestroyView();
+            rlayout = null;
             viewPagerSuperBill.PageSelected -= ViewPagerSuperBill_PageSelected;
 
             _PagerAdapter?.Dispose();
