@@ -28,6 +28,10 @@ namespace Dratador.Mobile.Droid.Views
         bool IsDictated;
 
 
+        public SuperBillSubmitDialogFragment()
+        {
+        }
+
         public SuperBillSubmitDialogFragment(SuperBillFragment superBill, SuperBillViewModel viewModel)
         {
             this._superBill = superBill;
@@ -36,6 +40,12 @@ namespace Dratador.Mobile.Droid.Views
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            if (_superBill == null || _viewModel == null)
+            {
+                Dismiss();
+                return null;
+            }
+
             var view = inflater.Inflate(Resource.Layout.SuperBillSubmitDialog, container, false);
             submit_btn = view.FindViewById<TextView>(Resource.Id.submit_button);
             submit_with_dictation_btn = view.FindViewById<TextView>(Resource.Id.submit_with_dictation_button);
