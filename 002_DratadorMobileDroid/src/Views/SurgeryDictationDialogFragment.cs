@@ -24,6 +24,10 @@ namespace Dratador.Mobile.Droid.Views
 
         Dictations.AudioRecorderBottomSheetFragment _audioRecorderBottomSheetFragment;
 
+        public SurgeryDictationDialogFragment()
+        {
+        }
+
         public SurgeryDictationDialogFragment(DictationFragment dictationFragment, DictationViewModel dictationViewModel,Dictations.AudioRecorderBottomSheetFragment audioRecorderBottomSheetFragment)
         {
             this._dictationFragment = dictationFragment;
@@ -33,6 +37,12 @@ namespace Dratador.Mobile.Droid.Views
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            if (_dictationViewModel == null || _audioRecorderBottomSheetFragment == null)
+            {
+                DismissAllowingStateLoss();
+                return null;
+            }
+
             var view = inflater.Inflate(Resource.Layout.SurgeryDictationDialog, container, false);
             OPRdictationButton = view.FindViewById<Button>(Resource.Id.OPRDictationButton);
             OPRdictationButton.Click -= OPRdictationButton_Click;
