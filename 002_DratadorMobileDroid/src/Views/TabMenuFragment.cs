@@ -131,7 +131,10 @@ namespace Dratador.Mobile.Droid.Views
             {
                 if (this.ViewModel.TabMenuList != null && this.ViewModel.TabMenuList.Count > 0)
                 {
-                    this.ViewModel.TabMenuList.RemoveAt(4);
+                    if (this.ViewModel.TabMenuList.Count > 4 && string.IsNullOrEmpty(this.ViewModel.TabMenuList[4].MenuName))
+                    {
+                        this.ViewModel.TabMenuList.RemoveAt(4);
+                    }
 
                     foreach (var s in this.ViewModel.TabMenuList)
                     {
@@ -252,8 +255,12 @@ namespace Dratador.Mobile.Droid.Views
                     {
                         itemholder.MenuName.Text = tabMenuItems[position].MenuName.Replace("_", " ");
                         var _reOrderViewHolder = itemholder;
-                        itemholder.MenuRelativeLayout.Click -= (object sender, EventArgs e) => MenuRelativeLayout_Click(sender, e, _reOrderViewHolder);
-                        itemholder.MenuRelativeLayout.Click += (object sender, EventArgs e) => MenuRelativeLayout_Click(sender, e, _reOrderViewHolder);
+                        if (itemholder.ClickHandler != null)
+                        {
+                            itemholder.MenuRelativeLayout.Click -= itemholder.ClickHandler;
+                        }
+                        itemholder.ClickHandler = (object sender, EventArgs e) => MenuRelativeLayout_Click(sender, e, _reOrderViewHolder);
+                        itemholder.MenuRelativeLayout.Click += itemholder.ClickHandler;
                     }
 
                 });
@@ -295,6 +302,7 @@ namespace Dratador.Mobile.Droid.Views
             public TextView MenuName { get; private set; }
             public TextView MenuItemSelectedCountText { get; set; }
             public RelativeLayout MenuRelativeLayout { get; set; }
+            public EventHandler ClickHandler { get; set; }
 
             public MenuItemViewHolder(View itemView) : base(itemView)
             {
