@@ -11,7 +11,7 @@ namespace Android.Text
     }
     public interface IInputFilter : Android.Runtime.IJavaObject { }
     public class InputFilterLengthFilter : Java.Lang.Object, IInputFilter { public InputFilterLengthFilter(int max) { } }
-    [Flags] public enum InputTypes { TextVariationPhonetic = 192 }
+    [Flags] public enum InputTypes { ClassPhone = 3, TextVariationPhonetic = 192 }
     [Flags] public enum SpanTypes { ExclusiveExclusive = 33, ExclusiveInclusive = 34 }
     public interface ISpanned : Java.Lang.ICharSequence { }
     public interface ISpannable : ISpanned { void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags); }

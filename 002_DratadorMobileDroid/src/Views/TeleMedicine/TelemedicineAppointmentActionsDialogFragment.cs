@@ -108,7 +108,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                 headingLabel.Text = "Phone Number*";
                 TelemedicinePhoneNumberText.Hint = "Phone Number";
                 TelemedicinePhoneNumberText.Text = _upcomingAppointment.PhoneNumber;
-                TelemedicinePhoneNumberText.InputType = InputTypes.TextVariationPhonetic;
+                TelemedicinePhoneNumberText.InputType = InputTypes.ClassPhone;
 
                 TelemedicineTextSendBtn.Click -= new EventHandler((sender, e) => TelemedicineTextSendBtn_Click(sender, e, TelemedicinePhoneNumberText.Text.Trim()));
                 TelemedicineTextSendBtn.Click += new EventHandler((sender, e) => TelemedicineTextSendBtn_Click(sender, e, TelemedicinePhoneNumberText.Text.Trim()));
