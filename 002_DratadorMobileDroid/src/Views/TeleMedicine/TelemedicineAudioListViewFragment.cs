@@ -106,6 +106,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                     if (player.IsPlaying)
                     {
                         player.Pause();
+                        _thisActivity.Window.ClearFlags(WindowManagerFlags.KeepScreenOn);
                     }
                     else
                     {
@@ -249,6 +250,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                     _thisActivity.RunOnUiThread(() =>
                     {
                         currentPlayButton?.SetImageResource(Resource.Drawable.PlaySoundIcon);
+                        _thisActivity.Window.ClearFlags(WindowManagerFlags.KeepScreenOn);
                     });
                 }
             }
@@ -277,6 +279,12 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
         void ReleaseObject()
         {
             Common.IsPdfDocumentLoaded = false;
+            seekTimer?.Stop();
+            seekTimer?.Dispose();
+            seekTimer = null;
+            player?.Release();
+            player = null;
+            _thisActivity?.Window?.ClearFlags(WindowManagerFlags.KeepScreenOn);
         }
 
 
