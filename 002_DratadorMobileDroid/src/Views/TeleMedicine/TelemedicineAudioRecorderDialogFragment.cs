@@ -37,6 +37,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
         int? currentIndex = 0;
         int endIndex = 7;
         TelMedScheduleDetails _pastAppointment;
+        bool wasRecordingBeforeDialog;
 
         public TelemedicineAudioRecorderDialogFragment(TelemedicinePastAppointmentFragment _fragment, TeleMedicineViewModel teleMedicineViewModel, TelMedScheduleDetails pastAppointment)
         {
@@ -266,6 +267,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
             try
             {
                 DictationSubmitDialog = new Dialog(this.Activity);
+                wasRecordingBeforeDialog = _telemedicinePastAppointmentFragment.isRecording;
                 if (_telemedicinePastAppointmentFragment.isRecording || _telemedicinePastAppointmentFragment.isRecordingPaused)
                 {
                     if (_telemedicinePastAppointmentFragment.recorder != null)
@@ -313,6 +315,8 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
             try
             {
                 DictationSubmitDialog.Dismiss();
+                if (!wasRecordingBeforeDialog)
+                    return;
                 if (timer != null)
                     timer.Start();
                 _telemedicinePastAppointmentFragment.recorder.Resume();
@@ -357,6 +361,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
             try
             {
                 DictationDeleteDialog = new Dialog(this.Activity);
+                wasRecordingBeforeDialog = _telemedicinePastAppointmentFragment.isRecording;
                 if (_telemedicinePastAppointmentFragment.isRecording || _telemedicinePastAppointmentFragment.isRecordingPaused)
                 {
                     if (_telemedicinePastAppointmentFragment.isRecording || _telemedicinePastAppointmentFragment.isRecordingPaused)
@@ -398,6 +403,8 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
         void DictationRecorderDeleteCancelBtn_Click(object sender, EventArgs e)
         {
             DictationDeleteDialog.Dismiss();
+            if (!wasRecordingBeforeDialog)
+                return;
             if (timer != null)
                 timer.Start();
             _telemedicinePastAppointmentFragment.recorder.Resume();
@@ -434,6 +441,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                 DictationRecordAnimation.Visibility = ViewStates.Gone;
                 _telemedicinePastAppointmentFragment.SubmitButton = true;
                 ReleasingObjects();
+                hrs = min = sec = 0;
                 dictationTimings.Text = "0:00:00";
                 Task.Run(async () =>
                     await _telemedicinePastAppointmentFragment.DictationRecordSave());
