@@ -1,3 +1,4 @@
+using System;
 using Android.Widget;
 using Com.Opentok.Android;
 
@@ -8,6 +9,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
         public RelativeLayout container;
         public ToggleButton toggleAudio;
         public Subscriber subscriber;
+        public EventHandler toggleAudioClick;
 
         public SubscriberContainer(RelativeLayout container, ToggleButton toggleAudio, Subscriber subscriber)
         {

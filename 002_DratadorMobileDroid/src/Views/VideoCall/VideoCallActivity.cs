@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
@@ -40,7 +41,8 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
 
         private MvxSubscriptionToken _internetConnectivityStatusChangedMessageToken;
 
-        int sec = 1;
+        int sec = 0;
+        private readonly SemaphoreSlim virtualDetailsLock = new SemaphoreSlim(1, 1);
         public List<string> GroupMembersList;
 
         TextView VideoCallMemberName, VideoCallDisplayAlert, VideoChatTimerText, VideoChatPatientInfoText, VideoCallUploadFileText;
@@ -891,10 +893,11 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                 emptyContainer.container.AddView(subscriber.View);
                 subscriber.SetStyle("STYLE_VIDEO_SCALE", "STYLE_VIDEO_FILL");
                 emptyContainer.toggleAudio.Visibility = ViewStates.Visible;
-                emptyContainer.toggleAudio.Click += (object sender, EventArgs e) =>
+                emptyContainer.toggleAudioClick = (object sender, EventArgs e) =>
                 {
                     subscriber.SubscribeToAudio = !subscriber.SubscribeToAudio;
                 };
+                emptyContainer.toggleAudio.Click += emptyContainer.toggleAudioClick;
             }
             catch (Exception ex)
             {
@@ -915,6 +918,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                     return;
                 }
                 container.container.RemoveView(container.subscriber.View);
+                container.toggleAudio.Click -= container.toggleAudioClick;
                 container.toggleAudio.SetOnClickListener(null);
                 container.toggleAudio.Visibility = ViewStates.Invisible;
                 container.subscriber = null;
@@ -1156,9 +1160,17 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                     {
                         Task.Run(async () =>
                          {
-                             ViewModel.VirtualDetailsStatusId = _statusid;
-                             ViewModel.VirtualDetailsEventName = "On Hold";
-                             var x = await ViewModel.PostVirtualDetails();
+                             await virtualDetailsLock.WaitAsync();
+                             try
+                             {
+                                 ViewModel.VirtualDetailsStatusId = _statusid;
+                                 ViewModel.VirtualDetailsEventName = "On Hold";
+                                 var x = await ViewModel.PostVirtualDetails();
+                             }
+                             finally
+                             {
+                                 virtualDetailsLock.Release();
+                             }
 
                          });
                     }
@@ -1182,9 +1194,17 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                 {
                     Task.Run(async () =>
                     {
-                        ViewModel.VirtualDetailsStatusId = StatusId;
-                        ViewModel.VirtualDetailsEventName = EventName;
-                        var x = await ViewModel.PostVirtualDetails();
+                        await virtualDetailsLock.WaitAsync();
+                        try
+                        {
+                            ViewModel.VirtualDetailsStatusId = StatusId;
+                            ViewModel.VirtualDetailsEventName = EventName;
+                            var x = await ViewModel.PostVirtualDetails();
+                        }
+                        finally
+                        {
+                            virtualDetailsLock.Release();
+                        }
                     });
                 }
             }
