@@ -187,11 +187,11 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
             VideocallProgressBar = spinnerBuilder.Create();
         }
 
-        void AppointmentRescheduleLater_Click(object sender, EventArgs e)
+        async void AppointmentRescheduleLater_Click(object sender, EventArgs e)
         {
             try
             {
-                Task.Run(async () =>
+                await Task.Run(async () =>
                 {
                     if (await _videoChatViewModel.PostRescheduleAppointmentLater())
                     {
@@ -221,7 +221,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
             }
         }
 
-        void AppointmentRescheduleNow_ClickAsync(object sender, EventArgs e)
+        async void AppointmentRescheduleNow_ClickAsync(object sender, EventArgs e)
         {
             var task = Task.Run(async () =>
             {
@@ -270,11 +270,26 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                     }
                 }
             });
+            try
+            {
+                await task;
+            }
+            catch (Exception ex)
+            {
+                _videoCallActivity.RunOnUiThread(() => {
+                    if (VideocallProgressBar != null && VideocallProgressBar.IsShowing)
+                    {
+                        VideocallProgressBar.Dismiss();
+                    }
+                    Toast.MakeText(Context, "Appointment was not saved", ToastLength.Long).Show();
+                });
+                _videoChatViewModel.PostException(ex);
+            }
         }
 
         public async Task<bool> ValidateForRescheduleAppointment()
         {
-            if (preferedDate == null)
+            if (preferedDate == null || string.IsNullOrEmpty(preferedDate.Text) || preferedDate.Text == "-NA-")
             {
                 _videoCallActivity.RunOnUiThread(() => {
                     Toast.MakeText(Context, "Please enter the date", ToastLength.Long).Show();
@@ -309,7 +324,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                 Day = defaultDate.Day;
                 Month = defaultDate.Month;
                 Year = defaultDate.Year;
-                int currHour = 0;
+                int currHour = DateTime.Now.Hour;
                 int currMin = 0;
 
                 if (DateTime.Now.Minute > 0 && DateTime.Now.Minute <= 15)
