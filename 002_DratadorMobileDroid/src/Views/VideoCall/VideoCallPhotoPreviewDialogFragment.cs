@@ -24,9 +24,16 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
         ImageView EDImageView;
         readonly ScaleImageView m_ScaleImageView;
 
+        public VideoCallPhotoPreviewDialogFragment() : base()
+        {
+        }
+
         public VideoCallPhotoPreviewDialogFragment(string photoname) : base()
         {
             _photoFileName = photoname;
+            var args = new Bundle();
+            args.PutString("photoname", photoname);
+            Arguments = args;
         }
 
         public VideoCallPhotoPreviewDialogFragment(ScaleImageView imageView)
@@ -45,6 +52,10 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             EDImageView = view.FindViewById<ImageView>(2131624589);
+
+            _photoFileName = _photoFileName ?? Arguments?.GetString("photoname");
+            if (_photoFileName == null)
+                return;
 
             var filePath = System.IO.Path.Combine(FileAccessHelper.GetVideoCallDocumentFolderPath(), _photoFileName);
 
