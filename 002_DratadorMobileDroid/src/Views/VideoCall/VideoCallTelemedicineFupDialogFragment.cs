@@ -77,9 +77,9 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
             else preferedDate.Text = "-NA-";
             Task.Run(async () =>
             {
-                await _videoChatViewModel.LoadAppointmentData();
                 try
                 {
+                    await _videoChatViewModel.LoadAppointmentData();
                     _videoCallActivity.RunOnUiThread(() =>
                     {
                         if (_videoChatViewModel.AppointmentTypes != null && _videoChatViewModel.AppointmentTypes.Count > 0)
@@ -191,7 +191,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
         {
             try
             {
-                if (preferedDate != null && (!string.IsNullOrEmpty(preferedDate.Text)) && !string.IsNullOrEmpty(startvalue) && !startvalue.Trim().Equals("Start Time") && !string.IsNullOrEmpty(endvalue) && !endvalue.Trim().Equals("End Time"))
+                if (preferedDate != null && (!string.IsNullOrEmpty(preferedDate.Text)) && !preferedDate.Text.Equals("-NA-") && !string.IsNullOrEmpty(startvalue) && !startvalue.Trim().Equals("Start Time") && !string.IsNullOrEmpty(endvalue) && !endvalue.Trim().Equals("End Time"))
                 {
                     var appointmentTimeUpdated = startvalue;
 
@@ -265,7 +265,8 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
             {
                 Task.Run(async () =>
                 {
-
+                    try
+                    {
                     var spinner = spinnerSender as Spinner;
                     var selectedIndex = spinner.SelectedItemPosition;
                     int selectedId = 0;
@@ -310,11 +311,15 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                             }
 
 
-                            ProviderSpinner.ItemSelected -= (spinnerSender1, ItemSelectedEvg) => ProviderSpinner_ItemSelected(spinnerSender1, ItemSelectedEvg, _videoChatViewModel.Providers);
-                            ProviderSpinner.ItemSelected += (spinnerSender1, ItemSelectedEvg) => ProviderSpinner_ItemSelected(spinnerSender1, ItemSelectedEvg, _videoChatViewModel.Providers);
+                            ProviderSpinner.ItemSelected -= ProviderSpinner_ItemSelectedHandler;
+                            ProviderSpinner.ItemSelected += ProviderSpinner_ItemSelectedHandler;
                         }
                     });
-
+                    }
+                    catch (Exception innerEx)
+                    {
+                        _videoChatViewModel.PostException(innerEx);
+                    }
                 });
             }
             catch (Exception ex)
@@ -382,7 +387,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                     mm = 0;
                     hh = DateTime.Now.Hour + 1;
                 }
-                TodayDateTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, hh, mm, 0).ToString("hh:mm tt");
+                TodayDateTime = DateTime.Today.AddHours(hh).AddMinutes(mm).ToString("hh:mm tt");
             }
             catch (Exception ex)
             {
@@ -475,8 +480,8 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                     endTime.SetSelection(INDEX_NUM);
                 }
 
-                endTime.ItemSelected -= (sender, ItemSelectedEvg) => EndTimeSlot_ItemSelected(sender, ItemSelectedEvg, StartTimeSlotNames);
-                endTime.ItemSelected += (sender, ItemSelectedEvg) => EndTimeSlot_ItemSelected(sender, ItemSelectedEvg, StartTimeSlotNames);
+                endTime.ItemSelected -= EndTime_ItemSelectedHandler;
+                endTime.ItemSelected += EndTime_ItemSelectedHandler;
             }
             catch (Exception ex)
             {
@@ -498,6 +503,16 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
             {
                 _videoChatViewModel.PostException(ex);
             }
+        }
+
+        private void EndTime_ItemSelectedHandler(object sender, AdapterView.ItemSelectedEventArgs e)
+        {
+            EndTimeSlot_ItemSelected(sender, e, StartTimeSlotNames);
+        }
+
+        private void ProviderSpinner_ItemSelectedHandler(object sender, AdapterView.ItemSelectedEventArgs e)
+        {
+            ProviderSpinner_ItemSelected(sender, e, _videoChatViewModel.Providers);
         }
 
         public void LoadProgressBar()
