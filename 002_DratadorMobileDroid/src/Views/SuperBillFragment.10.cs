@@ -186,10 +186,12 @@ namespace Dratador.Mobile.Droid.Views
             // DataBase functions
             public async Task saveDiagnosisTest()
             {
+                bool saveStarted = false;
                 try
                 {
                     if (!isSaveInProgress || isSaveAll)
                     {
+                        saveStarted = true;
                         isSaveInProgress = true;
                         SuperBillDiagnosisBodyParts superBillDiagnosisBodyParts = new SuperBillDiagnosisBodyParts();
 
@@ -208,7 +210,8 @@ namespace Dratador.Mobile.Droid.Views
                 }
                 finally
                 {
-                    isSaveInProgress = false;
+                    if (saveStarted)
+                        isSaveInProgress = false;
                 }
             }
             #endregion
@@ -517,10 +520,12 @@ namespace Dratador.Mobile.Droid.Views
              * */
             public async Task SaveXray()
             {
+                bool saveStarted = false;
                 try
                 {
                     if (!isSaveInProgress || isSaveAll)
                     {
+                        saveStarted = true;
                         isSaveInProgress = true;
                         SuperBillDiagnosisBodyParts diagnosisBodyParts = new SuperBillDiagnosisBodyParts();
                         diagnosisBodyParts.SupBillDetailsId = _superbillFragment._superbillDetailsid;
@@ -537,7 +542,8 @@ namespace Dratador.Mobile.Droid.Views
                 }
                 finally
                 {
-                    isSaveInProgress = false;
+                    if (saveStarted)
+                        isSaveInProgress = false;
                 }
             }
             #endregion
@@ -591,12 +597,14 @@ namespace Dratador.Mobile.Droid.Views
 
             public async Task SaveDiagnosis()
             {
+                bool saveStarted = false;
                 try
                 {
                         await _superbillFragment.ViewModel.UpdatedBodypartsBySide();
                         await _superbillFragment.ViewModel.UpdateDaignosisToDiagnosticTest();
                         if (!isSaveInProgress || isSaveAll)
                         {
+                            saveStarted = true;
                             isSaveInProgress = true;
                             await _superbillFragment.ViewModel.SaveSuperBill(_superbillFragment.ViewModel.ChiefComplaintBodyParts, _superbillFragment.selectedTab);
                             isSaveInProgress = false;
@@ -608,7 +616,8 @@ namespace Dratador.Mobile.Droid.Views
                 }
                 finally
                 {
-                    isSaveInProgress = false;
+                    if (saveStarted)
+                        isSaveInProgress = false;
                 }
             }
             #endregion

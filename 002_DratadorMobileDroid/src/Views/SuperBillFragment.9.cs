@@ -56,10 +56,12 @@ namespace Dratador.Mobile.Droid.Views
             int SpecalityId = 0;
             public async Task SaveExistingDiagnosisAndProgress()
             {
+                bool saveStarted = false;
                 try
                 {
                     if (!isSaveInProgress || isSaveAll)
                     {
+                        saveStarted = true;
                         isSaveInProgress = true;
                         if (_superbillFragment.ViewModel.Parameter.DictationViewModel.Parameters.Schedule.AppointmentTypeId == 9 || _superbillFragment.ViewModel.Parameter.DictationViewModel.Parameters.Schedule.AppointmentTypeId == 12 || _superbillFragment.ViewModel.Parameter.DictationViewModel.Parameters.Schedule.AppointmentTypeId == 40 || _superbillFragment.ViewModel.Parameter.DictationViewModel.Parameters.Schedule.AppointmentTypeId == 11 || _superbillFragment.ViewModel.Parameter.DictationViewModel.Parameters.Schedule.AppointmentTypeId == 33)
                         {
@@ -160,7 +162,8 @@ namespace Dratador.Mobile.Droid.Views
                 }
                 finally
                 {
-                    isSaveInProgress = false;
+                    if (saveStarted)
+                        isSaveInProgress = false;
                 }
             }
             public static List<string> Physical_TherapyXweeks = new List<string>() { "Select", "2 weeks", "3 weeks", "4 weeks", "5 weeks", "6 weeks", "7 weeks", "8 weeks", "9 weeks", "10 weeks", "11 weeks", "12 weeks", "13 weeks", "14 weeks", "15 weeks", "16 weeks", "17 weeks", "18 weeks", "19 weeks", "20 weeks" };
