@@ -447,15 +447,13 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
             }
 
             
-            endTime.ItemSelected -= (sender, ItemSelectedEvg) =>
-            {
-                EndTimeSlot_ItemSelected(sender, ItemSelectedEvg, StartTimeSlotNames);
-            };
+            endTime.ItemSelected -= EndTime_ItemSelectedHandler;
+            endTime.ItemSelected += EndTime_ItemSelectedHandler;
+        }
 
-            endTime.ItemSelected += (sender, ItemSelectedEvg) =>
-            {
-                EndTimeSlot_ItemSelected(sender, ItemSelectedEvg, StartTimeSlotNames);
-            };
+        private void EndTime_ItemSelectedHandler(object sender, AdapterView.ItemSelectedEventArgs e)
+        {
+            EndTimeSlot_ItemSelected(sender, e, StartTimeSlotNames);
         }
 
         void EndTimeSlot_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs itemSelectedEvg, List<string> startTimeSlotNames)
