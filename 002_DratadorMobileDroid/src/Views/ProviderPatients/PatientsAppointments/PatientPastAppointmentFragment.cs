@@ -153,9 +153,10 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients.PatientsAppointments
 
                 if (!String.IsNullOrEmpty(appointmentObject.ProviderPhoto?.Trim()))
                 {
+                    viewHolder.PastMemberProfileImage.SetBackgroundResource(0);
                     ImageService.Instance.LoadUrl(appointmentObject.ProviderPhoto.Trim())
-                                    .LoadingPlaceholder("https://i.stack.imgur.com/l60Hf.png", FFImageLoading.Work.ImageSource.Filepath)
-                                    .ErrorPlaceholder("https://i.stack.imgur.com/l60Hf.png", FFImageLoading.Work.ImageSource.Filepath)
+                                    .LoadingPlaceholder("https://i.stack.imgur.com/l60Hf.png", FFImageLoading.Work.ImageSource.Url)
+                                    .ErrorPlaceholder("https://i.stack.imgur.com/l60Hf.png", FFImageLoading.Work.ImageSource.Url)
                                     .Retry(3, 200)
                                     .DownSample(300, 300)
                                     .Into(viewHolder.PastMemberProfileImage);
@@ -170,6 +171,10 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients.PatientsAppointments
                 if (appointmentObject.AppointmentDate != null)
                 {
                     viewHolder.PastAppointmentDate.Text = appointmentObject.AppointmentDate?.ToString("MMM dd");
+                }
+                else
+                {
+                    viewHolder.PastAppointmentDate.Text = string.Empty;
                 }
             }
             catch (Exception ex)
