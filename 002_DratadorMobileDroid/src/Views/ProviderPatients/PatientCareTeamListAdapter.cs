@@ -84,6 +84,7 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
                     if (!string.IsNullOrEmpty(careTeamMember.ProfilePhoto?.Trim()))
                     {
                         string imageUrl = careTeamMember.ProfilePhoto.Trim();
+                        typeOneHolder.PatientCareMemberProfileImage.SetBackgroundResource(0);
                         ImageService.Instance.LoadUrl(imageUrl).LoadingPlaceholder("https://i.stack.imgur.com/l60Hf.png", FFImageLoading.Work.ImageSource.Url).ErrorPlaceholder("https://i.stack.imgur.com/l60Hf.png", FFImageLoading.Work.ImageSource.Url).Retry(3, 200).DownSample(300, 300).Into(typeOneHolder.PatientCareMemberProfileImage);
                     }
                     else

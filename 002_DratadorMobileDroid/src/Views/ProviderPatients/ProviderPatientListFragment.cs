@@ -488,6 +488,7 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
                     if (!string.IsNullOrEmpty(providerPatient.PatientPhoto?.Trim()))
                     {
                         string path = providerPatient.PatientPhoto.Trim();
+                        viewHolder.PatientProfileImage.SetBackgroundResource(0);
                         ImageService.Instance.LoadUrl(path)
                             .LoadingPlaceholder("https://i.stack.imgur.com/l60Hf.png", FFImageLoading.Work.ImageSource.Url)
                             .ErrorPlaceholder("https://i.stack.imgur.com/l60Hf.png", FFImageLoading.Work.ImageSource.Url)

@@ -53,6 +53,7 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients.PatientsAppointments
                 if (!string.IsNullOrEmpty(appointmentInfo.ProviderPhoto?.Trim()))
                 {
                     string img = appointmentInfo.ProviderPhoto.Trim();
+                    viewHolder.UpcomingMemberProfileImage.SetBackgroundResource(0);
                     ImageService.Instance.LoadUrl(img)
                                .LoadingPlaceholder("https://i.stack.imgur.com/l60Hf.png", ImageSource.Url)
                                .ErrorPlaceholder("https://i.stack.imgur.com/l60Hf.png", ImageSource.Url)
@@ -68,6 +69,10 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients.PatientsAppointments
                 if (appointmentInfo.AppointmentDate != null)
                 {
                     viewHolder.UpcomingAppointmentDate.Text = appointmentInfo.AppointmentDate != null ? appointmentInfo.AppointmentDate?.ToString("MMM dd") : null;
+                }
+                else
+                {
+                    viewHolder.UpcomingAppointmentDate.Text = string.Empty;
                 }
                 if (appointmentInfo.AppointmentDate != null && DateTime.Now.Date == appointmentInfo.AppointmentDate.Value.Date)
                 {
