@@ -585,6 +585,7 @@ namespace Dratador.Mobile.Droid.Views
                             }
                             catch (Exception ex)
                             {
+                                Common.IsPdfDocumentLoaded = false;
                                 ViewModel.PostException(ex);
                             }
                         });
@@ -784,6 +785,7 @@ namespace Dratador.Mobile.Droid.Views
                 {
                     if (Utilities.IsAdministartiveRoles() && ItemClick != null)
                     {
+                        args.items = _scheduleResponseList;
                         ItemClick?.Invoke(this, args);
                         if (mSelectedPosition >= 0)
                         {
