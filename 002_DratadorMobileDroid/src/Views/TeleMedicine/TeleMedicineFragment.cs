@@ -321,9 +321,9 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
 
         public void OnPageSelected(int position)
         {
+            currentPosition = position;
             ClearDateFilter();
             ClearSearchStringFilter();
-            currentPosition = position;
         }
     }
 }
