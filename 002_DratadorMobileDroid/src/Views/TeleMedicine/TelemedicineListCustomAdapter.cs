@@ -163,7 +163,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                         telemedicineAudioPlayerDialogFragment.Cancelable = false;
                         telemedicineAudioPlayerDialogFragment.Show(fragmentManager, "telemedicine_audio_bottom_fragement");
                     }
-                });
+                }).ContinueWith(t => _teleMedicineViewModel.PostException(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception ex)
             {
@@ -289,7 +289,17 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                         }
                         _telemedicineAudioListViewFragment.BindTelemedicineAudioFileItems();
                     });
-                });
+                }).ContinueWith(t =>
+                {
+                    _teleMedicineViewModel.PostException(t.Exception);
+                    ((Activity)_context).RunOnUiThread(() =>
+                    {
+                        if (_telemedicineAudioListViewFragment.DictationUploadProgressBar != null && _telemedicineAudioListViewFragment.DictationUploadProgressBar.IsShowing)
+                        {
+                            _telemedicineAudioListViewFragment.DictationUploadProgressBar.Dismiss();
+                        }
+                    });
+                }, TaskContinuationOptions.OnlyOnFaulted);
             }
             catch (Exception ex)
             {
@@ -728,7 +738,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                 while (len >= 1024 && order < sizes.Length - 1)
                 {
                     order++;
-                    len = len / 1000;
+                    len = len / 1024;
                 }
                 res= String.Format("{0:0.##} {1}", len, sizes[order]);
             }
