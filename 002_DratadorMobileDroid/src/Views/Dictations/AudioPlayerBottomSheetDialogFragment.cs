@@ -506,7 +506,7 @@ namespace Dratador.Mobile.Droid.Views.Dictations
                 while (len >= 1024 && order < sizes.Length - 1)
                 {
                     order++;
-                    len = len / 1000;
+                    len = len / 1024;
                 }
 
                 finalSize = String.Format("{0:0.##} {1}", len, sizes[order]);
