@@ -299,6 +299,8 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
             }
             catch (Exception ex)
             {
+                recorder?.Release();
+                recorder = null;
                 _teleMedicineViewModel.PostException(ex);
             }
         }
@@ -307,11 +309,17 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
         {
             if (recorder != null)
             {
-                recorder.Stop();
-                recorder.Release();
-                recorder = null;
-                isRecording = false;
-                isRecordingPaused = false;
+                try
+                {
+                    recorder.Stop();
+                }
+                finally
+                {
+                    recorder.Release();
+                    recorder = null;
+                    isRecording = false;
+                    isRecordingPaused = false;
+                }
             }
         }
 
@@ -334,6 +342,8 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
             {
                 Task.Run(async () =>
                 {
+                    try
+                    {
                     if (!await _teleMedicineViewModel._connectionService.CheckOnline())
                     {
                         _thisActivity.RunOnUiThread(() =>
@@ -357,6 +367,11 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                             dictationStatus = "dictation completed";
                             DictationSubmitSuccessAlert();
                         });
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        _teleMedicineViewModel.PostException(ex);
                     }
                 });
             }
@@ -418,6 +433,10 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
             {
                 _teleMedicineViewModel.PostException(ex);
             }
+            finally
+            {
+                EnableDisableDictationControls();
+            }
         }
 
         public void EnableDisableDictationControls()
@@ -457,6 +476,8 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
         {
             base.OnDestroyView();
             _telemedicinePastListChanged?.Dispose();
+            DictationUploadProgressBar?.Dismiss();
+            DictationUploadProgressBar = null;
         }
     }
 
@@ -599,10 +620,17 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
             {
                 Task.Run(async () =>
                 {
+                    try
+                    {
                     await _teleMedicineViewModel.GetDictationAudioFiles(pastAppointment.DictationId, Convert.ToInt32(pastAppointment.EpisodeAppointmentRequestId));
                     var transaction = _telemedicinePastAppointmentFragment._thisActivity.SupportFragmentManager.BeginTransaction();
                     TelemedicineAudioListViewFragment dialogFragment = new TelemedicineAudioListViewFragment(_telemedicinePastAppointmentFragment, _teleMedicineViewModel, _teleMedicineViewModel.TelemedicineDictationsAudioFiles);
                     dialogFragment.Show(transaction, "Dialog Fragment");
+                    }
+                    catch (Exception ex)
+                    {
+                        _teleMedicineViewModel.PostException(ex);
+                    }
                 });
             }
             catch (Exception ex)
