@@ -14,10 +14,24 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
         private string AssesmentReportText;
 
         VideoCallPatientInfoDialogFragement videoCallPatientInfoDialogFragement;
+        public VideoCallAssessmentReportDialogFragment()
+        {
+        }
         public VideoCallAssessmentReportDialogFragment(VideoCallPatientInfoDialogFragement _videoCallPatientInfoDialogFragement, string _assesmentReportText)
         {
             AssesmentReportText = _assesmentReportText;
             videoCallPatientInfoDialogFragement = _videoCallPatientInfoDialogFragement;
+        }
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            if (savedInstanceState != null && AssesmentReportText == null)
+                AssesmentReportText = savedInstanceState.GetString("AssesmentReportText");
+        }
+        public override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+            outState.PutString("AssesmentReportText", AssesmentReportText);
         }
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
@@ -40,7 +54,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
             }
             catch (System.Exception ex)
             {
-                videoCallPatientInfoDialogFragement.ViewModel.PostException(ex);
+                videoCallPatientInfoDialogFragement?.ViewModel.PostException(ex);
             }
         }
         public override void OnDestroyView()
