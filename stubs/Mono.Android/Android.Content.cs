@@ -104,6 +104,7 @@ namespace Android.Content.Res
 {
     public enum Orientation { Landscape = 2 }
     public class Configuration : Java.Lang.Object { public Orientation Orientation { get; set; } }
+    public class ColorStateList : Java.Lang.Object { }
     public class Resources : Java.Lang.Object
     {
         public Configuration Configuration => null;

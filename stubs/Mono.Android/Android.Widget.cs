@@ -37,6 +37,8 @@ namespace Android.Widget
         public virtual Android.Text.InputTypes InputType { get; set; }
         public virtual int CompoundDrawablePadding { get; set; }
         public virtual void SetTextColor(Color color) { }
+        public virtual void SetTextColor(Android.Content.Res.ColorStateList colors) { }
+        public virtual Android.Content.Res.ColorStateList TextColors => null;
         public virtual void SetTextSize(Android.Util.ComplexUnitType unit, float size) { }
         public virtual void SetTypeface(Typeface tf, TypefaceStyle style) { }
         public virtual void SetAllCaps(bool allCaps) { }

@@ -670,6 +670,9 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                     pastAppointmentsListViewHolder.BillingStatus.Text = "Billing Status :" + (string.IsNullOrEmpty(_clinicalPastAppointments[position].BillingStatus) ? "N/A" : _clinicalPastAppointments[position].BillingStatus);
                     if (_clinicalPastAppointments[position].IsReportAvailable)
                     {
+                        pastAppointmentsListViewHolder.Report.Text = pastAppointmentsListViewHolder.ReportDefaultText;
+                        pastAppointmentsListViewHolder.Report.SetTextColor(pastAppointmentsListViewHolder.ReportDefaultTextColors);
+                        pastAppointmentsListViewHolder.Report.Background = pastAppointmentsListViewHolder.ReportDefaultBackground;
                         if (pastAppointmentsListViewHolder.ReportClick != null)
                             pastAppointmentsListViewHolder.Report.Click -= pastAppointmentsListViewHolder.ReportClick;
                         pastAppointmentsListViewHolder.ReportClick = (objSender, eArgs) => PastAppointmentReport_Click(objSender, eArgs, _clinicalPastAppointments[position].Id, _clinicalPastAppointments[position].ReportTypeId, _clinicalPastAppointments[position].TranscriptionAttachmentFileName);
@@ -677,6 +680,9 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                     }
                     else
                     {
+                        if (pastAppointmentsListViewHolder.ReportClick != null)
+                            pastAppointmentsListViewHolder.Report.Click -= pastAppointmentsListViewHolder.ReportClick;
+                        pastAppointmentsListViewHolder.ReportClick = null;
                         pastAppointmentsListViewHolder.Report.SetTextColor(Color.Black);
                         pastAppointmentsListViewHolder.Report.SetBackgroundColor(Color.Transparent);
                         pastAppointmentsListViewHolder.Report.Text = "Report - N/A";
@@ -799,6 +805,9 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
             public TextView AssesmentStatusReportText {get; private set; }
             public EventHandler AssessmentReportClick { get; set; }
             public EventHandler ReportClick { get; set; }
+            public string ReportDefaultText { get; private set; }
+            public Android.Content.Res.ColorStateList ReportDefaultTextColors { get; private set; }
+            public Android.Graphics.Drawables.Drawable ReportDefaultBackground { get; private set; }
 
             public PastAppointmentsListViewHolder(View itemView) : base(itemView)
             {
@@ -813,6 +822,9 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                 AssessmentsStatus = itemView.FindViewById<TextView>(Resource.Id.previousappts_assessmentstatus);
                 BillingStatus = itemView.FindViewById<TextView>(Resource.Id.previousappts_billingstatus);
                 Report = itemView.FindViewById <Button>(Resource.Id.hz_mdo_lv_report_button);
+                ReportDefaultText = Report.Text;
+                ReportDefaultTextColors = Report.TextColors;
+                ReportDefaultBackground = Report.Background;
                 AssessmentReportBtn = itemView.FindViewById<ImageView>(Resource.Id.previousappts_assessmentReport);
                 AssesmentStatusReportText= itemView.FindViewById<TextView>(Resource.Id.previousappts_assessmentstatusreport);
             }
