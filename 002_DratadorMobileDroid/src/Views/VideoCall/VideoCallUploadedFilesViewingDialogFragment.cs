@@ -700,8 +700,8 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                     var filename = System.IO.Path.Combine(FileAccessHelper.GetVideoCallDocumentFolderPath(), savePhotoFile.photoname);
                     if (System.IO.File.Exists(filename))
                     {
-                        var streamReader = new FileStream(filename, FileMode.Open, FileAccess.Read);
-                        var reader = new BinaryReader(streamReader);
+                        using (var streamReader = new FileStream(filename, FileMode.Open, FileAccess.Read))
+                        using (var reader = new BinaryReader(streamReader))
                         if (streamReader.Length > 0)
                         {
                             var file = System.Convert.ToBase64String(reader.ReadBytes((int)streamReader.Length));
@@ -721,8 +721,8 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                     var filename = System.IO.Path.Combine(FileAccessHelper.GetVideoCallDocumentFolderPath(), saveDocument.fileName);
                     if (System.IO.File.Exists(filename))
                     {
-                        var streamReader = new FileStream(filename, FileMode.Open, FileAccess.Read);
-                        var reader = new BinaryReader(streamReader);
+                        using (var streamReader = new FileStream(filename, FileMode.Open, FileAccess.Read))
+                        using (var reader = new BinaryReader(streamReader))
                         if (streamReader.Length > 0)
                         {
                             var file = System.Convert.ToBase64String(reader.ReadBytes((int)streamReader.Length));
@@ -798,7 +798,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
             {
                 string base64Content = Convert.ToBase64String(docInByte);
                 var fm = _thisActivity.SupportFragmentManager;
-                var frg = new PdfFragment(fileName, base64Content);
+                var frg = new PdfFragment(((TextView)sender).Text, base64Content);
                 frg.Show(fm, "docfragmentManager");
 
             }
@@ -1098,6 +1098,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                                         }
                                         catch (Exception ex)
                                         {
+                                            Common.IsPdfDocumentLoaded = false;
                                             _viewModel.PostException(ex);
                                         }
 
