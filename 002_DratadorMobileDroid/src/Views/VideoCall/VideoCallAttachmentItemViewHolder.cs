@@ -1,3 +1,4 @@
+using System;
 using Android.Widget;
 using Android.Views;
 using Android.Support.V7.Widget;
@@ -11,6 +12,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
         public TextView ProviderName { get; private set; }
         public TextView Description { get; private set; }
         public ImageView ViewDocumentButton { get; private set; }
+        public EventHandler ViewDocumentClick { get; set; }
 
         public VideoCallAttachmentItemViewHolder(View itemView) : base(itemView)
         {

@@ -1049,8 +1049,10 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                 viewHolder.ProviderName.Text = string.IsNullOrEmpty(model.ProviderName) ? "NA" : model.ProviderName;
                 viewHolder.Description.Text = string.IsNullOrEmpty(model.Description) ? "NA" : model.Description;
 
-                viewHolder.ViewDocumentButton.Click -= (objSender, eArgs) => { ItemLayout_Click(objSender, eArgs, _patientUploadDocumentsList[position]); };
-                viewHolder.ViewDocumentButton.Click += (objSender, eArgs) => { ItemLayout_Click(objSender, eArgs, _patientUploadDocumentsList[position]); };
+                if (viewHolder.ViewDocumentClick != null)
+                    viewHolder.ViewDocumentButton.Click -= viewHolder.ViewDocumentClick;
+                viewHolder.ViewDocumentClick = (objSender, eArgs) => { ItemLayout_Click(objSender, eArgs, _patientUploadDocumentsList[position]); };
+                viewHolder.ViewDocumentButton.Click += viewHolder.ViewDocumentClick;
 
             }
             private void ItemLayout_Click(object sender, EventArgs e, PatientUploadDocument patientUploadDocument)
