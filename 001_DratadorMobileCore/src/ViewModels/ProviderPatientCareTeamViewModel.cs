@@ -110,10 +110,10 @@ namespace Dratador.Mobile.Core.ViewModels
                             // The key is the header alone, so all members with the same header
                             // land in one group. A null CareTeamMembers fails here.
                             groupedCareTeamList = CareTeamMemberList.CareTeamMembers
-                            .GroupBy(g => new { g.CareTeamAlphabetHeader })
+                            .GroupBy(g => g.CareTeamAlphabetHeader)
                             .Select(s => new GroupedCareTeamList()
                             {
-                                HeaderTitle = $"{s.Key.CareTeamAlphabetHeader}",
+                                HeaderTitle = $"{s.Key}",
                                 CareTeamMembers = s.ToList()
                             }).ToList();
 

@@ -144,10 +144,10 @@ namespace Dratador.Mobile.Core.ViewModels
                     // Same grouping as the care team: the key is the header alone, so all
                     // patients with the same header land in one group.
                     groupedPatientList = ProviderPatientList.ProviderPatients
-                    .GroupBy(g => new { g.PatientAlphabetHeader })
+                    .GroupBy(g => g.PatientAlphabetHeader)
                     .Select(s => new GroupedPatientList()
                     {
-                        HeaderTitle = $"{s.Key.PatientAlphabetHeader}",
+                        HeaderTitle = $"{s.Key}",
                         providerPatient = s.ToList()
                     }).ToList();
 

@@ -4,7 +4,6 @@ using Dratador.Mobile.Core.Contracts.ViewModel;
 using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Model.App;
 using System;
-using System.Threading;
 using System.Threading.Tasks;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Utility;
@@ -60,11 +59,15 @@ namespace Dratador.Mobile.Core.ViewModels
         }
         /// <summary>
         /// Replaces Locations completely on each call; this can run from Initialize and again from
-        /// every search-text change.
+        /// every search-text change. An answer is kept only while its search text is still the
+        /// current one, so a slower answer to an older search cannot replace a newer one.
         /// </summary>
         public async Task GetProviderLocations()
         {
-            Locations = await _patientAppointmentService.GetPatientNearestLocations(LocationLatitude, LocationLongitude, PatientLocationNameSearchString);
+            var searchText = PatientLocationNameSearchString;
+            var locations = await _patientAppointmentService.GetPatientNearestLocations(LocationLatitude, LocationLongitude, searchText);
+            if (searchText == PatientLocationNameSearchString)
+                Locations = locations;
         }
         #endregion
         #region Public Properties
@@ -164,7 +167,6 @@ namespace Dratador.Mobile.Core.ViewModels
                 SetProperty(ref _notesForAppointment, value);
             }
         }
-        int _locationSearchVersion;
         string _patientLocationNameSearchString;
         public string PatientLocationNameSearchString
         {
@@ -178,15 +180,11 @@ namespace Dratador.Mobile.Core.ViewModels
                 // Each keystroke starts a separate background query with no cancel or debounce.
                 // Only the response for the latest search text is applied, and a failed query
                 // goes to PostException.
-                var version = Interlocked.Increment(ref _locationSearchVersion);
-                var searchText = value;
                 Task.Run(async () =>
                 {
                     try
                     {
-                        var result = await _patientAppointmentService.GetPatientNearestLocations(LocationLatitude, LocationLongitude, searchText);
-                        if (version == Volatile.Read(ref _locationSearchVersion))
-                            Locations = result;
+                        await GetProviderLocations();
                     }
                     catch (Exception ex)
                     {
