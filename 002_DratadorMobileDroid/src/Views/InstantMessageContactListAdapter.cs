@@ -32,6 +32,7 @@ namespace Dratador.Mobile.Droid.Views
         public TextView ProviderName { get; private set; }
         public TextView CircularTextView { get; private set; }
         public RelativeLayout MemberLayout { get; private set; }
+        public System.EventHandler MemberClick { get; set; }
 
         public InstantMessageNGItemViewHolder(View itemView) : base(itemView)
         {

@@ -284,7 +284,6 @@ namespace Dratador.Mobile.Droid.Views
             private Activities.MainActivity acontext;
             private List<ChatContact> _chatContactList;
             private InstantMessageNewGroupFragment _instantMessageNewGroupFragment;
-            private Dictionary<InstantMessageNGItemViewHolder, EventHandler> _rowClickHandlers = new Dictionary<InstantMessageNGItemViewHolder, EventHandler>();
 
             public IMNewGroupCustomAdapter(MainActivity context, InstantMessageNewGroupViewModel viewModel, List<ChatContact> ChatContactList, InstantMessageNewGroupFragment instantMessageNewGroupFragment)
             {
@@ -364,12 +363,10 @@ namespace Dratador.Mobile.Droid.Views
                         viewHolder.ProviderName.SetTypeface(fontim, TypefaceStyle.Normal);
                         viewHolder.ProviderName.Text = chatContactobj.DisplayName;
                         viewHolder.CircularTextView.Text = chatContactobj.NameInitials;
-                        EventHandler rowClick;
-                        if (_rowClickHandlers.TryGetValue(viewHolder, out rowClick))
-                            viewHolder.MemberLayout.Click -= rowClick;
-                        rowClick = (sender, eArgs) => IMGM_Checkbox_CheckedChange1(sender, eArgs, chatContactobj, viewHolder.IMNG_CheckImageView, acontext);
-                        _rowClickHandlers[viewHolder] = rowClick;
-                        viewHolder.MemberLayout.Click += rowClick;
+                        if (viewHolder.MemberClick != null)
+                            viewHolder.MemberLayout.Click -= viewHolder.MemberClick;
+                        viewHolder.MemberClick = (sender, eArgs) => IMGM_Checkbox_CheckedChange1(sender, eArgs, chatContactobj, viewHolder.IMNG_CheckImageView, acontext);
+                        viewHolder.MemberLayout.Click += viewHolder.MemberClick;
                     }
                 }
                 catch (Exception e)
