@@ -12,7 +12,7 @@ using Dratador.Mobile.Core.Utility.Enumeration;
 namespace Dratador.Mobile.Droid.Views
 {
 	/// <summary>
-	/// SuperBill pieces' own helpers: the tab, section and appointment-type numbers they test, the header
+	/// The fragment's own helpers: the tab, section and appointment-type numbers its adapters test, the header
 	/// names of the treatment summary, page navigation and the diagnostic test row handlers.
 	/// </summary>
 	public partial class SuperBillFragment : MvxFragment<SuperBillViewModel>
