@@ -297,7 +297,7 @@ namespace Dratador.Tests
             Assert.Equal("TabMenuViewModel", Screen);
             var tabs = (List<TabMenuItem>)Session.Get("TabMenuList");
             Assert.Equal(new[] { "Home", "My_Schedule", "TeleMedicine", "Patients", "Claims" }, tabs.Take(5).Select(t => t.MenuName));
-            Assert.Equal((int?)1000, tabs[4].SelectedOrderNo);
+            Assert.Equal(1000, tabs[4].SelectedOrderNo);
 
             var chosen = new[] { tabs[4], tabs[0], tabs[1], tabs[2] }.ToList();
             Assert.True(await ((TabMenuViewModel)Session.Current).PostTabMenuItems(chosen));

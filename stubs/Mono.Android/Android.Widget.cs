@@ -180,8 +180,8 @@ namespace Android.Widget
     }
     public class ArrayAdapter<T> : ArrayAdapter
     {
-        public ArrayAdapter(Context context, int resource, IList<T> objects) : base(context, resource, (System.Collections.IList)null) { }
-        public ArrayAdapter(Context context, int resource, T[] objects) : base(context, resource, (System.Collections.IList)null) { }
+        public ArrayAdapter(Context context, int resource, IList<T> objects) : base(context, resource, null) { }
+        public ArrayAdapter(Context context, int resource, T[] objects) : base(context, resource, null) { }
         public void Insert(T item, int index) { }
     }
 

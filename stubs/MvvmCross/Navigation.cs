@@ -51,7 +51,7 @@ namespace MvvmCross.Navigation
         {
             var viewModel = (IMvxViewModel<TParameter>)Load(viewModelType);
             viewModel.Prepare(param);
-            return Navigate((IMvxViewModel)viewModel);
+            return Navigate(viewModel);
         }
 
         /// <summary>

@@ -218,8 +218,8 @@ namespace Dratador.Mobile.Core.Repositories
 										PatientLastName = externalAttachmentDB.PatientLastName,
 										DOB = externalAttachmentDB.PatientDOB,
 										DOS = externalAttachmentDB.DOS,
-										PracticeId = (long?)externalAttachmentDB.PracticeId,
-										LocationId = (long?)externalAttachmentDB.LocationId,
+										PracticeId = externalAttachmentDB.PracticeId,
+										LocationId = externalAttachmentDB.LocationId,
 										AppointmentTypeId = externalAttachmentDB.AppointmentTypeId,
 										Attachments = AttachmentList
 									};

@@ -758,7 +758,7 @@ namespace Dratador.Mobile.Core.ViewModels
         public async Task<SuperbillPDF> SubmitSuperBill()
         {
             // IsDictated goes to the service as 1 or 0. The appointment id is cast to long first.
-            return (await _superbillService.SubmitSuperBill((long)Parameter.AppointmentId, Parameter.SuperBillId, Convert.ToInt64(UserAccount.MemberId), IsDictated ? 1 : 0));
+            return (await _superbillService.SubmitSuperBill(Parameter.AppointmentId, Parameter.SuperBillId, Convert.ToInt64(UserAccount.MemberId), IsDictated ? 1 : 0));
         }
 
         public async Task GetSpecialistMembersForSupBill(string searchString, int specialistId)

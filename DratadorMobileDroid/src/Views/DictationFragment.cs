@@ -232,7 +232,7 @@ namespace Dratador.Mobile.Droid.Views
                 EnableDisableStatFile();
                 LoadProgressBar();
 
-                RadialMenuLayout = (_thisActivity as MainActivity).FindViewById<LinearLayout>(Resource.Id.radialMenu);
+                RadialMenuLayout = _thisActivity.FindViewById<LinearLayout>(Resource.Id.radialMenu);
                 RadialMenuLayout.Visibility = ViewStates.Visible;
                 _thisActivity.PatientBottomMenuLayout.Visibility = ViewStates.Visible;
 

@@ -51,7 +51,7 @@ namespace Dratador.Mobile.Droid.Views
             camera = View.FindViewById<Button>(Resource.Id.Camera);
             remove_pic = View.FindViewById<Button>(Resource.Id.remove_pic);
             remove_pic.Visibility = ViewStates.Gone;
-            View cancel_btn = (View)view.FindViewById<TextView>(Resource.Id.cancelbtn);
+            View cancel_btn = view.FindViewById<TextView>(Resource.Id.cancelbtn);
             mainLinearLayout = view.FindViewById<LinearLayout>(Resource.Id.Layoutsecond);
 
             cancel_btn.Click -= Cancel_btn_Click;

@@ -230,7 +230,7 @@ namespace Dratador.Mobile.Droid.Views
             if (chat_sendddd != null)
             {
                 InputMethodManager imm = (InputMethodManager)Activity.GetSystemService(Context.InputMethodService);
-                imm.HideSoftInputFromWindow(((EditText)chat_sendddd).WindowToken, HideSoftInputFlags.None);
+                imm.HideSoftInputFromWindow(chat_sendddd.WindowToken, HideSoftInputFlags.None);
             }
         }
 
@@ -244,7 +244,7 @@ namespace Dratador.Mobile.Droid.Views
                     list.Add(new ChatMessage { Header = groupChat.HeaderName });
                     foreach (var chatmessage in groupChat.ChatMessages)
                     {
-                        list.Add((ChatMessage)chatmessage);
+                        list.Add(chatmessage);
                     }
                 }
 

@@ -306,19 +306,19 @@ namespace Dratador.Mobile.Droid.Views
             public override int GetItemViewType(int position)
             {
                 if (!string.IsNullOrEmpty(_chatContactList[position].ItemcHeader))
-                    return (int)NGContactChatItemType.Header;
+                    return NGContactChatItemType.Header;
                 else
-                    return (int)NGContactChatItemType.Item;
+                    return NGContactChatItemType.Item;
             }
 
             public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
             {
-                if (viewType == (int)NGContactChatItemType.Item)
+                if (viewType == NGContactChatItemType.Item)
                 {
                     var Itemview = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.NewGroupPatientList_item, parent, false);
                     return new InstantMessageNGItemViewHolder(Itemview);
                 }
-                if (viewType == (int)NGContactChatItemType.Header)
+                if (viewType == NGContactChatItemType.Header)
                 {
                     var Itemview = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.NewGroupPatientList_item_header, parent, false);
                     return new InstantMessageNGHeaderItemViewHolder(Itemview);

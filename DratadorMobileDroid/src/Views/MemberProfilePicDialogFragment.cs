@@ -37,7 +37,7 @@ namespace Dratador.Mobile.Droid.Views
             gallery = this.View.FindViewById<Button>(Resource.Id.profile_gallery);
             camera = this.View.FindViewById<Button>(Resource.Id.profile_camera);
             remove_pic = this.View.FindViewById<Button>(Resource.Id.profile_remove_pic);
-            View cancel_btn = (View)view.FindViewById<TextView>(Resource.Id.cancelButton);
+            View cancel_btn = view.FindViewById<TextView>(Resource.Id.cancelButton);
             mainLinearLayout = view.FindViewById<LinearLayout>(Resource.Id.profile_mainLayout);
             cancel_btn.Click -= Cancel_btn_Click;
             cancel_btn.Click += Cancel_btn_Click;

@@ -38,7 +38,7 @@ namespace Dratador.Mobile.Droid.Views
         public override Android.Views.View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             base.OnCreateView(inflater, container, savedInstanceState);
-            return (Android.Views.View)this.BindingInflate(Resource.Layout.fragment_provider_list, null);
+            return this.BindingInflate(Resource.Layout.fragment_provider_list, null);
         }
 
         public override void OnViewCreated(Android.Views.View view, Bundle savedInstanceState)

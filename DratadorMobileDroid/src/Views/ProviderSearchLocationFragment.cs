@@ -43,7 +43,7 @@ namespace Dratador.Mobile.Droid.Views
         {
             base.OnCreateView(inflater, container, savedInstanceState);
 
-            return (Android.Views.View)this.BindingInflate(Resource.Layout.fragment_provider_searchlocation, null);
+            return this.BindingInflate(Resource.Layout.fragment_provider_searchlocation, null);
         }
 
         public override void OnViewCreated(Android.Views.View view, Bundle savedInstanceState)

@@ -171,7 +171,7 @@ namespace Dratador.Mobile.Droid.Views
 
 			public void FilterSelected(List<ProblemMaster> diagnosisCodeList)
 			{
-				((Android.App.Activity)_superBillFragment._thisActivity).RunOnUiThread(() =>
+				_superBillFragment._thisActivity.RunOnUiThread(() =>
 				{
 					_superBillFragment.diagnosisDialogFragment.Dismiss();
 				});

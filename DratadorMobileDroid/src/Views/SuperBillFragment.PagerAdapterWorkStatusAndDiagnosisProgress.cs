@@ -352,7 +352,7 @@ namespace Dratador.Mobile.Droid.Views
                 {
                     ((Activity)_context).RunOnUiThread(() =>
                     {
-                        ((Activity)_superbillFragment._thisActivity).RunOnUiThread(() =>
+                        _superbillFragment._thisActivity.RunOnUiThread(() =>
                         {
                             if (!string.IsNullOrEmpty(_superbillFragment.ViewModel.ExistingDPOthersComment))
                             {

@@ -62,7 +62,7 @@ namespace Dratador.Mobile.Droid.Views.Invite
         }
         public new InviteViewModel ViewModel
         {
-            get { return (InviteViewModel)base.ViewModel; }
+            get { return base.ViewModel; }
             set { base.ViewModel = value; }
         }
 

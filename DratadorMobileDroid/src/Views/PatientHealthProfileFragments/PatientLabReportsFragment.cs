@@ -174,7 +174,7 @@ namespace Dratador.Mobile.Droid.Views.PatientHealthProfileFragments
                         {
                             if (fileInfo != null && !string.IsNullOrEmpty(fileInfo.Base64Content))
                             {
-                                var fragmentManager = ((FragmentActivity)((AppCompatActivity)acontext)).SupportFragmentManager;
+                                var fragmentManager = ((AppCompatActivity)acontext).SupportFragmentManager;
                                 var fragment = new PdfFragment(fileInfo.PhysicalFileName, fileInfo.Base64Content);
                                 fragment.Show(fragmentManager, "Pdf_tag");
                             }

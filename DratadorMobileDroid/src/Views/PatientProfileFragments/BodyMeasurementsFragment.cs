@@ -113,7 +113,7 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
                 if (ViewModel.HeightUnitId != null)
                 {
                     var index = ViewModel.HeightUnits.FindIndex(a => a.Id == ViewModel.HeightUnitId);
-                    PatientVitualsSpinner.SetSelection((int)index);
+                    PatientVitualsSpinner.SetSelection(index);
                 }
 
                 PatientVitualsSpinner.ItemSelected -= PatientVitualsSpinner_ItemSelected;

@@ -45,7 +45,7 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
 
             CameraBtn = this.View.FindViewById<Button>(Resource.Id.camerabtn);
             GalleyBtn = this.View.FindViewById<Button>(Resource.Id.galleybtn);
-            Button Cancel_btn = (Button)view.FindViewById<Button>(Resource.Id.cancel_btn);
+            Button Cancel_btn = view.FindViewById<Button>(Resource.Id.cancel_btn);
 
             Cancel_btn.Click -= Cancel_btn_Click;
             Cancel_btn.Click += Cancel_btn_Click;

@@ -73,7 +73,7 @@ namespace Dratador.Mobile.Droid.Views.PatientProfileFragments
             viewPager = view.FindViewById<ViewPager>(Resource.Id.view_pager);
             SetupViewPager(viewPager);
 
-            tabLayout = (TabLayout)view.FindViewById<TabLayout>(Resource.Id.tabs);
+            tabLayout = view.FindViewById<TabLayout>(Resource.Id.tabs);
             tabLayout.SetupWithViewPager(viewPager);
 
             epiosde_filter = _thisActivity.FindViewById<Android.Support.V7.Widget.AppCompatImageButton>(Resource.Id.epiosde_filter);

@@ -64,7 +64,7 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
         public override void OnResume()
         {
             base.OnResume();
-            patientpastappointments_filter = ((Activity)_thisActivity).FindViewById<AppCompatImageButton>(Resource.Id.patientepisode_filter);
+            patientpastappointments_filter = _thisActivity.FindViewById<AppCompatImageButton>(Resource.Id.patientepisode_filter);
             if (_patientrequestlist == null)
             {
                 _patientrequestlist = _viewmodel.WeakSubscribe(() => _viewmodel.GeneralAppointmentRequestsForPatient, (sender, eventArgs) =>
@@ -96,7 +96,7 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
         }
         public void OnPauseFragment(MainActivity activity)
         {
-            patientpastappointments_filter = ((Activity)activity).FindViewById<AppCompatImageButton>(Resource.Id.patientepisode_filter);
+            patientpastappointments_filter = activity.FindViewById<AppCompatImageButton>(Resource.Id.patientepisode_filter);
             patientpastappointments_filter.Visibility = ViewStates.Gone;
             activity.epiosde_filter.Visibility = ViewStates.Visible;
             if (NoRecordsFoundText != null)
@@ -106,7 +106,7 @@ namespace Dratador.Mobile.Droid.Views.PatientRequestAppointmentsFragments
         }
         public void OnResumeFragment(MainActivity activity)
         {
-            patientpastappointments_filter = ((Activity)activity).FindViewById<AppCompatImageButton>(Resource.Id.patientepisode_filter);
+            patientpastappointments_filter = activity.FindViewById<AppCompatImageButton>(Resource.Id.patientepisode_filter);
             patientpastappointments_filter.Visibility = ViewStates.Gone;
             activity.epiosde_filter.Visibility = ViewStates.Visible;
             if (_viewmodel.GeneralAppointmentRequestsForPatient != null && _viewmodel.GeneralAppointmentRequestsForPatient.AppointmentPendingRequest.Count > 0)

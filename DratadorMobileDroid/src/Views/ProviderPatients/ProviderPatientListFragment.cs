@@ -167,7 +167,7 @@ namespace Dratador.Mobile.Droid.Views.ProviderPatients
             base.OnResume();
 
             _patientListChanged?.Dispose();
-            _patientListChanged = (this.ViewModel as INotifyPropertyChanged).WeakSubscribe((nameof(ProviderPatientListViewModel.GroupedPatientList)), (sender, eventArgs) =>
+            _patientListChanged = this.ViewModel.WeakSubscribe((nameof(ProviderPatientListViewModel.GroupedPatientList)), (sender, eventArgs) =>
              {
                  if (isDataLoaded)
                  {

@@ -59,7 +59,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
             try
             {
                 AppointmentStatusBtn = new Button(_context);
-                ((Activity)_teleMedicineFragment.Activity).RunOnUiThread(() =>
+                _teleMedicineFragment.Activity.RunOnUiThread(() =>
                 {
                     AppointmentStatusBtn.Background.SetAlpha(0);
                     AppointmentStatusBtn.SetBackgroundResource(Resource.Drawable.buttontransparentbackground);
@@ -97,7 +97,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
 
         private void AppointmentStatusBtn_Click(object sender, EventArgs evg, string statusName, int virtualvisitstatusCount, Status status)
         {
-            ((Activity)_teleMedicineFragment.Activity).RunOnUiThread(() =>
+            _teleMedicineFragment.Activity.RunOnUiThread(() =>
             {
                 Button b = sender as Button;
                 var matchingStatus = _teleMedicineFragment.ViewModel.VirtualVisitStatusesList.Where(d => d.Name.Equals(statusName)).FirstOrDefault();

@@ -62,7 +62,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            Dictation telemedicineaudioItem = _telemedicineaudioList[position] as Dictation;
+            Dictation telemedicineaudioItem = _telemedicineaudioList[position];
             convertView = inflater.Inflate(Resource.Layout.fragment_telemedicine_audio_list_item, null);
             if (telemedicineaudioItem != null)
             {
@@ -141,7 +141,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                         Boolean isOnline = await _teleMedicineViewModel._connectionService.CheckOnline();
                         if (isOnline)
                         {
-                            Android.Support.V4.App.FragmentManager fragmentManager = ((Android.Support.V4.App.FragmentActivity)_telemedicineAudioListViewFragment._thisActivity).SupportFragmentManager;
+                            Android.Support.V4.App.FragmentManager fragmentManager = _telemedicineAudioListViewFragment._thisActivity.SupportFragmentManager;
                             TelemedicineAudioPlayerDialogFragment telemedicineAudioPlayerDialogFragment = new TelemedicineAudioPlayerDialogFragment(_telemedicineAudioListViewFragment, _context, _teleMedicineViewModel, telemedicineItem);
 
                             telemedicineAudioPlayerDialogFragment.Cancelable = false;
@@ -157,7 +157,7 @@ namespace Dratador.Mobile.Droid.Views.TeleMedicine
                     }
                     else
                     {
-                        Android.Support.V4.App.FragmentManager fragmentManager = ((Android.Support.V4.App.FragmentActivity)_telemedicineAudioListViewFragment._thisActivity).SupportFragmentManager;
+                        Android.Support.V4.App.FragmentManager fragmentManager = _telemedicineAudioListViewFragment._thisActivity.SupportFragmentManager;
                         TelemedicineAudioPlayerDialogFragment telemedicineAudioPlayerDialogFragment = new TelemedicineAudioPlayerDialogFragment(_telemedicineAudioListViewFragment, _context, _teleMedicineViewModel, telemedicineItem);
 
                         telemedicineAudioPlayerDialogFragment.Cancelable = false;

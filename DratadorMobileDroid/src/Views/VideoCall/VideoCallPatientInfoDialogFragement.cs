@@ -228,7 +228,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                 var selectedindex = spinner.SelectedItemPosition;
                 if (item != "Select")
                 {
-                    ViewModel.ProviderId = (long?)ViewModel.ProvidersTypeList.ProviderList[selectedindex - 1].MemberId;
+                    ViewModel.ProviderId = ViewModel.ProvidersTypeList.ProviderList[selectedindex - 1].MemberId;
                     Task.Run(async () =>
                     {
                         await ViewModel.GetClinicalUpcomingApoointmentDetails();
@@ -288,7 +288,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                 var selectedindex = spinner.SelectedItemPosition;
                 if (item != "Select")
                 {
-                    ViewModel.AppointmentTypeId = (long?)ViewModel.AppointmentTypeList.AppointmentTypeList[selectedindex - 1].Id;
+                    ViewModel.AppointmentTypeId = ViewModel.AppointmentTypeList.AppointmentTypeList[selectedindex - 1].Id;
                     Task.Run(async () =>
                     {
                         await ViewModel.GetClinicalUpcomingApoointmentDetails();
@@ -738,7 +738,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                     {
                         Common.IsPdfDocumentLoaded = true;
                         Task.Run(async () => {
-                            var fileInfo = await _clinicalPatientDemographicsViewModel.GetClinicalAppointmentReport((long)AppointmentId.Value, ReportTypeId, FileName);
+                            var fileInfo = await _clinicalPatientDemographicsViewModel.GetClinicalAppointmentReport(AppointmentId.Value, ReportTypeId, FileName);
 
                             _videoCallPatientInfoDialogFragement._thisActivity.RunOnUiThread(() =>
                             {

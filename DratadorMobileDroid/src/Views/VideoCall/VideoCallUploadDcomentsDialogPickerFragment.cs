@@ -43,7 +43,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
             camera = View.FindViewById<Button>(Resource.Id.select_camera);
             document = View.FindViewById<Button>(Resource.Id.select_document);
 
-            View cancelButton = (View)view.FindViewById<TextView>(Resource.Id.cancel);
+            View cancelButton = view.FindViewById<TextView>(Resource.Id.cancel);
             mainLinearLayout = view.FindViewById<LinearLayout>(Resource.Id.messageOptionsLayout);
 
             cancelButton.Click -= Cancel_btn_Click;
