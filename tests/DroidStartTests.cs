@@ -39,8 +39,8 @@ namespace Dratador.Tests
             foreach (var (screen, viewModel) in screens)
                 Assert.IsAssignableFrom<IMvxViewModel>(Mvx.IoCProvider.IoCConstruct(viewModel));
 
-            // Each view model the app's code navigates to has a screen, apart from the settings screens (none in the
-            // first commit) and VirtualVisitViewModel (its screen is the file left out of the build).
+            // Each view model the app's code navigates to has a screen, apart from the settings screens (the code has
+            // none) and VirtualVisitViewModel (its screen is the file left out of the build).
             var unscreened = new[] { "AccountSettingsViewModel", "SecuritySettingsViewModel", "NotificationSettingsViewModel",
                 "LocationServicesViewModel", "LegalViewModel", "ContactUsViewModel", "MessageUsViewModel", "CurrentPasswordViewModel", "VirtualVisitViewModel" };
             var navigated = NavigatedViewModels(typeof(Dratador.Mobile.Core.App).Assembly, typeof(Setup).Assembly).Select(t => t.Name).Distinct();
