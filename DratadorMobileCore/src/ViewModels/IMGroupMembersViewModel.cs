@@ -8,6 +8,7 @@ using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Model.App;
 using Dratador.Mobile.Core.Utility;
+using Dratador.Mobile.Core.Utility.Enumeration;
 
 namespace Dratador.Mobile.Core.ViewModels
 {
@@ -100,7 +101,7 @@ namespace Dratador.Mobile.Core.ViewModels
         public async Task DeleteGroupMember(long MemberId)
         {
             var chatMemberData = await _instantMessageSettingsService.DeleteChatGroupMember(new ChatGroupMember { GroupId = _viewParams.ChatGroupId, MemberId = MemberId, ModifiedBy = Convert.ToInt64(UserAccount.MemberId)});
-            if(chatMemberData != null && chatMemberData.Header != null && chatMemberData.Header.StatusCode == 200)
+            if(chatMemberData != null && chatMemberData.Header != null && chatMemberData.Header.StatusCode == (int)HttpStatusCodes.Success)
             {
                 // First() throws if no loaded member has this FriendId, so MemberId must come from
                 // the current GroupMembers list.
@@ -135,7 +136,7 @@ namespace Dratador.Mobile.Core.ViewModels
             ChatGroupInfo.GroupOwner = ChatGroupInfo.ModifiedBy = Convert.ToInt64(UserAccount.MemberId);
             ChatGroupInfo.GroupId = _viewParams.ChatGroupId;
             var chatGroupData = await _instantMessageSettingsService.UpdateChatGroupInfo(ChatGroupInfo);
-            if (chatGroupData != null && chatGroupData.Header != null && chatGroupData.Header.StatusCode == 200)
+            if (chatGroupData != null && chatGroupData.Header != null && chatGroupData.Header.StatusCode == (int)HttpStatusCodes.Success)
             {
                 // The shown title changes only after the server confirms with status 200, so a
                 // failed rename leaves the old name visible.

@@ -11,6 +11,7 @@ using Dratador.Mobile.Core.Contracts.ViewModel;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Model.App;
 using Dratador.Mobile.Core.Utility;
+using Dratador.Mobile.Core.Utility.Enumeration;
 using static System.Convert;
 
 #endregion
@@ -153,7 +154,7 @@ namespace Dratador.Mobile.Core.ViewModels
                 await _instantMessageSettingsService.CreateOrUpdateChatGroupMembers(ChatGroupInfo);
             // Only a non-null response with a header status code of 200 counts as success;
             // everything else returns false without navigating.
-            if (response != null && response.Header != null && response.Header.StatusCode == 200)
+            if (response != null && response.Header != null && response.Header.StatusCode == (int)HttpStatusCodes.Success)
             {
                 // An existing group goes on to its member list using the GroupId from the
                 // response, while a new group returns to the contact view.

@@ -177,7 +177,7 @@ namespace Dratador.Mobile.Core.ViewModels
             var instantMessageResult = await _instantMessageService.IsUserAccountExsists(memberId);
             // Only an HTTP-style 200 status in the header counts as existing. A null result or
             // header is treated as false. The value is null while the check is pending.
-            if (instantMessageResult != null && instantMessageResult.Header != null && instantMessageResult.Header.StatusCode == 200)
+            if (instantMessageResult != null && instantMessageResult.Header != null && instantMessageResult.Header.StatusCode == (int)HttpStatusCodes.Success)
             {
                 IsValidateUserAccount = true;
             }

@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using Dratador.Mobile.Core.Contracts.ViewModel;
 using System.Net.Http;
 using Dratador.Mobile.Core.Model.App;
+using Dratador.Mobile.Core.Utility.Enumeration;
 using System.Net;
 
 namespace Dratador.Mobile.Core.ViewModels
@@ -192,7 +193,7 @@ namespace Dratador.Mobile.Core.ViewModels
                 Name = UserAccount.User.ProfilePhoto,
             };
             APIResponse apiRes = await _patientProfileService.RemovePatientProfileImage(memberPhoto);
-            if (apiRes != null && apiRes.Header != null && apiRes.Header.StatusCode == 200)
+            if (apiRes != null && apiRes.Header != null && apiRes.Header.StatusCode == (int)HttpStatusCodes.Success)
             {
                 return true;
             }

@@ -7,6 +7,7 @@ using Dratador.Mobile.Core.Contracts.Services;
 using Dratador.Mobile.Core.Contracts.ViewModel;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Utility;
+using Dratador.Mobile.Core.Utility.Enumeration;
 
 namespace Dratador.Mobile.Core.ViewModels
 {
@@ -91,7 +92,7 @@ namespace Dratador.Mobile.Core.ViewModels
                         var response = await _memberProfileService.UpdatePassword(p);
                        // Only a status code of 200 counts as success; a null response, a null
                        // header or any other code shows the generic failure alert.
-                       if(response!=null && response.Header!=null && response.Header.StatusCode==200)
+                       if(response!=null && response.Header!=null && response.Header.StatusCode==(int)HttpStatusCodes.Success)
                         {
                             // Set before navigating, so whatever reads this flag after the login
                             // screen opens already sees it as true.

@@ -55,9 +55,9 @@ namespace Dratador.Mobile.Droid.Views
 
                 viewPagerSuperBill.SetCurrentItem(selectedTab, true);
 
-                if (ViewModel.SuperBillSections.SuperBillSectionsList[selectedTab].Id == 6)
+                if (ViewModel.SuperBillSections.SuperBillSectionsList[selectedTab].Id == (int)SuperbillTabs.ReComanded)
                 {
-                    VisitTreatmentSummaryTab = 1;
+                    VisitTreatmentSummaryTab = (int)VisitTreatmenSummaryCPTCodes.SelectedCPTCodes;
 
                     TreatmentSummarySelectedCptCodes.SetTextColor(Android.Graphics.Color.ParseColor("#FFFFFF"));
                     TreatmentSummarySelectedCptCodes.SetBackgroundColor(Android.Graphics.Color.ParseColor("#5C88D9"));
@@ -79,7 +79,7 @@ namespace Dratador.Mobile.Droid.Views
 
                 }
 
-                if (ViewModel.SuperBillSections.SuperBillSectionsList[selectedTab].Id == 7)
+                if (ViewModel.SuperBillSections.SuperBillSectionsList[selectedTab].Id == (int)SuperbillTabs.XRayCode)
                 {
                     if (!string.IsNullOrEmpty(XRayCodesSearchText.Text))
                     {

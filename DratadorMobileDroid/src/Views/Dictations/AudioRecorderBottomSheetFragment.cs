@@ -15,6 +15,7 @@ using System.Threading.Tasks;
 using Dratador.Mobile.Core.Model;
 using Dratador.Mobile.Core.Model.DB;
 using Dratador.Mobile.Core.Utility;
+using Dratador.Mobile.Core.Utility.Enumeration;
 using Dratador.Mobile.Core.ViewModels;
 using Dratador.Mobile.Droid.Activities;
 using Dratador.Mobile.Droid.Utility;
@@ -391,7 +392,7 @@ namespace Dratador.Mobile.Droid.Views.Dictations
                         _dictationMenuViewFragment.BindDictationCount();
                     }
 
-                    if (dictationResult != null && dictationResult.Header != null && dictationResult.Header.StatusCode == 200)
+                    if (dictationResult != null && dictationResult.Header != null && dictationResult.Header.StatusCode == (int)HttpStatusCodes.Success)
                     {
                         if (dictationResult.StatusId == Convert.ToInt32(Core.Utility.Enumeration.DictationRecordStatus.DictationCompleted))
                             dictationStatus = "dictation completed";
