@@ -1156,24 +1156,7 @@ namespace Dratador.Mobile.Droid.Views.VideoCall
                 }
                 if (LoggedInMemberCount < 2)
                 {
-                    if (_statusid > 0)
-                    {
-                        Task.Run(async () =>
-                         {
-                             await virtualDetailsLock.WaitAsync();
-                             try
-                             {
-                                 ViewModel.VirtualDetailsStatusId = _statusid;
-                                 ViewModel.VirtualDetailsEventName = "On Hold";
-                                 var x = await ViewModel.PostVirtualDetails();
-                             }
-                             finally
-                             {
-                                 virtualDetailsLock.Release();
-                             }
-
-                         });
-                    }
+                    UpdateVideoCallStatus(_statusid, "On Hold");
                 }
                 DisconnectSession();
                 Finish();
