@@ -69,7 +69,7 @@ namespace Dratador.Tests
         static List<string> Titles(object items) => ((IEnumerable<MenuItem>)items).Select(m => m.Title).ToList();
 
         [Fact]
-        public async Task A5_SignUpSendsTheFormAndTheOtpOpensTheHome()
+        public async Task SignUpSendsTheFormAndTheOtpOpensTheHome()
         {
             await StartApp();
             await SignUp(email: "sam.lee@example.com");
@@ -91,7 +91,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task A5_SignUpChecksNamePhoneAndEmail()
+        public async Task SignUpChecksNamePhoneAndEmail()
         {
             await StartApp();
             var mistakes = new[]
@@ -114,7 +114,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task A5_OtpRefusesAnEmptyOrWrongCodeAndWarnsOnTheThirdMiss()
+        public async Task OtpRefusesAnEmptyOrWrongCodeAndWarnsOnTheThirdMiss()
         {
             await StartApp();
             await SignUp();
@@ -132,7 +132,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task A5_AfterThreeMissesAResentOtpOpensTheHome()
+        public async Task AfterThreeMissesAResentOtpOpensTheHome()
         {
             await StartApp();
             await SignUp();
@@ -146,7 +146,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task A6_APhoneRegisteredSessionResumesWithANewToken()
+        public async Task APhoneRegisteredSessionResumesWithANewToken()
         {
             await SignUpAndVerify();
             Assert.DoesNotContain(Api.Received, r => r.Path == "/api/Account/GetUserToken");
@@ -157,7 +157,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task A8_SideMenuShowsThePhotoOpensMessageCentreAndLogsOut()
+        public async Task SideMenuShowsThePhotoOpensMessageCentreAndLogsOut()
         {
             await StartApp();
             await SignIn();
@@ -186,7 +186,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task A8_SettingsLogoutForgetsAPhoneRegisteredAccount()
+        public async Task SettingsLogoutForgetsAPhoneRegisteredAccount()
         {
             await SignUpAndVerify();
             await Session.Back();
@@ -199,7 +199,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task A9_ChangePasswordChecksTheEntriesAndSendsTheNewOne()
+        public async Task ChangePasswordChecksTheEntriesAndSendsTheNewOne()
         {
             await SignInToHome();
             await Session.Call("ShowSettingsMenu");
@@ -232,7 +232,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task A10_ChangePinNeedsFourDigitsRefusesAReusedPinAndStoresTheNewOne()
+        public async Task ChangePinNeedsFourDigitsRefusesAReusedPinAndStoresTheNewOne()
         {
             await SignInToHome();
             await Session.Call("ShowSettingsMenu");
@@ -260,7 +260,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task A11_MemberProfileLoadsSavesThePhotoAndDeletesTheAccount()
+        public async Task MemberProfileLoadsSavesThePhotoAndDeletesTheAccount()
         {
             await SignInToHome();
             await Session.Call("ShowMenu");
@@ -288,7 +288,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task A12_SettingsMenusOpenTheirScreensAndTheTabOrderIsSaved()
+        public async Task SettingsMenusOpenTheirScreensAndTheTabOrderIsSaved()
         {
             await SignInToHome();
             await Session.Call("ShowSettingsMenu");

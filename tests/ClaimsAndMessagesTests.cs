@@ -26,7 +26,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task E2_ClaimDetailsShowDxCodesChargesTotalAndTheReport()
+        public async Task ClaimDetailsShowDxCodesChargesTotalAndTheReport()
         {
             await SignInSkippingPin();
             await Session.Back();
@@ -48,7 +48,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task E2_ClaimTotalIsRightOnAPhoneWithACommaDecimalSeparator()
+        public async Task ClaimTotalIsRightOnAPhoneWithACommaDecimalSeparator()
         {
             await SignInSkippingPin();
             await Session.Back();
@@ -65,7 +65,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task E1_ApproveAndRejectSendOneRequestPerClaim()
+        public async Task ApproveAndRejectSendOneRequestPerClaim()
         {
             await SignInSkippingPin();
             await Session.Back();
@@ -81,7 +81,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task E1_FiltersReloadTheClaimsAndScrollingAsksTheNextPage()
+        public async Task FiltersReloadTheClaimsAndScrollingAsksTheNextPage()
         {
             await SignInSkippingPin();
             await Session.Run("PendingClaimsApprovalCommand");
@@ -107,7 +107,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task F1_SentListSearchesPagesAndOpensAMessage()
+        public async Task SentListSearchesPagesAndOpensAMessage()
         {
             await OpenFolder<SentListViewModel>();
             Assert.Equal("SentListViewModel", Screen);
@@ -128,7 +128,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task F1_DraftsListAndOpenADraftAndOfflineAlerts()
+        public async Task DraftsListAndOpenADraftAndOfflineAlerts()
         {
             await OpenFolder<DraftListViewModel>();
             Assert.Equal("DraftListViewModel", Screen);
@@ -146,7 +146,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task F2_ComposeSendsTheMessage()
+        public async Task ComposeSendsTheMessage()
         {
             await SignInSkippingPin();
             await Session.Back();

@@ -17,7 +17,7 @@ namespace Dratador.Tests
         public DroidStartTests(StandInFixture fixture) : base(fixture) { }
 
         [Fact]
-        public async Task K1_AndroidSetupStartsTheAppAndEveryScreensViewModelIsBuilt()
+        public async Task AndroidSetupStartsTheAppAndEveryScreensViewModelIsBuilt()
         {
             // The screens open for a signed-in member: sign in first, then start as Android does.
             await StartApp();

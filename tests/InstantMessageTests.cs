@@ -64,7 +64,7 @@ namespace Dratador.Tests
         /// start's messages; here the client of an earlier start lives on, so it is stopped and dropped.
         /// </summary>
         [Fact]
-        public async Task G1_ChatSendsToTheOtherMemberAndShowsTheirAnswer()
+        public async Task ChatSendsToTheOtherMemberAndShowsTheirAnswer()
         {
             var (patient, proxy, received) = await PatientOnHub();
             proxy.On<JObject>("StartVideoChat", v => { lock (received) received.Add(v); });
@@ -120,7 +120,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task G1_MessagesTypedWhileTheHubIsDownGoOutWhenItConnects()
+        public async Task MessagesTypedWhileTheHubIsDownGoOutWhenItConnects()
         {
             var (patient, proxy, received) = await PatientOnHub();
             await proxy.Invoke("CreateGroup", "2001", "15001", true, "Knee care team");
@@ -148,7 +148,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task G2_ContactsListTheChatsAndCallsListTheHistory()
+        public async Task ContactsListTheChatsAndCallsListTheHistory()
         {
             await OpenChats();
             Assert.Contains("Jane Doe", JsonConvert.SerializeObject(Session.Get("ChatUsers")));
@@ -161,7 +161,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task G2_FindAContactSyncThePhonesContactsAndOpenAChat()
+        public async Task FindAContactSyncThePhonesContactsAndOpenAChat()
         {
             await OpenChats();
             await Session.Call("NavigateToCalls");
@@ -201,7 +201,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task G2_CallHistoryCallsTheContactBackByVideo()
+        public async Task CallHistoryCallsTheContactBackByVideo()
         {
             var (patient, _, calls) = await PatientOnHub("StartVideoChat");
             await OpenChats();
@@ -213,7 +213,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task G3_MessageExpiryIsSavedForTheContact()
+        public async Task MessageExpiryIsSavedForTheContact()
         {
             DataStore.IMSettings = null;
             await OpenChats();
@@ -247,7 +247,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task G3_ChatShownAgainAfterItsSettingsShowsWhatArrives()
+        public async Task ChatShownAgainAfterItsSettingsShowsWhatArrives()
         {
             var (patient, proxy, _) = await PatientOnHub();
             await OpenChats();
@@ -262,7 +262,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task G4_NewGroupIsCreatedWithItsParticipants()
+        public async Task NewGroupIsCreatedWithItsParticipants()
         {
             await OpenChats();
             await Session.Call("NavigateToAddContact");
@@ -289,7 +289,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task G5_GroupIsRenamedLosesAMemberIsLeftAndDeleted()
+        public async Task GroupIsRenamedLosesAMemberIsLeftAndDeleted()
         {
             await OpenChats();
             await Session.Call("NavigateToChat", "ChatUsers[1]");

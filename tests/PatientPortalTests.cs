@@ -24,7 +24,7 @@ namespace Dratador.Tests
         T Current<T>() => (T)Session.Current;
 
         [Fact]
-        public async Task I1_PatientHomeListsUpcomingRequestedAndPastAppointments()
+        public async Task PatientHomeListsUpcomingRequestedAndPastAppointments()
         {
             await SignInSkippingPin("jdoe");
             Assert.Equal("PatientAppointmentsViewModel", Screen);
@@ -34,7 +34,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I2_CancellingAnUpcomingVisitSendsTheReasonAndStatus()
+        public async Task CancellingAnUpcomingVisitSendsTheReasonAndStatus()
         {
             await SignInSkippingPin("jdoe");
             await Session.Call("PostFutureAppointmentCancellationStatus", "Feeling better", "5003", "214");
@@ -45,7 +45,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I2_ConfirmingOrCancellingARequestedVisitSendsTheStatus()
+        public async Task ConfirmingOrCancellingARequestedVisitSendsTheStatus()
         {
             await SignInSkippingPin("jdoe");
             // Confirm: no reason; cancel: the reason typed in the phone's dialog.
@@ -91,7 +91,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I3_RequestAnOnlineVisitWithMyProvider()
+        public async Task RequestAnOnlineVisitWithMyProvider()
         {
             await SignInSkippingPin("jdoe");
             await Open<ScheduleAnAppointmentViewModel>();
@@ -110,7 +110,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I3_NearbyLocationsOnAPhoneWithADecimalCommaSendTheCoordinatesWithAPoint()
+        public async Task NearbyLocationsOnAPhoneWithADecimalCommaSendTheCoordinatesWithAPoint()
         {
             await SignInSkippingPin("jdoe");
             await Open<ScheduleAnAppointmentViewModel>();
@@ -130,7 +130,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I3_NearbyLocationSearchSendsTextWithAnAmpersandWhole()
+        public async Task NearbyLocationSearchSendsTextWithAnAmpersandWhole()
         {
             await SignInSkippingPin("jdoe");
             await Open<ScheduleAnAppointmentViewModel>();
@@ -144,7 +144,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I3_RequestAnInPersonVisitAtANearbyLocation()
+        public async Task RequestAnInPersonVisitAtANearbyLocation()
         {
             await SignInSkippingPin("jdoe");
             await Open<ScheduleAnAppointmentViewModel>();
@@ -171,7 +171,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I3_SearchForANewProviderCarriesTheFilters()
+        public async Task SearchForANewProviderCarriesTheFilters()
         {
             await SignInSkippingPin("jdoe");
             await Open<ScheduleAnAppointmentViewModel>();
@@ -201,7 +201,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I3_RequestChecksBodyPartVisitKindProviderAndLocation()
+        public async Task RequestChecksBodyPartVisitKindProviderAndLocation()
         {
             await SignInSkippingPin("jdoe");
             await Open<ScheduleAnAppointmentViewModel>();
@@ -221,7 +221,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I4_AppointmentDetailsAndPastVisitReport()
+        public async Task AppointmentDetailsAndPastVisitReport()
         {
             await SignInSkippingPin("jdoe");
             var home = Current<PatientAppointmentsViewModel>();
@@ -240,7 +240,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I5_HealthProfileLabReportsAndRecords()
+        public async Task HealthProfileLabReportsAndRecords()
         {
             await SignInSkippingPin("jdoe");
             // The My Health tab.
@@ -265,7 +265,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I5_APastVisitsHealthProfileIsThatVisitsAssessments()
+        public async Task APastVisitsHealthProfileIsThatVisitsAssessments()
         {
             await SignInSkippingPin("jdoe");
             await Session.Call("NavigateToPatientPastAppointmentSummaryViewModel", "PastAppointmentLists[0]");
@@ -277,7 +277,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I6_SocialHistoryAndAMedicalConditionAddedEditedDeleted()
+        public async Task SocialHistoryAndAMedicalConditionAddedEditedDeleted()
         {
             await SignInSkippingPin("jdoe");
             await Open<PatientProfileMenuViewModel>();
@@ -316,7 +316,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I6_EachHistoryKindAsksForItsNameAndSavesToItsOwnList()
+        public async Task EachHistoryKindAsksForItsNameAndSavesToItsOwnList()
         {
             await SignInSkippingPin("jdoe");
             await Open<PatientProfileHistoryViewModel>();
@@ -343,7 +343,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I6_AnAllergysEditedDescriptionIsSaved()
+        public async Task AnAllergysEditedDescriptionIsSaved()
         {
             await SignInSkippingPin("jdoe");
             await Open<PatientProfileHistoryViewModel>();
@@ -357,7 +357,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I7_DemographicsShowAndUpdateTheAddress()
+        public async Task DemographicsShowAndUpdateTheAddress()
         {
             await SignInSkippingPin("jdoe");
             await Open<PatientProfileMenuViewModel>();
@@ -380,7 +380,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I8_BodyMeasurementsShowAndSave()
+        public async Task BodyMeasurementsShowAndSave()
         {
             await SignInSkippingPin("jdoe");
             await Open<PatientProfileMenuViewModel>();
@@ -398,7 +398,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I9_InsurancePayersAndCardPhotosFrontAndBackRequired()
+        public async Task InsurancePayersAndCardPhotosFrontAndBackRequired()
         {
             await SignInSkippingPin("jdoe");
             await Open<PatientProfileMenuViewModel>();
@@ -427,7 +427,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task I10_ProfileMenuAndPhoto()
+        public async Task ProfileMenuAndPhoto()
         {
             await SignInSkippingPin("jdoe");
             await Open<PatientProfileMenuViewModel>();

@@ -45,7 +45,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task H1_PatientListLoadsAndSearches()
+        public async Task PatientListLoadsAndSearches()
         {
             await SignInAndOpen<ProviderPatientListViewModel>();
             Assert.Equal("ProviderPatientListViewModel", Screen);
@@ -59,7 +59,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task H2_OverviewAndCaseDetails()
+        public async Task OverviewAndCaseDetails()
         {
             await OpenCase();
             Assert.Equal("ProviderPatientOverviewViewModel", Screen);
@@ -76,7 +76,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task H3_CaseAppointmentsUpcomingAndPast()
+        public async Task CaseAppointmentsUpcomingAndPast()
         {
             await OpenCaseDetails();
             await Session.Call("NavigateToPatientAppointmentsViewModel");
@@ -93,7 +93,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task H4_AssessmentsByBodyPartAndSide()
+        public async Task AssessmentsByBodyPartAndSide()
         {
             await OpenCaseDetails();
             await Session.Call("NavigateToPatientAssessmentsViewModel");
@@ -116,7 +116,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task H5_DocumentsAndCareTeam()
+        public async Task DocumentsAndCareTeam()
         {
             await OpenCaseDetails();
             await Session.Call("NavigateToPatientDocumentsViewModel");
@@ -132,7 +132,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task H6_ErxPageOpensForTheRegisteredPrescriber()
+        public async Task ErxPageOpensForTheRegisteredPrescriber()
         {
             await OpenCase();
             Assert.Equal(true, await Session.Call("LoadErxUrl"));
@@ -143,7 +143,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task H6_AMemberNotRegisteredForErxGetsTheServersMessage()
+        public async Task AMemberNotRegisteredForErxGetsTheServersMessage()
         {
             await OpenCase("drlee");
             Assert.Equal(false, await Session.Call("LoadErxUrl"));
@@ -152,7 +152,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task H7_InviteAPatientInPerson()
+        public async Task InviteAPatientInPerson()
         {
             await SignInAndOpen<InviteViewModel>();
             Assert.Equal("InviteViewModel", Screen);
@@ -179,7 +179,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task H7_InviteAPatientOnline()
+        public async Task InviteAPatientOnline()
         {
             await SignInAndOpen<InviteViewModel>();
             Session.Set("PatientName", "Ann Lee");
@@ -193,7 +193,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task H7_InviteChecksEmailPhoneAndInPerson()
+        public async Task InviteChecksEmailPhoneAndInPerson()
         {
             await SignInAndOpen<InviteViewModel>();
             Session.Set("PatientName", "Ann Lee");

@@ -17,7 +17,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task A7_ProviderHomeOpensTheDashboardWithCountsAndTabs()
+        public async Task ProviderHomeOpensTheDashboardWithCountsAndTabs()
         {
             await SignInSkippingPin();
             Assert.Equal("DashboardViewModel", Screen);
@@ -28,7 +28,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task E1_ClaimsListShowsTheProvidersClaims()
+        public async Task ClaimsListShowsTheProvidersClaims()
         {
             await SignInToHome();
             await Session.Call("ShowBillingClaims");
@@ -38,7 +38,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task F1_InboxListsTheMessages()
+        public async Task InboxListsTheMessages()
         {
             await SignInToHome();
             await Session.Call("ShowMessageCenterMenu");
@@ -48,7 +48,7 @@ namespace Dratador.Tests
         }
     
         [Fact]
-        public async Task B2_ScheduleLoadsTheDaysAppointmentsGroupedByLocation()
+        public async Task ScheduleLoadsTheDaysAppointmentsGroupedByLocation()
         {
             await SignInToHome();
             await Session.Call("ShowSchedules");

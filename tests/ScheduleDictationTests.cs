@@ -51,7 +51,7 @@ namespace Dratador.Tests
         static List<Attachment> Photo(string name) => new List<Attachment> { new Attachment { Name = name, Content = "/9j/4AAQ", AttachmentType = "image/jpeg" } };
 
         [Fact]
-        public async Task B1_DashboardCountsOpenTheirFilteredLists()
+        public async Task DashboardCountsOpenTheirFilteredLists()
         {
             await SignInSkippingPin();
             Assert.Equal("DashboardViewModel", Screen);
@@ -71,7 +71,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task B3_TranscriptionReportOpensAndIsApprovedOrRejected()
+        public async Task TranscriptionReportOpensAndIsApprovedOrRejected()
         {
             await OpenSchedule();
             var report = (TranscriptionFileInfo)await Session.Call("GetTranscriptionFile", "5001", "6001", "1");
@@ -85,7 +85,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task B4_SuperBillPdfOfAVisitAndNoneForAnUnconfiguredOne()
+        public async Task SuperBillPdfOfAVisitAndNoneForAnUnconfiguredOne()
         {
             await OpenSchedule();
             var bill = (Attachment)await Session.Call("GetSuperBillDocument", "3001", "5001", "4001");
@@ -97,7 +97,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task B5_CheckInUpdatesTheRow()
+        public async Task CheckInUpdatesTheRow()
         {
             await OpenSchedule();
             await Session.Call("UpdateAppointmentStatus", "38", "5001");
@@ -110,7 +110,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task B6_DictationIsKeptUploadedAndMarkedComplete()
+        public async Task DictationIsKeptUploadedAndMarkedComplete()
         {
             var dictation = await OpenDictation();
             Assert.Equal("DictationViewModel", Screen);
@@ -135,7 +135,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task B6_AnAppointmentNotReadyForDictationIsRefused()
+        public async Task AnAppointmentNotReadyForDictationIsRefused()
         {
             await OpenSchedule();
             ((ScheduleViewModel)Session.Current).DictationRecordClick(new Schedule { CanDictate = false, AppointmentTypeId = 1 });
@@ -145,7 +145,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task B7_DictationKeptOfflineIsSentBySyncAll()
+        public async Task DictationKeptOfflineIsSentBySyncAll()
         {
             var dictation = await OpenDictation();
             var name = dictation.GetRecordingFileName;
@@ -174,7 +174,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task B8_DictationMenuCountsListsPlaysAndFilters()
+        public async Task DictationMenuCountsListsPlaysAndFilters()
         {
             var dictation = await OpenDictation();
             dictation.NavigateToDictationMenu();
@@ -203,7 +203,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task B9_StatFlagIsSentAndTheOnlineCheckFailsOffline()
+        public async Task StatFlagIsSentAndTheOnlineCheckFailsOffline()
         {
             var dictation = await OpenDictation();
             dictation.IsStatFile = true;
@@ -224,7 +224,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task B10_ManualDictationIsUploadedAndListed()
+        public async Task ManualDictationIsUploadedAndListed()
         {
             await OpenSchedule();
             await Session.Call("NavigateToExternalDictation");
@@ -260,7 +260,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task B11_OutsideDocumentIsUploadedAndBrowsed()
+        public async Task OutsideDocumentIsUploadedAndBrowsed()
         {
             await OpenSchedule();
             await Session.Back();
@@ -293,7 +293,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task B12_QuickAppointmentIsBookedAfterItsChecks()
+        public async Task QuickAppointmentIsBookedAfterItsChecks()
         {
             await OpenSchedule();
             await Session.Call("NavigateToQuickAppointment");
@@ -324,7 +324,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task B13_AssessmentsLeadToDictationOnlyWhenItCanBeDictated()
+        public async Task AssessmentsLeadToDictationOnlyWhenItCanBeDictated()
         {
             var dictation = await OpenDictation();
             var appointment = dictation.Parameters.Schedule;

@@ -9,7 +9,7 @@ namespace Dratador.Tests
         public StartAndSignInTests(StandInFixture fixture) : base(fixture) { }
 
         [Fact]
-        public async Task A1_FirstStartShowsLoginAndAStoredPinStartsAtPinEntry()
+        public async Task FirstStartShowsLoginAndAStoredPinStartsAtPinEntry()
         {
             await StartApp();
             Assert.Equal("LoginViewModel", Screen);
@@ -25,7 +25,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task A2_SignInSendsTheCredentialsAndAnEmptyUserIdIsRefused()
+        public async Task SignInSendsTheCredentialsAndAnEmptyUserIdIsRefused()
         {
             await StartApp();
             await SignIn("", "Passw0rd!");
@@ -38,7 +38,7 @@ namespace Dratador.Tests
         }
     
         [Fact]
-        public async Task A3_CreatingAPinNeedsAMatchingConfirmation()
+        public async Task CreatingAPinNeedsAMatchingConfirmation()
         {
             await StartApp();
             await SignIn();
@@ -54,7 +54,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task A4_NextStartSignsInWithThePinAndRefusesAWrongOne()
+        public async Task NextStartSignsInWithThePinAndRefusesAWrongOne()
         {
             await StartApp();
             await SignIn();

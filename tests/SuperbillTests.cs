@@ -51,7 +51,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task C1_AGeneratedSuperbillShowsAsPdfAndAnUnconfiguredOneDoesNotOpen()
+        public async Task AGeneratedSuperbillShowsAsPdfAndAnUnconfiguredOneDoesNotOpen()
         {
             var dictation = await OpenDictation();
             var heard = ListenForSuperbillMessages(out var token);
@@ -70,7 +70,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task C1_SuperbillTabsAreSavedSubmittedAndThenShownAsPdf()
+        public async Task SuperbillTabsAreSavedSubmittedAndThenShownAsPdf()
         {
             var dictation = await OpenDictation();
             await dictation.SuperBillingClick();

@@ -46,7 +46,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task D1_TelemedicineListsVisitsByDayAndFiltersThem()
+        public async Task TelemedicineListsVisitsByDayAndFiltersThem()
         {
             await OpenTelemedicine();
             Assert.Equal("TeleMedicineViewModel", Screen);
@@ -65,7 +65,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task D1_ScrollingAsksTheNextPageOnceAndKeepsTheVisitsShown()
+        public async Task ScrollingAsksTheNextPageOnceAndKeepsTheVisitsShown()
         {
             await OpenTelemedicine();
             await Session.Call("GetTelemedicineUpcomingAppointmentList", "true");
@@ -79,7 +79,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task D1_ThePastListAsksItsOwnNextPage()
+        public async Task ThePastListAsksItsOwnNextPage()
         {
             await OpenTelemedicine();
             await Session.Call("GetTelemedicineUpcomingAppointmentList", "true");
@@ -90,7 +90,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task D1_OfflineTheListsAlertAndAskNothing()
+        public async Task OfflineTheListsAlertAndAskNothing()
         {
             await OpenTelemedicine();
             var asked = Api.Received.Count;
@@ -100,7 +100,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task D2_SendsThePatientTheVisitLinkBySmsAndByEmail()
+        public async Task SendsThePatientTheVisitLinkBySmsAndByEmail()
         {
             await OpenTelemedicine();
             Assert.Equal(true, await Session.Call("PostSendPatientMailORSMS", "5002", "5550100202", "null"));
@@ -114,7 +114,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task D3_VideoVisitJoinsReportsEventsAndChecksOut()
+        public async Task VideoVisitJoinsReportsEventsAndChecksOut()
         {
             await JoinVideoVisit();
             Assert.Equal("VideoChatViewModel", Screen);
@@ -136,7 +136,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task D3_OfflineNeitherTheCallNorItsScreensOpen()
+        public async Task OfflineNeitherTheCallNorItsScreensOpen()
         {
             await OpenTelemedicine();
             var list = (TeleMedicineViewModel)Session.Current;
@@ -157,7 +157,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task D4_ReschedulesTheVisitNowOrLater()
+        public async Task ReschedulesTheVisitNowOrLater()
         {
             await JoinVideoVisit();
             Assert.Equal(true, await Session.Call("PostRescheduleAppointment", "06-09-2025 10:00 AM", "06-09-2025 10:30 AM", "patient unavailable"));
@@ -172,7 +172,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task D5_BooksAFollowUpAfterTheVisit()
+        public async Task BooksAFollowUpAfterTheVisit()
         {
             await JoinVideoVisit();
             Assert.Equal(new[] { "Start Time", "09:00 AM", "09:30 AM" }, (List<string>)Session.Get("FromAppointmentTimeSlotsNames"));
@@ -200,7 +200,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task D6_PatientInfoDuringTheCallShowsTheClinicalSummary()
+        public async Task PatientInfoDuringTheCallShowsTheClinicalSummary()
         {
             await JoinVideoVisit();
             await Session.Call("NavigateToClinicalPatientDemographicsViewModel");
@@ -230,7 +230,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task D7_SharesDocumentsDuringTheCall()
+        public async Task SharesDocumentsDuringTheCall()
         {
             await JoinVideoVisit();
             await Session.Call("NavigateToDocumentUploadViewModel");
@@ -256,7 +256,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task D7_DocumentsSharedFromPatientInfoGoToTheCallsSession()
+        public async Task DocumentsSharedFromPatientInfoGoToTheCallsSession()
         {
             await JoinVideoVisit();
             await Session.Call("NavigateToClinicalPatientDemographicsViewModel");
@@ -267,7 +267,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task D8_ProviderStartsTheTelehealthCallFromTheScheduleAndThePatientJoins()
+        public async Task ProviderStartsTheTelehealthCallFromTheScheduleAndThePatientJoins()
         {
             // the patient's phone, connected to the chat hub
             var patient = new HubConnection(Api.BaseUrl + "/signalr", true);
@@ -312,7 +312,7 @@ namespace Dratador.Tests
         }
 
         [Fact]
-        public async Task D8_PatientJoinsTheVideoVisitFromTheAppointmentDetails()
+        public async Task PatientJoinsTheVideoVisitFromTheAppointmentDetails()
         {
             await SignInSkippingPin("jdoe");
             var home = (PatientAppointmentsViewModel)Session.Current;
