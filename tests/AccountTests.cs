@@ -320,9 +320,18 @@ namespace Dratador.Tests
                 {
                     await Session.Run("SettingMenuItemSelectCommand", "MenuItems[1]");
                     Assert.Equal("CurrentPasswordViewModel", Screen);
+                    await Session.Call("OnSelectAccountSettingsNavigation");
+                    Assert.Equal("AccountSettingsViewModel", Screen);
+                    await Session.Back();
                     await Session.Back();
                     await Session.Run("SettingMenuItemSelectCommand", "MenuItems[2]");
                     Assert.Equal("UpdatePinViewModel", Screen);
+                    await Session.Back();
+                }
+                if (item.Value == "LocationServicesViewModel")
+                {
+                    await Session.Call("OnSelectAccountSettingsNavigation");
+                    Assert.Equal("AccountSettingsViewModel", Screen);
                     await Session.Back();
                 }
                 if (item.Value == "ContactUsViewModel")

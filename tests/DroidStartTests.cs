@@ -45,6 +45,13 @@ namespace Dratador.Tests
                 "LocationServicesViewModel", "LegalViewModel", "ContactUsViewModel", "MessageUsViewModel", "CurrentPasswordViewModel", "VirtualVisitViewModel" };
             var navigated = NavigatedViewModels(typeof(Dratador.Mobile.Core.App).Assembly, typeof(Setup).Assembly).Select(t => t.Name).Distinct();
             Assert.Empty(navigated.Except(screens.Select(s => s.ViewModel.Name)).Except(unscreened));
+
+            // A fragment is presented into a container view, so its presentation names a view id, not a layout.
+            var viewIds = typeof(Resource.Id).GetFields().Select(f => (int)f.GetRawConstantValue()).ToHashSet();
+            var presentations = typeof(Setup).Assembly.GetTypes()
+                .Select(t => (Screen: t.Name, Presentation: t.GetCustomAttribute<MvvmCross.Platforms.Android.Presenters.Attributes.MvxFragmentPresentationAttribute>()))
+                .Where(p => p.Presentation != null && p.Presentation.FragmentContentId != int.MinValue);
+            Assert.Empty(presentations.Where(p => !viewIds.Contains(p.Presentation.FragmentContentId)).Select(p => p.Screen));
         }
 
         /// <summary>The view models the code navigates to by Navigate&lt;TViewModel&gt; or Navigate&lt;TViewModel, TParameter&gt;.</summary>

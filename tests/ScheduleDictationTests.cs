@@ -257,6 +257,28 @@ namespace Dratador.Tests
 
             await manual.GetExternalDictations();
             Assert.Contains(manual.ExternalDictations, d => d.FileName == "MR_Jane_External_20250602_1.mp4");
+
+            // A lookup that gets no answer clears the choice that rested on the old list.
+            await SetUnanswered("LocationName", "Main Street Clinic");
+            Assert.Null(manual.TreatingProviderId);
+            await SetUnanswered("PracticeName", "Smith Orthopedics");
+            Assert.Null(manual.LocationId);
+        }
+
+        /// <summary>Sets a choice while the backend cannot be reached, so the lookup it starts gets no answer.</summary>
+        async Task SetUnanswered(string property, string value)
+        {
+            var host = Constants.ApiHost;
+            try
+            {
+                Constants.ApiHost = "http://127.0.0.1:9";
+                Session.Set(property, value);
+                await Session.SettleAsync();
+            }
+            finally
+            {
+                Constants.ApiHost = host;
+            }
         }
 
         [Fact]
@@ -290,6 +312,11 @@ namespace Dratador.Tests
             Assert.Contains(upload.ExternalAttachmentList, a => a.FileName == "Jane_Doe_20250602");
             Assert.Equal("outside_9001_1.jpg", (await upload.GetExternalAttachmentParticularItem(9001)).PhotoNameList);
             Assert.StartsWith("iVBOR", (await upload.GetExternalAttachmentDocument("outside_9001_1.jpg")).Content);
+
+            await SetUnanswered("LocationName", "Main Street Clinic");
+            Assert.Null(upload.TreatingProviderId);
+            await SetUnanswered("PracticeName", "Smith Orthopedics");
+            Assert.Null(upload.LocationId);
         }
 
         [Fact]

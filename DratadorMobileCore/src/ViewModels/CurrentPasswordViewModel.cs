@@ -39,7 +39,7 @@ namespace Dratador.Mobile.Core.ViewModels
             {
                 // Not awaited; an exception thrown inside the returned task is not caught by this
                 // try.
-                _mvxNavigationService.Navigate<LocationServicesViewModel>();
+                _mvxNavigationService.Navigate<AccountSettingsViewModel>();
             }
             catch (Exception ex)
             {

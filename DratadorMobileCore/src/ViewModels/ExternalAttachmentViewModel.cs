@@ -342,7 +342,7 @@ namespace Dratador.Mobile.Core.ViewModels
             set
             {
                 SetProperty(ref _locations, value);
-                var mLpLn = _locations.Select(p => p.LocationName)?.ToList();
+                var mLpLn = _locations?.Select(p => p.LocationName)?.ToList();
                 if (mLpLn != null)
                 {
                     mLpLn.Insert(0, "Select");
@@ -374,7 +374,7 @@ namespace Dratador.Mobile.Core.ViewModels
             set
             {
                 SetProperty(ref _treatingProviders, value);
-                var mTpD = _treatingProviders.Select(p => p.Displayname)?.ToList();
+                var mTpD = _treatingProviders?.Select(p => p.Displayname)?.ToList();
                 if (mTpD != null)
                 {
                     mTpD.Insert(0, "Select");

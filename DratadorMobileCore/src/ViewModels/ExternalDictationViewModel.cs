@@ -351,7 +351,7 @@ namespace Dratador.Mobile.Core.ViewModels
             {
                 SetProperty(ref _locations, value);
 
-                var data = _locations.Select(p => p.LocationName).ToList();
+                var data = _locations?.Select(p => p.LocationName).ToList();
 
                 if (data != null)
                 {
@@ -389,7 +389,7 @@ namespace Dratador.Mobile.Core.ViewModels
             set
             {
                 SetProperty(ref _treatingProviders, value);
-                var result = _treatingProviders.Select(p => p.Displayname).ToList();
+                var result = _treatingProviders?.Select(p => p.Displayname).ToList();
                 if (result != null)
                 {
                     result.Insert(0, "Select");

@@ -66,7 +66,7 @@ namespace Dratador.Mobile.Core.ViewModels
             try
             {
                 _mvxNavigationService.
-                    Navigate<LocationServicesViewModel>();
+                    Navigate<AccountSettingsViewModel>();
             }
             catch (Exception ex)
             {

@@ -123,7 +123,7 @@ namespace Dratador.Mobile.Droid.Views
         private async void ScheduleRecordStopButton_Click(object sender, EventArgs e)
         {
             dictationStatus = "Dictation Completed";
-            await StopAndSaveRecording(Convert.ToInt32(DictationRecordStatus.DictationComplete));
+            var saved = await StopAndSaveRecording(Convert.ToInt32(DictationRecordStatus.DictationComplete));
             scheduleFragment.SetScheduleListScrollPosition(this.SelectedItem);
             _thisActivity.RunOnUiThread(() =>
             {
@@ -132,10 +132,10 @@ namespace Dratador.Mobile.Droid.Views
                     Dialog.Dismiss();
                 }
                 Toast toast;
-                toast = Toast.MakeText(_thisActivity, "Succesfully Saved Audio", ToastLength.Short);
+                toast = Toast.MakeText(_thisActivity, saved ? "Succesfully Saved Audio" : "Audio was not saved", ToastLength.Short);
                 toast.SetGravity(GravityFlags.Center, 0, 0);
                 toast.Show();
-                scheduleViewModel.IsDictated = true;
+                scheduleViewModel.IsDictated = saved;
             });
         }
 
@@ -143,7 +143,7 @@ namespace Dratador.Mobile.Droid.Views
         {
 
             dictationStatus = "in progress";
-            await StopAndSaveRecording(Convert.ToInt32(DictationRecordStatus.Paused));
+            var saved = await StopAndSaveRecording(Convert.ToInt32(DictationRecordStatus.Paused));
             scheduleFragment.SetScheduleListScrollPosition(this.SelectedItem);
             _thisActivity.RunOnUiThread(() =>
             {
@@ -152,10 +152,10 @@ namespace Dratador.Mobile.Droid.Views
                     Dialog.Dismiss();
                 }
                 Toast toast;
-                toast = Toast.MakeText(_thisActivity, "Succesfully Saved Audio", ToastLength.Short);
+                toast = Toast.MakeText(_thisActivity, saved ? "Succesfully Saved Audio" : "Audio was not saved", ToastLength.Short);
                 toast.SetGravity(GravityFlags.Center, 0, 0);
                 toast.Show();
-                scheduleViewModel.IsDictated = true;
+                scheduleViewModel.IsDictated = saved;
             });
         }
         private void Cancel_Click(object sender, System.EventArgs e)
@@ -296,7 +296,7 @@ namespace Dratador.Mobile.Droid.Views
                 txtTimer.Text = string.Format("{0}:{1:00}:{2:00}", hrs, min, sec);
             });
         }
-        protected async Task StopAndSaveRecording(int StatusId)
+        protected async Task<bool> StopAndSaveRecording(int StatusId)
         {
             try
             {
@@ -349,10 +349,12 @@ namespace Dratador.Mobile.Droid.Views
                         _thisActivity.Window.ClearFlags(WindowManagerFlags.KeepScreenOn);
                     });
                 }
+                return true;
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                return false;
             }
         }
         public override void OnStop()

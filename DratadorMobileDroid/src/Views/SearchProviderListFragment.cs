@@ -17,7 +17,7 @@ using MvvmCross.WeakSubscription;
 
 namespace Dratador.Mobile.Droid.Views
 {
-    [MvxFragmentPresentation(typeof(Core.ViewModels.MainViewModel), Resource.Layout.HomePage, true)]
+    [MvxFragmentPresentation(typeof(Core.ViewModels.MainViewModel), Resource.Id.content_frame, true)]
     [Register ("dratador.mobile.droid.views.SearchProviderListFragment")]
     public class SearchProviderListFragment : MvxFragment<SearchProviderListViewModel>
     {

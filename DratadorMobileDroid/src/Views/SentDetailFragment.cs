@@ -10,7 +10,7 @@ using MvvmCross.Platforms.Android.Presenters.Attributes;
 
 namespace Dratador.Mobile.Droid.Views
 {
-    [MvxFragmentPresentation(typeof(Core.ViewModels.MainViewModel), Resource.Layout.HomePage, true)]
+    [MvxFragmentPresentation(typeof(Core.ViewModels.MainViewModel), Resource.Id.content_frame, true)]
     [Register("dratador.mobile.droid.views.SentDetailFragment")]
     public class SentDetailFragment : MvxFragment<SentDetailViewModel>
     {

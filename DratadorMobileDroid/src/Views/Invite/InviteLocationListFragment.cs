@@ -152,12 +152,12 @@ namespace Dratador.Mobile.Droid.Views.Invite
             }
         }
 
-        public void UpdateList()
+        public async void UpdateList()
         {
             try
             {
 
-                Task.Run(async () =>
+                await Task.Run(async () =>
                 {
                     await _inviteViewModel.GetProviderLocations();
 
