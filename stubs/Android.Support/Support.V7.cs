@@ -35,7 +35,7 @@ namespace Android.Support.V7.Widget
         public virtual string QueryHint { get; set; }
         public virtual bool FocusedByDefault { get; set; }
         public class QueryTextChangeEventArgs : EventArgs { }
-        public class QueryTextSubmitEventArgs : EventArgs { public bool Handled { get; set; } public string NewText => null; }
+        public class QueryTextSubmitEventArgs : EventArgs { public bool Handled { get; set; } public string Query => null; }
     }
     public class CardView : Android.Widget.FrameLayout { protected CardView() { } }
     public class AppCompatImageButton : Android.Widget.ImageButton { protected AppCompatImageButton() { } }

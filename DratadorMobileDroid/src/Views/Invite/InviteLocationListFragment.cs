@@ -84,7 +84,7 @@ namespace Dratador.Mobile.Droid.Views.Invite
 
                 searchView.QueryTextSubmit += (s, e) =>
                  {
-                     string newText = e.NewText;
+                     string newText = e.Query;
 
                      if (newText.Equals(null) || newText.Equals(""))
                      {
